@@ -1,0 +1,12 @@
+namespace Encyclopedia
+{
+	public enum EncyclopediaNotificationType
+	{
+		PROGRESS,
+		ACHIEVEMENT,
+		MASK,
+		LORE,
+		COUNT,
+		NONE
+	}
+}

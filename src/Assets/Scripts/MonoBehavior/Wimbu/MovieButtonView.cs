@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MovieButtonView : MonoBehaviour 
+{		
+	public void ClickHandler()
+	{
+	}
+}

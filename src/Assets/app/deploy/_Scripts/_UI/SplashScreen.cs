@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace UISystem.Screens
+{
+  public class SplashScreen : BaseScreen
+  {
+    public GameObject loading;
+
+  }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class RuleConditionalBodyPartsDescriptor : GameModeRule
+{
+    public List<CameraMode.ElementScoreType> m_BodyParts;
+}

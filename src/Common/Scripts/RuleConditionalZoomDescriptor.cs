@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RuleConditionalZoomDescriptor : GameModeRule
+{
+    public bool m_Zoom;
+}

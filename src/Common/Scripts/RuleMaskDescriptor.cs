@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RuleMaskDescriptor : GameModeRule
+{
+    public AIStateDescriptor m_MatchState;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+public struct ScriptData
+{
+    public string scriptName;
+    public string valueName;
+    public string data_Type;
+    public object value;
+}

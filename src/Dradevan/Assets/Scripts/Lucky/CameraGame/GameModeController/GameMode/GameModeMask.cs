@@ -1,0 +1,38 @@
+using Messaging;
+using Messaging.EventSystem;
+
+namespace CameraGame
+{
+    public class GameModeMask : GameMode
+    {
+        private AIStateDescriptor m_MatchAnimation;
+        private AIStateDescriptor m_MonsterAnimation;
+
+        public GameModeMask(GameModeRule rule, CameraGameManager cameraGameManager) :
+            base(rule, cameraGameManager)
+        {
+            m_MatchAnimation = ((RuleMaskDescriptor)m_Rule).m_MatchState;
+            MessagingManager.Instance.RegisterEvent(DefaultChannels.CAMERA_GAME, GameModeEvent.PHOTO_TAKEN_RESULT, PhotoTaken);
+        }
+
+        public override bool CheckRuleAccomplished()
+        {
+            return m_MatchAnimation.GetDescriptorState().Equals(m_MonsterAnimation.GetDescriptorState());
+        }
+
+        private void PhotoTaken(SimpleEvent evt)
+        {
+            AIController[] aiObjects = UnityEngine.Object.FindObjectsOfType<AIController>();
+            AIController mainAIObj = null;
+            for (int i = 0; i < aiObjects.Length; i++)
+            {
+                if (aiObjects[i].m_MainAI)
+                {
+                    mainAIObj = aiObjects[i];
+                    break;
+                }
+            }
+            m_MonsterAnimation = mainAIObj.CurrentState;
+        }
+    }
+}

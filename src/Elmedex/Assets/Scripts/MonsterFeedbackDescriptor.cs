@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class MonsterFeedbackDescriptor : ScriptableObject
+{
+	public List<MonsterFeedback> feedbacks;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SoundAnimationLinkDescriptor : ScriptableObject {
+
+    public AnimationClip animation;
+    public FMODAsset soundAsset;
+}

@@ -1,0 +1,9 @@
+namespace Inventory
+{
+	public enum InventoryType
+	{
+		NONE,
+		FRUIT,
+		ITEM,
+	}
+}

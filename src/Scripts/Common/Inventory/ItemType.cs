@@ -1,0 +1,9 @@
+namespace Inventory
+{
+	public enum ItemType
+	{
+		FIREWORK,
+		SELFIE,
+		POGO,
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TapDetector : MonoBehaviour {
+
+    [SerializeField]
+    private MonsterController monster;
+
+    void OnMouseUpAsButton(){
+        monster.SendTapMessage();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UnlockableDescriptor : ProgressionItemDescriptor
+{
+	public string m_UnlockableName;
+}
