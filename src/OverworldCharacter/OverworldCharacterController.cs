@@ -5,7 +5,7 @@ using Messaging.EventSystem;
 
 public class OverworldCharacterController : GameEntity
 {
-	public OverworldCharacterManager.CharacterType	m_CharacterType					= OverworldCharacterManager.CharacterType.MainCharacter;
+	public OverworldCharacterManager.CharacterType	m_CharacterType					= OverworldCharacterManager.CharacterType.BOY;
 	public OverworldCharacterManager				m_CharacterManager				= null;
 	public NavMeshAgent								m_NavmeshAgent                  = null;
 	public OverworldCharacterAnimationController	m_AnimationController           = null;

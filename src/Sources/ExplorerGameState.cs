@@ -57,7 +57,7 @@ namespace OverGame
 
 			if (MapManager.Instance.m_UnlockedCutscenes.Count > 0)
 			{
-				CutsceneManager.Instance.PlayCutscene(  MapManager.Instance.m_UnlockedCutscenes[0].LvlDescriptor.m_TiedCutscene );
+				CutsceneManager.Instance.PlayCutscene(  MapManager.Instance.m_UnlockedCutscenes[0].LvlDescriptor.m_TiedCutscene, null );
 			}
 			else
 			{
@@ -162,7 +162,7 @@ namespace OverGame
 				foreach(LevelInfo l_xTokenInList in l_xAreaInList.m_AreaLevelInfos)
 				{
 					// Only test the path on allowed statuses
-					if (l_xTokenInList.m_LevelState != LevelInfo.LevelState.UNLOCKED &&
+					if (l_xTokenInList.m_LevelState != LevelInfo.LevelState.NOT_ANIMATED &&
 					    l_xTokenInList.m_LevelState != LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED)
 					{
 						continue;

@@ -14,6 +14,7 @@ namespace OverGame
 
 		public override void Enter( GenericStateMachine.GameEntity entity )
 		{
+			duration = 2.0f;
 			MessagingManager.Instance.DispatchEvent( DefaultChannels.LOGO, EventSystem.SimpleEvent.ENTER_STATE );
 			MessagingManager.Instance.DispatchEvent( DefaultChannels.UI_EVENTS, EventSystem.UIEvent.SHOW_LOGO_SCREEN, new EventSystem.UIEvent() );	
 
@@ -21,6 +22,11 @@ namespace OverGame
 		}
 		public override void Update(GenericStateMachine.GameEntity entity)
 		{
+			duration -= Time.deltaTime;
+			if( duration <= 0.0f )
+			{
+				GameManager.Instance.ChangeState( new SplashGameState() );
+			}
 		}
 
 		public override void Exit(GenericStateMachine.GameEntity entity)

@@ -588,8 +588,7 @@ namespace Audio
             {
                 if (null != emitter && emitter.enabled)
                 {
-                    FMOD.Studio.EventInstance instance = FMOD_StudioSystem.instance.GetEvent(emitter.asset);
-                    instance.stop(mode);
+                    emitter.Stop();
                 }
             }
         }

@@ -39,7 +39,7 @@ public class MaskPopupView : MonoBehaviour
         SaveManager.Instance.SaveInt(keyName, 1, SaveManager.SaveType.SLOT, -1);
 
         // Also remove it from the local dictionary
-        string maskName = m_Mask.m_UnlockableName;
+        string maskName = m_Mask.m_MaskType.ToString();
         List<string> maskNames = EncyclopediaNotificationManager.Instance.GetNotificationList(EncyclopediaNotificationType.MASK);
         if(maskNames.Contains(maskName))
         {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Messaging;
 using Messaging.EventSystem;
+using AchievementEventSystem;
 using FindingMonstersSaveManager;
 using Encyclopedia;
 
@@ -221,7 +222,7 @@ namespace Achievements
 				switch(m_Descriptor.m_ArgumentCondition)
 				{
 					case AchievementDescriptor.AchievementConditions.EQUAL:
-						return (argument == helperArgument);
+						return Equals(argument, helperArgument);
 					case AchievementDescriptor.AchievementConditions.EQUAL_OR_GREATER:
 					 	return ((int)argument >= (int)helperArgument);
 					case AchievementDescriptor.AchievementConditions.EQUAL_OR_LESS:

@@ -168,6 +168,9 @@ public class LevelInfo
         starString1 = "DareListComplete" + m_LevelDescriptor.m_DareListSet.name.Replace(" ", string.Empty) + "_star_notified";
         SaveManager.Instance.DeleteKey(starString1, SaveManager.SaveType.SLOT);
 
+        starString1 = "FourStarComplete" + m_LevelDescriptor.m_DareListSet.name.Replace(" ", string.Empty) + "_star_notified";
+        SaveManager.Instance.DeleteKey(starString1, SaveManager.SaveType.SLOT);
+
         m_DareListManager.Reset();
     }
 

@@ -270,7 +270,7 @@ namespace CameraGame
             m_GaveUp = false;
             m_LevelDescriptor = cameraEvent.m_LevelDescriptor;
             m_LevelInfo = MapManager.Instance.GetCurrentAreaManager().GetLevelInfo(m_LevelDescriptor);
-            if (m_LevelInfo.m_LevelState <= LevelInfo.LevelState.ENABLED)
+            if (m_LevelInfo.m_LevelState <= LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED)
             {
                 m_LevelInfo.m_LevelState = LevelInfo.LevelState.PLAYED_NOT_FINISHED;
             }

@@ -134,7 +134,7 @@ namespace UISystem
             screens = new Dictionary<UIView, BaseScreen>();
         }
 
-		public void PreloadScreens (UISystem.UIManager.UIView[] preloadViews)
+		public void PreloadScreens (params UISystem.UIManager.UIView[] preloadViews)
 		{
 			foreach(UIView view in preloadViews)
 			{
@@ -142,7 +142,7 @@ namespace UISystem
 			}
 		}
 		
-		public void UnloadScreens (UISystem.UIManager.UIView[] unloadViews)
+		public void UnloadScreens (params UISystem.UIManager.UIView[] unloadViews)
 		{
 			foreach(UIView view in unloadViews)
 			{
@@ -485,10 +485,10 @@ namespace UISystem
             }
             while (currentView == UIView.LOADING_SCREEN_UI || currentView == UIView.CUTSCENE || currentView == UIView.DIALOGUE_UI);
 
-            rateMeUI.m_CloseCallback = DestroyShareMe;
-            rateMeUI.BeforeShow();
-            rateMeUI.gameObject.SetActive(true);
-            rateMeUI.OnShow();
+            shareMeUI.m_CloseCallback = DestroyShareMe;
+            shareMeUI.BeforeShow();
+            shareMeUI.gameObject.SetActive(true);
+            shareMeUI.OnShow();
         }
 
         void DestroyRateMe()
@@ -498,7 +498,7 @@ namespace UISystem
 
         void DestroyShareMe()
         {
-            StartCoroutine(DestroyRateMeNow());
+            StartCoroutine(DestroyShareMeNow());
         }
 
         IEnumerator DestroyRateMeNow()

@@ -59,7 +59,7 @@ public class MomentPhoto
 			return false;
 		}
 		
-		if(Time.time - m_CreationTime > m_RepeatedCooldown)
+		if(Time.time - other.m_CreationTime > m_RepeatedCooldown)
 		{
 			return false;
 		}

@@ -8,7 +8,7 @@ public class InputManagerUtil : MonoBehaviour {
 
 	#region public fields
 
-	public static EventSystem m_CurrentEventSystem;
+	public static UnityEngine.EventSystems.EventSystem m_CurrentEventSystem;
 
 	#endregion public fields
 
@@ -34,8 +34,8 @@ public class InputManagerUtil : MonoBehaviour {
 	}
 
 	private static void LockInput(bool locked){
-		if(EventSystem.current != null){
-			m_CurrentEventSystem = EventSystem.current;
+		if(UnityEngine.EventSystems.EventSystem.current != null){
+			m_CurrentEventSystem = UnityEngine.EventSystems.EventSystem.current;
 		}
 
 		if (m_CurrentEventSystem != null){

@@ -94,7 +94,7 @@ namespace Encyclopedia
 			MaskManager.Instance.SaveCurrentMask();
 			MaskManager.Instance.SaveMaskViewed(item);
 			
-			var maskUnlockableName = item.m_MaskUnlockableInfo.m_MaskUnlockableDescriptor.m_UnlockableName;
+			var maskUnlockableName = item.m_MaskUnlockableInfo.m_MaskUnlockableDescriptor.m_MaskType.ToString();
 
             if (m_NotificationList.Contains(maskUnlockableName))
             {

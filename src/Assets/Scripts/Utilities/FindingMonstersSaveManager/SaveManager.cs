@@ -28,6 +28,11 @@ namespace FindingMonstersSaveManager
             GLOBAL
         }
 
+        public enum EncryptType
+        {
+            NONE
+        }
+
 
         public static SaveManager Instance{
 			get {
@@ -225,6 +230,11 @@ namespace FindingMonstersSaveManager
         //Load an INT from key specified
         public int LoadInt(string token, int defaultValue = 0, SaveType type = SaveType.SLOT, int specificSlot = -1) {
             return PlayerPrefs.GetInt(GetSaveKeyByType(type, token, specificSlot), defaultValue);
+        }
+
+        //Load an INT from key specified, stored with the encryption given (NONE: as SaveInt wrote it)
+        public int LoadInt(string token, int defaultValue, SaveType type, EncryptType encrypt, int specificSlot = -1) {
+            return LoadInt(token, defaultValue, type, specificSlot);
         }
 
         //Load a STRING from key specified

@@ -68,7 +68,7 @@ namespace CameraGame
 				PhotoScoreFeedback.m_Grade grade = GetEnvGrade(e.m_Photo.m_EnvironmentScore);
 				foreach (ElementScoreInfo info in GetUsefulElementScoreInfo(photo.m_EnvironmentScoreInfo))
 				{
-					if (info.elementType >= ElementScoreType.ENV_GROUND)
+					if (info.elementType >= ElementScoreType.ENV_WHOOPSIE)
 					{
 						PhotoScoreFeedback feedback = CreateFeedback(info);
 						feedback.Populate( grade, false );
@@ -151,7 +151,7 @@ namespace CameraGame
 
 			foreach (ElementScoreInfo info in infoList)
 			{
-				if ((info.elementType >= CameraMode.ElementScoreType.ENV_GROUND && info.elementType < CameraMode.ElementScoreType.COUNT_ENVIRONMENT) || info.elementType == CameraMode.ElementScoreType.ENV_AMBIENT_CREATURE)
+				if ((info.elementType >= CameraMode.ElementScoreType.ENV_WHOOPSIE && info.elementType < CameraMode.ElementScoreType.BONUS_FIREWORKS) || info.elementType == CameraMode.ElementScoreType.ENV_AMBIENT_CREATURE)
 				{
 					if (!elementScores.ContainsKey((int)info.elementType))
 					{

@@ -74,6 +74,7 @@ public class PhotoTagsController : MonoBehaviour
 		MedalIcon MedalIcon = m_PoseMedalIcons.Find(delegate(MedalIcon Item) {
 			return Item.m_MedalType == ScoreManager.Instance.GetPoseMedalAtScore(score);
 		});
+		if (MedalIcon != null) MedalIcon.m_Icon.SetActive(true);
 	}
 
 	private void EnvironmentIconPicker(int score)
@@ -91,6 +92,7 @@ public class PhotoTagsController : MonoBehaviour
 		MedalIcon medalIcon = m_EnvironmentMedalIcons.Find(delegate(MedalIcon Item) {
 			return Item.m_MedalType == ScoreManager.Instance.GetEnvironmentMedalAtScore(score);
 		});
+		if (medalIcon != null) medalIcon.m_Icon.SetActive(true);
 	}
 
 	private void BonusPicker(Photo photo)
@@ -113,6 +115,7 @@ public class PhotoTagsController : MonoBehaviour
 		MedalIcon medalIcon = m_BonusMedalIcons.Find(delegate(MedalIcon Item) {
 			return Item.m_MedalType == ScoreManager.Instance.GetBonusMedalAtScore(photo.BonusElementsUsed());
 		});
+		if (medalIcon != null) medalIcon.m_Icon.SetActive(true);
 	}
 
 	public void AlphaOnIcons(float value)

@@ -14,7 +14,7 @@ public class MonsterAnimationController : MonoBehaviour {
 
     //Animation role anims
     private Animation monsterAnimation;
-    private EventDispatcher animationEventDispatcher;
+    private MessagingManager animationEventDispatcher;
 
     private AnimationClip currentAnimationPlaying;
 

@@ -1,0 +1,6 @@
+namespace Messaging.QueuedMessage
+{
+	public class SimpleMessage : SimpleBroadcast
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Messaging
+{
+	public class SimpleBroadcast
+	{
+		public object data;
+	}
+}

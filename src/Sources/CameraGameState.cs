@@ -1,0 +1,37 @@
+using Messaging;
+
+namespace OverGame
+{
+	public class CameraGameState : GenericStateMachine.State
+	{
+		private LevelDescriptor m_LevelDescriptor;
+
+		public CameraGameState(LevelDescriptor levelDescriptor)
+		{
+			m_LevelDescriptor = levelDescriptor;
+		}
+
+		public override void Enter(GenericStateMachine.GameEntity entity)
+		{
+			// the loading screen shows the level's monster once the level has been played, its silhouette before
+			LevelInfo levelInfo = MapManager.Instance.GetCurrentAreaManager().GetLevelInfo(m_LevelDescriptor);
+			bool firstTime = levelInfo.m_LevelState < LevelInfo.LevelState.PLAYED_NOT_FINISHED;
+
+			MessagingManager.Instance.QueueMessage(DefaultChannels.LOADING, new QueuedMessage.LoadingParametersMessage(m_LevelDescriptor.m_LoadingParameters, firstTime));
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.UI_EVENTS, EventSystem.UIEvent.SHOW_LOADING_SCREEN);
+
+			((GameManager)entity).LoadLevelCallback(m_LevelDescriptor.m_LevelName, OnFinishLoad);
+		}
+
+		private void OnFinishLoad()
+		{
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, EventSystem.SimpleEvent.ENTER_STATE, new EventSystem.CameraEvent(m_LevelDescriptor));
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, EventSystem.SimpleEvent.LATE_ENTER_STATE, new EventSystem.SimpleEvent());
+		}
+
+		public override void Exit(GenericStateMachine.GameEntity entity)
+		{
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, EventSystem.SimpleEvent.EXIT_STATE, new EventSystem.SimpleEvent());
+		}
+	}
+}

@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine's coroutine types (UnityEngine Coroutine, YieldInstruction, WaitFor*, CustomYieldInstruction, AsyncOperation, ResourceRequest).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float m_Seconds;
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public virtual void Reset() { }
+	}
+
+	// Counts unscaled time (the stand-in's real time is the sum of the frames' unscaled deltas).
+	public class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float m_Time;
+		float m_WaitUntil = -1f;
+		public WaitForSecondsRealtime(float time) { m_Time = time; }
+		public override bool keepWaiting
+		{
+			get
+			{
+				if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + m_Time;
+				bool wait = Time.realtimeSinceStartup < m_WaitUntil;
+				if (!wait) m_WaitUntil = -1f;
+				return wait;
+			}
+		}
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal bool m_IsDone;
+		public bool isDone { get { return m_IsDone; } }
+	}
+
+	// Resources.LoadAsync: the asset is loaded at once, so the request is done when returned.
+	public class ResourceRequest : AsyncOperation
+	{
+		internal Object m_Asset;
+		public Object asset { get { return m_Asset; } }
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour m_Owner;
+		internal readonly IEnumerator m_Root;
+		internal readonly string m_MethodName;
+		internal bool m_Done;
+		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+		object m_Wait;
+		int m_WaitFrame;
+		bool m_WaitFromEndOfFrame;
+		float m_WaitUntil;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+		{
+			m_Owner = owner;
+			m_Root = root;
+			m_MethodName = methodName;
+			m_Stack.Push(root);
+		}
+
+		// Whether what the coroutine yielded is over: null (and anything unknown) waits one frame, WaitForSeconds game time,
+		// WaitForEndOfFrame the end of the frame, a Coroutine its end, an AsyncOperation isDone. Nested IEnumerators
+		// (CustomYieldInstruction and WaitForSecondsRealtime among them) are run inside the coroutine itself.
+		internal bool Ready(bool endOfFrame)
+		{
+			if (m_Wait is WaitForEndOfFrame) return endOfFrame && (!m_WaitFromEndOfFrame || StandIn.s_FrameIndex > m_WaitFrame);
+			if (endOfFrame || StandIn.s_FrameIndex <= m_WaitFrame) return false;
+			if (m_Wait is WaitForSeconds) return Time.time >= m_WaitUntil;
+			if (m_Wait is Coroutine c) return c.m_Done;
+			if (m_Wait is AsyncOperation op) return op.isDone;
+			return true;
+		}
+
+		internal void Resume()
+		{
+			m_Wait = null;
+			while (!m_Done)
+			{
+				if (m_Stack.Count == 0) { m_Done = true; break; }
+				IEnumerator top = m_Stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); m_Done = true; break; }
+				if (m_Done) break;
+				if (!more) { m_Stack.Pop(); continue; }
+				object current = top.Current;
+				if (current is IEnumerator nested && nested != top) { m_Stack.Push(nested); continue; }
+				m_Wait = current;
+				m_WaitFrame = StandIn.s_FrameIndex;
+				m_WaitFromEndOfFrame = StandIn.s_InEndOfFrame;
+				if (current is WaitForSeconds w) m_WaitUntil = Time.time + w.m_Seconds;
+				break;
+			}
+		}
+	}
+}

@@ -1,0 +1,171 @@
+// Stand-in for the Unity engine's Physics and LayerMask (UnityEngine): headless raycasts against box/sphere/capsule colliders, trigger and OnMouse messages.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+		public static implicit operator int(LayerMask mask) => mask.m_Mask;
+		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
+
+		// The project's layers (Unity's built-in ones, then the game's, in the order src/Scripts/gameobject/utils/Layers.cs lists them).
+		static readonly string[] s_Names = BuildNames();
+		static string[] BuildNames()
+		{
+			var n = new string[32];
+			n[0] = "Default"; n[1] = "TransparentFX"; n[2] = "Ignore Raycast"; n[4] = "Water"; n[5] = "UI";
+			string[] user = { "Wall", "TransparentWall", "Whole", "Touch", "GravityCollider", "DiodeTouch", "HUD", "SkyCamera", "Character",
+				"ScenarioObjects", "NavMeshCollider", "ScoreCollider", "UI3D", "UI3DFX", "CharacterRoot", "Snowman", "nolightmap", "Balloon" };
+			for (int i = 0; i < user.Length; i++) n[8 + i] = user[i];
+			return n;
+		}
+
+		public static int NameToLayer(string layerName) => Array.IndexOf(s_Names, layerName);
+		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : "";
+		public static int GetMask(params string[] layerNames)
+		{
+			int mask = 0;
+			foreach (string name in layerNames)
+			{
+				int layer = NameToLayer(name);
+				if (layer != -1) mask |= 1 << layer;
+			}
+			return mask;
+		}
+	}
+
+	public static class Physics
+	{
+		public const int IgnoreRaycastLayer = 1 << 2;
+		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+		public const int AllLayers = ~0;
+		public static bool queriesHitTriggers = true;
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+		// Enabled box/sphere/capsule colliders on active objects (mesh colliders are skipped).
+		static List<Collider> ActiveColliders()
+		{
+			var list = new List<Collider>();
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+				if (c != null && c.enabled && c.gameObject.activeInHierarchy && !(c is MeshCollider)) list.Add(c);
+			return list;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		{
+			bool triggers = queryTriggerInteraction == QueryTriggerInteraction.Collide || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+			var hits = new List<RaycastHit>();
+			foreach (Collider c in ActiveColliders())
+			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !triggers)) continue;
+				RaycastHit hit;
+				if (c.Raycast(ray, out hit, maxDistance)) hits.Add(hit);
+			}
+			return hits.ToArray();
+		}
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+			=> RaycastAll(new Ray(origin, direction), maxDistance, layerMask, queryTriggerInteraction);
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		{
+			hitInfo = default(RaycastHit);
+			bool found = false;
+			foreach (RaycastHit hit in RaycastAll(ray, maxDistance, layerMask, queryTriggerInteraction))
+				if (!found || hit.distance < hitInfo.distance) { hitInfo = hit; found = true; }
+			return found;
+		}
+		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+			=> RaycastAll(ray, maxDistance, layerMask, queryTriggerInteraction).Length > 0;
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+			=> Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+			=> Raycast(new Ray(origin, direction), maxDistance, layerMask, queryTriggerInteraction);
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+			=> Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask, queryTriggerInteraction);
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		{
+			RaycastHit hit;
+			return Linecast(start, end, out hit, layerMask, queryTriggerInteraction);
+		}
+
+		// ---- Trigger messages ----
+		// Unity sends trigger messages only when one of the two colliders has a Rigidbody. The game's trigger receivers (tokens, camera
+		// triggers, zones, laps, portals) meet characters that src never gives a Rigidbody, so here any overlapping pair where at least one
+		// collider is a trigger counts. Colliders on the same GameObject or Rigidbody never pair. A pair whose collider is disabled,
+		// deactivated or destroyed is dropped without OnTriggerExit, as in Unity.
+		static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void StandInInit()
+		{
+			StandIn.BeforeUpdate += UpdateTriggers;
+			StandIn.OnReset += () => { s_Touching.Clear(); s_Pressed = null; queriesHitTriggers = true; };
+		}
+
+		static void UpdateTriggers()
+		{
+			var cols = ActiveColliders();
+			var shapes = new Collider.Shape[cols.Count];
+			var valid = new bool[cols.Count];
+			var rbs = new Rigidbody[cols.Count];
+			for (int i = 0; i < cols.Count; i++) { valid[i] = cols[i].GetShape(out shapes[i]); rbs[i] = cols[i].attachedRigidbody; }
+			var now = new HashSet<(Collider, Collider)>();
+			var order = new List<(Collider, Collider)>();
+			for (int i = 0; i < cols.Count; i++)
+			{
+				if (!valid[i]) continue;
+				for (int j = i + 1; j < cols.Count; j++)
+				{
+					if (!valid[j] || !(cols[i].isTrigger || cols[j].isTrigger)) continue;
+					if (cols[i].gameObject == cols[j].gameObject || (rbs[i] != null && rbs[i] == rbs[j])) continue;
+					if (!PhysicsShapes.Overlap(shapes[i], shapes[j])) continue;
+					var pair = cols[i].GetInstanceID() < cols[j].GetInstanceID() ? (cols[i], cols[j]) : (cols[j], cols[i]);
+					now.Add(pair);
+					order.Add(pair);
+				}
+			}
+			var messages = new List<(string, Collider, Collider)>();
+			foreach (var pair in s_Touching)
+				if (!now.Contains(pair) && IsLive(pair.Item1) && IsLive(pair.Item2)) messages.Add(("OnTriggerExit", pair.Item1, pair.Item2));
+			foreach (var pair in order)
+				messages.Add((s_Touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter", pair.Item1, pair.Item2));
+			s_Touching = now;
+			foreach (var (msg, a, b) in messages)
+			{
+				if (a != null && b != null) a.gameObject.SendMessage(msg, b, SendMessageOptions.DontRequireReceiver);
+				if (a != null && b != null) b.gameObject.SendMessage(msg, a, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		static bool IsLive(Collider c) => c != null && c.enabled && c.gameObject.activeInHierarchy;
+
+		// ---- OnMouse messages (called by Input on a tap) ----
+		static Collider s_Pressed;
+
+		internal static void StandInMouse(Vector2 screenPoint, bool down)
+		{
+			Collider over = null;
+			Camera cam = Camera.main;
+			RaycastHit hit;
+			if (cam != null && Raycast(cam.ScreenPointToRay(screenPoint), out hit, cam.farClipPlane, cam.cullingMask & DefaultRaycastLayers))
+				over = hit.collider;
+			if (down)
+			{
+				s_Pressed = over;
+				if (over != null) over.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+				return;
+			}
+			Collider pressed = s_Pressed;
+			s_Pressed = null;
+			if (pressed == null) return;
+			pressed.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+			if (pressed != null && over == pressed) pressed.gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}

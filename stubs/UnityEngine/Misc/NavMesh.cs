@@ -1,0 +1,91 @@
+// Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus): the whole world is walkable and every path is a straight line.
+namespace UnityEngine
+{
+	public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+
+	public sealed class NavMeshPath
+	{
+		internal Vector3[] m_Corners = new Vector3[0];
+		public Vector3[] corners { get { return (Vector3[])m_Corners.Clone(); } }
+		public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
+	}
+
+	// Each frame (its Update) an agent with a path that is not stopped moves its transform straight towards the destination at
+	// `speed`, halting stoppingDistance short of it; if updateRotation it turns at once to face where it goes. Paths are
+	// computed at once (pathPending is false); there are no off-mesh links.
+	public sealed class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public float stoppingDistance;
+		public bool updateRotation = true;
+		public bool autoTraverseOffMeshLink = true;
+		public Vector3 velocity;
+
+		Vector3 m_Destination;
+		bool m_HasPath;
+		public bool isStopped { get; set; }
+
+		public bool hasPath { get { return m_HasPath; } }
+		public bool pathPending { get { return false; } }
+		public bool isOnNavMesh { get { return true; } }
+		public bool isOnOffMeshLink { get { return false; } }
+		public Vector3 nextPosition { get { return transform.position; } }
+
+		// Where it is going; without a path, where it stands.
+		public Vector3 destination
+		{
+			get { return m_HasPath ? m_Destination : transform.position; }
+			set { SetDestination(value); }
+		}
+
+		// Straight-line distance left to the destination (0 without a path).
+		public float remainingDistance { get { return m_HasPath ? (m_Destination - transform.position).magnitude : 0f; } }
+
+		public NavMeshPath path
+		{
+			get { NavMeshPath p = new NavMeshPath(); if (m_HasPath) CalculatePath(m_Destination, p); return p; }
+			set
+			{
+				if (value == null || value.m_Corners.Length == 0) { ResetPath(); return; }
+				SetDestination(value.m_Corners[value.m_Corners.Length - 1]);
+			}
+		}
+
+		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
+
+		public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+		{
+			path.m_Corners = new Vector3[] { transform.position, targetPosition };
+			path.status = NavMeshPathStatus.PathComplete;
+			return true;
+		}
+
+		public void ResetPath() { m_HasPath = false; velocity = Vector3.zero; }
+		public void Stop() { isStopped = true; velocity = Vector3.zero; }
+		public void Stop(bool stopUpdates) { Stop(); }
+		public void Resume() { isStopped = false; }
+
+		// Moves the agent there at once; its path is dropped.
+		public bool Warp(Vector3 newPosition)
+		{
+			transform.position = newPosition;
+			ResetPath();
+			return true;
+		}
+
+		void Update()
+		{
+			if (!m_HasPath || isStopped) { velocity = Vector3.zero; return; }
+			float dt = Time.deltaTime;
+			Vector3 to = m_Destination - transform.position;
+			float left = to.magnitude - stoppingDistance;
+			if (left <= 0f || dt <= 0f) { velocity = Vector3.zero; return; }
+			Vector3 dir = to / to.magnitude;
+			float step = Mathf.Min(speed * dt, left);
+			transform.position += dir * step;
+			velocity = dir * (step / dt);
+			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+			if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
+		}
+	}
+}

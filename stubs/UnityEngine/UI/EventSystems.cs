@@ -1,0 +1,45 @@
+// Stand-in for the Unity engine's UI event system (UnityEngine.EventSystems): EventSystem.current, pointer data, handler interfaces.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		public virtual bool IsActive() { return isActiveAndEnabled; }
+	}
+
+	public class EventSystem : UIBehaviour
+	{
+		static readonly List<EventSystem> s_Enabled = new List<EventSystem>();
+
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void StandInHook() { StandIn.OnReset += () => s_Enabled.Clear(); }
+
+		// The most recently enabled EventSystem that is still enabled; null when none is (e.g. the game disabled it to lock input).
+		public static EventSystem current { get { return s_Enabled.Count > 0 ? s_Enabled[s_Enabled.Count - 1] : null; } }
+
+		GameObject m_Selected;
+		public GameObject currentSelectedGameObject { get { return m_Selected; } }
+		public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
+
+		protected virtual void OnEnable() { s_Enabled.Remove(this); s_Enabled.Add(this); }
+		protected virtual void OnDisable() { s_Enabled.Remove(this); }
+	}
+
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { }
+	}
+
+	// What the host passes to a control's OnPointerClick (null will do too).
+	public class PointerEventData : BaseEventData
+	{
+		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public Vector2 position { get; set; }
+		public InputButton button { get; set; }
+	}
+
+	public interface IEventSystemHandler { }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+}

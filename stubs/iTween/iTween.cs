@@ -1,0 +1,784 @@
+// Stand-in for iTween (the Unity tweening plug-in): a working replacement of the calls the game makes. A tween is an
+// iTween component added to the tweened GameObject; it runs in its own Update over "time" after "delay", eases, loops,
+// and calls its onstart / onupdate / oncomplete callbacks by name through GameObject.SendMessage.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class iTween : MonoBehaviour
+{
+	// The numbers are iTween's own, so a serialized ease type means the same thing here.
+	public enum EaseType
+	{
+		easeInSine = 12,
+		easeOutSine = 13,
+		easeInOutSine = 14,
+		easeOutExpo = 16,
+		linear = 21,
+	}
+
+	public enum LoopType
+	{
+		none,
+		loop,
+		pingPong,
+	}
+
+	const float DefaultTime = 1f;
+	const EaseType DefaultEaseType = EaseType.easeOutExpo;
+
+	const string TypeValue = "value";
+	const string TypeMove = "move";
+	const string TypeRotate = "rotate";
+	const string TypeShake = "shake";
+	const string TypePunch = "punch";
+
+	static readonly List<iTween> s_Tweens = new List<iTween>();
+
+	Hashtable m_Args;
+	GameObject m_Owner;
+	string m_Type;
+	string m_Method;
+	string m_TweenName;
+	float m_Time;
+	float m_Delay;
+	EaseType m_EaseType;
+	LoopType m_LoopType;
+	bool m_IsLocal;
+	bool m_UseRealTime;
+
+	bool m_Running;
+	bool m_Looping;
+	bool m_Reverse;
+	bool m_Disposed;
+	float m_DelayElapsed;
+	float m_RunningTime;
+	float m_Percentage;
+
+	// Value tweens: from / to as given ("float", "vector2", "vector3", "color", "rect").
+	object m_From;
+	object m_To;
+
+	// Move / rotate: start and end; shake: root and amount; punch: root, amount and the offset applied so far.
+	Vector3 m_Start;
+	Vector3 m_End;
+	Vector3 m_Applied;
+
+	#region Launching
+
+	public static Hashtable Hash(params object[] args)
+	{
+		if (args.Length % 2 != 0)
+		{
+			Debug.LogError("Tween Error: Hash requires an even number of arguments!");
+			return null;
+		}
+
+		Hashtable hashTable = new Hashtable(args.Length / 2);
+		for (int i = 0; i < args.Length - 1; i += 2)
+		{
+			hashTable.Add(args[i], args[i + 1]);
+		}
+
+		return hashTable;
+	}
+
+	/// <summary>Interpolates "from" to "to" (float, Vector2, Vector3, Color or Rect; ints and doubles count as floats)
+	/// and sends each value to the "onupdate" method. Linear unless "easetype" says otherwise.</summary>
+	public static void ValueTo(GameObject target, Hashtable args)
+	{
+		args = CleanArgs(args);
+		if (!args.Contains("onupdate") || !args.Contains("from") || !args.Contains("to"))
+		{
+			Debug.LogError("iTween Error: ValueTo() requires an 'onupdate' callback function and a 'from' and 'to' property.");
+			return;
+		}
+
+		object from = args["from"];
+		object to = args["to"];
+		string method = from is float ? "float"
+			: from is Vector2 ? "vector2"
+			: from is Vector3 ? "vector3"
+			: from is Color ? "color"
+			: from is Rect ? "rect"
+			: null;
+		if (method == null || to == null || to.GetType() != from.GetType())
+		{
+			Debug.LogError("iTween Error: ValueTo() only works with interpolating Vector3s, Vector2s, floats, ints, Rects and Colors, with 'from' and 'to' of the same type!");
+			return;
+		}
+
+		if (!args.Contains("easetype"))
+		{
+			args["easetype"] = EaseType.linear;
+		}
+
+		Launch(target, args, TypeValue, method);
+	}
+
+	/// <summary>Moves to "position" (Vector3 or Transform) or to the given "x"/"y"/"z", in world space or, with
+	/// "islocal", in the parent's space.</summary>
+	public static void MoveTo(GameObject target, Hashtable args)
+	{
+		Launch(target, CleanArgs(args), TypeMove, "to");
+	}
+
+	/// <summary>Rotates to the Euler angles "rotation" (Vector3 or Transform) or "x"/"y"/"z", the shortest way round.</summary>
+	public static void RotateTo(GameObject target, Hashtable args)
+	{
+		Launch(target, CleanArgs(args), TypeRotate, "to");
+	}
+
+	/// <summary>Shakes the position randomly by up to "amount" (or "x"/"y"/"z"), dying down to rest where it began.</summary>
+	public static void ShakePosition(GameObject target, Hashtable args)
+	{
+		Launch(target, CleanArgs(args), TypeShake, "position");
+	}
+
+	/// <summary>Punches the position by "amount" (or "x"/"y"/"z") in the object's own axes, wobbling back to rest.</summary>
+	public static void PunchPosition(GameObject target, Hashtable args)
+	{
+		Launch(target, CleanArgs(args), TypePunch, "position");
+	}
+
+	static void Launch(GameObject target, Hashtable args, string type, string method)
+	{
+		iTween tween = target.AddComponent<iTween>();
+		tween.Setup(args, type, method);
+	}
+
+	// As iTween does: keys are case-insensitive (lower-cased) and ints / doubles become floats.
+	static Hashtable CleanArgs(Hashtable args)
+	{
+		Hashtable cleaned = new Hashtable(args.Count);
+		foreach (DictionaryEntry item in args)
+		{
+			object value = item.Value;
+			if (value is int)
+			{
+				value = (float)(int)value;
+			}
+			else if (value is double)
+			{
+				value = (float)(double)value;
+			}
+
+			cleaned[item.Key.ToString().ToLowerInvariant()] = value;
+		}
+
+		return cleaned;
+	}
+
+	void Setup(Hashtable args, string type, string method)
+	{
+		m_Args = args;
+		m_Owner = gameObject;
+		m_Type = type;
+		m_Method = method;
+		m_TweenName = args["name"] as string;
+		m_Time = args.Contains("time") ? Convert.ToSingle(args["time"]) : DefaultTime;
+		m_Delay = args.Contains("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+		m_IsLocal = args.Contains("islocal") && (bool)args["islocal"];
+		m_UseRealTime = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
+		m_EaseType = ReadEnum(args["easetype"], DefaultEaseType, "easeType");
+		m_LoopType = ReadEnum(args["looptype"], LoopType.none, "loopType");
+		s_Tweens.Add(this);
+	}
+
+	static T ReadEnum<T>(object value, T fallback, string what) where T : struct
+	{
+		if (value == null)
+		{
+			return fallback;
+		}
+
+		if (value is T)
+		{
+			return (T)value;
+		}
+
+		T parsed;
+		if (value is string && Enum.TryParse((string)value, true, out parsed) && Enum.IsDefined(typeof(T), parsed))
+		{
+			return parsed;
+		}
+
+		Debug.LogWarning("iTween: Unsupported " + what + " supplied (" + value + ")! Default will be used.");
+		return fallback;
+	}
+
+	#endregion
+
+	#region Stopping
+
+	/// <summary>Stops and removes every tween on the object.</summary>
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween tween in s_Tweens.ToArray())
+		{
+			if (tween != null && tween.m_Owner == target)
+			{
+				tween.Dispose();
+			}
+		}
+	}
+
+	/// <summary>Stops and removes every tween, on any object, launched with this "name".</summary>
+	public static void StopByName(string name)
+	{
+		foreach (iTween tween in s_Tweens.ToArray())
+		{
+			if (tween != null && tween.m_TweenName == name)
+			{
+				tween.Dispose();
+			}
+		}
+	}
+
+	void Dispose()
+	{
+		if (m_Disposed)
+		{
+			return;
+		}
+
+		m_Disposed = true;
+		m_Running = false;
+		s_Tweens.Remove(this);
+		Destroy(this);
+	}
+
+	void OnDestroy()
+	{
+		m_Disposed = true;
+		m_Running = false;
+		s_Tweens.Remove(this);
+	}
+
+	[ModuleInitializer]
+	internal static void StandInHook()
+	{
+		StandIn.OnReset += () => s_Tweens.Clear();
+	}
+
+	#endregion
+
+	#region Running
+
+	void Update()
+	{
+		if (m_Disposed)
+		{
+			return;
+		}
+
+		if (m_Args == null)
+		{
+			// Not launched by iTween (e.g. a copy made by Instantiate): nothing to run.
+			Dispose();
+			return;
+		}
+
+		if (!m_Running)
+		{
+			// The delay counts in scaled time even with "ignoretimescale", as iTween waits it with WaitForSeconds.
+			if (m_DelayElapsed < m_Delay)
+			{
+				m_DelayElapsed += Time.deltaTime;
+				if (m_DelayElapsed < m_Delay)
+				{
+					return;
+				}
+			}
+
+			TweenStart();
+			if (!m_Running)
+			{
+				return;
+			}
+		}
+
+		if (m_Reverse ? m_Percentage > 0f : m_Percentage < 1f)
+		{
+			TweenUpdate();
+		}
+		else
+		{
+			TweenComplete();
+		}
+	}
+
+	void TweenStart()
+	{
+		CallBack("onstart");
+		if (m_Disposed)
+		{
+			return;
+		}
+
+		if (!m_Looping)
+		{
+			ConflictCheck();
+			if (m_Disposed)
+			{
+				return;
+			}
+
+			GenerateTargets();
+		}
+
+		m_Running = true;
+	}
+
+	void TweenUpdate()
+	{
+		Apply();
+		CallBack("onupdate");
+		if (m_Disposed)
+		{
+			return;
+		}
+
+		m_RunningTime += m_UseRealTime ? Time.unscaledDeltaTime : Time.deltaTime;
+		float done = m_Time > 0f ? m_RunningTime / m_Time : 1f;
+		m_Percentage = m_Reverse ? 1f - done : done;
+	}
+
+	void TweenComplete()
+	{
+		m_Running = false;
+		m_Percentage = m_Percentage > 0.5f ? 1f : 0f;
+		Apply();
+		if (m_Type == TypeValue)
+		{
+			CallBack("onupdate");
+		}
+
+		if (m_LoopType == LoopType.none)
+		{
+			Dispose();
+		}
+		else
+		{
+			TweenLoop();
+		}
+
+		CallBack("oncomplete");
+	}
+
+	void TweenLoop()
+	{
+		if (m_LoopType == LoopType.loop)
+		{
+			m_Percentage = 0f;
+			Apply();
+		}
+		else
+		{
+			m_Reverse = !m_Reverse;
+		}
+
+		m_RunningTime = 0f;
+		m_DelayElapsed = 0f;
+		m_Looping = true;
+		if (m_Delay <= 0f)
+		{
+			TweenStart();
+		}
+	}
+
+	// A new tween replaces a running one of the same kind on the object, unless it is the very same tween again
+	// (as when launched every frame), in which case the new one goes. Value tweens never conflict.
+	void ConflictCheck()
+	{
+		if (m_Type == TypeValue)
+		{
+			return;
+		}
+
+		foreach (iTween other in s_Tweens.ToArray())
+		{
+			if (other == this || other == null || other.m_Owner != m_Owner || !other.m_Running || other.m_Type != m_Type || other.m_Method != m_Method)
+			{
+				continue;
+			}
+
+			if (SameArgs(other.m_Args, m_Args))
+			{
+				Dispose();
+				return;
+			}
+
+			other.Dispose();
+		}
+	}
+
+	static bool SameArgs(Hashtable a, Hashtable b)
+	{
+		if (a.Count != b.Count)
+		{
+			return false;
+		}
+
+		foreach (DictionaryEntry entry in b)
+		{
+			if (!a.Contains(entry.Key) || !Equals(a[entry.Key], entry.Value))
+			{
+				return false;
+			}
+		}
+
+		return true;
+	}
+
+	void CallBack(string kind)
+	{
+		if (!m_Args.Contains(kind))
+		{
+			return;
+		}
+
+		string method = m_Args[kind] as string;
+		if (method == null)
+		{
+			Debug.LogError("iTween Error: Callback method references must be passed as a String!");
+			Dispose();
+			return;
+		}
+
+		if (method.Length == 0)
+		{
+			return;
+		}
+
+		GameObject target = m_Args.Contains(kind + "target") ? (GameObject)m_Args[kind + "target"] : m_Owner;
+		if (target == null)
+		{
+			return;
+		}
+
+		target.SendMessage(method, m_Args[kind + "params"], SendMessageOptions.DontRequireReceiver);
+	}
+
+	#endregion
+
+	#region Targets
+
+	void GenerateTargets()
+	{
+		Transform t = transform;
+		switch (m_Type)
+		{
+			case TypeValue:
+				m_From = m_Args["from"];
+				m_To = m_Args["to"];
+				break;
+
+			case TypeMove:
+				m_Start = m_End = m_IsLocal ? t.localPosition : t.position;
+				if (m_Args.Contains("position"))
+				{
+					object position = m_Args["position"];
+					if (position is Transform)
+					{
+						m_End = ((Transform)position).position;
+					}
+					else if (position is Vector3)
+					{
+						m_End = (Vector3)position;
+					}
+				}
+				else
+				{
+					m_End = ReadXYZ(m_End);
+				}
+
+				UseSpeed(Vector3.Distance(m_Start, m_End));
+				break;
+
+			case TypeRotate:
+				m_Start = m_End = m_IsLocal ? t.localEulerAngles : t.eulerAngles;
+				if (m_Args.Contains("rotation"))
+				{
+					object rotation = m_Args["rotation"];
+					if (rotation is Transform)
+					{
+						m_End = ((Transform)rotation).eulerAngles;
+					}
+					else if (rotation is Vector3)
+					{
+						m_End = (Vector3)rotation;
+					}
+				}
+				else
+				{
+					m_End = ReadXYZ(m_End);
+				}
+
+				// The shortest way round on each axis.
+				m_End = new Vector3(m_Start.x + ShortestAngle(m_Start.x, m_End.x), m_Start.y + ShortestAngle(m_Start.y, m_End.y), m_Start.z + ShortestAngle(m_Start.z, m_End.z));
+				UseSpeed(Vector3.Distance(m_Start, m_End));
+				break;
+
+			case TypeShake:
+			case TypePunch:
+				m_Start = m_IsLocal ? t.localPosition : t.position;
+				m_End = m_Args.Contains("amount") ? (Vector3)m_Args["amount"] : ReadXYZ(Vector3.zero);
+				m_Applied = Vector3.zero;
+				break;
+		}
+	}
+
+	Vector3 ReadXYZ(Vector3 v)
+	{
+		if (m_Args.Contains("x"))
+		{
+			v.x = Convert.ToSingle(m_Args["x"]);
+		}
+
+		if (m_Args.Contains("y"))
+		{
+			v.y = Convert.ToSingle(m_Args["y"]);
+		}
+
+		if (m_Args.Contains("z"))
+		{
+			v.z = Convert.ToSingle(m_Args["z"]);
+		}
+
+		return v;
+	}
+
+	void UseSpeed(float distance)
+	{
+		if (m_Args.Contains("speed"))
+		{
+			m_Time = Math.Abs(distance) / Convert.ToSingle(m_Args["speed"]);
+		}
+	}
+
+	static float ShortestAngle(float from, float to)
+	{
+		float delta = (to - from) % 360f;
+		if (delta > 180f)
+		{
+			delta -= 360f;
+		}
+		else if (delta < -180f)
+		{
+			delta += 360f;
+		}
+
+		return delta;
+	}
+
+	#endregion
+
+	#region Applying
+
+	void Apply()
+	{
+		Transform t = transform;
+		float p = m_Percentage;
+		switch (m_Type)
+		{
+			case TypeValue:
+				m_Args["onupdateparams"] = EaseValue(p);
+				break;
+
+			case TypeMove:
+				if (m_IsLocal)
+				{
+					t.localPosition = Ease(m_Start, m_End, p);
+				}
+				else
+				{
+					t.position = Ease(m_Start, m_End, p);
+				}
+
+				break;
+
+			case TypeRotate:
+				if (m_IsLocal)
+				{
+					t.localRotation = Quaternion.Euler(Ease(m_Start, m_End, p));
+				}
+				else
+				{
+					t.rotation = Quaternion.Euler(Ease(m_Start, m_End, p));
+				}
+
+				break;
+
+			case TypeShake:
+			{
+				float left = 1f - p;
+				Vector3 offset = new Vector3(
+					UnityEngine.Random.Range(-m_End.x * left, m_End.x * left),
+					UnityEngine.Random.Range(-m_End.y * left, m_End.y * left),
+					UnityEngine.Random.Range(-m_End.z * left, m_End.z * left));
+				if (m_IsLocal)
+				{
+					t.localPosition = m_Start + offset;
+				}
+				else
+				{
+					t.position = m_Start + offset;
+				}
+
+				break;
+			}
+
+			case TypePunch:
+			{
+				Vector3 offset = new Vector3(Punch(m_End.x, p), Punch(m_End.y, p), Punch(m_End.z, p));
+				// Moved in the object's own axes by the change since last time, so other motion is kept.
+				t.position += t.rotation * (offset - m_Applied);
+				m_Applied = offset;
+				break;
+			}
+		}
+	}
+
+	object EaseValue(float p)
+	{
+		switch (m_Method)
+		{
+			case "float":
+				return Ease((float)m_From, (float)m_To, p);
+			case "vector2":
+			{
+				Vector2 a = (Vector2)m_From;
+				Vector2 b = (Vector2)m_To;
+				return new Vector2(Ease(a.x, b.x, p), Ease(a.y, b.y, p));
+			}
+			case "vector3":
+				return Ease((Vector3)m_From, (Vector3)m_To, p);
+			case "color":
+			{
+				Color a = (Color)m_From;
+				Color b = (Color)m_To;
+				return new Color(Ease(a.r, b.r, p), Ease(a.g, b.g, p), Ease(a.b, b.b, p), Ease(a.a, b.a, p));
+			}
+			default:
+			{
+				Rect a = (Rect)m_From;
+				Rect b = (Rect)m_To;
+				return new Rect(Ease(a.x, b.x, p), Ease(a.y, b.y, p), Ease(a.width, b.width, p), Ease(a.height, b.height, p));
+			}
+		}
+	}
+
+	Vector3 Ease(Vector3 start, Vector3 end, float p)
+	{
+		return new Vector3(Ease(start.x, end.x, p), Ease(start.y, end.y, p), Ease(start.z, end.z, p));
+	}
+
+	// Robert Penner's easing equations, with the ends exact.
+	float Ease(float start, float end, float p)
+	{
+		if (p <= 0f)
+		{
+			return start;
+		}
+
+		if (p >= 1f)
+		{
+			return end;
+		}
+
+		double change = end - start;
+		double f;
+		switch (m_EaseType)
+		{
+			case EaseType.easeInSine:
+				f = 1.0 - Math.Cos(p * Math.PI / 2.0);
+				break;
+			case EaseType.easeOutSine:
+				f = Math.Sin(p * Math.PI / 2.0);
+				break;
+			case EaseType.easeInOutSine:
+				f = -(Math.Cos(Math.PI * p) - 1.0) / 2.0;
+				break;
+			case EaseType.easeOutExpo:
+				f = 1.0 - Math.Pow(2.0, -10.0 * p);
+				break;
+			default:
+				f = p;
+				break;
+		}
+
+		return (float)(start + change * f);
+	}
+
+	// iTween's punch curve: a sine wobble of period 0.3 decaying as 2^(-10 t), zero at both ends.
+	static float Punch(float amplitude, float p)
+	{
+		if (p <= 0f || p >= 1f || amplitude == 0f)
+		{
+			return 0f;
+		}
+
+		const double period = 0.3;
+		double wobble = Math.Pow(2.0, -10.0 * p) * Math.Sin(p * 2.0 * Math.PI / period);
+		return (float)(amplitude * wobble);
+	}
+
+	#endregion
+
+	#region Paths
+
+	/// <summary>The point at "percent" (0..1) along the smooth (Catmull-Rom) curve through the path's points.</summary>
+	public static Vector3 PointOnPath(Vector3[] path, float percent)
+	{
+		return Interpolate(ControlPoints(path), percent);
+	}
+
+	/// <summary>Puts the object at "percent" (0..1) along the path, in world space.</summary>
+	public static void PutOnPath(GameObject target, Vector3[] path, float percent)
+	{
+		target.transform.position = Interpolate(ControlPoints(path), percent);
+	}
+
+	// The path with one extra control point at each end (the first and last segments mirrored), or, for a closed
+	// path, the neighbours across the join.
+	static Vector3[] ControlPoints(Vector3[] path)
+	{
+		if (path.Length == 1)
+		{
+			return new[] { path[0], path[0], path[0], path[0] };
+		}
+
+		int n = path.Length;
+		Vector3[] points = new Vector3[n + 2];
+		Array.Copy(path, 0, points, 1, n);
+		if (path[0] == path[n - 1])
+		{
+			points[0] = path[n - 2];
+			points[n + 1] = path[1];
+		}
+		else
+		{
+			points[0] = path[0] + (path[0] - path[1]);
+			points[n + 1] = path[n - 1] + (path[n - 1] - path[n - 2]);
+		}
+
+		return points;
+	}
+
+	static Vector3 Interpolate(Vector3[] points, float t)
+	{
+		int sections = points.Length - 3;
+		int section = Math.Max(0, Math.Min((int)Math.Floor(t * sections), sections - 1));
+		float u = t * sections - section;
+		Vector3 a = points[section];
+		Vector3 b = points[section + 1];
+		Vector3 c = points[section + 2];
+		Vector3 d = points[section + 3];
+		return 0.5f * ((-a + 3f * b - 3f * c + d) * (u * u * u) + (2f * a - 5f * b + 4f * c - d) * (u * u) + (-a + c) * u + 2f * b);
+	}
+
+	#endregion
+}
