@@ -6,13 +6,8 @@ using Xunit;
 
 namespace FindingMonsters.Tests
 {
-	public class MessagingTests
+	public class MessagingTests : EngineTest
 	{
-		public MessagingTests()
-		{
-			StandIn.Reset();
-		}
-
 		[Fact]
 		public void DispatchCallsHandlersInOrderAndKeepsChannelsApart()
 		{

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FindingMonsters.Tests
 {
-	public class StateMachineTests
+	public class StateMachineTests : EngineTest
 	{
 		private class LoggingState : State
 		{
@@ -36,7 +36,6 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void ExitRunsBeforeEnterAndAnEnterMaySwitchAgain()
 		{
-			StandIn.Reset();
 			GameEntity entity = new GameObject( "entity" ).AddComponent<GameEntity>();
 			Assert.NotNull( entity.GetCurrentState() );
 
@@ -47,7 +46,7 @@ namespace FindingMonsters.Tests
 
 			entity.SetState( a );
 			entity.SetState( b );
-			StandIn.Frame( 0.1f );
+			Frames( 1 );
 
 			Assert.Equal( new[] { "enter a", "exit a", "enter b", "exit b", "enter c", "update c" }, log );
 			Assert.Same( c, entity.GetCurrentState() );
