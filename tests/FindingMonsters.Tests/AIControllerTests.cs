@@ -17,6 +17,7 @@ namespace FindingMonsters.Tests
 		public MonsterController m_Monster;
 		public MonsterAnimationController m_Animation;
 		public CameraGameManager m_CameraGame;
+		public readonly PhotoListController m_Photos = new PhotoListController();
 		public readonly List<string> m_Errors = new List<string>();
 
 		public YetiLevel()
@@ -30,6 +31,7 @@ namespace FindingMonsters.Tests
 				configs.m_ShutterPrefab = Resources.Load<GameObject>( "Camera/Shutter" );
 				MapManager map = new GameObject( "MapManager" ).AddComponent<MapManager>();
 				StandIn.SetField( map, "m_AreaDescriptors", new List<AreaDescriptor>() );
+				StandIn.SetField( new GameObject( "MaskManager" ).AddComponent<MaskManager>(), "m_MaskUnlockableDescriptors", new List<MaskUnlockableDescriptor>() );
 				m_CameraGame = new GameObject( "CameraGameManager" ).AddComponent<CameraGameManager>();
 
 				Transform rig = new GameObject( "CameraRig" ).transform;
@@ -39,6 +41,8 @@ namespace FindingMonsters.Tests
 				camera.transform.SetParent( pivot, false );
 				camera.AddComponent<Camera>();
 				camera.AddComponent<CameraController>();
+				camera.AddComponent<PhotoScoreController>();
+				new GameObject( "ScoreManager" ).AddComponent<ScoreManager>();
 
 				GameObject yeti = new GameObject( "Yeti" );
 				yeti.AddComponent<Animation>();
@@ -51,6 +55,8 @@ namespace FindingMonsters.Tests
 				m_Monster.mMonsterNavmeshAgent = agent;
 				m_Monster.m_HeightController = height;
 				m_Animation = yeti.AddComponent<MonsterAnimationController>();
+				AddBodyPart( yeti, CameraMode.ElementScoreType.HEAD );
+				AddBodyPart( yeti, CameraMode.ElementScoreType.BODY );
 				m_AI = yeti.AddComponent<AIController>();
 				m_AI.m_MainAI = true;
 				m_AI.m_MonsterAi = Resources.Load<AIDescriptor>( "AI/Yeti/YetiAI" );
@@ -59,6 +65,8 @@ namespace FindingMonsters.Tests
 				new GameObject( "MonsterManager" ).AddComponent<MonsterManager>();
 			} );
 			MapManager.Instance.m_CurrentLevelPlayed = new LevelInfo();
+			m_CameraGame.m_LevelDescriptor = new LevelDescriptor();
+			StandIn.SetField( m_CameraGame, "m_PhotoListController", m_Photos );
 			Look( false );
 			StandIn.Frame( 0.1f );
 		}
@@ -68,6 +76,26 @@ namespace FindingMonsters.Tests
 		{
 			m_CameraGame.m_CurrentState = AIController.AIGameState.GAME;
 			MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, SimpleEvent.LATE_ENTER_STATE );
+		}
+
+		static void AddBodyPart( GameObject monster, CameraMode.ElementScoreType type )
+		{
+			GameObject part = new GameObject( type.ToString() );
+			part.layer = LayerMask.NameToLayer( Layers.ScoreCollider );
+			part.transform.SetParent( monster.transform, false );
+			part.AddComponent<BoxCollider>().size = Vector3.one;
+			ElementScoreInfo info = part.AddComponent<ElementScoreInfo>();
+			info.elementType = type;
+			StandIn.SetField( info, "mScoreValue", 10 );
+		}
+
+		// A shot as CameraGameManager.DoTakePicture takes it: the photo is scored and joins the level's photos
+		public Photo TakePhoto()
+		{
+			PhotoScoreController.Instance.TakePhoto();
+			Photo photo = PhotoScoreController.Instance.GetPhoto();
+			m_Photos.Add( photo );
+			return photo;
 		}
 
 		public void Look( bool atMonster )
