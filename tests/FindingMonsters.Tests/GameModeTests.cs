@@ -56,6 +56,8 @@ namespace FindingMonsters.Tests
 			mask.m_MatchState = Resources.Load<AIStateDescriptor>( "AI/Yeti/States/Yeti_Wave" );
 			GameModeManager modes = Modes( mask );
 
+			// CameraModeScreen checks the rule (CheckFilmEnded) before the modes hear of the first photo (PhotoTaken)
+			Assert.False( modes.CheckRuleAccomplished() );
 			Shoot( modes );
 			Assert.False( modes.CheckRuleAccomplished() );
 
