@@ -71,11 +71,9 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void ConditionalAnimationModeScoresOnlyThePhotosOfTheRulesAnimations()
 		{
-			RuleNormalDescriptor normal = Rule<RuleNormalDescriptor>( GameModeRule.GameType.NORMAL );
-			normal.m_TotalPicures = 2;
 			RuleConditionalAnimationDescriptor animation = Rule<RuleConditionalAnimationDescriptor>( GameModeRule.GameType.CONDITIONAL_ANIMATION );
 			animation.m_ValidAnimations = new List<AnimationClip> { Resources.Load<AnimationClip>( "AI/Yeti/Animations/yeti_wave" ) };
-			GameModeManager modes = Modes( normal, animation );
+			GameModeManager modes = Modes( animation );
 
 			m_Level.Look( true );
 			Frames( 2 );
