@@ -10,7 +10,8 @@ using Xunit;
 namespace FindingMonsters.Tests
 {
 	// The objects of a camera level that a monster's AI leans on, as the level scene holds them: the camera rig,
-	// the camera game and map managers, and the Yeti with its AI data; the monster stands 10 units before or behind the camera.
+	// the camera game, map, mask and score managers, and the Yeti with its AI data and scored body parts;
+	// the monster stands 10 units before or behind the camera.
 	public class YetiLevel : IDisposable
 	{
 		public AIController m_AI;
