@@ -86,8 +86,3 @@ namespace OverGame
 		}
 	}
 }
-
-// Imported by AudioManager; it holds none of its classes
-namespace MainMenu
-{
-}

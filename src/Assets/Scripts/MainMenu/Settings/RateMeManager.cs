@@ -164,3 +164,8 @@ public class RateMeManager : MonoBehaviour {
         Messaging.MessagingManager.Instance.DispatchEvent(DefaultChannels.UI_EVENTS, UIEvent.SHOW_SHARE_ME);
     }
 }
+
+// The main menu's namespace, imported by AudioManager; this manager of the main menu's settings stays global for its callers
+namespace MainMenu
+{
+}
