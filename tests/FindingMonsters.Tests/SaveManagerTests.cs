@@ -27,9 +27,9 @@ namespace FindingMonsters.Tests
 		{
 			SaveManager save = BuildSave();
 			save.SelectSlot( 0 );
-			save.SaveString( SaveTokensSlotSelection.CHARACTER_SELECTED, "Tess" );
+			save.SaveInt( SaveTokensSlotSelection.CHARACTER_SELECTED, 1 );
 			save.SelectSlot( 1 );
-			save.SaveString( SaveTokensSlotSelection.CHARACTER_SELECTED, "Liam" );
+			save.SaveInt( SaveTokensSlotSelection.CHARACTER_SELECTED, 0 );
 
 			StandIn.Reset();
 			save = BuildSave();
@@ -37,8 +37,8 @@ namespace FindingMonsters.Tests
 			Assert.True( save.IsSlotUsed( 1 ) );
 			Assert.False( save.IsSlotUsed( 2 ) );
 			save.SelectSlot( 0 );
-			Assert.Equal( "Tess", save.LoadString( SaveTokensSlotSelection.CHARACTER_SELECTED ) );
-			Assert.Equal( "Liam", save.LoadString( SaveTokensSlotSelection.CHARACTER_SELECTED, "", SaveManager.SaveType.SLOT, 1 ) );
+			Assert.Equal( 1, save.LoadInt( SaveTokensSlotSelection.CHARACTER_SELECTED, -1 ) );
+			Assert.Equal( 0, save.LoadInt( SaveTokensSlotSelection.CHARACTER_SELECTED, -1, SaveManager.SaveType.SLOT, 1 ) );
 
 			int resets = 0;
 			save.ResetData += () => resets++;
@@ -46,10 +46,10 @@ namespace FindingMonsters.Tests
 
 			Assert.Equal( 1, resets );
 			Assert.False( save.IsSlotUsed( 1 ) );
-			Assert.Equal( "", save.LoadString( SaveTokensSlotSelection.CHARACTER_SELECTED, "", SaveManager.SaveType.SLOT, 1 ) );
+			Assert.Equal( -1, save.LoadInt( SaveTokensSlotSelection.CHARACTER_SELECTED, -1, SaveManager.SaveType.SLOT, 1 ) );
 			Assert.Equal( "", save.LoadString( SaveTokensSlotSelection.LAST_PLAY_DAY, "", SaveManager.SaveType.SLOT, 1 ) );
 			Assert.True( save.IsSlotUsed( 0 ) );
-			Assert.Equal( "Tess", save.LoadString( SaveTokensSlotSelection.CHARACTER_SELECTED, "", SaveManager.SaveType.SLOT, 0 ) );
+			Assert.Equal( 1, save.LoadInt( SaveTokensSlotSelection.CHARACTER_SELECTED, -1, SaveManager.SaveType.SLOT, 0 ) );
 			Assert.NotEqual( "", save.LoadString( SaveTokensSlotSelection.LAST_PLAY_DAY, "", SaveManager.SaveType.SLOT, 0 ) );
 		}
 
