@@ -43,7 +43,7 @@ namespace FindingMonsters.Tests
 			return go;
 		}
 
-		// The events a playing instance of the event path is in
+		// Whether an instance of the event (by path) is playing
 		public static bool Playing( string path )
 		{
 			return FMOD.Studio.EventInstance.Live.Any( e =>
@@ -137,9 +137,9 @@ namespace FindingMonsters.Tests
 
 			Assert.NotNull( shown );
 			Assert.False( shown.m_Overlay );
-			Assert.NotNull( AudioManager.Instance );
-			Assert.NotNull( SaveManager.Instance );
-			Assert.NotNull( EncyclopediaNotificationManager.Instance );
+			Assert.True( AudioManager.Instance != null );
+			Assert.True( SaveManager.Instance != null );
+			Assert.True( EncyclopediaNotificationManager.Instance != null );
 			Assert.NotNull( GameObject.Find( "FMOD_StudioSystem" ) );
 			Assert.Empty( m_Log.m_Errors );
 		}
