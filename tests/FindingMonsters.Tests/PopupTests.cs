@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using FindingMonstersSaveManager;
+using Loading;
+using Messaging;
+using Messaging.EventSystem;
+using Messaging.QueuedMessage;
+using UISystem;
+using UISystem.Screens;
+using UnityEngine;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	public class PopupTests : EngineTest, IDisposable
+	{
+		readonly List<string> m_Logs = new List<string>();
+		readonly List<string> m_Errors = new List<string>();
+
+		public PopupTests()
+		{
+			Application.logMessageReceived += OnLog;
+
+			StandIn.RegisterPrefab( "UI/RateMePopup", typeof( RateGamePopup ) );
+			StandIn.RegisterPrefab( "UI/ShareMePopup", typeof( ShareGamePopup ) );
+			StandIn.RegisterPrefab( "UI/LogoScreen", typeof( LogoScreen ) );
+			StandIn.RegisterPrefab( "UI/LoadingScreen", () =>
+			{
+				GameObject go = new GameObject( "LoadingScreen" );
+				go.AddComponent<LoadingScreenView>().m_LoadingParameters = new LoadingParameters();
+				return go;
+			} );
+
+			StandIn.Build( () =>
+			{
+				new GameObject( "SaveManager" ).AddComponent<SaveManager>();
+				new GameObject( "BuildInfoController" ).AddComponent<BuildInfoController>();
+				GameObject rateMe = new GameObject( "RateMeManager" );
+				StandIn.SetField( rateMe.AddComponent<RateMeManager>(), "m_ProjectPackage", "br.org.lanrevio.findingmonster" );
+
+				UIManager ui = new GameObject( "UIManager" ).AddComponent<UIManager>();
+				ui.rateMePrefab = "Assets/Resources/UI/RateMePopup.prefab";
+				ui.shareMePrefab = "Assets/Resources/UI/ShareMePopup.prefab";
+				ui.logoScreenPrefab = "Assets/Resources/UI/LogoScreen.prefab";
+				ui.loadingScreenPrefab = "Assets/Resources/UI/LoadingScreen.prefab";
+			} );
+		}
+
+		public void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+		}
+
+		void OnLog( string message, string stackTrace, LogType type )
+		{
+			( type == LogType.Exception || type == LogType.Error ? m_Errors : m_Logs ).Add( message );
+		}
+
+		static void Show( int uiEvent )
+		{
+			MessagingManager.Instance.DispatchEvent( DefaultChannels.UI_EVENTS, uiEvent );
+		}
+
+		static T Popup<T>() where T : Component
+		{
+			return UIManager.Instance.GetComponentInChildren<T>( true );
+		}
+
+		[Fact]
+		public void RatePopupShowsAndRateNowOpensTheStoreThenClosesAfterItsOutro()
+		{
+			Show( UIEvent.SHOW_RATE_ME );
+			Frames( 6 );
+			RateGamePopup popup = Popup<RateGamePopup>();
+			Assert.True( popup.gameObject.activeSelf );
+
+			// The rate-now button, then the outro's end event
+			popup.RateGame();
+			Assert.True( popup.GetComponentInChildren<Animator>().GetBool( "PlayOutro" ) );
+			Assert.Equal( 1, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.RATED, 0, SaveManager.SaveType.GLOBAL ) );
+			Assert.Contains( "Application.OpenURL: market://details?id=br.org.lanrevio.findingmonster", m_Logs );
+
+			popup.DisablePopup();
+			Assert.False( popup.gameObject.activeSelf );
+			Frames( 2 );
+			Assert.True( popup == null );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void SharePopupShowsAndTheBackKeyAsksLaterThenClosesAfterItsOutro()
+		{
+			SaveManager.Instance.SaveInt( SaveRateMeStatusTokens.ITERATION, 2, SaveManager.SaveType.GLOBAL );
+			Show( UIEvent.SHOW_SHARE_ME );
+			Frames( 6 );
+			ShareGamePopup popup = Popup<ShareGamePopup>();
+			Assert.True( popup.gameObject.activeSelf );
+			Assert.Null( Popup<RateGamePopup>() );
+
+			StandInInput.PressKey( KeyCode.Escape );
+			Frames( 1 );
+			Assert.True( popup.GetComponentInChildren<Animator>().GetBool( "PlayOutro" ) );
+			Assert.Equal( 0, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.ITERATION, 2, SaveManager.SaveType.GLOBAL ) );
+			Assert.Equal( 0, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.SHARED, 0, SaveManager.SaveType.GLOBAL ) );
+
+			popup.DisablePopup();
+			Assert.False( popup.gameObject.activeSelf );
+			Frames( 2 );
+			Assert.True( popup == null );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void PopupWaitsUntilTheLoadingScreenIsGone()
+		{
+			MessagingManager.Instance.QueueMessage( DefaultChannels.LOADING, new LoadingParametersMessage( new LoadingParameters(), true ) );
+			Show( UIEvent.SHOW_LOADING_SCREEN );
+			Show( UIEvent.SHOW_RATE_ME );
+			Frames( 20 );
+			Assert.False( Popup<RateGamePopup>().gameObject.activeSelf );
+
+			Show( UIEvent.SHOW_LOGO_SCREEN );
+			Frames( 6 );
+			Assert.True( Popup<RateGamePopup>().gameObject.activeSelf );
+			Assert.Empty( m_Errors );
+		}
+	}
+}
