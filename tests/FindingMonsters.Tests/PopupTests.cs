@@ -35,6 +35,7 @@ namespace FindingMonsters.Tests
 			{
 				new GameObject( "SaveManager" ).AddComponent<SaveManager>();
 				new GameObject( "BuildInfoController" ).AddComponent<BuildInfoController>();
+				new GameObject( "InputManagerUtil" ).AddComponent<InputManagerUtil>();
 				GameObject rateMe = new GameObject( "RateMeManager" );
 				StandIn.SetField( rateMe.AddComponent<RateMeManager>(), "m_ProjectPackage", "br.org.lanrevio.findingmonster" );
 
@@ -90,6 +91,8 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void SharePopupShowsAndTheBackKeyAsksLaterThenClosesAfterItsOutro()
 		{
+			int backPresses = 0;
+			MessagingManager.Instance.RegisterEvent( DefaultChannels.UI_EVENTS, UICameraEvent.ON_BACK_BUTTON_PRESSED, e => backPresses++ );
 			SaveManager.Instance.SaveInt( SaveRateMeStatusTokens.ITERATION, 2, SaveManager.SaveType.GLOBAL );
 			Show( UIEvent.SHOW_SHARE_ME );
 			Frames( 6 );
@@ -102,11 +105,16 @@ namespace FindingMonsters.Tests
 			Assert.True( popup.GetComponentInChildren<Animator>().GetBool( "PlayOutro" ) );
 			Assert.Equal( 0, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.ITERATION, 2, SaveManager.SaveType.GLOBAL ) );
 			Assert.Equal( 0, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.SHARED, 0, SaveManager.SaveType.GLOBAL ) );
+			// The back key is the popup's: the screen behind it doesn't go back too
+			Assert.Equal( 0, backPresses );
 
 			popup.DisablePopup();
 			Assert.False( popup.gameObject.activeSelf );
 			Frames( 2 );
 			Assert.True( popup == null );
+			StandInInput.PressKey( KeyCode.Escape );
+			Frames( 1 );
+			Assert.Equal( 1, backPresses );
 			Assert.Empty( m_Errors );
 		}
 

@@ -168,7 +168,7 @@ namespace UISystem
 
         public bool IsRateMeScreen()
         {
-            return rateMeUI != null && shareMeUI != null;
+            return rateMeUI != null || shareMeUI != null;
         }
 
 		
