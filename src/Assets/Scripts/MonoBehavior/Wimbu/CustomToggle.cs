@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-// An on/off switch (the sound, music and policy settings). A tap flips it and tells its owner through onValueChanged,
-// and the owner then shows the value with SetIsOn. Init and SetIsOn only move the switch: they never call the owner back.
+// An on/off switch (the sound, music and policy settings). A tap slides it over and tells its owner through onValueChanged.
+// Init and SetIsOn only move the switch: they never call the owner back.
 public class CustomToggle : Selectable, IPointerClickHandler
 {
 	public Toggle.ToggleEvent onValueChanged = new Toggle.ToggleEvent();
@@ -47,7 +47,7 @@ public class CustomToggle : Selectable, IPointerClickHandler
 		if (!IsActive() || !IsInteractable())
 			return;
 
-		m_IsOn = !m_IsOn;
+		SetIsOn(!m_IsOn, true);
 		onValueChanged.Invoke(m_IsOn);
 	}
 }
