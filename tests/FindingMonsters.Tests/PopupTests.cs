@@ -75,7 +75,7 @@ namespace FindingMonsters.Tests
 			RateGamePopup popup = Popup<RateGamePopup>();
 			Assert.True( popup.gameObject.activeSelf );
 
-			// The rate-now button, then the outro's end event
+			// The rate-now button, then the outro clip's last-frame event
 			popup.RateGame();
 			Assert.True( popup.GetComponentInChildren<Animator>().GetBool( "PlayOutro" ) );
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.RATED, 0, SaveManager.SaveType.GLOBAL ) );
