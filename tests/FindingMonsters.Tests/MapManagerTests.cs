@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Achievements;
+using AnalyticsModule;
+using CameraGame;
+using Encyclopedia;
+using FindingMonstersSaveManager;
+using Messaging;
+using Messaging.EventSystem;
+using UnityEngine;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	public class MapManagerTests : EngineTest
+	{
+		[Fact]
+		public void LevelUnlocksOnceTheLevelItRequiresHasItsCogs()
+		{
+			ProgressWorld.Boot();
+			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			LevelInfo forest2 = ProgressWorld.Level( "Map/Forest2" );
+
+			ProgressWorld.EnterMap();
+			Assert.Equal( LevelInfo.LevelState.LOCKED, forest2.m_LevelState );
+
+			ProgressWorld.Play( forest1, 150 );
+			ProgressWorld.EnterMap();
+
+			Assert.Equal( LevelInfo.LevelState.NOT_ANIMATED, forest2.m_LevelState );
+			Assert.True( MapManager.Instance.CheckLevelRestriction( forest2 ) );
+
+			// The score was saved with the level: it is there after a restart
+			ProgressWorld.Restart();
+			forest1 = ProgressWorld.Level( "Map/Forest1" );
+			Assert.Equal( 150f, forest1.m_Score );
+			Assert.Equal( LevelInfo.LevelState.FINISHED, forest1.m_LevelState );
+			Assert.True( MapManager.Instance.CheckLevelRestriction( ProgressWorld.Level( "Map/Forest2" ) ) );
+		}
+
+		[Fact]
+		public void LastVisitedTokenIsSavedAndFoundAgain()
+		{
+			ProgressWorld.Boot();
+			MapManager.Instance.SaveLastVisitedToken( TokenController.TokenNumber.TOKEN_1, AreaDescriptor.AreaType.ICE );
+
+			ProgressWorld.Restart();
+
+			Assert.Equal( AreaDescriptor.AreaType.ICE, MapManager.Instance.GetCurrentAreaManager().m_AreaDescriptor.m_MapType );
+			Assert.Same( ProgressWorld.Level( "Map/Ice1" ), MapManager.Instance.GetLastVisitedLevel() );
+		}
+
+		[Fact]
+		public void AreaCogsCountOnlyTheAreasOwnLevels()
+		{
+			ProgressWorld.Boot();
+			LevelInfo ice1 = ProgressWorld.Level( "Map/Ice1" );
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Tutorial" ), 10 );
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 100 );
+			ProgressWorld.Play( ice1, 100 );
+
+			// The tutorial's cog and the other area's don't count for the forest's two
+			Assert.Equal( 1, MapManager.Instance.GetCogsCountByArea( AreaDescriptor.AreaType.FOREST ) );
+			Assert.False( MapManager.Instance.CheckLevelPathRestriction( ice1 ) );
+
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest2" ), 100 );
+			Assert.True( MapManager.Instance.CheckLevelPathRestriction( ice1 ) );
+		}
+
+		[Fact]
+		public void NewGameLocksTheLevelsAndOpensTheTutorial()
+		{
+			ProgressWorld.Boot();
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 300 );
+			MapManager.Instance.SaveLastVisitedToken( TokenController.TokenNumber.TOKEN_1, AreaDescriptor.AreaType.ICE );
+
+			// The slot deleted, then a new game on it (SlotSelectionScreenView, CharSelectScreen)
+			SaveManager.Instance.PerformReset( 0 );
+			SaveManager.Instance.SelectSlot( 0 );
+			MapManager.Instance.ResetMapManager();
+			ProgressWorld.Restart();
+
+			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			Assert.Equal( LevelInfo.LevelState.LOCKED, forest1.m_LevelState );
+			Assert.Equal( 0f, forest1.m_Score );
+			Assert.Equal( LevelInfo.LevelState.NOT_ANIMATED, MapManager.Instance.GetTutorialLevel().m_LevelState );
+			Assert.Equal( AreaDescriptor.AreaType.FOREST, MapManager.Instance.GetCurrentAreaManager().m_AreaDescriptor.m_MapType );
+		}
+
+		[Fact]
+		public void PeekReadsAnotherSlotWithoutChangingTheLoadedOne()
+		{
+			ProgressWorld.Boot( 1 );
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 200 );
+			SaveManager.Instance.SelectSlot( 0 );
+
+			List<LevelInfo> slot1 = MapManager.Instance.PeekLevelInfosOfType( 1, AreaDescriptor.AreaType.FOREST );
+
+			Assert.Equal( 200f, slot1[1].m_Score );
+			Assert.Equal( 2, MapManager.Instance.GetTotalCogsDone( slot1 ) );
+			Assert.Equal( 0f, ProgressWorld.Level( "Map/Forest1" ).m_Score );
+		}
+	}
+
+	// The boot scene's managers that the map, the achievements, the lore and the masks rest on, fed the tests' descriptors (Data/)
+	internal static class ProgressWorld
+	{
+		static readonly string s_DataPath = Path.Combine( AppContext.BaseDirectory, "Data" );
+
+		public static T Load<T>( string path ) where T : UnityEngine.Object
+		{
+			string resources = StandIn.ResourcesPath;
+			StandIn.ResourcesPath = s_DataPath;
+			try
+			{
+				return Resources.Load<T>( path );
+			}
+			finally
+			{
+				StandIn.ResourcesPath = resources;
+			}
+		}
+
+		// Builds the managers and loads the slot, as the slot screen does
+		public static void Boot( int slot = 0 )
+		{
+			StandIn.Build( () =>
+			{
+				new GameObject( "SaveManager" ).AddComponent<SaveManager>();
+				new GameObject( "Localization" ).AddComponent<FMLocalizationManager>();
+				new GameObject( "Analytics" ).AddComponent<Analytics>();
+				new GameObject( "EncyclopediaNotifications" ).AddComponent<EncyclopediaNotificationManager>();
+				StandIn.SetField( new GameObject( "Achievements" ).AddComponent<AchievementsManager>(), "m_AchievementSet", Load<AchievementSet>( "Achievements/Set" ) );
+				StandIn.SetField( new GameObject( "Map" ).AddComponent<MapManager>(), "m_AreaDescriptors", new List<AreaDescriptor> { Load<AreaDescriptor>( "Map/Forest" ), Load<AreaDescriptor>( "Map/Ice" ) } );
+				StandIn.SetField( new GameObject( "Lore" ).AddComponent<LoreManager>(), "m_LoreDescriptor", Load<LoreDescriptor>( "Lore/Lore" ) );
+				StandIn.SetField( new GameObject( "Masks" ).AddComponent<MaskManager>(), "m_MaskUnlockableDescriptors", new List<MaskUnlockableDescriptor> { Load<MaskUnlockableDescriptor>( "Masks/BareFace" ), Load<MaskUnlockableDescriptor>( "Masks/Frog" ) } );
+			} );
+			SaveManager.Instance.SelectSlot( slot );
+		}
+
+		// The game closed and opened again on the same save
+		public static void Restart( int slot = 0 )
+		{
+			StandIn.Reset();
+			Boot( slot );
+		}
+
+		public static LevelInfo Level( string path )
+		{
+			return MapManager.Instance.FindLevelByDescriptor( Load<LevelDescriptor>( path ) );
+		}
+
+		// The map scene is up (ExplorerGameState's OnFinishLoad)
+		public static void EnterMap()
+		{
+			MessagingManager.Instance.DispatchEvent( DefaultChannels.EXPLORER, SimpleEvent.ENTER_STATE, new SimpleEvent() );
+		}
+
+		// The level's token is chosen (TokenController) and its camera game ends with the score
+		public static void Play( LevelInfo level, int score )
+		{
+			MessagingManager.Instance.DispatchEvent( DefaultChannels.EXPLORER, TokenController.LOAD_LEVEL_MESSAGE, new LoadLevelEvent( level ) );
+			MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, new CameraResultEvent( new GameResult { m_ValidPhotoScore = score } ) );
+		}
+
+		// Every message the UI is sent on a channel, from now on
+		public static List<SimpleEvent> Record( int channel, int message )
+		{
+			List<SimpleEvent> events = new List<SimpleEvent>();
+			MessagingManager.Instance.RegisterEvent( channel, message, e => events.Add( e ) );
+			return events;
+		}
+	}
+}
