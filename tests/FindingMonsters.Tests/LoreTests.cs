@@ -30,6 +30,7 @@ namespace FindingMonsters.Tests
 
 			Assert.Equal( new[] { "Monsters1", "Monsters2" }, lore );
 			Assert.Single( shown );
+			Assert.Empty( ProgressWorld.Errors );
 		}
 
 		[Fact]

@@ -40,6 +40,42 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
+		public void TheMapSceneUpPlaysTheUnlockOfTheNewLevelsAndSavesIt()
+		{
+			ProgressWorld.Boot();
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 150 );
+			List<SimpleEvent> shown = ProgressWorld.Record( DefaultChannels.UI_EVENTS, UIEvent.SHOW_EXPLORING_GAME );
+			List<SimpleEvent> idle = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.OVERWORLD_ENTERED_IDLE );
+
+			// The map scene: its area and a token per level
+			StandIn.RegisterPrefab( "Token", typeof( TokenController ) );
+			StandIn.Build( () =>
+			{
+				new GameObject( "Area" ).AddComponent<AreaController>();
+				foreach( TokenController.TokenNumber number in new[] { TokenController.TokenNumber.TUTORIAL, TokenController.TokenNumber.TOKEN_1, TokenController.TokenNumber.TOKEN_2 } )
+				{
+					TokenController token = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "Token" ) ).GetComponent<TokenController>();
+					token.m_TokenNumber = number;
+					// Its popups face the overworld camera, not in this scene
+					token.m_InfoPopupController.gameObject.SetActive( false );
+					token.m_LevelInfoPopupController.gameObject.SetActive( false );
+				}
+			} );
+			ProgressWorld.EnterMap();
+			Frames( 2 );
+
+			LevelInfo forest2 = ProgressWorld.Level( "Map/Forest2" );
+			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, forest2.m_LevelState );
+			Assert.Same( MapManager.Instance.GetTutorialLevel(), MapManager.Instance.GetCurrentActiveTokenInfo() );
+			Assert.Single( shown );
+			Assert.Single( idle );
+			Assert.Empty( ProgressWorld.Errors );
+
+			ProgressWorld.Restart();
+			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, ProgressWorld.Level( "Map/Forest2" ).m_LevelState );
+		}
+
+		[Fact]
 		public void LastVisitedTokenIsSavedAndFoundAgain()
 		{
 			ProgressWorld.Boot();
@@ -122,8 +158,28 @@ namespace FindingMonsters.Tests
 			}
 		}
 
+		// What the game logged as an error or exception since the last Boot (exceptions in Unity messages are logged, not thrown)
+		public static readonly List<string> Errors = new List<string>();
+
+		static ProgressWorld()
+		{
+			Application.logMessageReceived += ( message, stack, type ) =>
+			{
+				if( type == LogType.Error || type == LogType.Exception )
+				{
+					Errors.Add( message );
+				}
+			};
+		}
+
 		// Builds the managers and loads the slot, as the slot screen does
 		public static void Boot( int slot = 0 )
+		{
+			Errors.Clear();
+			BootManagers( slot );
+		}
+
+		static void BootManagers( int slot )
 		{
 			StandIn.Build( () =>
 			{
@@ -143,7 +199,7 @@ namespace FindingMonsters.Tests
 		public static void Restart( int slot = 0 )
 		{
 			StandIn.Reset();
-			Boot( slot );
+			BootManagers( slot );
 		}
 
 		public static LevelInfo Level( string path )

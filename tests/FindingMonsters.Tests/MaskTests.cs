@@ -24,6 +24,7 @@ namespace FindingMonsters.Tests
 
 			Assert.Empty( masks );
 			Assert.False( frog.transform.Find( "m_NotificationAlert" ).gameObject.activeSelf );
+			Assert.Empty( ProgressWorld.Errors );
 
 			// Seen for good: not notified again after a restart
 			ProgressWorld.Restart();
