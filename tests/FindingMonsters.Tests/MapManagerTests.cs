@@ -47,21 +47,7 @@ namespace FindingMonsters.Tests
 			List<SimpleEvent> shown = ProgressWorld.Record( DefaultChannels.UI_EVENTS, UIEvent.SHOW_EXPLORING_GAME );
 			List<SimpleEvent> idle = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.OVERWORLD_ENTERED_IDLE );
 
-			// The map scene: its area and a token per level
-			StandIn.RegisterPrefab( "Token", typeof( TokenController ) );
-			StandIn.Build( () =>
-			{
-				new GameObject( "Area" ).AddComponent<AreaController>();
-				foreach( TokenController.TokenNumber number in new[] { TokenController.TokenNumber.TUTORIAL, TokenController.TokenNumber.TOKEN_1, TokenController.TokenNumber.TOKEN_2 } )
-				{
-					TokenController token = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "Token" ) ).GetComponent<TokenController>();
-					token.m_TokenNumber = number;
-					// Its popups face the overworld camera, not in this scene
-					token.m_InfoPopupController.gameObject.SetActive( false );
-					token.m_LevelInfoPopupController.gameObject.SetActive( false );
-				}
-			} );
-			ProgressWorld.EnterMap();
+			LoadForestScene();
 			Frames( 2 );
 
 			LevelInfo forest2 = ProgressWorld.Level( "Map/Forest2" );
@@ -73,6 +59,33 @@ namespace FindingMonsters.Tests
 
 			ProgressWorld.Restart();
 			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, ProgressWorld.Level( "Map/Forest2" ).m_LevelState );
+		}
+
+		[Fact]
+		public void AfterALevelWithDialoguesTheMapChecksThemInsteadOfIdling()
+		{
+			ProgressWorld.Boot();
+			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest2" ), 50 );
+			List<SimpleEvent> check = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.CHECK_DIALOGUES );
+			List<SimpleEvent> idle = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.OVERWORLD_ENTERED_IDLE );
+
+			LoadForestScene();
+
+			Assert.Single( check );
+			Assert.Empty( idle );
+		}
+
+		[Fact]
+		public void ALevelKeepsItsBestScore()
+		{
+			ProgressWorld.Boot();
+			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			ProgressWorld.Play( forest1, 250 );
+			ProgressWorld.Play( forest1, 50 );
+			Assert.Equal( 2, forest1.CheckCogsOnLevel() );
+
+			ProgressWorld.Restart();
+			Assert.Equal( 2, ProgressWorld.Level( "Map/Forest1" ).CheckCogsOnLevel() );
 		}
 
 		[Fact]
@@ -136,6 +149,25 @@ namespace FindingMonsters.Tests
 			Assert.Equal( 200f, slot1[1].m_Score );
 			Assert.Equal( 2, MapManager.Instance.GetTotalCogsDone( slot1 ) );
 			Assert.Equal( 0f, ProgressWorld.Level( "Map/Forest1" ).m_Score );
+		}
+
+		// The forest's map scene is loaded (ExplorerGameState): its area and a token per level, then the map's ENTER_STATE
+		static void LoadForestScene()
+		{
+			StandIn.RegisterPrefab( "Token", typeof( TokenController ) );
+			StandIn.Build( () =>
+			{
+				new GameObject( "Area" ).AddComponent<AreaController>();
+				foreach( TokenController.TokenNumber number in new[] { TokenController.TokenNumber.TUTORIAL, TokenController.TokenNumber.TOKEN_1, TokenController.TokenNumber.TOKEN_2 } )
+				{
+					TokenController token = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "Token" ) ).GetComponent<TokenController>();
+					token.m_TokenNumber = number;
+					// Its popups face the overworld camera, not in this scene
+					token.m_InfoPopupController.gameObject.SetActive( false );
+					token.m_LevelInfoPopupController.gameObject.SetActive( false );
+				}
+			} );
+			ProgressWorld.EnterMap();
 		}
 	}
 
