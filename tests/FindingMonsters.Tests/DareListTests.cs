@@ -13,7 +13,7 @@ namespace FindingMonsters.Tests
 		public void ADareListCompletes()
 		{
 			ProgressWorld.Boot();
-			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			LevelInfo forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
 			MessagingManager.Instance.DispatchEvent( DefaultChannels.EXPLORER, TokenController.LOAD_LEVEL_MESSAGE, new LoadLevelEvent( forest1 ) );
 			List<SimpleEvent> shown = ProgressWorld.Record( DefaultChannels.UI_EVENTS, UIEventAchievementNotification.SHOW_ACHIEVEMENT_NOTIFICATION );
 
@@ -33,14 +33,14 @@ namespace FindingMonsters.Tests
 
 			// Each dare saved itself: the list is complete after a restart
 			ProgressWorld.Restart();
-			Assert.True( ProgressWorld.Level( "Map/Forest1" ).m_DareListManager.m_DareListCompleted );
+			Assert.True( ProgressWorld.Level( "Progress/Map/Forest1" ).m_DareListManager.m_DareListCompleted );
 		}
 
 		[Fact]
 		public void AnUnfinishedDareStartsAgainWithEachCameraGame()
 		{
 			ProgressWorld.Boot();
-			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			LevelInfo forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
 			MessagingManager.Instance.DispatchEvent( DefaultChannels.EXPLORER, TokenController.LOAD_LEVEL_MESSAGE, new LoadLevelEvent( forest1 ) );
 			forest1.m_DareListManager.DispatchTrigger( Triggers.TAKE_PICTURE_WITH_X_POINTS_OR_MORE, 300 );
 

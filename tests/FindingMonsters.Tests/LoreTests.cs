@@ -25,7 +25,7 @@ namespace FindingMonsters.Tests
 			Assert.True( ListItem( 0 ).IsShowingNotification() );
 			Assert.Empty( shown );
 
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 100 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest1" ), 100 );
 			LoreManager.Instance.CheckLoreUnlock();
 
 			Assert.Equal( new[] { "Monsters1", "Monsters2" }, lore );

@@ -19,8 +19,8 @@ namespace FindingMonsters.Tests
 		public void LevelUnlocksOnceTheLevelItRequiresHasItsCogs()
 		{
 			ProgressWorld.Boot();
-			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
-			LevelInfo forest2 = ProgressWorld.Level( "Map/Forest2" );
+			LevelInfo forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
+			LevelInfo forest2 = ProgressWorld.Level( "Progress/Map/Forest2" );
 
 			ProgressWorld.EnterMap();
 			Assert.Equal( LevelInfo.LevelState.LOCKED, forest2.m_LevelState );
@@ -33,24 +33,24 @@ namespace FindingMonsters.Tests
 
 			// The score was saved with the level: it is there after a restart
 			ProgressWorld.Restart();
-			forest1 = ProgressWorld.Level( "Map/Forest1" );
+			forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
 			Assert.Equal( 150f, forest1.m_Score );
 			Assert.Equal( LevelInfo.LevelState.FINISHED, forest1.m_LevelState );
-			Assert.True( MapManager.Instance.CheckLevelRestriction( ProgressWorld.Level( "Map/Forest2" ) ) );
+			Assert.True( MapManager.Instance.CheckLevelRestriction( ProgressWorld.Level( "Progress/Map/Forest2" ) ) );
 		}
 
 		[Fact]
 		public void TheMapSceneUpPlaysTheUnlockOfTheNewLevelsAndSavesIt()
 		{
 			ProgressWorld.Boot();
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 150 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest1" ), 150 );
 			List<SimpleEvent> shown = ProgressWorld.Record( DefaultChannels.UI_EVENTS, UIEvent.SHOW_EXPLORING_GAME );
 			List<SimpleEvent> idle = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.OVERWORLD_ENTERED_IDLE );
 
 			LoadForestScene();
 			Frames( 2 );
 
-			LevelInfo forest2 = ProgressWorld.Level( "Map/Forest2" );
+			LevelInfo forest2 = ProgressWorld.Level( "Progress/Map/Forest2" );
 			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, forest2.m_LevelState );
 			Assert.Same( MapManager.Instance.GetTutorialLevel(), MapManager.Instance.GetCurrentActiveTokenInfo() );
 			Assert.Single( shown );
@@ -58,14 +58,14 @@ namespace FindingMonsters.Tests
 			Assert.Empty( ProgressWorld.Errors );
 
 			ProgressWorld.Restart();
-			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, ProgressWorld.Level( "Map/Forest2" ).m_LevelState );
+			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, ProgressWorld.Level( "Progress/Map/Forest2" ).m_LevelState );
 		}
 
 		[Fact]
 		public void AfterALevelWithDialoguesTheMapChecksThemInsteadOfIdling()
 		{
 			ProgressWorld.Boot();
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest2" ), 50 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest2" ), 50 );
 			List<SimpleEvent> check = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.CHECK_DIALOGUES );
 			List<SimpleEvent> idle = ProgressWorld.Record( DefaultChannels.EXPLORER, TransitionEvent.OVERWORLD_ENTERED_IDLE );
 
@@ -79,13 +79,13 @@ namespace FindingMonsters.Tests
 		public void ALevelKeepsItsBestScore()
 		{
 			ProgressWorld.Boot();
-			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			LevelInfo forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
 			ProgressWorld.Play( forest1, 250 );
 			ProgressWorld.Play( forest1, 50 );
 			Assert.Equal( 2, forest1.CheckCogsOnLevel() );
 
 			ProgressWorld.Restart();
-			Assert.Equal( 2, ProgressWorld.Level( "Map/Forest1" ).CheckCogsOnLevel() );
+			Assert.Equal( 2, ProgressWorld.Level( "Progress/Map/Forest1" ).CheckCogsOnLevel() );
 		}
 
 		[Fact]
@@ -97,23 +97,23 @@ namespace FindingMonsters.Tests
 			ProgressWorld.Restart();
 
 			Assert.Equal( AreaDescriptor.AreaType.ICE, MapManager.Instance.GetCurrentAreaManager().m_AreaDescriptor.m_MapType );
-			Assert.Same( ProgressWorld.Level( "Map/Ice1" ), MapManager.Instance.GetLastVisitedLevel() );
+			Assert.Same( ProgressWorld.Level( "Progress/Map/Ice1" ), MapManager.Instance.GetLastVisitedLevel() );
 		}
 
 		[Fact]
 		public void AreaCogsCountOnlyTheAreasOwnLevels()
 		{
 			ProgressWorld.Boot();
-			LevelInfo ice1 = ProgressWorld.Level( "Map/Ice1" );
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Tutorial" ), 10 );
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 100 );
+			LevelInfo ice1 = ProgressWorld.Level( "Progress/Map/Ice1" );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Tutorial" ), 10 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest1" ), 100 );
 			ProgressWorld.Play( ice1, 100 );
 
 			// The tutorial's cog and the other area's don't count for the forest's two
 			Assert.Equal( 1, MapManager.Instance.GetCogsCountByArea( AreaDescriptor.AreaType.FOREST ) );
 			Assert.False( MapManager.Instance.CheckLevelPathRestriction( ice1 ) );
 
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest2" ), 100 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest2" ), 100 );
 			Assert.True( MapManager.Instance.CheckLevelPathRestriction( ice1 ) );
 		}
 
@@ -121,7 +121,7 @@ namespace FindingMonsters.Tests
 		public void NewGameLocksTheLevelsAndOpensTheTutorial()
 		{
 			ProgressWorld.Boot();
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 300 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest1" ), 300 );
 			MapManager.Instance.SaveLastVisitedToken( TokenController.TokenNumber.TOKEN_1, AreaDescriptor.AreaType.ICE );
 
 			// The slot deleted, then a new game on it (SlotSelectionScreenView, CharSelectScreen)
@@ -130,7 +130,7 @@ namespace FindingMonsters.Tests
 			MapManager.Instance.ResetMapManager();
 			ProgressWorld.Restart();
 
-			LevelInfo forest1 = ProgressWorld.Level( "Map/Forest1" );
+			LevelInfo forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
 			Assert.Equal( LevelInfo.LevelState.LOCKED, forest1.m_LevelState );
 			Assert.Equal( 0f, forest1.m_Score );
 			Assert.Equal( LevelInfo.LevelState.NOT_ANIMATED, MapManager.Instance.GetTutorialLevel().m_LevelState );
@@ -141,14 +141,14 @@ namespace FindingMonsters.Tests
 		public void PeekReadsAnotherSlotWithoutChangingTheLoadedOne()
 		{
 			ProgressWorld.Boot( 1 );
-			ProgressWorld.Play( ProgressWorld.Level( "Map/Forest1" ), 200 );
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest1" ), 200 );
 			SaveManager.Instance.SelectSlot( 0 );
 
 			List<LevelInfo> slot1 = MapManager.Instance.PeekLevelInfosOfType( 1, AreaDescriptor.AreaType.FOREST );
 
 			Assert.Equal( 200f, slot1[1].m_Score );
 			Assert.Equal( 2, MapManager.Instance.GetTotalCogsDone( slot1 ) );
-			Assert.Equal( 0f, ProgressWorld.Level( "Map/Forest1" ).m_Score );
+			Assert.Equal( 0f, ProgressWorld.Level( "Progress/Map/Forest1" ).m_Score );
 		}
 
 		// The forest's map scene is loaded (ExplorerGameState): its area and a token per level, then the map's ENTER_STATE
@@ -219,10 +219,10 @@ namespace FindingMonsters.Tests
 				new GameObject( "Localization" ).AddComponent<FMLocalizationManager>();
 				new GameObject( "Analytics" ).AddComponent<Analytics>();
 				new GameObject( "EncyclopediaNotifications" ).AddComponent<EncyclopediaNotificationManager>();
-				StandIn.SetField( new GameObject( "Achievements" ).AddComponent<AchievementsManager>(), "m_AchievementSet", Load<AchievementSet>( "Achievements/Set" ) );
-				StandIn.SetField( new GameObject( "Map" ).AddComponent<MapManager>(), "m_AreaDescriptors", new List<AreaDescriptor> { Load<AreaDescriptor>( "Map/Forest" ), Load<AreaDescriptor>( "Map/Ice" ) } );
-				StandIn.SetField( new GameObject( "Lore" ).AddComponent<LoreManager>(), "m_LoreDescriptor", Load<LoreDescriptor>( "Lore/Lore" ) );
-				StandIn.SetField( new GameObject( "Masks" ).AddComponent<MaskManager>(), "m_MaskUnlockableDescriptors", new List<MaskUnlockableDescriptor> { Load<MaskUnlockableDescriptor>( "Masks/BareFace" ), Load<MaskUnlockableDescriptor>( "Masks/Frog" ) } );
+				StandIn.SetField( new GameObject( "Achievements" ).AddComponent<AchievementsManager>(), "m_AchievementSet", Load<AchievementSet>( "Progress/Achievements/Set" ) );
+				StandIn.SetField( new GameObject( "Map" ).AddComponent<MapManager>(), "m_AreaDescriptors", new List<AreaDescriptor> { Load<AreaDescriptor>( "Progress/Map/Forest" ), Load<AreaDescriptor>( "Progress/Map/Ice" ) } );
+				StandIn.SetField( new GameObject( "Lore" ).AddComponent<LoreManager>(), "m_LoreDescriptor", Load<LoreDescriptor>( "Progress/Lore/Lore" ) );
+				StandIn.SetField( new GameObject( "Masks" ).AddComponent<MaskManager>(), "m_MaskUnlockableDescriptors", new List<MaskUnlockableDescriptor> { Load<MaskUnlockableDescriptor>( "Progress/Masks/BareFace" ), Load<MaskUnlockableDescriptor>( "Progress/Masks/Frog" ) } );
 			} );
 			SaveManager.Instance.SelectSlot( slot );
 		}

@@ -35,7 +35,7 @@ namespace FindingMonsters.Tests
 		// The encyclopedia's masks screen with one mask item, shown as EncyclopediaController shows it
 		static MasksScreenItemView ShowMasksScreen( out MasksScreenView screen )
 		{
-			AudioListDescriptor noSounds = ProgressWorld.Load<AudioListDescriptor>( "Audio/Empty" );
+			AudioListDescriptor noSounds = ProgressWorld.Load<AudioListDescriptor>( "Progress/Audio/Empty" );
 			StandIn.RegisterPrefab( "MasksScreenItemView", typeof( MasksScreenItemView ) );
 			MasksScreenView view = null;
 			MasksScreenItemView item = null;
