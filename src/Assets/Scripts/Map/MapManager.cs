@@ -60,6 +60,8 @@ public class MapManager : MonoBehaviour
 				m_AllLevelInfosByDescriptor.Add(level.Key, level.Value);
 			}
 		}
+
+		m_CurrentAreaManager = m_AreaManagers[0];
 	}
 	#endregion Awake Functions
 
