@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CameraGame;
+using UISystem.Screens;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +24,8 @@ namespace Host
 		public static void RegisterAll()
 		{
 			StandIn.RegisterPrefab( ShutterPrefabPath, typeof( ShutterController ) );
+			StandIn.RegisterPrefab( Boot.CameraModeScreenPath, BuildCameraModeScreen );
+			StandIn.RegisterPrefab( Boot.EndGameScreenPath, BuildEndGameScreen );
 
 			foreach( string path in AreaPaths )
 			{
@@ -183,11 +186,13 @@ namespace Host
 			go.AddComponent<Animation>();
 			NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
 
-			Child( go, "Mesh", Vector3.zero ).AddComponent<SkinnedMeshRenderer>();
-			ScoreCollider( go, "Head", CameraMode.ElementScoreType.HEAD, new Vector3( 0f, 2.2f, 0f ), new Vector3( 0.8f, 0.8f, 0.8f ) );
-			ScoreCollider( go, "Body", CameraMode.ElementScoreType.BODY, new Vector3( 0f, 1.2f, 0f ), new Vector3( 1.2f, 1.2f, 0.8f ) );
-			ScoreCollider( go, "ArmRight", CameraMode.ElementScoreType.ARM_RIGHT, new Vector3( -0.9f, 1.5f, 0f ), new Vector3( 0.4f, 1f, 0.4f ) );
-			ScoreCollider( go, "ArmLeft", CameraMode.ElementScoreType.ARM_LEFT, new Vector3( 0.9f, 1.5f, 0f ), new Vector3( 0.4f, 1f, 0.4f ) );
+			// the body moves up and down on its height pivot
+			GameObject pivot = Child( go, "HeightPivot", Vector3.zero );
+			Child( pivot, "Mesh", Vector3.zero ).AddComponent<SkinnedMeshRenderer>();
+			ScoreCollider( pivot, "Head", CameraMode.ElementScoreType.HEAD, new Vector3( 0f, 2.2f, 0f ), new Vector3( 0.8f, 0.8f, 0.8f ) );
+			ScoreCollider( pivot, "Body", CameraMode.ElementScoreType.BODY, new Vector3( 0f, 1.2f, 0f ), new Vector3( 1.2f, 1.2f, 0.8f ) );
+			ScoreCollider( pivot, "ArmRight", CameraMode.ElementScoreType.ARM_RIGHT, new Vector3( -0.9f, 1.5f, 0f ), new Vector3( 0.4f, 1f, 0.4f ) );
+			ScoreCollider( pivot, "ArmLeft", CameraMode.ElementScoreType.ARM_LEFT, new Vector3( 0.9f, 1.5f, 0f ), new Vector3( 0.4f, 1f, 0.4f ) );
 
 			List<Transform> waypoints = new List<Transform>();
 			foreach( AIStateDescriptor.Destination destination in Enum.GetValues( typeof( AIStateDescriptor.Destination ) ) )
@@ -195,8 +200,13 @@ namespace Host
 				waypoints.Add( Child( go, "Waypoint_" + destination, Vector3.zero ).transform );
 			}
 
+			MonsterHeightController height = go.AddComponent<MonsterHeightController>();
+			height.m_MaxHeight = 3f;
+			height.m_MonsterHeightPivot = pivot.transform;
+
 			MonsterController monster = go.AddComponent<MonsterController>();
 			monster.mMonsterNavmeshAgent = agent;
+			monster.m_HeightController = height;
 
 			AIController controller = go.AddComponent<AIController>();
 			controller.m_MonsterAi = ai;
@@ -218,6 +228,195 @@ namespace Host
 		}
 		#endregion
 
+		#region Level screens
+		// The level's HUD: the start popup and its countdown, the shutter, the film counter, the timer, the photo preview with its
+		// tags, the end notification and the pause panel. The buttons' clicks and the clips' events are wired in the prefab: the
+		// host calls them (StartPopupView.ClosePopup, CountDownController.CountDownEnded, CameraModeScreen.ShutterClick, ...)
+		static GameObject BuildCameraModeScreen()
+		{
+			GameObject go = new GameObject( "CameraModeScreen" );
+			CameraModeScreen screen = go.AddComponent<CameraModeScreen>();
+			StandIn.SetField( screen, "m_Hud", Child( go, "Hud", Vector3.zero ) );
+			StandIn.SetField( screen, "m_panelPause", Boot.PausePanel( "PanelPause", go.transform ).gameObject );
+
+			GameObject countDown = Child( go, "CountDownPopup", Vector3.zero );
+			countDown.AddComponent<CountDownController>();
+			countDown.SetActive( false );
+			StandIn.SetField( screen, "m_StartPopup", StartPopup( go, countDown ) );
+
+			NormalScoreController score = Child( go, "NormalScore", Vector3.zero ).AddComponent<NormalScoreController>();
+			StandIn.SetField( score, "m_StarImages", new List<Image> { UI<Image>( score.gameObject, "Cog1" ), UI<Image>( score.gameObject, "Cog2" ), UI<Image>( score.gameObject, "Cog3" ) } );
+			StandIn.SetField( screen, "normalScoreController", score );
+			StandIn.SetField( screen, "royaleCollectibleItemController", Child( go, "RoyaleItems", Vector3.zero ).AddComponent<RoyaleCollectibleItemController>() );
+
+			StandIn.SetField( screen, "m_ButtonPause", Child( go, "ButtonPause", Vector3.zero ) );
+			StandIn.SetField( screen, "m_Timer", Child( go, "Timer", Vector3.zero ) );
+			StandIn.SetField( screen, "m_ButtonShutter", Child( go, "ButtonShutter", Vector3.zero ) );
+			StandIn.SetField( screen, "m_FilmeCounter", Child( go, "FilmCounter", Vector3.zero ) );
+			StandIn.SetField( screen, "m_CameraChanger", UI<Image>( go, "CameraChanger" ) );
+			StandIn.SetField( screen, "m_ZoomIcon", UI<Image>( go, "ZoomIcon" ) );
+			StandIn.SetField( screen, "m_zoomFeedbackText", UI<Text>( go, "ZoomFeedback" ) );
+			StandIn.SetField( screen, "_filmRemainingText", UI<Text>( go, "FilmRemaining" ) );
+			StandIn.SetField( screen, "m_DirectionHolder", Child( go, "DirectionHolder", Vector3.zero ) );
+			StandIn.SetField( screen, "m_NewMonsterIndicator", UI<Image>( go, "NewMonsterIndicator" ).gameObject );
+			StandIn.SetField( screen, "m_SelfieButton", Child( go, "SelfieButton", Vector3.zero ) );
+			StandIn.SetField( screen, "m_ButtonShutterParticleSystem", Child( go, "ShutterParticles", Vector3.zero ).AddComponent<ParticleSystem>() );
+			StandIn.SetField( screen, "m_ButtonShutterParticleSystemIdle", Child( go, "ShutterParticlesIdle", Vector3.zero ).AddComponent<ParticleSystem>() );
+			StandIn.SetField( screen, "m_ButtonZoomParticleSystem", Child( go, "ZoomParticles", Vector3.zero ).AddComponent<ParticleSystem>() );
+
+			// the HUD's animator holds the film counter
+			GameObject hud = Child( go, "CameraHUD", Vector3.zero );
+			Animator hudAnimator = hud.AddComponent<Animator>();
+			FilmCounterView films = hud.AddComponent<FilmCounterView>();
+			StandIn.SetField( films, "m_Animator", hudAnimator );
+			StandIn.SetField( films, "m_filmAmountText", UI<Text>( hud, "FilmAmount" ) );
+			StandIn.SetField( films, "m_CameraModeScreen", screen );
+			StandIn.SetField( screen, "m_CameraHUDAnimator", hudAnimator );
+
+			GameObject timer = Child( go, "GameTime", Vector3.zero );
+			CameraModeScreen.GameTimeStruct time = new CameraModeScreen.GameTimeStruct();
+			time.seconds = UI<Text>( timer, "Seconds" );
+			time.normal = new CameraModeScreen.GameTimeIndicator { fill = UI<Image>( timer, "Normal" ) };
+			time.low = new CameraModeScreen.GameTimeIndicator { fill = UI<Image>( timer, "Low" ) };
+			time.critical = new CameraModeScreen.GameTimeIndicator { fill = UI<Image>( timer, "Critical" ) };
+			time.lowBelowValue = 0.5f;
+			time.criticalBelowValue = 0.2f;
+			StandIn.SetField( screen, "m_GameTimeSlider", time );
+
+			GameObject spindle = Child( go, "SpindleDialogue", Vector3.zero );
+			SpindleDialogue dialogue = new SpindleDialogue();
+			dialogue.m_SpingleHead = Child( spindle, "Head", Vector3.zero );
+			dialogue.m_SpingleBalloon = Child( spindle, "Balloon", Vector3.zero );
+			dialogue.m_SpindleText = UI<Text>( spindle, "Text" );
+			dialogue.m_SpindleAnimator = spindle.AddComponent<Animator>();
+			StandIn.SetField( screen, "m_SpindleDialogue", dialogue );
+
+			// the photo preview: its root is the picture's grandparent
+			GameObject preview = Child( go, "PhotoPreviewRoot", Vector3.zero );
+			GameObject frame = Child( preview, "PhotoFrame", Vector3.zero );
+			frame.AddComponent<RectTransform>();
+			StandIn.SetField( screen, "m_PhotoPreviewRoot", preview );
+			StandIn.SetField( screen, "m_PhotoPreview", UI<RawImage>( frame, "PhotoPreview" ) );
+			StandIn.SetField( screen, "_photoFrame", UI<Image>( frame, "Frame" ) );
+			StandIn.SetField( screen, "m_PhotoTagsController", PhotoTags( preview ) );
+
+			// the end notification: its text's grandparent shows
+			GameObject notification = Child( go, "Notification", Vector3.zero );
+			notification.SetActive( false );
+			StandIn.SetField( screen, "_notificationText", UI<Text>( Child( notification, "Panel", Vector3.zero ), "NotificationText" ) );
+			StandIn.SetField( screen, "m_TimeOverNotification", "Camera_Mode_Time_Over" );
+			StandIn.SetField( screen, "m_FilmOverNotification", "Camera_Mode_Film_Over" );
+			return go;
+		}
+
+		static GameObject StartPopup( GameObject screen, GameObject countDown )
+		{
+			GameObject go = Child( screen, "StartPopup", Vector3.zero );
+			StartPopupView popup = go.AddComponent<StartPopupView>();
+			StandIn.SetField( popup, "m_CountDownPopup", countDown );
+			GameObject help = Child( go, "HelpPopup", Vector3.zero );
+			help.SetActive( false );
+			StandIn.SetField( popup, "m_HelpPopupView", help.AddComponent<HelpPopupView>() );
+			StandIn.SetField( popup, "m_animator", go.AddComponent<Animator>() );
+			StandIn.SetField( popup, "m_gameModeName", UI<Text>( go, "GameModeName" ) );
+			StandIn.SetField( popup, "m_gameModeDescription", UI<Text>( go, "GameModeDescription" ) );
+			StandIn.SetField( popup, "m_oneStarScore", UI<Text>( go, "OneCogScore" ) );
+			StandIn.SetField( popup, "m_twoStarScore", UI<Text>( go, "TwoCogsScore" ) );
+			StandIn.SetField( popup, "m_threeStarScore", UI<Text>( go, "ThreeCogsScore" ) );
+			StandIn.SetField( popup, "m_Stars", new[] { UI<Image>( go, "Cog1" ), UI<Image>( go, "Cog2" ), UI<Image>( go, "Cog3" ) } );
+			StandIn.SetField( popup, "m_Score", Child( go, "Score", Vector3.zero ) );
+			StandIn.SetField( popup, "m_DareList", Child( go, "DareList", Vector3.zero ) );
+			StandIn.SetField( popup, "m_DareListItems", new StartPopupView.DareListItem[0] );
+			return go;
+		}
+
+		// A photo's tags: its pose, environment and bonus points, the medal of each and the repeated marks
+		static PhotoTagsController PhotoTags( GameObject parent )
+		{
+			GameObject go = Child( parent, "PhotoTags", Vector3.zero );
+			PhotoTagsController tags = go.AddComponent<PhotoTagsController>();
+			StandIn.SetField( tags, "m_PoseMedalIcons", Medals( go, "Pose" ) );
+			StandIn.SetField( tags, "m_EnvironmentMedalIcons", Medals( go, "Environment" ) );
+			StandIn.SetField( tags, "m_BonusMedalIcons", Medals( go, "Bonus" ) );
+			tags.m_PosePointText = UI<Text>( go, "PosePoints" );
+			tags.m_EnvironmentPointText = UI<Text>( go, "EnvironmentPoints" );
+			tags.m_BonusPointText = UI<Text>( go, "BonusPoints" );
+			tags.m_BonusLockIcon = Child( go, "BonusLock", Vector3.zero );
+			tags.m_RepeatedPose = Child( go, "RepeatedPose", Vector3.zero );
+			tags.m_RepeatedEnvironment = Child( go, "RepeatedEnvironment", Vector3.zero );
+			return tags;
+		}
+
+		static List<MedalIcon> Medals( GameObject parent, string kind )
+		{
+			List<MedalIcon> medals = new List<MedalIcon>();
+			foreach( ScoreManager.MedalType type in new[] { ScoreManager.MedalType.BRONZE, ScoreManager.MedalType.SILVER, ScoreManager.MedalType.GOLD } )
+			{
+				GameObject icon = UI<Image>( parent, kind + "Medal_" + type ).gameObject;
+				icon.SetActive( false );
+				medals.Add( new MedalIcon { m_Icon = icon, m_MedalType = type } );
+			}
+			return medals;
+		}
+
+		// The result: the score counted up, the cogs won, the pictures taken with their scores and the first one's tags
+		static GameObject BuildEndGameScreen()
+		{
+			GameObject go = new GameObject( "EndGameScreen" );
+			EndGameScreen screen = go.AddComponent<EndGameScreen>();
+
+			GameObject view = Child( go, "ScoreScreen", Vector3.zero );
+			ScoreScreenView score = view.AddComponent<ScoreScreenView>();
+			screen.m_ScoreScreen = score;
+			StandIn.SetField( score, "m_screenAnimator", view.AddComponent<Animator>() );
+			StandIn.SetField( score, "m_scoreText", UI<Text>( view, "Score" ) );
+			StandIn.SetField( score, "m_scoreTitleText", UI<Text>( view, "ScoreTitle" ) );
+			StandIn.SetField( score, "m_totalPhotosText", UI<Text>( view, "TotalPhotos" ) );
+			StandIn.SetField( score, "m_qualifiedPhotosText", UI<Text>( view, "QualifiedPhotos" ) );
+			StandIn.SetField( score, "m_NoPictureText", UI<Text>( view, "NoPicture" ) );
+			StandIn.SetField( score, "m_ScoreScreenLevelComplete", "Score_Screen_Level_Complete" );
+			StandIn.SetField( score, "m_nextButton", Child( view, "NextPhoto", Vector3.zero ).AddComponent<Button>() );
+			StandIn.SetField( score, "m_prevButton", Child( view, "PrevPhoto", Vector3.zero ).AddComponent<Button>() );
+			StandIn.SetField( score, "m_NoScoreText", Child( view, "NoScoreText", Vector3.zero ) );
+			StandIn.SetField( score, "m_GaleryText", Child( view, "GaleryText", Vector3.zero ) );
+			StandIn.SetField( score, "m_PhotoInfo", Child( view, "PhotoInfo", Vector3.zero ) );
+			score.m_CenterPicture = Child( view, "CenterPicture", Vector3.zero );
+			score.m_CenterNoPicture = Child( view, "CenterNoPicture", Vector3.zero );
+			StandIn.SetField( score, "m_DisplayImages", new List<RawImage> { UI<RawImage>( score.m_CenterPicture, "BestPhoto" ) } );
+
+			List<Image> cogs = new List<Image>();
+			List<GameObject> cogEffects = new List<GameObject>();
+			for( int i = 1; i <= 3; i++ )
+			{
+				cogs.Add( UI<Image>( Child( view, "CogSlot" + i, Vector3.zero ), "Cog" ) );
+				cogEffects.Add( Child( view, "CogEffect" + i, Vector3.zero ) );
+				cogEffects[i - 1].AddComponent<ParticleSystem>();
+			}
+			StandIn.SetField( score, "m_DisplayCogs", cogs );
+			StandIn.SetField( score, "m_SlotCogs", cogEffects );
+
+			GameObject pictures = Child( view, "PicturesTaken", Vector3.zero );
+			PicturesTakenController taken = pictures.AddComponent<PicturesTakenController>();
+			PicturesTakenController.PictureItem[] items = new PicturesTakenController.PictureItem[3];
+			for( int i = 0; i < items.Length; i++ )
+			{
+				GameObject item = Child( pictures, "Picture" + ( i + 1 ), Vector3.zero );
+				items[i] = new PicturesTakenController.PictureItem { Item = item, Picture = UI<RawImage>( item, "Picture" ), ScoreText = UI<Text>( item, "Score" ) };
+			}
+			StandIn.SetField( taken, "m_Pictures", items );
+			StandIn.SetField( taken, "m_PhotoTagsController", PhotoTags( pictures ) );
+			GameObject prizes = Child( pictures, "Prizes", Vector3.zero );
+			taken.m_PrizesView = prizes.AddComponent<ScoreScreenPrizesView>();
+			StandIn.SetField( taken.m_PrizesView, "m_SelfieCheckMark", Child( prizes, "SelfieCheck", Vector3.zero ) );
+			StandIn.SetField( taken.m_PrizesView, "m_SelfieText", UI<Text>( prizes, "Selfie" ) );
+			StandIn.SetField( taken.m_PrizesView, "m_FireworksCheckMark", Child( prizes, "FireworksCheck", Vector3.zero ) );
+			StandIn.SetField( taken.m_PrizesView, "m_FireworksText", UI<Text>( prizes, "Fireworks" ) );
+			StandIn.SetField( taken.m_PrizesView, "m_BonusLockedNote", Child( prizes, "BonusLocked", Vector3.zero ) );
+			StandIn.SetField( score, "m_PicturesTakenController", taken );
+			return go;
+		}
+		#endregion
+
 		#region Cutscene
 		// The intro: the lighthouse, then the kids' room (the clip's events call SwitchToKidsRoom and EndCutscene)
 		static void BuildCutscene()
@@ -230,6 +429,11 @@ namespace Host
 			StandIn.SetField( controller, "m_AnimatorsToTurnOnTransition", new Animator[0] );
 		}
 		#endregion
+
+		static T UI<T>( GameObject parent, string name ) where T : Component
+		{
+			return Child( parent, name, Vector3.zero ).AddComponent<T>();
+		}
 
 		static GameObject Child( GameObject parent, string name, Vector3 localPosition )
 		{

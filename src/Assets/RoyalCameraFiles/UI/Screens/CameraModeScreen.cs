@@ -702,9 +702,16 @@ namespace UISystem.Screens
 
         public void GenericTween(float from, float to, float duration, float delay, string method, string endMethod = "")
         {
-            iTween.ValueTo(gameObject, iTween.Hash("from", from, "to", to, "time", duration, "delay", delay, "easetype", "linear",
+            StartCoroutine(TweenAfter(delay, iTween.Hash("from", from, "to", to, "time", duration, "easetype", "linear",
                     "onupdatetarget", gameObject, "onupdate", method,
-                    "oncompletetarget", gameObject, "oncomplete", endMethod, "ignoretimescale", true));
+                    "oncompletetarget", gameObject, "oncomplete", endMethod, "ignoretimescale", true)));
+        }
+
+        // iTween waits its delay in scaled time, and the photo preview's tweens run while the shot stops the game
+        IEnumerator TweenAfter(float delay, Hashtable args)
+        {
+            yield return StartCoroutine(Util.UnpausedWaitForSeconds(delay));
+            iTween.ValueTo(gameObject, args);
         }
 
         public void GenericTween(float from, float to, float duration, string method, string endMethod = "")

@@ -1,0 +1,190 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using CameraGame;
+using FindingMonstersSaveManager;
+using Messaging;
+using Messaging.EventSystem;
+using OverGame;
+using UISystem.Screens;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	// A level played through the host from the map: the first level of the forest, normal mode, two films, the Yeti
+	public class HostLevelTests : EngineTest
+	{
+		readonly List<string> m_Errors = new List<string>();
+		Host.Commands m_Host;
+		GameResult m_Result;
+		readonly List<Photo> m_Photos = new List<Photo>();
+		readonly List<int> m_ExpectedScores = new List<int>();
+
+		public HostLevelTests()
+		{
+			Application.logMessageReceived += ( message, stack, type ) => { if( type == LogType.Exception || type == LogType.Error ) m_Errors.Add( message ); };
+			BootToMap();
+		}
+
+		void BootToMap()
+		{
+			Host.Boot.Create();
+			m_Host = new Host.Commands( TextWriter.Null );
+			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3" );
+		}
+
+		void Run( params string[] lines )
+		{
+			foreach( string line in lines )
+			{
+				m_Host.Run( line );
+			}
+		}
+
+		static LevelInfo Level( string name )
+		{
+			return MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( "World/Forest/Levels/" + name ) );
+		}
+
+		static T Find<T>() where T : Component
+		{
+			return Object.FindObjectOfType<T>();
+		}
+
+		// Walks to the first level's token and plays it up to its start popup
+		void EnterFirstLevel()
+		{
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "click Button", "wait 3" );
+			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, e => m_Result = ( (CameraResultEvent)e ).m_GameResult );
+			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
+		}
+
+		// A shot of the Yeti's pose at this moment: scored by the pose's rarity and the moment's value (a quarter of it when repeated)
+		void Shoot( bool repeated )
+		{
+			MonsterController yeti = GameObject.Find( "Yeti" ).GetComponent<MonsterController>();
+			int score = ScoreTypeReader.Instance.GetPoseScoreValue( yeti.GetCurrentStatePoseRarity() ) * ScoreTypeReader.Instance.GetMomentScoreValue( yeti.GetCurrentStateMoment() );
+			m_ExpectedScores.Add( repeated ? score / 4 : score );
+			Run( "call CameraModeScreen CameraModeScreen.ShutterClick", "wait 2" );
+		}
+
+		// The same pose and moment again: waits for the Yeti's animation to come back to the first photo's moment
+		void ShootTheSamePoseAgain()
+		{
+			MonsterController yeti = GameObject.Find( "Yeti" ).GetComponent<MonsterController>();
+			MomentPhoto first = m_Photos[0].m_MomentsPhoto[0];
+			for( int i = 0; i < 1000 && ( yeti.GetCurrentMomentID() != first.m_MomentID || yeti.mMonsterAnimationController.GetAnimationName() != first.m_AnimationName ); i++ )
+			{
+				Frames( 1, 0.02f );
+			}
+			Shoot( true );
+		}
+
+		void PlayFirstLevel()
+		{
+			EnterFirstLevel();
+			Run( "call StartPopup StartPopupView.ClosePopup", "call CountDownPopup CountDownController.CountDownEnded", "wait 1" );
+			Shoot( false );
+			ShootTheSamePoseAgain();
+			Run( "wait 8" );
+		}
+
+		[Fact]
+		public void TwoPhotosOfTheSamePoseEndTheLevelWithTheirScoresAndCogsOnTheResultScreen()
+		{
+			EnterFirstLevel();
+			Assert.IsType<CameraGameState>( GameManager.Instance.GetCurrentState() );
+			StartPopupView popup = Find<StartPopupView>();
+			Assert.True( popup.gameObject.activeInHierarchy );
+			Assert.Equal( new[] { "200", "500", "800" }, new[] { Text( popup, "OneCogScore" ), Text( popup, "TwoCogsScore" ), Text( popup, "ThreeCogsScore" ) } );
+			Assert.Equal( "2", Text( Find<FilmCounterView>(), "FilmAmount" ) );
+
+			Run( "call StartPopup StartPopupView.ClosePopup" );
+			Assert.True( GameObject.Find( "CountDownPopup" ).activeInHierarchy );
+			Run( "call CountDownPopup CountDownController.CountDownEnded", "wait 1" );
+			Assert.Equal( AIController.AIGameState.GAME, CameraGameManager.Instance.m_CurrentState );
+
+			Shoot( false );
+			Run( "call CameraHUD FilmCounterView.UpdateFilmLabel" );
+			Assert.Equal( "1", Text( Find<FilmCounterView>(), "FilmAmount" ) );
+			Assert.Equal( AIController.AIGameState.GAME, CameraGameManager.Instance.m_CurrentState );
+
+			ShootTheSamePoseAgain();
+			Run( "call CameraHUD FilmCounterView.UpdateFilmLabel" );
+			Assert.Equal( "0", Text( Find<FilmCounterView>(), "FilmAmount" ) );
+			Assert.Equal( AIController.AIGameState.POST_GAME, CameraGameManager.Instance.m_CurrentState );
+			Assert.False( m_Photos[0].m_MonsterRepeated );
+			Assert.True( m_Photos[1].m_MonsterRepeated );
+			Assert.Equal( m_ExpectedScores, m_Photos.ConvertAll( p => p.m_PhotoScore ) );
+
+			// the film-over notification closes itself, the result follows
+			Run( "wait 8" );
+			Assert.IsType<CameraResultGameState>( GameManager.Instance.GetCurrentState() );
+			Assert.Equal( m_Photos, m_Result.m_ValidPhotos );
+			int total = m_ExpectedScores[0] + m_ExpectedScores[1];
+			Assert.Equal( total, m_Result.m_ValidPhotoScore );
+			Assert.Equal( Cogs( total ), m_Result.m_Cog );
+
+			ScoreScreenView scoreScreen = Find<EndGameScreen>().m_ScoreScreen;
+			Assert.Equal( total.ToString(), Text( scoreScreen, "Score" ) );
+			Assert.Equal( m_ExpectedScores[0].ToString(), Text( scoreScreen.transform.Find( "PicturesTaken/Picture1" ), "Score" ) );
+			Assert.Equal( m_ExpectedScores[1].ToString(), Text( scoreScreen.transform.Find( "PicturesTaken/Picture2" ), "Score" ) );
+			Assert.False( scoreScreen.transform.Find( "PicturesTaken/Picture3" ).gameObject.activeSelf );
+			Assert.Equal( m_Result.m_Cog, CountShownCogs( scoreScreen ) );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void ContinuingFromTheResultUnlocksTheNextLevelAndTheResultIsSaved()
+		{
+			Assert.Equal( LevelInfo.LevelState.LOCKED, Level( "Level_02" ).m_LevelState );
+			PlayFirstLevel();
+			Run( "call EndGameScreen EndGameScreen.ContinueButtonHandler", "wait 4" );
+
+			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
+			Assert.Same( MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TOKEN_1 ), MapManager.Instance.m_CurrentActiveToken );
+			Assert.NotEqual( LevelInfo.LevelState.LOCKED, Level( "Level_02" ).m_LevelState );
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4" );
+			Assert.Same( MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TOKEN_2 ), MapManager.Instance.m_CurrentActiveToken );
+
+			// a new run of the game on the same save: the level's result and the unlock are kept, the characters wait at the last token
+			int total = m_ExpectedScores[0] + m_ExpectedScores[1];
+			StandIn.Reset();
+			BootToMap();
+			Assert.Equal( LevelInfo.LevelState.FINISHED, Level( "Level_01" ).m_LevelState );
+			Assert.Equal( total, Level( "Level_01" ).m_Score );
+			Assert.Equal( Cogs( total ), Level( "Level_01" ).CheckCogsOnLevel() );
+			Assert.NotEqual( LevelInfo.LevelState.LOCKED, Level( "Level_02" ).m_LevelState );
+			TokenController second = MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TOKEN_2 );
+			Assert.True( Vector3.Distance( second.m_MainRespawnPoint.transform.position, OverworldCharacterManager.instance.GetMainCharacter().transform.position ) < 0.5f );
+			Assert.Empty( m_Errors );
+		}
+
+		// the level's cog thresholds (World/Forest/Levels/Level_01)
+		static int Cogs( int score )
+		{
+			return new[] { 200, 500, 800 }.Count( threshold => score >= threshold );
+		}
+
+		static string Text( Component parent, string name )
+		{
+			foreach( Text text in parent.GetComponentsInChildren<Text>( true ) )
+			{
+				if( text.name == name ) return text.text;
+			}
+			return null;
+		}
+
+		static int CountShownCogs( ScoreScreenView screen )
+		{
+			int shown = 0;
+			for( int i = 1; i <= 3; i++ )
+			{
+				if( screen.transform.Find( "CogSlot" + i + "/Cog" ).GetComponent<Image>().enabled ) shown++;
+			}
+			return shown;
+		}
+	}
+}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.IO;
+using FindingMonstersSaveManager;
+using OverGame;
+using UnityEngine;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	public class HostMapTests : EngineTest
+	{
+		readonly List<string> m_Errors = new List<string>();
+		readonly Host.Commands m_Host;
+
+		public HostMapTests()
+		{
+			Application.logMessageReceived += ( message, stack, type ) => { if( type == LogType.Exception || type == LogType.Error ) m_Errors.Add( message ); };
+			Host.Boot.Create();
+			m_Host = new Host.Commands( TextWriter.Null );
+			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3" );
+		}
+
+		void Run( params string[] lines )
+		{
+			foreach( string line in lines )
+			{
+				m_Host.Run( line );
+			}
+		}
+
+		static void AssertStandsOn( TokenController token )
+		{
+			OverworldCharacterManager characters = OverworldCharacterManager.instance;
+			Assert.True( Vector3.Distance( token.m_MainRespawnPoint.transform.position, characters.GetMainCharacter().transform.position ) < 0.5f );
+			Assert.True( Vector3.Distance( token.m_SecondaryRespawnPoint.transform.position, characters.GetSecondaryCharacter().transform.position ) < 0.5f );
+		}
+
+		[Fact]
+		public void TheCharactersWalkToTheNextAndPreviousTokenWhosePopupStartsTheLevel()
+		{
+			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
+			TokenController tutorial = MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TUTORIAL );
+			TokenController first = MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TOKEN_1 );
+			AssertStandsOn( tutorial );
+
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4" );
+			AssertStandsOn( first );
+			Assert.Same( first, MapManager.Instance.m_CurrentActiveToken );
+			Assert.True( first.m_InfoPopupController.gameObject.activeSelf );
+			Assert.Equal( "TOKEN_1", SaveManager.Instance.LoadString( SaveTokensLevels.LEVEL_LAST_VISITED, "", SaveManager.SaveType.SLOT ) );
+
+			Run( "call ExplorerScreen ExplorerScreen.PrevtLvl", "wait 4" );
+			AssertStandsOn( tutorial );
+			Assert.Same( tutorial, MapManager.Instance.m_CurrentActiveToken );
+
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "click Button", "wait 2" );
+			Assert.IsType<CameraGameState>( GameManager.Instance.GetCurrentState() );
+			Assert.Equal( "Forest_Level_01", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
+			Assert.Same( first.m_LevelInfo, MapManager.Instance.m_CurrentLevelPlayed );
+			Assert.Empty( m_Errors );
+		}
+	}
+}
