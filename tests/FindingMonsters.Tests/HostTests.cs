@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Achievements;
+using Audio;
+using FindingMonstersSaveManager;
+using Host;
+using OverGame;
+using UISystem;
+using UISystem.Screens;
+using UnityEngine;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	// The game booted by the host (Host.Boot) and played with the host's commands, as `dotnet run --project examples/Host` does
+	public class HostTests : EngineTest, IDisposable
+	{
+		private readonly StringWriter m_Output = new StringWriter();
+		private readonly List<string> m_Errors = new List<string>();
+		private Commands m_Commands;
+
+		public HostTests()
+		{
+			Application.logMessageReceived += OnLog;
+			Boot();
+		}
+
+		public void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+		}
+
+		private void OnLog( string condition, string stackTrace, LogType type )
+		{
+			if( type == LogType.Exception || type == LogType.Error )
+			{
+				m_Errors.Add( condition + "\n" + stackTrace );
+			}
+		}
+
+		// A new run of the host on the same save folder
+		private void Boot()
+		{
+			StandIn.Reset();
+			m_Output.GetStringBuilder().Clear();
+			Host.Boot.Create();
+			m_Commands = new Commands( m_Output );
+			m_Commands.Frames( 1 );
+		}
+
+		private string Play( params string[] lines )
+		{
+			int start = m_Output.GetStringBuilder().Length;
+			foreach( string line in lines )
+			{
+				Assert.True( m_Commands.Run( line ), "the game quit at: " + line );
+			}
+			Assert.True( m_Errors.Count == 0, string.Join( "\n", m_Errors ) );
+			string output = m_Output.ToString().Substring( start );
+			Assert.DoesNotContain( "? ", output );
+			return output;
+		}
+
+		private static void InOrder( string output, params string[] expected )
+		{
+			int at = 0;
+			foreach( string line in expected )
+			{
+				int found = output.IndexOf( line, at, StringComparison.Ordinal );
+				Assert.True( found >= 0, "expected \"" + line + "\" after position " + at + " in:\n" + output );
+				at = found + line.Length;
+			}
+		}
+
+		private const string ToSlots = "call StartScreen StartScreenView.StartHandler";
+
+		// Slot 0 as a player leaves it after the intro and the tutorial: the game's own new-game code, then the tutorial done
+		private void SaveSlotPastTheTutorial()
+		{
+			SaveManager.Instance.SelectSlot( 0 );
+			SaveManager.Instance.SaveInt( "CharacterSelected", 1, SaveManager.SaveType.SLOT );
+			MapManager.Instance.ResetMapManager();
+			MapManager.Instance.GetTutorialLevel().m_LevelState = LevelInfo.LevelState.FINISHED;
+			MapManager.Instance.GetCurrentAreaManager().SaveLevelInfos();
+			Boot();
+		}
+
+		private string ToTheMap()
+		{
+			SaveSlotPastTheTutorial();
+			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "wait 3" );
+			InOrder( output, "[state] ExplorerGameState", "[scene] Forest_Map", "[screen] ExplorerScreen" );
+			// the whoopsie mask (no requirement) is unlocked at the first visit: its popup comes first
+			Play( "call MaskPopup MaskPopupView.CloseClicked", "call MaskPopup MaskPopupView.ClosePopup" );
+			return output;
+		}
+
+		[Fact]
+		public void StartShowsTheLogoThenTheLoadingScreenThenTheTitleWithTheMenuMusic()
+		{
+			string output = m_Output.ToString() + Play( "wait 5" );
+
+			InOrder( output, "[state] LogoGameState", "[screen] LogoScreen", "[music] event:/Music/theme_music",
+				"[state] SplashGameState", "[screen] LoadingScreenView",
+				"[state] MainMenuGameState", "[screen] StartScreen", "[music] event:/Music/theme_music" );
+			Assert.True( AudioManager.Instance.MusicIsOn );
+		}
+
+		[Fact]
+		public void ANewGameGoesToCharacterSelectThenTheIntroCutsceneWhoseOverlaySkipsToTheTutorial()
+		{
+			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick",
+				"call CharSelectScreen CharSelectScreen.SelectGirl", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1" );
+			InOrder( output, "[screen] CharSelectScreen", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
+			Assert.True( SaveManager.Instance.IsSlotUsed( 0 ) );
+			Assert.Equal( 1, SaveManager.Instance.LoadInt( "CharacterSelected", 0, SaveManager.SaveType.SLOT, 0 ) );
+
+			// the first key shows the skip overlay, the second skips
+			output = Play( "key Space", "key Space", "wait 3" );
+			InOrder( output, "SkippedCinematic", "[state] CameraGameState", "[scene] Forest_Level_Tutorial" );
+		}
+
+		[Fact]
+		public void ContinuingAUsedSlotGoesToTheMapAndDeletingASlotClearsIt()
+		{
+			ToTheMap();
+			Assert.Equal( 0, SaveManager.Instance.mSelectedSlot );
+
+			Play( "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1", ToSlots, ToSlots, "show Slot0" );
+			Assert.True( SaveManager.Instance.IsSlotUsed( 0 ) );
+			Assert.True( GameObject.Find( "Slot0" ).transform.Find( "m_continueContent" ).gameObject.activeSelf );
+
+			Play( "call SlotSelectionScreen SlotSelectionScreenView.DeleteSlot 0", "call SlotSelectionScreen SlotSelectionScreenView.ConfirmDeletion" );
+			Assert.False( SaveManager.Instance.IsSlotUsed( 0 ) );
+			Assert.True( GameObject.Find( "Slot0" ).transform.Find( "m_newGameContent" ).gameObject.activeSelf );
+
+			// the slot now starts a new game
+			string output = Play( "call Slot0 SlotSelectionItemView.SlotClick" );
+			Assert.Contains( "[screen] CharSelectScreen", output );
+		}
+
+		[Fact]
+		public void SettingsSwitchesAreSavedForTheNextRunAndTheLanguageChangesTheTexts()
+		{
+			Play( "wait 5", "call StartScreen StartScreenView.SettingsButtonHandler",
+				"call SettingsScreen SettingsScreen.SoundToggled false", "call SettingsScreen SettingsScreen.MusicToggled false",
+				"call SettingsScreen SettingsScreen.SelectNextCameraControl" );
+			Assert.False( AudioManager.Instance.SfxIsOn );
+			Assert.False( AudioManager.Instance.MusicIsOn );
+			Assert.Contains( "Gyroscope", Play( "show SettingsScreen" ) );
+
+			Assert.Contains( "m_SelectedCameraText: Giroscópio", Play( "call SettingsScreen SettingsScreen.LanguageClick", "call LanguageSelection LanguageSelectionPopup.NextLanguage", "show SettingsScreen" ) );
+			Assert.Contains( "m_SelectedCameraText: Gyroscope", Play( "call LanguageSelection LanguageSelectionPopup.PrevLanguage", "back", "show SettingsScreen" ) );
+			Play( "back", "call SettingsScreen SettingsScreen.DisableSettingsScreen" );
+
+			Boot();
+			Play( "wait 5" );
+			Assert.False( AudioManager.Instance.SfxIsOn );
+			Assert.False( AudioManager.Instance.MusicIsOn );
+			Assert.Equal( (int)SettingsScreen.CameraControl.GYRO, SaveManager.Instance.LoadInt( "CameraSetting", -1, SaveManager.SaveType.GLOBAL ) );
+			Assert.Equal( "English", FMLocalizationManager.Instance.m_CurrentLanguage );
+		}
+
+		[Fact]
+		public void TheEncyclopediaOpensAndCompletesItsAchievementALoreItemIsReadAndAMaskEquipped()
+		{
+			ToTheMap();
+			Play( "call ExplorerScreen ExplorerScreen.EncyclopediaClick", "call ExplorerScreen ExplorerScreen.OutroAnimationFinished", "wait 2",
+				"call EncyclopediaScreen EncyclopediaScreen.ShowContent", "call Menu EncyclopediaMenuView.IntroMenuAnimationFinished" );
+			Assert.True( GameManager.Instance.IsPaused );
+
+			string lore = Play( "call Menu EncyclopediaMenuView.LoreClickHandler", "call Menu EncyclopediaMenuView.ShowSelectedScreen", "call EncyclopediaScreen EncyclopediaScreen.OnNextPage",
+				"call LoreListCategory LoreListCategory.Click", "call LoreListItem#0 LoreListItem.Click", "call Lore LoreScreenView.Populate", "show Lore" );
+			Assert.Contains( "m_titleText: THE GRASSLANDS", lore );
+			Assert.Contains( "m_descriptionText: Green hills where the Yeti naps in the sun.", lore );
+
+			Play( "call Lore LoreScreenView.OpenMenu", "call EncyclopediaScreen EncyclopediaScreen.OnPreviousPage",
+				"call Menu EncyclopediaMenuView.ItemsClickHandler", "call Menu EncyclopediaMenuView.ShowSelectedScreen", "call EncyclopediaScreen EncyclopediaScreen.OnNextPage",
+				"call Masks MasksScreenView.SelectItem MaskItem0" );
+			Assert.Equal( MaskUnlockableDescriptor.MaskType.WHOOPSIE, MaskManager.Instance.CurrentMask.m_MaskUnlockableDescriptor.m_MaskType );
+
+			// the notification waits for the game to run again: it shows once the book is closed
+			string output = Play( "call Masks MasksScreenView.OpenMenu", "call EncyclopediaScreen EncyclopediaScreen.OnPreviousPage", "back",
+				"call Menu EncyclopediaMenuView.OutroMenuAnimationFinished", "call EncyclopediaScreen EncyclopediaScreen.BookOutroMove", "wait 2" );
+			InOrder( output, "[screen] ExplorerScreen", "[overlay] AchievementsNotificationView: \"Bookworm\" \"Open the encyclopedia\"" );
+			Assert.False( GameManager.Instance.IsPaused );
+			Assert.Equal( 1, SaveManager.Instance.LoadInt( "AchievementCompleteAchievement_Bookworm_title", 0 ) );
+
+			// saved with the slot: the next run loads it equipped
+			Boot();
+			Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "wait 3" );
+			Assert.Equal( MaskUnlockableDescriptor.MaskType.WHOOPSIE, MaskManager.Instance.CurrentMask.m_MaskUnlockableDescriptor.m_MaskType );
+		}
+
+		[Fact]
+		public void TheBackKeyPausesTheMapResumesItAndTheTitleAsksBeforeQuitting()
+		{
+			ToTheMap();
+			Assert.Contains( "[pause] on", Play( "back" ) );
+			Assert.True( GameManager.Instance.IsPaused );
+			Assert.True( GameObject.Find( "CanvasPause" ).activeInHierarchy );
+
+			// back again plays the pause's outro, whose end resumes
+			Assert.Contains( "[pause] off", Play( "back", "call CanvasPause PauseScreenView.OnExitAnimationEnd" ) );
+			Assert.Null( GameObject.Find( "CanvasPause" ) );
+
+			string output = Play( "back", "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1" );
+			InOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
+
+			Play( "back" );
+			Assert.True( UnityEngine.Object.FindObjectOfType<StartScreenView>().m_NotificationShown );
+			Assert.False( m_Commands.Run( "call TitleScreen TitleScreenView.QuitGame" ) );
+		}
+	}
+}
