@@ -129,11 +129,11 @@ namespace FindingMonsters.Tests
 
 			Play( "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1", ToSlots, ToSlots, "show Slot0" );
 			Assert.True( SaveManager.Instance.IsSlotUsed( 0 ) );
-			Assert.True( GameObject.Find( "Slot0" ).transform.Find( "m_continueContent" ).gameObject.activeSelf );
+			Assert.True( GameObject.Find( "Slot0" ).transform.Find( "ContinueContent" ).gameObject.activeSelf );
 
 			Play( "call SlotSelectionScreen SlotSelectionScreenView.DeleteSlot 0", "call SlotSelectionScreen SlotSelectionScreenView.ConfirmDeletion" );
 			Assert.False( SaveManager.Instance.IsSlotUsed( 0 ) );
-			Assert.True( GameObject.Find( "Slot0" ).transform.Find( "m_newGameContent" ).gameObject.activeSelf );
+			Assert.True( GameObject.Find( "Slot0" ).transform.Find( "NewGameContent" ).gameObject.activeSelf );
 
 			// the slot now starts a new game
 			string output = Play( "call Slot0 SlotSelectionItemView.SlotClick" );
