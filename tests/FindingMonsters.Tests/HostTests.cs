@@ -122,6 +122,20 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
+		public void BackOnCharacterSelectGivesTheSlotBackAndAContinueBeforeTheTutorialReplaysTheIntro()
+		{
+			Play( "wait 5", ToSlots, ToSlots, "call Slot1 SlotSelectionItemView.SlotClick" );
+			Assert.True( SaveManager.Instance.IsSlotUsed( 1 ) );
+			InOrder( Play( "back" ), "[state] MainMenuGameState", "[screen] StartScreen" );
+			Assert.False( SaveManager.Instance.IsSlotUsed( 1 ) );
+
+			Play( ToSlots, ToSlots, "call Slot1 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1" );
+			Boot();
+			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot1 SlotSelectionItemView.SlotClick", "wait 2" );
+			InOrder( output, "[screen] LoadingScreenView", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
+		}
+
+		[Fact]
 		public void ContinuingAUsedSlotGoesToTheMapAndDeletingASlotClearsIt()
 		{
 			ToTheMap();
