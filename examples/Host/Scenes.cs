@@ -115,7 +115,8 @@ namespace Host
 			return character;
 		}
 
-		// A level's token: a trigger the main character stands in, its respawn points and its info popup (hidden until the character arrives)
+		// A level's token: a trigger the main character stands in, its respawn points and its info popup, shown when the character
+		// arrives; when it leaves, the popup plays its outro, whose clip's event hides it (the host calls InfoPopupController.DisablePopup)
 		static void Token( LevelDescriptor level, Vector3 position )
 		{
 			GameObject go = new GameObject( "Token_" + level.m_TokenNumberOnScene );
@@ -135,7 +136,7 @@ namespace Host
 
 		static LevelInfoPopupController LevelPopup( GameObject token )
 		{
-			GameObject go = Child( token, "LevelInfoPopup", new Vector3( 0f, 3f, 0f ) );
+			GameObject go = Child( token, "LevelInfoPopup_" + token.GetComponent<TokenController>().m_TokenNumber, new Vector3( 0f, 3f, 0f ) );
 			go.SetActive( false );
 			go.AddComponent<Animator>();
 			LevelInfoPopupController popup = go.AddComponent<LevelInfoPopupController>();

@@ -56,7 +56,7 @@ namespace FindingMonsters.Tests
 		// Walks to the first level's token and plays it up to its start popup
 		void EnterFirstLevel()
 		{
-			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "click Button", "wait 3" );
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup", "click Button", "wait 3" );
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, e => m_Result = ( (CameraResultEvent)e ).m_GameResult );
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
 		}

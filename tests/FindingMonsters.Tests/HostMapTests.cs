@@ -43,17 +43,17 @@ namespace FindingMonsters.Tests
 			TokenController first = MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TOKEN_1 );
 			AssertStandsOn( tutorial );
 
-			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4" );
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup" );
 			AssertStandsOn( first );
 			Assert.Same( first, MapManager.Instance.m_CurrentActiveToken );
 			Assert.True( first.m_InfoPopupController.gameObject.activeSelf );
 			Assert.Equal( "TOKEN_1", SaveManager.Instance.LoadString( SaveTokensLevels.LEVEL_LAST_VISITED, "", SaveManager.SaveType.SLOT ) );
 
-			Run( "call ExplorerScreen ExplorerScreen.PrevtLvl", "wait 4" );
+			Run( "call ExplorerScreen ExplorerScreen.PrevtLvl", "wait 4", "call LevelInfoPopup_TOKEN_1 InfoPopupController.DisablePopup" );
 			AssertStandsOn( tutorial );
 			Assert.Same( tutorial, MapManager.Instance.m_CurrentActiveToken );
 
-			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "click Button", "wait 2" );
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup", "click Button", "wait 2" );
 			Assert.IsType<CameraGameState>( GameManager.Instance.GetCurrentState() );
 			Assert.Equal( "Forest_Level_01", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
 			Assert.Same( first.m_LevelInfo, MapManager.Instance.m_CurrentLevelPlayed );
