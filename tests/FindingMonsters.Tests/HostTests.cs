@@ -31,8 +31,10 @@ namespace FindingMonsters.Tests
 			Application.logMessageReceived -= OnLog;
 		}
 
+		// the game's Debug.Log, in the output as on the host's console
 		private void OnLog( string condition, string stackTrace, LogType type )
 		{
+			m_Output.WriteLine( condition );
 			if( type == LogType.Exception || type == LogType.Error )
 			{
 				m_Errors.Add( condition + "\n" + stackTrace );
@@ -117,8 +119,9 @@ namespace FindingMonsters.Tests
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( "CharacterSelected", 0, SaveManager.SaveType.SLOT, 0 ) );
 
 			// the first key shows the skip overlay, the second skips
-			output = Play( "key Space", "key Space", "wait 3" );
-			InOrder( output, "SkippedCinematic", "[state] CameraGameState", "[scene] Forest_Level_Tutorial" );
+			Assert.DoesNotContain( "[state]", Play( "key Space", "wait 1" ) );
+			output = Play( "key Space", "wait 3" );
+			InOrder( output, "SkippedCinematic-Cutscene_Intro", "[state] CameraGameState", "[scene] Forest_Level_Tutorial", "[screen] CameraModeScreen" );
 		}
 
 		[Fact]
