@@ -211,6 +211,24 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyPausesALevelAndItsPauseQuitsToTheTitle()
+		{
+			Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame",
+				"wait 1", "key Space", "key Space", "wait 3" );
+			Assert.IsType<CameraGameState>( GameManager.Instance.GetCurrentState() );
+
+			Assert.Contains( "[pause] on", Play( "back" ) );
+			Assert.True( GameObject.Find( "PanelPause" ).activeInHierarchy );
+			Assert.Equal( 0f, Time.timeScale );
+			Assert.Contains( "[pause] off", Play( "back", "call PanelPause PauseScreenView.OnInGameExitAnimationEnd" ) );
+			Assert.Null( GameObject.Find( "PanelPause" ) );
+			Assert.Equal( 1f, Time.timeScale );
+
+			string output = Play( "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
+			InOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
+		}
+
+		[Fact]
 		public void TheBackKeyPausesTheMapResumesItAndTheTitleAsksBeforeQuitting()
 		{
 			ToTheMap();
