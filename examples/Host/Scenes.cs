@@ -156,14 +156,15 @@ namespace Host
 		#endregion
 
 		#region Level
-		// The camera stands at the origin looking along +z; the monster stands in front of it
+		// The camera stands on a rise at the origin, looking along +z and down (the rest pose the gyro gives it) at the monster,
+		// which stands 8 units in front of it in the middle of the screen
 		static void BuildLevel( LevelDescriptor level )
 		{
 			CameraModeConfigs configs = new GameObject( "CameraModeConfigs" ).AddComponent<CameraModeConfigs>();
 			configs.m_ShutterPrefab = Resources.Load<GameObject>( ShutterPrefabPath );
 
 			GameObject rigParent = new GameObject( "CameraRig" );
-			rigParent.transform.position = new Vector3( 0f, 1.5f, 0f );
+			rigParent.transform.position = new Vector3( 0f, 5f, 0f );
 			GameObject pivot = Child( rigParent, "CameraPivot", Vector3.zero );
 			GameObject cameraObject = Child( pivot, "MainCamera", Vector3.zero );
 			cameraObject.tag = Tags.MainCamera;
@@ -215,6 +216,12 @@ namespace Host
 			StandIn.SetField( controller, "mAiWaypoints", waypoints );
 
 			go.AddComponent<MonsterAnimationController>();
+
+			// a tap on the monster's body (the tutorial's "tap to wake it up")
+			foreach( ElementScoreInfo part in go.GetComponentsInChildren<ElementScoreInfo>() )
+			{
+				StandIn.SetField( part.gameObject.AddComponent<TapDetector>(), "monster", monster );
+			}
 		}
 
 		static void ScoreCollider( GameObject monster, string name, CameraMode.ElementScoreType type, Vector3 localPosition, Vector3 size )
