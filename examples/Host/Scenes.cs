@@ -37,8 +37,7 @@ namespace Host
 
 				foreach( LevelDescriptor level in area.m_LevelsOnArea )
 				{
-					LevelDescriptor current = level;
-					StandIn.RegisterScene( level.m_LevelName, () => BuildLevel( current ) );
+					StandIn.RegisterScene( level.m_LevelName, BuildLevel );
 
 					CutsceneDescriptor cutscene = level.m_TiedCutscene;
 					if( cutscene != null )
@@ -157,8 +156,8 @@ namespace Host
 
 		#region Level
 		// The camera stands on a rise at the origin, looking along +z and down (the rest pose the gyro gives it) at the monster,
-		// which stands 8 units in front of it in the middle of the screen
-		static void BuildLevel( LevelDescriptor level )
+		// which stands 8 units in front of it in the middle of the screen. Every level of the data is played with the Yeti here.
+		static void BuildLevel()
 		{
 			CameraModeConfigs configs = new GameObject( "CameraModeConfigs" ).AddComponent<CameraModeConfigs>();
 			configs.m_ShutterPrefab = Resources.Load<GameObject>( ShutterPrefabPath );
