@@ -31,8 +31,10 @@ namespace FindingMonsters.Tests
 			Application.logMessageReceived -= OnLog;
 		}
 
+		// the game's Debug.Log, in the output as on the host's console
 		private void OnLog( string condition, string stackTrace, LogType type )
 		{
+			m_Output.WriteLine( condition );
 			if( type == LogType.Exception || type == LogType.Error )
 			{
 				m_Errors.Add( condition + "\n" + stackTrace );
@@ -117,8 +119,9 @@ namespace FindingMonsters.Tests
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( "CharacterSelected", 0, SaveManager.SaveType.SLOT, 0 ) );
 
 			// the first key shows the skip overlay, the second skips
-			output = Play( "key Space", "key Space", "wait 3" );
-			InOrder( output, "SkippedCinematic", "[state] CameraGameState", "[scene] Forest_Level_Tutorial" );
+			Assert.DoesNotContain( "[state]", Play( "key Space", "wait 1" ) );
+			output = Play( "key Space", "wait 3" );
+			InOrder( output, "SkippedCinematic-Cutscene_Intro", "[state] CameraGameState", "[scene] Forest_Level_Tutorial", "[screen] CameraModeScreen" );
 		}
 
 		[Fact]
@@ -205,6 +208,24 @@ namespace FindingMonsters.Tests
 			Boot();
 			Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "wait 3" );
 			Assert.Equal( MaskUnlockableDescriptor.MaskType.WHOOPSIE, MaskManager.Instance.CurrentMask.m_MaskUnlockableDescriptor.m_MaskType );
+		}
+
+		[Fact]
+		public void TheBackKeyPausesALevelAndItsPauseQuitsToTheTitle()
+		{
+			Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame",
+				"wait 1", "key Space", "key Space", "wait 3" );
+			Assert.IsType<CameraGameState>( GameManager.Instance.GetCurrentState() );
+
+			Assert.Contains( "[pause] on", Play( "back" ) );
+			Assert.True( GameObject.Find( "PanelPause" ).activeInHierarchy );
+			Assert.Equal( 0f, Time.timeScale );
+			Assert.Contains( "[pause] off", Play( "back", "call PanelPause PauseScreenView.OnInGameExitAnimationEnd" ) );
+			Assert.Null( GameObject.Find( "PanelPause" ) );
+			Assert.Equal( 1f, Time.timeScale );
+
+			string output = Play( "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
+			InOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
 		}
 
 		[Fact]
