@@ -49,6 +49,10 @@ namespace FindingMonsters.Tests
 			Assert.True( first.m_InfoPopupController.gameObject.activeSelf );
 			Assert.Equal( "TOKEN_1", SaveManager.Instance.LoadString( SaveTokensLevels.LEVEL_LAST_VISITED, "", SaveManager.SaveType.SLOT ) );
 
+			// the next level is still locked (its path wants a cog of this one): no way on
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4" );
+			AssertStandsOn( first );
+
 			Run( "call ExplorerScreen ExplorerScreen.PrevtLvl", "wait 4", "call LevelInfoPopup_TOKEN_1 InfoPopupController.DisablePopup" );
 			AssertStandsOn( tutorial );
 			Assert.Same( tutorial, MapManager.Instance.m_CurrentActiveToken );
