@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Achievements;
 using Audio;
 using FindingMonstersSaveManager;
 using Host;
 using OverGame;
-using UISystem;
 using UISystem.Screens;
 using UnityEngine;
 using Xunit;
