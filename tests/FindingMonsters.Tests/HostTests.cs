@@ -75,24 +75,26 @@ namespace FindingMonsters.Tests
 
 		private const string ToSlots = "call StartScreen StartScreenView.StartHandler";
 
-		// Slot 0 as a player leaves it after the intro and the tutorial: the game's own new-game code, then the tutorial done
-		private void SaveSlotPastTheTutorial()
+		private const string Shoot = "call CameraModeScreen CameraModeScreen.ShutterClick";
+
+		// A new game in slot 0: the intro skipped, then the tutorial played (tap the Yeti, let it wake, one photo, then the
+		// three films of the simulated game) to the map, where the whoopsie mask's popup (no requirement) is closed
+		private void PlayTheIntroAndTheTutorial()
 		{
-			SaveManager.Instance.SelectSlot( 0 );
-			SaveManager.Instance.SaveInt( "CharacterSelected", 1, SaveManager.SaveType.SLOT );
-			MapManager.Instance.ResetMapManager();
-			MapManager.Instance.GetTutorialLevel().m_LevelState = LevelInfo.LevelState.FINISHED;
-			MapManager.Instance.GetCurrentAreaManager().SaveLevelInfos();
-			Boot();
+			Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame",
+				"wait 1", "key Space", "key Space", "wait 5", "tap 640 360", "wait 8",
+				Shoot, "wait 2", Shoot, "wait 2", Shoot, "wait 2", Shoot, "wait 7",
+				"call MaskPopup MaskPopupView.CloseClicked", "call MaskPopup MaskPopupView.ClosePopup" );
+			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
 		}
 
+		// The next run: slot 0 continued
 		private string ToTheMap()
 		{
-			SaveSlotPastTheTutorial();
+			PlayTheIntroAndTheTutorial();
+			Boot();
 			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "wait 3" );
-			InOrder( output, "[state] ExplorerGameState", "[scene] Forest_Map", "[screen] ExplorerScreen" );
-			// the whoopsie mask (no requirement) is unlocked at the first visit: its popup comes first
-			Play( "call MaskPopup MaskPopupView.CloseClicked", "call MaskPopup MaskPopupView.ClosePopup" );
+			InOrder( output, "[screen] LoadingScreenView", "[state] ExplorerGameState", "[scene] Forest_Map", "[screen] ExplorerScreen" );
 			return output;
 		}
 
