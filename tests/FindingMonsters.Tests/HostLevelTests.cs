@@ -25,7 +25,6 @@ namespace FindingMonsters.Tests
 		public HostLevelTests()
 		{
 			Application.logMessageReceived += ( message, stack, type ) => { if( type == LogType.Exception || type == LogType.Error ) m_Errors.Add( message ); };
-			BootToMap();
 		}
 
 		void BootToMap()
@@ -56,6 +55,7 @@ namespace FindingMonsters.Tests
 		// Walks to the first level's token and plays it up to its start popup
 		void EnterFirstLevel()
 		{
+			BootToMap();
 			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup", "click Button", "wait 3" );
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, e => m_Result = ( (CameraResultEvent)e ).m_GameResult );
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
@@ -139,8 +139,8 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void ContinuingFromTheResultUnlocksTheNextLevelAndTheResultIsSaved()
 		{
-			Assert.Equal( LevelInfo.LevelState.LOCKED, Level( "Level_02" ).m_LevelState );
 			PlayFirstLevel();
+			Assert.Equal( LevelInfo.LevelState.LOCKED, Level( "Level_02" ).m_LevelState );   // until the map is back
 			Run( "call EndGameScreen EndGameScreen.ContinueButtonHandler", "wait 4" );
 
 			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
@@ -159,6 +159,27 @@ namespace FindingMonsters.Tests
 			Assert.NotEqual( LevelInfo.LevelState.LOCKED, Level( "Level_02" ).m_LevelState );
 			TokenController second = MapManager.Instance.GetPlatformOfType( TokenController.TokenNumber.TOKEN_2 );
 			Assert.True( Vector3.Distance( second.m_MainRespawnPoint.transform.position, OverworldCharacterManager.instance.GetMainCharacter().transform.position ) < 0.5f );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void TheTutorialWakesTheYetiWithATapAndGoesToTheMapOnceItsFilmsAreTaken()
+		{
+			Host.Boot.Create();
+			m_Host = new Host.Commands( TextWriter.Null );
+			Run( "wait 5", "call StartScreen StartScreenView.StartHandler", "call StartScreen StartScreenView.StartHandler", "call Slot0 SlotSelectionItemView.SlotClick",
+				"call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1", "key Space", "key Space", "wait 5" );
+			Assert.Equal( "Forest_Level_Tutorial", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
+
+			// the Yeti stands mid-screen; woken, it looks around, then a photo of it starts the tutorial's game of three films
+			Run( "tap 640 360", "wait 10" );
+			for( int i = 0; i < 4; i++ )
+			{
+				Run( "call CameraModeScreen CameraModeScreen.ShutterClick", "wait 2" );
+			}
+			Run( "wait 8" );
+			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
+			Assert.Equal( LevelInfo.LevelState.FINISHED, MapManager.Instance.GetTutorialLevel().m_LevelState );
 			Assert.Empty( m_Errors );
 		}
 
