@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.IO;
 using CameraGame;
 using FindingMonstersSaveManager;
-using Messaging;
-using Messaging.EventSystem;
 using OverGame;
 using UISystem.Screens;
 using UnityEngine;
@@ -14,33 +11,9 @@ using Xunit;
 namespace FindingMonsters.Tests
 {
 	// A level played through the host from the map: the first level of the forest, normal mode, two films, the Yeti
-	public class HostLevelTests : EngineTest
+	public class HostLevelTests : HostTest
 	{
-		readonly List<string> m_Errors = new List<string>();
-		Host.Commands m_Host;
-		GameResult m_Result;
-		readonly List<Photo> m_Photos = new List<Photo>();
 		readonly List<int> m_ExpectedScores = new List<int>();
-
-		public HostLevelTests()
-		{
-			Application.logMessageReceived += ( message, stack, type ) => { if( type == LogType.Exception || type == LogType.Error ) m_Errors.Add( message ); };
-		}
-
-		void BootToMap()
-		{
-			Host.Boot.Create();
-			m_Host = new Host.Commands( TextWriter.Null );
-			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3" );
-		}
-
-		void Run( params string[] lines )
-		{
-			foreach( string line in lines )
-			{
-				m_Host.Run( line );
-			}
-		}
 
 		static LevelInfo Level( string name )
 		{
@@ -52,22 +25,13 @@ namespace FindingMonsters.Tests
 			return Object.FindObjectOfType<T>();
 		}
 
-		// Walks to the first level's token and plays it up to its start popup
-		void EnterFirstLevel()
-		{
-			BootToMap();
-			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup", "click Button", "wait 3" );
-			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, e => m_Result = ( (CameraResultEvent)e ).m_GameResult );
-			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
-		}
-
 		// A shot of the Yeti's pose at this moment: scored by the pose's rarity and the moment's value (a quarter of it when repeated)
 		void Shoot( bool repeated )
 		{
 			MonsterController yeti = GameObject.Find( "Yeti" ).GetComponent<MonsterController>();
 			int score = ScoreTypeReader.Instance.GetPoseScoreValue( yeti.GetCurrentStatePoseRarity() ) * ScoreTypeReader.Instance.GetMomentScoreValue( yeti.GetCurrentStateMoment() );
 			m_ExpectedScores.Add( repeated ? score / 4 : score );
-			Run( "call CameraModeScreen CameraModeScreen.ShutterClick", "wait 2" );
+			ShutterClick();
 		}
 
 		// The same pose and moment again: waits for the Yeti's animation to come back to the first photo's moment
@@ -84,8 +48,7 @@ namespace FindingMonsters.Tests
 
 		void PlayFirstLevel()
 		{
-			EnterFirstLevel();
-			Run( "call StartPopup StartPopupView.ClosePopup", "call CountDownPopup CountDownController.CountDownEnded", "wait 1" );
+			StartFirstLevel();
 			Shoot( false );
 			ShootTheSamePoseAgain();
 			Run( "wait 8" );
@@ -122,7 +85,7 @@ namespace FindingMonsters.Tests
 			// the film-over notification closes itself, the result follows
 			Run( "wait 8" );
 			Assert.IsType<CameraResultGameState>( GameManager.Instance.GetCurrentState() );
-			Assert.Equal( m_Photos, m_Result.m_ValidPhotos );
+			Assert.Equal( m_Photos, m_Result.m_ValidPhotos );   // one photo a shutter shot, each shot over while the game stood still
 			int total = m_ExpectedScores[0] + m_ExpectedScores[1];
 			Assert.Equal( total, m_Result.m_ValidPhotoScore );
 			Assert.Equal( Cogs( total ), m_Result.m_Cog );
@@ -165,8 +128,7 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void TheTutorialWakesTheYetiWithATapAndGoesToTheMapOnceItsFilmsAreTaken()
 		{
-			Host.Boot.Create();
-			m_Host = new Host.Commands( TextWriter.Null );
+			Boot();
 			Run( "wait 5", "call StartScreen StartScreenView.StartHandler", "call StartScreen StartScreenView.StartHandler", "call Slot0 SlotSelectionItemView.SlotClick",
 				"call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1", "key Space", "key Space", "wait 5" );
 			Assert.Equal( "Forest_Level_Tutorial", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );

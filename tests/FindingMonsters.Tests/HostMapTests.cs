@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
 using FindingMonstersSaveManager;
 using OverGame;
 using UnityEngine;
@@ -7,25 +5,11 @@ using Xunit;
 
 namespace FindingMonsters.Tests
 {
-	public class HostMapTests : EngineTest
+	public class HostMapTests : HostTest
 	{
-		readonly List<string> m_Errors = new List<string>();
-		readonly Host.Commands m_Host;
-
 		public HostMapTests()
 		{
-			Application.logMessageReceived += ( message, stack, type ) => { if( type == LogType.Exception || type == LogType.Error ) m_Errors.Add( message ); };
-			Host.Boot.Create();
-			m_Host = new Host.Commands( TextWriter.Null );
-			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3" );
-		}
-
-		void Run( params string[] lines )
-		{
-			foreach( string line in lines )
-			{
-				m_Host.Run( line );
-			}
+			BootToMap();
 		}
 
 		static void AssertStandsOn( TokenController token )

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using CameraGame;
+using Messaging;
+using Messaging.EventSystem;
+using UnityEngine;
+
+namespace FindingMonsters.Tests
+{
+	// The game as the host starts it (Host.Boot) and plays it (the host's commands); the errors the game logs are kept
+	public abstract class HostTest : EngineTest, IDisposable
+	{
+		readonly LoggedErrors m_Log = new LoggedErrors();
+		protected readonly List<string> m_Errors;
+		protected readonly List<Photo> m_Photos = new List<Photo>();
+		protected GameResult m_Result;
+		protected Host.Commands m_Host;
+
+		protected HostTest()
+		{
+			m_Errors = m_Log.m_Errors;
+		}
+
+		public void Dispose()
+		{
+			m_Log.Dispose();
+		}
+
+		// A run of the host (on the test's save folder): the boot scene, the prefabs and the game's scenes
+		protected void Boot()
+		{
+			Host.Boot.Create();
+			m_Host = new Host.Commands( TextWriter.Null );
+		}
+
+		// A run of the host up to the map of slot 0 (a used slot is continued)
+		protected void BootToMap()
+		{
+			Boot();
+			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3" );
+		}
+
+		protected void Run( params string[] lines )
+		{
+			foreach( string line in lines )
+			{
+				m_Host.Run( line );
+			}
+		}
+
+		// From the map, walks to the first level's token and plays it up to its start popup; its photos and result are kept
+		protected void EnterFirstLevel()
+		{
+			BootToMap();
+			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup", "click Button", "wait 3" );
+			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, e => m_Result = ( (CameraResultEvent)e ).m_GameResult );
+			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
+		}
+
+		// The first level's round under way: its start popup closed and the countdown over
+		protected void StartFirstLevel()
+		{
+			EnterFirstLevel();
+			StartRound();
+		}
+
+		protected void StartRound()
+		{
+			Run( "call StartPopup StartPopupView.ClosePopup", "call CountDownPopup CountDownController.CountDownEnded", "wait 1" );
+		}
+
+		protected void ShutterClick()
+		{
+			Run( "call CameraModeScreen CameraModeScreen.ShutterClick", "wait 2" );
+		}
+
+		// The level's Yeti stands 10 units before the camera, or behind it
+		protected static void YetiInView( bool inView )
+		{
+			Transform cam = CameraController.Instance.mainCamera.transform;
+			GameObject.Find( "Yeti" ).transform.position = cam.position + cam.forward * ( inView ? 10f : -10f );
+		}
+	}
+}
