@@ -13,24 +13,11 @@ namespace FindingMonsters.Tests
 {
 	public class SettingsScreenTests : EngineTest, IDisposable
 	{
-		readonly List<string> m_Errors = new List<string>();
-
-		public SettingsScreenTests()
-		{
-			Application.logMessageReceived += OnLog;
-		}
+		readonly LoggedErrors m_Log = new LoggedErrors();
 
 		public void Dispose()
 		{
-			Application.logMessageReceived -= OnLog;
-		}
-
-		void OnLog( string message, string stackTrace, LogType type )
-		{
-			if( type == LogType.Exception || type == LogType.Error )
-			{
-				m_Errors.Add( message );
-			}
+			m_Log.Dispose();
 		}
 
 		static T Child<T>( GameObject parent, string name ) where T : Component
@@ -126,7 +113,7 @@ namespace FindingMonsters.Tests
 			settings.DisableSettingsScreen();
 			Assert.Equal( 0, Saved( "SoundSetting" ) );
 			Assert.Equal( 0, Saved( "MusicSetting" ) );
-			Assert.Empty( m_Errors );
+			Assert.Empty( m_Log.m_Errors );
 		}
 
 		[Fact]
@@ -145,7 +132,7 @@ namespace FindingMonsters.Tests
 			Assert.True( settings.m_MusicToggle.GetComponent<Animator>().GetCurrentAnimatorStateInfo( 0 ).IsName( "On" ) );
 			Assert.False( AudioManager.Instance.SfxIsOn );
 			Assert.True( AudioManager.Instance.MusicIsOn );
-			Assert.Empty( m_Errors );
+			Assert.Empty( m_Log.m_Errors );
 		}
 
 		[Fact]
@@ -170,7 +157,7 @@ namespace FindingMonsters.Tests
 			policy.gameObject.SetActive( false );
 			Assert.Equal( 0, Saved( "PolicySetting" ) );
 			Assert.False( AnalyticsModule.Analytics.Instance.IsAnalyticsEnable );
-			Assert.Empty( m_Errors );
+			Assert.Empty( m_Log.m_Errors );
 		}
 	}
 }

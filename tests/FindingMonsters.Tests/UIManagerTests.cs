@@ -13,24 +13,11 @@ namespace FindingMonsters.Tests
 {
 	public class UIManagerTests : EngineTest, IDisposable
 	{
-		readonly List<string> m_Errors = new List<string>();
-
-		public UIManagerTests()
-		{
-			Application.logMessageReceived += OnLog;
-		}
+		readonly LoggedErrors m_Log = new LoggedErrors();
 
 		public void Dispose()
 		{
-			Application.logMessageReceived -= OnLog;
-		}
-
-		void OnLog( string message, string stackTrace, LogType type )
-		{
-			if( type == LogType.Exception || type == LogType.Error )
-			{
-				m_Errors.Add( message );
-			}
+			m_Log.Dispose();
 		}
 
 		// The logo screen's prefab, noting each step UIManager drives it through and whether it was shown then
@@ -99,7 +86,7 @@ namespace FindingMonsters.Tests
 			Frames( 1 );
 			Assert.True( loading.gameObject.activeSelf );
 			Assert.True( MessagingManager.Instance.HasQueueItems( DefaultChannels.LOADING ) );
-			Assert.Empty( m_Errors );
+			Assert.Empty( m_Log.m_Errors );
 		}
 	}
 }
