@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using CameraGame;
 using UnityEngine;
@@ -6,29 +5,25 @@ using Xunit;
 
 namespace FindingMonsters.Tests
 {
-	public class GameModeTests : EngineTest, IDisposable
+	// A game mode's rule judged on real photos of the Yeti in the host's first level, its round under way
+	public class GameModeTests : HostTest
 	{
-		readonly YetiLevel m_Level;
+		readonly List<Photo> m_Shots = new List<Photo>();
 
 		public GameModeTests()
 		{
-			m_Level = new YetiLevel();
-			m_Level.StartGame();
-			Frames( 2 );
-		}
-
-		public void Dispose()
-		{
-			m_Level.Dispose();
+			EnterFirstLevel();
+			YetiInView( false );
+			StartRound();
 		}
 
 		// The level's game mode as CameraGameManager builds it on ENTER_STATE
-		GameModeManager Modes( params GameModeRule[] rules )
+		static GameModeManager Modes( params GameModeRule[] rules )
 		{
 			GameModeDescriptor descriptor = new GameModeDescriptor();
 			descriptor.m_Rules = new List<GameModeRule>( rules );
 			GameModeManager modes = new GameModeManager();
-			modes.Init( descriptor, m_Level.m_CameraGame );
+			modes.Init( descriptor, CameraGameManager.Instance );
 			modes.Start();
 			return modes;
 		}
@@ -40,11 +35,20 @@ namespace FindingMonsters.Tests
 			return rule;
 		}
 
+		// A shot as CameraGameManager.DoTakePicture takes it: the photo is scored and joins the photos
+		Photo TakePhoto()
+		{
+			PhotoScoreController.Instance.TakePhoto();
+			Photo photo = PhotoScoreController.Instance.GetPhoto();
+			m_Shots.Add( photo );
+			return photo;
+		}
+
 		// A shot and what CameraGameManager.PhotoTaken tells the modes after it
 		GameResult Shoot( GameModeManager modes )
 		{
-			m_Level.TakePhoto();
-			GameResult result = modes.GetResult( m_Level.m_Photos.PhotoList );
+			TakePhoto();
+			GameResult result = modes.GetResult( m_Shots );
 			modes.PhotoTaken( result );
 			return result;
 		}
@@ -61,11 +65,11 @@ namespace FindingMonsters.Tests
 			Shoot( modes );
 			Assert.False( modes.CheckRuleAccomplished() );
 
-			m_Level.Look( true );
+			YetiInView( true );
 			Frames( 2 );
 			Shoot( modes );
 			Assert.True( modes.CheckRuleAccomplished() );
-			Assert.Empty( m_Level.m_Errors );
+			Assert.Empty( m_Errors );
 		}
 
 		[Fact]
@@ -75,18 +79,17 @@ namespace FindingMonsters.Tests
 			animation.m_ValidAnimations = new List<AnimationClip> { Resources.Load<AnimationClip>( "AI/Yeti/Animations/yeti_wave" ) };
 			GameModeManager modes = Modes( animation );
 
-			m_Level.Look( true );
+			YetiInView( true );
 			Frames( 2 );
-			Photo wave = m_Level.TakePhoto();
-			m_Level.Look( false );
-			Frames( 12 );
+			Photo wave = TakePhoto();
+			Frames( 12 );   // the wave is over: the Yeti idles in view
 			GameResult result = Shoot( modes );
 
 			Assert.Equal( 2, result.m_ListPhotos.Count );
 			Assert.Equal( new[] { wave }, result.m_ValidPhotos );
 			Assert.True( wave.m_PhotoScore > 0 );
 			Assert.Equal( wave.m_PhotoScore, result.m_ValidPhotoScore );
-			Assert.Empty( m_Level.m_Errors );
+			Assert.Empty( m_Errors );
 		}
 
 		[Fact]
@@ -96,16 +99,16 @@ namespace FindingMonsters.Tests
 			zoom.m_Zoom = true;
 			GameModeManager modes = Modes( zoom );
 
-			m_Level.Look( true );
-			m_Level.TakePhoto();
-			CameraController.Instance.ApplyZoom( new Messaging.EventSystem.UICameraEvent( 1f ) );
-			Photo zoomed = m_Level.TakePhoto();
+			YetiInView( true );
+			TakePhoto();
+			Run( "call CameraModeScreen CameraModeScreen.ToggleZoom" );
+			Photo zoomed = TakePhoto();
 			GameResult result = Shoot( modes );
 
 			Assert.Equal( 3, result.m_ListPhotos.Count );
 			Assert.Equal( 2, result.m_ValidPhotos.Count );
 			Assert.Contains( zoomed, result.m_ValidPhotos );
-			Assert.Empty( m_Level.m_Errors );
+			Assert.Empty( m_Errors );
 		}
 	}
 }

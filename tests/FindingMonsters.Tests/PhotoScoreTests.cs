@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using UISystem.Screens;
 using UnityEngine;
 using Xunit;
 
 namespace FindingMonsters.Tests
 {
-	public class PhotoScoreTests : EngineTest
+	public class PhotoScoreTests : HostTest
 	{
 		[Fact]
 		public void APoseIsRepeatedOnlyWhileTheEarlierPhotoIsYoungerThanTheCooldown()
@@ -21,50 +22,27 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void PhotoTagsShowTheMedalOfTheHighestThresholdThePhotoReaches()
 		{
-			using( YetiLevel level = new YetiLevel() )
+			StartFirstLevel();
+			ShutterClick();
+			Photo photo = m_Photos[0];
+			Assert.True( photo.m_PoseTotalScore > 0 );
+
+			ScoreManager scores = ScoreManager.Instance;
+			scores.m_PoseMedalScores = new List<MedalScoreInfo>
 			{
-				level.StartGame();
-				level.Look( true );
-				Frames( 2 );
-				Photo photo = level.TakePhoto();
-				Assert.True( photo.m_PoseTotalScore > 0 );
+				new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.GOLD, m_score = photo.m_PoseTotalScore + 1 },
+				new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.BRONZE, m_score = 1 },
+				new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.SILVER, m_score = photo.m_PoseTotalScore },
+			};
+			scores.m_EnvironmentMedalScores = new List<MedalScoreInfo> { new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.BRONZE, m_score = 1 } };
 
-				ScoreManager scores = ScoreManager.Instance;
-				scores.m_PoseMedalScores = new List<MedalScoreInfo>
-				{
-					new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.GOLD, m_score = photo.m_PoseTotalScore + 1 },
-					new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.BRONZE, m_score = 1 },
-					new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.SILVER, m_score = photo.m_PoseTotalScore },
-				};
-				scores.m_EnvironmentMedalScores = new List<MedalScoreInfo> { new MedalScoreInfo { m_MedalType = ScoreManager.MedalType.BRONZE, m_score = 1 } };
-
-				List<MedalIcon> pose = Icons();
-				List<MedalIcon> environment = Icons();
-				PhotoTagsController tags = null;
-				StandIn.Build( () =>
-				{
-					tags = new GameObject( "PhotoTags" ).AddComponent<PhotoTagsController>();
-					StandIn.SetField( tags, "m_PoseMedalIcons", pose );
-					StandIn.SetField( tags, "m_EnvironmentMedalIcons", environment );
-					StandIn.SetField( tags, "m_BonusMedalIcons", Icons() );
-				} );
-
-				tags.UpdateTags( photo );
-
-				Assert.Equal( new[] { false, true, false }, pose.ConvertAll( i => i.m_Icon.activeSelf ) );
-				Assert.DoesNotContain( environment, i => i.m_Icon.activeSelf );
-				Assert.Empty( level.m_Errors );
-			}
-		}
-
-		static List<MedalIcon> Icons()
-		{
-			List<MedalIcon> icons = new List<MedalIcon>();
-			foreach( ScoreManager.MedalType type in new[] { ScoreManager.MedalType.BRONZE, ScoreManager.MedalType.SILVER, ScoreManager.MedalType.GOLD } )
-			{
-				icons.Add( new MedalIcon { m_Icon = new GameObject( type.ToString() ), m_MedalType = type } );
-			}
-			return icons;
+			// the second film ends the level; the result shows the first picture's tags
+			ShutterClick();
+			Run( "wait 8" );
+			Transform tags = UnityEngine.Object.FindObjectOfType<EndGameScreen>().m_ScoreScreen.transform.Find( "PicturesTaken/PhotoTags" );
+			Assert.Equal( new[] { false, true, false }, Array.ConvertAll( new[] { "BRONZE", "SILVER", "GOLD" }, m => tags.Find( "PoseMedal_" + m ).gameObject.activeSelf ) );
+			Assert.Equal( new[] { false, false, false }, Array.ConvertAll( new[] { "BRONZE", "SILVER", "GOLD" }, m => tags.Find( "EnvironmentMedal_" + m ).gameObject.activeSelf ) );
+			Assert.Empty( m_Errors );
 		}
 	}
 }
