@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace FindingMonsters.Tests
@@ -19,6 +20,17 @@ namespace FindingMonsters.Tests
 			{
 				StandIn.Frame( deltaTime );
 			}
+		}
+
+		// Whether an instance of the FMOD event (by path) is playing
+		protected static bool Playing( string path )
+		{
+			return FMOD.Studio.EventInstance.Live.Any( e =>
+			{
+				FMOD.Studio.PLAYBACK_STATE state;
+				e.getPlaybackState( out state );
+				return e.Path == path && state == FMOD.Studio.PLAYBACK_STATE.PLAYING;
+			} );
 		}
 	}
 }

@@ -82,4 +82,28 @@ namespace FindingMonsters.Tests
 			GameObject.Find( "Yeti" ).transform.position = cam.position + cam.forward * ( inView ? 10f : -10f );
 		}
 	}
+
+	// Collects the errors and exceptions the engine logs while a test runs
+	internal sealed class LoggedErrors : IDisposable
+	{
+		public readonly List<string> m_Errors = new List<string>();
+
+		public LoggedErrors()
+		{
+			Application.logMessageReceived += OnLog;
+		}
+
+		private void OnLog( string condition, string stackTrace, LogType type )
+		{
+			if( type == LogType.Exception || type == LogType.Error )
+			{
+				m_Errors.Add( condition );
+			}
+		}
+
+		public void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+		}
+	}
 }

@@ -99,9 +99,17 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
-		public void StartShowsTheLogoThenTheLoadingScreenThenTheTitleWithTheMenuMusic()
+		public void StartShowsTheLogoThenTheLoadingScreenThenTheTitleEachAfterTwoSecondsWithTheMenuMusic()
 		{
-			string output = m_Output.ToString() + Play( "wait 5" );
+			string output = m_Output.ToString() + Play( "wait 1.9" );
+			Assert.IsType<LogoGameState>( GameManager.Instance.GetCurrentState() );
+			Assert.True( Playing( "event:/Music/theme_music" ) );
+			Assert.Contains( "Init " + ThirdPartyServices.CRITTERCISM_APP_ID, CrittercismAndroid.Recorded );
+			output += Play( "wait 0.2" );
+			Assert.IsType<SplashGameState>( GameManager.Instance.GetCurrentState() );
+			output += Play( "wait 1.8" );
+			Assert.IsType<SplashGameState>( GameManager.Instance.GetCurrentState() );
+			output += Play( "wait 0.2" );
 
 			InOrder( output, "[state] LogoGameState", "[screen] LogoScreen", "[music] event:/Music/theme_music",
 				"[state] SplashGameState", "[screen] LoadingScreenView",
@@ -115,6 +123,9 @@ namespace FindingMonsters.Tests
 			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick",
 				"call CharSelectScreen CharSelectScreen.SelectGirl", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1" );
 			InOrder( output, "[screen] CharSelectScreen", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
+			// the scene's load keeps the boot scene's objects
+			Assert.True( AudioManager.Instance != null && SaveManager.Instance != null && Encyclopedia.EncyclopediaNotificationManager.Instance != null );
+			Assert.NotNull( GameObject.Find( "FMOD_StudioSystem" ) );
 			Assert.True( SaveManager.Instance.IsSlotUsed( 0 ) );
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( "CharacterSelected", 0, SaveManager.SaveType.SLOT, 0 ) );
 
@@ -160,23 +171,32 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void SettingsSwitchesAreSavedForTheNextRunAndTheLanguageChangesTheTexts()
 		{
-			Play( "wait 5", "call StartScreen StartScreenView.SettingsButtonHandler",
-				"call SettingsScreen SettingsScreen.SoundToggled false", "call SettingsScreen SettingsScreen.MusicToggled false",
-				"call SettingsScreen SettingsScreen.SelectNextCameraControl" );
+			// the switches as the prefab's toggles call them: the audio goes silent, the switches show it; saved when the screen closes
+			Play( "wait 5", "call StartScreen StartScreenView.SettingsButtonHandler", "call SettingsScreen SettingsScreen.SelectNextCameraControl",
+				"call SettingsScreen SettingsScreen.SoundToggled false", "call SettingsScreen SettingsScreen.MusicToggled false" );
+			SettingsScreen settings = UnityEngine.Object.FindObjectOfType<SettingsScreen>();
+			Assert.False( settings.m_SoundToggle.isOn || settings.m_MusicToggle.isOn );
 			Assert.False( AudioManager.Instance.SfxIsOn );
 			Assert.False( AudioManager.Instance.MusicIsOn );
+			Assert.False( Playing( "event:/Music/theme_music" ) );
 			Assert.Contains( "Gyroscope", Play( "show SettingsScreen" ) );
 
 			Assert.Contains( "m_SelectedCameraText: Giroscópio", Play( "call SettingsScreen SettingsScreen.LanguageClick", "call LanguageSelection LanguageSelectionPopup.NextLanguage", "show SettingsScreen" ) );
 			Assert.Contains( "m_SelectedCameraText: Gyroscope", Play( "call LanguageSelection LanguageSelectionPopup.PrevLanguage", "back", "show SettingsScreen" ) );
 			Play( "back", "call SettingsScreen SettingsScreen.DisableSettingsScreen" );
 
+			// the next run is silent until the music is switched on again
 			Boot();
 			Play( "wait 5" );
 			Assert.False( AudioManager.Instance.SfxIsOn );
 			Assert.False( AudioManager.Instance.MusicIsOn );
+			Assert.False( Playing( "event:/Music/theme_music" ) );
+			AudioManager.Instance.PlaySfx( AudioFMODEvents.SFX.MAIN_CLICK );
+			Assert.DoesNotContain( FMOD.Studio.EventInstance.Live, e => e.Path == "event:/SFX/main_click" );
 			Assert.Equal( (int)SettingsScreen.CameraControl.GYRO, SaveManager.Instance.LoadInt( "CameraSetting", -1, SaveManager.SaveType.GLOBAL ) );
 			Assert.Equal( "English", FMLocalizationManager.Instance.m_CurrentLanguage );
+			Play( "call StartScreen StartScreenView.SettingsButtonHandler", "call SettingsScreen SettingsScreen.MusicToggled true" );
+			Assert.True( Playing( "event:/Music/theme_music" ) );
 		}
 
 		[Fact]
@@ -220,6 +240,12 @@ namespace FindingMonsters.Tests
 			Assert.Contains( "[pause] on", Play( "back" ) );
 			Assert.True( GameObject.Find( "PanelPause" ).activeInHierarchy );
 			Assert.Equal( 0f, Time.timeScale );
+
+			// the pause's switches save at once
+			Play( "call PanelPause PauseScreenView.SoundToggled false", "call PanelPause PauseScreenView.MusicToggled false" );
+			Assert.False( AudioManager.Instance.SfxIsOn || AudioManager.Instance.MusicIsOn );
+			Assert.Equal( 0, SaveManager.Instance.LoadInt( "SoundSetting", -1, SaveManager.SaveType.GLOBAL ) );
+			Assert.Equal( 0, SaveManager.Instance.LoadInt( "MusicSetting", -1, SaveManager.SaveType.GLOBAL ) );
 			Assert.Contains( "[pause] off", Play( "back", "call PanelPause PauseScreenView.OnInGameExitAnimationEnd" ) );
 			Assert.Null( GameObject.Find( "PanelPause" ) );
 			Assert.Equal( 1f, Time.timeScale );
