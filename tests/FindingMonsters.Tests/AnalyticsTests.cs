@@ -11,18 +11,13 @@ namespace FindingMonsters.Tests
 {
 	public class AnalyticsTests : EngineTest
 	{
-		// The save, the build info and the analytics of the boot scene, and the settings' policy screen (closed)
+		// The host's boot scene and the settings' policy page (closed), which the host's settings don't hold
 		private static PolicyScreenView Build()
 		{
-			StandIn.RegisterPrefab( "Analytics/GAv3", typeof( GoogleAnalyticsV3 ) );
+			Host.Boot.Create();
 			PolicyScreenView policy = null;
 			StandIn.Build( () =>
 			{
-				new GameObject( "SaveManager" ).AddComponent<SaveManager>();
-				new GameObject( "BuildInfoController" ).AddComponent<BuildInfoController>();
-				Analytics analytics = new GameObject( "Analytics" ).AddComponent<Analytics>();
-				analytics.eventCollection = Resources.Load<AnalyticsEventCollection>( "Analytics/AnalyticsEventCollection" );
-				analytics.analyticsPrefab = Resources.Load<GameObject>( "Analytics/GAv3" );
 				GameObject screen = new GameObject( "PolicyScreen" );
 				screen.SetActive( false );
 				policy = screen.AddComponent<PolicyScreenView>();
@@ -46,9 +41,13 @@ namespace FindingMonsters.Tests
 			AnalyticsHelper.Instance.ScreenEvent( AnalyticsEvent.SCREEN_SETTINGS, "Main" );
 			Assert.Equal( new[] { "StartSession  1.0", "Event Initial EnterGame", "Event StoryMode SaveLoad", "Screen  ScreenSettings-Main" }, Recorded() );
 
+			// the page shows the switch on; a tap slides it off, and the choice is kept when the page closes
 			policy.gameObject.SetActive( true );
+			Assert.True( policy.m_PolicyToggle.isOn );
 			policy.m_PolicyToggle.OnPointerClick( null );
+			Assert.True( policy.m_PolicyToggle.GetComponent<Animator>().GetBool( "Off" ) );
 			policy.gameObject.SetActive( false );
+			Assert.Equal( 0, SaveManager.Instance.LoadInt( "PolicySetting", -1, SaveManager.SaveType.GLOBAL ) );
 			List<SimpleEvent> dispatched = new List<SimpleEvent>();
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.ANALYTICS, AnalyticsTypeEvent.HIT, dispatched.Add );
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.ANALYTICS, AnalyticsTypeEvent.SCREEN, dispatched.Add );
