@@ -73,6 +73,12 @@ namespace FindingMonsters.Tests
 			}
 		}
 
+		// The screen of that type UIManager holds, shown or hidden
+		private static T Screen<T>() where T : Component
+		{
+			return UISystem.UIManager.Instance.GetComponentInChildren<T>( true );
+		}
+
 		private const string ToSlots = "call StartScreen StartScreenView.StartHandler";
 
 		private const string Shoot = "call CameraModeScreen CameraModeScreen.ShutterClick";
@@ -105,11 +111,18 @@ namespace FindingMonsters.Tests
 			Assert.IsType<LogoGameState>( GameManager.Instance.GetCurrentState() );
 			Assert.True( Playing( "event:/Music/theme_music" ) );
 			Assert.Contains( "Init " + ThirdPartyServices.CRITTERCISM_APP_ID, CrittercismAndroid.Recorded );
+			LogoScreen logo = Screen<LogoScreen>();
+			Assert.True( logo.gameObject.activeSelf );
 			output += Play( "wait 0.2" );
 			Assert.IsType<SplashGameState>( GameManager.Instance.GetCurrentState() );
+			Assert.False( logo.gameObject.activeSelf );
+			Assert.True( Screen<LoadingScreenView>().gameObject.activeSelf );
 			output += Play( "wait 1.8" );
 			Assert.IsType<SplashGameState>( GameManager.Instance.GetCurrentState() );
 			output += Play( "wait 0.2" );
+			// the screen shown last is hidden, the one before it unloaded
+			Assert.False( Screen<LoadingScreenView>().gameObject.activeSelf );
+			Assert.Null( Screen<LogoScreen>() );
 
 			InOrder( output, "[state] LogoGameState", "[screen] LogoScreen", "[music] event:/Music/theme_music",
 				"[state] SplashGameState", "[screen] LoadingScreenView",
@@ -154,6 +167,9 @@ namespace FindingMonsters.Tests
 		{
 			ToTheMap();
 			Assert.Equal( 0, SaveManager.Instance.mSelectedSlot );
+			// the map's state asked again for the loading screen the slot's continue showed: it stayed as it was, the one screen behind the map
+			Assert.False( Screen<LoadingScreenView>().gameObject.activeSelf );
+			Assert.Null( Screen<StartScreen>() );
 
 			Play( "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1", ToSlots, ToSlots, "show Slot0" );
 			Assert.True( SaveManager.Instance.IsSlotUsed( 0 ) );
