@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using FindingMonstersSaveManager;
-using Loading;
 using Messaging;
 using Messaging.EventSystem;
-using Messaging.QueuedMessage;
 using UISystem;
 using UISystem.Screens;
 using UnityEngine;
@@ -21,30 +19,7 @@ namespace FindingMonsters.Tests
 		{
 			Application.logMessageReceived += OnLog;
 
-			StandIn.RegisterPrefab( "UI/RateMePopup", typeof( RateGamePopup ) );
-			StandIn.RegisterPrefab( "UI/ShareMePopup", typeof( ShareGamePopup ) );
-			StandIn.RegisterPrefab( "UI/LogoScreen", typeof( LogoScreen ) );
-			StandIn.RegisterPrefab( "UI/LoadingScreen", () =>
-			{
-				GameObject go = new GameObject( "LoadingScreen" );
-				go.AddComponent<LoadingScreenView>().m_LoadingParameters = new LoadingParameters();
-				return go;
-			} );
-
-			StandIn.Build( () =>
-			{
-				new GameObject( "SaveManager" ).AddComponent<SaveManager>();
-				new GameObject( "BuildInfoController" ).AddComponent<BuildInfoController>();
-				new GameObject( "InputManagerUtil" ).AddComponent<InputManagerUtil>();
-				GameObject rateMe = new GameObject( "RateMeManager" );
-				StandIn.SetField( rateMe.AddComponent<RateMeManager>(), "m_ProjectPackage", "br.org.lanrevio.findingmonster" );
-
-				UIManager ui = new GameObject( "UIManager" ).AddComponent<UIManager>();
-				ui.rateMePrefab = "Assets/Resources/UI/RateMePopup.prefab";
-				ui.shareMePrefab = "Assets/Resources/UI/ShareMePopup.prefab";
-				ui.logoScreenPrefab = "Assets/Resources/UI/LogoScreen.prefab";
-				ui.loadingScreenPrefab = "Assets/Resources/UI/LoadingScreen.prefab";
-			} );
+			Host.Boot.Create();
 		}
 
 		public void Dispose()
@@ -79,7 +54,7 @@ namespace FindingMonsters.Tests
 			popup.RateGame();
 			Assert.True( popup.GetComponentInChildren<Animator>().GetBool( "PlayOutro" ) );
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.RATED, 0, SaveManager.SaveType.GLOBAL ) );
-			Assert.Contains( "Application.OpenURL: market://details?id=br.org.lanrevio.findingmonster", m_Logs );
+			Assert.Contains( "Application.OpenURL: market://details?id=com.findingmonsters.game", m_Logs );
 
 			popup.DisablePopup();
 			Assert.False( popup.gameObject.activeSelf );
@@ -121,14 +96,16 @@ namespace FindingMonsters.Tests
 		[Fact]
 		public void PopupWaitsUntilTheLoadingScreenIsGone()
 		{
-			MessagingManager.Instance.QueueMessage( DefaultChannels.LOADING, new LoadingParametersMessage( new LoadingParameters(), true ) );
-			Show( UIEvent.SHOW_LOADING_SCREEN );
+			// asked for in the splash, behind its loading screen, it shows once the title is up
+			Frames( 21 );
+			Assert.IsType<OverGame.SplashGameState>( OverGame.GameManager.Instance.GetCurrentState() );
 			Show( UIEvent.SHOW_RATE_ME );
-			Frames( 20 );
+			Frames( 17 );
+			Assert.IsType<OverGame.SplashGameState>( OverGame.GameManager.Instance.GetCurrentState() );
 			Assert.False( Popup<RateGamePopup>().gameObject.activeSelf );
 
-			Show( UIEvent.SHOW_LOGO_SCREEN );
-			Frames( 6 );
+			Frames( 8 );
+			Assert.IsType<OverGame.MainMenuGameState>( OverGame.GameManager.Instance.GetCurrentState() );
 			Assert.True( Popup<RateGamePopup>().gameObject.activeSelf );
 			Assert.Empty( m_Errors );
 		}
