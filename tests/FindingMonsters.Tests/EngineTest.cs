@@ -10,6 +10,8 @@ namespace FindingMonsters.Tests
 	{
 		protected EngineTest()
 		{
+			// the last test's world goes first: what its objects save as they go (SaveManager.OnDestroy) stays in its own folder
+			StandIn.Reset();
 			StandIn.PersistentDataPath = Path.Combine( Path.GetTempPath(), "FindingMonstersTests", Guid.NewGuid().ToString( "N" ) );
 			StandIn.Reset();
 		}
