@@ -13,17 +13,12 @@ namespace FindingMonsters.Tests
 			StandIn.SystemLanguage = SystemLanguage.English;
 		}
 
-		// The save and the localization manager, as the boot scene holds them
+		// The host's boot scene, started in that system language
 		private static FMLocalizationManager Build( SystemLanguage systemLanguage )
 		{
 			StandIn.SystemLanguage = systemLanguage;
-			FMLocalizationManager localization = null;
-			StandIn.Build( () =>
-			{
-				new GameObject( "SaveManager" ).AddComponent<SaveManager>();
-				localization = new GameObject( "FMLocalizationManager" ).AddComponent<FMLocalizationManager>();
-			} );
-			return localization;
+			Host.Boot.Create();
+			return FMLocalizationManager.Instance;
 		}
 
 		[Fact]

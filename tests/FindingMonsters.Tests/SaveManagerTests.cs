@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Achievements;
 using FindingMonstersSaveManager;
 using UnityEngine;
@@ -9,17 +8,11 @@ namespace FindingMonsters.Tests
 {
 	public class SaveManagerTests : EngineTest
 	{
-		// The save and the achievements it tells on slot select, as the boot scene holds them
+		// The host's boot scene
 		private static SaveManager BuildSave()
 		{
-			SaveManager save = null;
-			StandIn.Build( () =>
-			{
-				save = new GameObject( "SaveManager" ).AddComponent<SaveManager>();
-				AchievementsManager achievements = new GameObject( "AchievementsManager" ).AddComponent<AchievementsManager>();
-				StandIn.SetField( achievements, "m_AchievementSet", new AchievementSet { m_Achievements = new List<AchievementDescriptor>() } );
-			} );
-			return save;
+			Host.Boot.Create();
+			return SaveManager.Instance;
 		}
 
 		[Fact]
@@ -75,7 +68,6 @@ namespace FindingMonsters.Tests
 		public void ALevelsSaveIsDeletedWithItsSlotFourStarFlagIncludedAndOnlyThere()
 		{
 			SaveManager save = BuildSave();
-			StandIn.Build( () => new GameObject( "FMLocalizationManager" ).AddComponent<FMLocalizationManager>() );
 			LevelInfo level = new LevelInfo();
 			level.LvlDescriptor = new LevelDescriptor { m_LevelName = "Grasslands_1", m_DareListSet = new DareListSet { name = "Grasslands Dares" } };
 			level.m_LevelState = LevelInfo.LevelState.FINISHED;
