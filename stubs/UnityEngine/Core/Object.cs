@@ -61,8 +61,8 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (IsNull(go)) return;
-			go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+			if (IsNull(go) || (object)go.transform.m_Parent != null) return;   // as in Unity, only a root object is kept
+			go.m_DontDestroyOnLoad = true;
 		}
 
 		// ---- Find: components on active scene objects (disabled behaviours included), active GameObjects, live ScriptableObjects ----
