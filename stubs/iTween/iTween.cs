@@ -1,5 +1,5 @@
 // Stand-in for iTween (the Unity tweening plug-in): a working replacement of the calls the game makes. A tween is an
-// iTween component added to the tweened GameObject; it runs in its own Update over "time" after "delay", eases, loops,
+// iTween component added to the tweened GameObject; it runs in its own Update over "time" after "delay", eases,
 // and calls its onstart / onupdate / oncomplete callbacks by name through GameObject.SendMessage.
 using System;
 using System.Collections;
@@ -19,13 +19,6 @@ public class iTween : MonoBehaviour
 		linear = 21,
 	}
 
-	public enum LoopType
-	{
-		none,
-		loop,
-		pingPong,
-	}
-
 	const float DefaultTime = 1f;
 	const EaseType DefaultEaseType = EaseType.easeOutExpo;
 
@@ -40,24 +33,20 @@ public class iTween : MonoBehaviour
 	Hashtable m_Args;
 	GameObject m_Owner;
 	string m_Type;
-	string m_Method;
 	string m_TweenName;
 	float m_Time;
 	float m_Delay;
 	EaseType m_EaseType;
-	LoopType m_LoopType;
 	bool m_IsLocal;
 	bool m_UseRealTime;
 
 	bool m_Running;
-	bool m_Looping;
-	bool m_Reverse;
 	bool m_Disposed;
 	float m_DelayElapsed;
 	float m_RunningTime;
 	float m_Percentage;
 
-	// Value tweens: from / to as given ("float", "vector2", "vector3", "color", "rect").
+	// Value tweens: from / to as given (floats or Vector3s).
 	object m_From;
 	object m_To;
 
@@ -70,12 +59,6 @@ public class iTween : MonoBehaviour
 
 	public static Hashtable Hash(params object[] args)
 	{
-		if (args.Length % 2 != 0)
-		{
-			Debug.LogError("Tween Error: Hash requires an even number of arguments!");
-			return null;
-		}
-
 		Hashtable hashTable = new Hashtable(args.Length / 2);
 		for (int i = 0; i < args.Length - 1; i += 2)
 		{
@@ -85,68 +68,48 @@ public class iTween : MonoBehaviour
 		return hashTable;
 	}
 
-	/// <summary>Interpolates "from" to "to" (float, Vector2, Vector3, Color or Rect; ints and doubles count as floats)
-	/// and sends each value to the "onupdate" method. Linear unless "easetype" says otherwise.</summary>
+	/// <summary>Interpolates "from" to "to" (floats, ints and doubles counting as floats, or Vector3s) and sends each
+	/// value to the "onupdate" method. Linear unless "easetype" says otherwise.</summary>
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
 		args = CleanArgs(args);
-		if (!args.Contains("onupdate") || !args.Contains("from") || !args.Contains("to"))
-		{
-			Debug.LogError("iTween Error: ValueTo() requires an 'onupdate' callback function and a 'from' and 'to' property.");
-			return;
-		}
-
-		object from = args["from"];
-		object to = args["to"];
-		string method = from is float ? "float"
-			: from is Vector2 ? "vector2"
-			: from is Vector3 ? "vector3"
-			: from is Color ? "color"
-			: from is Rect ? "rect"
-			: null;
-		if (method == null || to == null || to.GetType() != from.GetType())
-		{
-			Debug.LogError("iTween Error: ValueTo() only works with interpolating Vector3s, Vector2s, floats, ints, Rects and Colors, with 'from' and 'to' of the same type!");
-			return;
-		}
-
 		if (!args.Contains("easetype"))
 		{
 			args["easetype"] = EaseType.linear;
 		}
 
-		Launch(target, args, TypeValue, method);
+		Launch(target, args, TypeValue);
 	}
 
-	/// <summary>Moves to "position" (Vector3 or Transform) or to the given "x"/"y"/"z", in world space or, with
-	/// "islocal", in the parent's space.</summary>
+	/// <summary>Moves to the Vector3 "position" (staying put without one), in world space or, with "islocal", in the
+	/// parent's space.</summary>
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		Launch(target, CleanArgs(args), TypeMove, "to");
+		Launch(target, CleanArgs(args), TypeMove);
 	}
 
-	/// <summary>Rotates to the Euler angles "rotation" (Vector3 or Transform) or "x"/"y"/"z", the shortest way round.</summary>
+	/// <summary>Rotates to the Euler angles "rotation", the shortest way round.</summary>
 	public static void RotateTo(GameObject target, Hashtable args)
 	{
-		Launch(target, CleanArgs(args), TypeRotate, "to");
+		Launch(target, CleanArgs(args), TypeRotate);
 	}
 
-	/// <summary>Shakes the position randomly by up to "amount" (or "x"/"y"/"z"), dying down to rest where it began.</summary>
+	/// <summary>Shakes the position randomly by up to "amount", dying down to rest where it began.</summary>
 	public static void ShakePosition(GameObject target, Hashtable args)
 	{
-		Launch(target, CleanArgs(args), TypeShake, "position");
+		Launch(target, CleanArgs(args), TypeShake);
 	}
 
-	/// <summary>Punches the position by "amount" (or "x"/"y"/"z") in the object's own axes, wobbling back to rest.</summary>
+	/// <summary>Punches the position by "amount" in the object's own axes, wobbling back to rest.</summary>
 	public static void PunchPosition(GameObject target, Hashtable args)
 	{
-		Launch(target, CleanArgs(args), TypePunch, "position");
+		Launch(target, CleanArgs(args), TypePunch);
 	}
 
-	static void Launch(GameObject target, Hashtable args, string type, string method)
+	static void Launch(GameObject target, Hashtable args, string type)
 	{
 		iTween tween = target.AddComponent<iTween>();
-		tween.Setup(args, type, method);
+		tween.Setup(args, type);
 	}
 
 	// As iTween does: keys are case-insensitive (lower-cased) and ints / doubles become floats.
@@ -171,42 +134,20 @@ public class iTween : MonoBehaviour
 		return cleaned;
 	}
 
-	void Setup(Hashtable args, string type, string method)
+	void Setup(Hashtable args, string type)
 	{
 		m_Args = args;
 		m_Owner = gameObject;
 		m_Type = type;
-		m_Method = method;
 		m_TweenName = args["name"] as string;
 		m_Time = args.Contains("time") ? Convert.ToSingle(args["time"]) : DefaultTime;
 		m_Delay = args.Contains("delay") ? Convert.ToSingle(args["delay"]) : 0f;
 		m_IsLocal = args.Contains("islocal") && (bool)args["islocal"];
 		m_UseRealTime = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
-		m_EaseType = ReadEnum(args["easetype"], DefaultEaseType, "easeType");
-		m_LoopType = ReadEnum(args["looptype"], LoopType.none, "loopType");
+		// The ease type comes as an EaseType or by name.
+		object easeType = args["easetype"];
+		m_EaseType = easeType == null ? DefaultEaseType : easeType is string ? (EaseType)Enum.Parse(typeof(EaseType), (string)easeType, true) : (EaseType)easeType;
 		s_Tweens.Add(this);
-	}
-
-	static T ReadEnum<T>(object value, T fallback, string what) where T : struct
-	{
-		if (value == null)
-		{
-			return fallback;
-		}
-
-		if (value is T)
-		{
-			return (T)value;
-		}
-
-		T parsed;
-		if (value is string && Enum.TryParse((string)value, true, out parsed) && Enum.IsDefined(typeof(T), parsed))
-		{
-			return parsed;
-		}
-
-		Debug.LogWarning("iTween: Unsupported " + what + " supplied (" + value + ")! Default will be used.");
-		return fallback;
 	}
 
 	#endregion
@@ -300,7 +241,7 @@ public class iTween : MonoBehaviour
 			}
 		}
 
-		if (m_Reverse ? m_Percentage > 0f : m_Percentage < 1f)
+		if (m_Percentage < 1f)
 		{
 			TweenUpdate();
 		}
@@ -318,17 +259,13 @@ public class iTween : MonoBehaviour
 			return;
 		}
 
-		if (!m_Looping)
+		ConflictCheck();
+		if (m_Disposed)
 		{
-			ConflictCheck();
-			if (m_Disposed)
-			{
-				return;
-			}
-
-			GenerateTargets();
+			return;
 		}
 
+		GenerateTargets();
 		m_Running = true;
 	}
 
@@ -342,51 +279,21 @@ public class iTween : MonoBehaviour
 		}
 
 		m_RunningTime += m_UseRealTime ? Time.unscaledDeltaTime : Time.deltaTime;
-		float done = m_Time > 0f ? m_RunningTime / m_Time : 1f;
-		m_Percentage = m_Reverse ? 1f - done : done;
+		m_Percentage = m_Time > 0f ? m_RunningTime / m_Time : 1f;
 	}
 
 	void TweenComplete()
 	{
 		m_Running = false;
-		m_Percentage = m_Percentage > 0.5f ? 1f : 0f;
+		m_Percentage = 1f;
 		Apply();
 		if (m_Type == TypeValue)
 		{
 			CallBack("onupdate");
 		}
 
-		if (m_LoopType == LoopType.none)
-		{
-			Dispose();
-		}
-		else
-		{
-			TweenLoop();
-		}
-
+		Dispose();
 		CallBack("oncomplete");
-	}
-
-	void TweenLoop()
-	{
-		if (m_LoopType == LoopType.loop)
-		{
-			m_Percentage = 0f;
-			Apply();
-		}
-		else
-		{
-			m_Reverse = !m_Reverse;
-		}
-
-		m_RunningTime = 0f;
-		m_DelayElapsed = 0f;
-		m_Looping = true;
-		if (m_Delay <= 0f)
-		{
-			TweenStart();
-		}
 	}
 
 	// A new tween replaces a running one of the same kind on the object, unless it is the very same tween again
@@ -400,7 +307,7 @@ public class iTween : MonoBehaviour
 
 		foreach (iTween other in s_Tweens.ToArray())
 		{
-			if (other == this || other == null || other.m_Owner != m_Owner || !other.m_Running || other.m_Type != m_Type || other.m_Method != m_Method)
+			if (other == this || other == null || other.m_Owner != m_Owner || !other.m_Running || other.m_Type != m_Type)
 			{
 				continue;
 			}
@@ -440,14 +347,7 @@ public class iTween : MonoBehaviour
 			return;
 		}
 
-		string method = m_Args[kind] as string;
-		if (method == null)
-		{
-			Debug.LogError("iTween Error: Callback method references must be passed as a String!");
-			Dispose();
-			return;
-		}
-
+		string method = (string)m_Args[kind];
 		if (method.Length == 0)
 		{
 			return;
@@ -480,82 +380,24 @@ public class iTween : MonoBehaviour
 				m_Start = m_End = m_IsLocal ? t.localPosition : t.position;
 				if (m_Args.Contains("position"))
 				{
-					object position = m_Args["position"];
-					if (position is Transform)
-					{
-						m_End = ((Transform)position).position;
-					}
-					else if (position is Vector3)
-					{
-						m_End = (Vector3)position;
-					}
-				}
-				else
-				{
-					m_End = ReadXYZ(m_End);
+					m_End = (Vector3)m_Args["position"];
 				}
 
-				UseSpeed(Vector3.Distance(m_Start, m_End));
 				break;
 
 			case TypeRotate:
-				m_Start = m_End = m_IsLocal ? t.localEulerAngles : t.eulerAngles;
-				if (m_Args.Contains("rotation"))
-				{
-					object rotation = m_Args["rotation"];
-					if (rotation is Transform)
-					{
-						m_End = ((Transform)rotation).eulerAngles;
-					}
-					else if (rotation is Vector3)
-					{
-						m_End = (Vector3)rotation;
-					}
-				}
-				else
-				{
-					m_End = ReadXYZ(m_End);
-				}
-
+				m_Start = t.eulerAngles;
+				m_End = (Vector3)m_Args["rotation"];
 				// The shortest way round on each axis.
 				m_End = new Vector3(m_Start.x + ShortestAngle(m_Start.x, m_End.x), m_Start.y + ShortestAngle(m_Start.y, m_End.y), m_Start.z + ShortestAngle(m_Start.z, m_End.z));
-				UseSpeed(Vector3.Distance(m_Start, m_End));
 				break;
 
 			case TypeShake:
 			case TypePunch:
-				m_Start = m_IsLocal ? t.localPosition : t.position;
-				m_End = m_Args.Contains("amount") ? (Vector3)m_Args["amount"] : ReadXYZ(Vector3.zero);
+				m_Start = t.position;
+				m_End = (Vector3)m_Args["amount"];
 				m_Applied = Vector3.zero;
 				break;
-		}
-	}
-
-	Vector3 ReadXYZ(Vector3 v)
-	{
-		if (m_Args.Contains("x"))
-		{
-			v.x = Convert.ToSingle(m_Args["x"]);
-		}
-
-		if (m_Args.Contains("y"))
-		{
-			v.y = Convert.ToSingle(m_Args["y"]);
-		}
-
-		if (m_Args.Contains("z"))
-		{
-			v.z = Convert.ToSingle(m_Args["z"]);
-		}
-
-		return v;
-	}
-
-	void UseSpeed(float distance)
-	{
-		if (m_Args.Contains("speed"))
-		{
-			m_Time = Math.Abs(distance) / Convert.ToSingle(m_Args["speed"]);
 		}
 	}
 
@@ -601,15 +443,7 @@ public class iTween : MonoBehaviour
 				break;
 
 			case TypeRotate:
-				if (m_IsLocal)
-				{
-					t.localRotation = Quaternion.Euler(Ease(m_Start, m_End, p));
-				}
-				else
-				{
-					t.rotation = Quaternion.Euler(Ease(m_Start, m_End, p));
-				}
-
+				t.rotation = Quaternion.Euler(Ease(m_Start, m_End, p));
 				break;
 
 			case TypeShake:
@@ -619,15 +453,7 @@ public class iTween : MonoBehaviour
 					UnityEngine.Random.Range(-m_End.x * left, m_End.x * left),
 					UnityEngine.Random.Range(-m_End.y * left, m_End.y * left),
 					UnityEngine.Random.Range(-m_End.z * left, m_End.z * left));
-				if (m_IsLocal)
-				{
-					t.localPosition = m_Start + offset;
-				}
-				else
-				{
-					t.position = m_Start + offset;
-				}
-
+				t.position = m_Start + offset;
 				break;
 			}
 
@@ -644,31 +470,12 @@ public class iTween : MonoBehaviour
 
 	object EaseValue(float p)
 	{
-		switch (m_Method)
+		if (m_From is Vector3)
 		{
-			case "float":
-				return Ease((float)m_From, (float)m_To, p);
-			case "vector2":
-			{
-				Vector2 a = (Vector2)m_From;
-				Vector2 b = (Vector2)m_To;
-				return new Vector2(Ease(a.x, b.x, p), Ease(a.y, b.y, p));
-			}
-			case "vector3":
-				return Ease((Vector3)m_From, (Vector3)m_To, p);
-			case "color":
-			{
-				Color a = (Color)m_From;
-				Color b = (Color)m_To;
-				return new Color(Ease(a.r, b.r, p), Ease(a.g, b.g, p), Ease(a.b, b.b, p), Ease(a.a, b.a, p));
-			}
-			default:
-			{
-				Rect a = (Rect)m_From;
-				Rect b = (Rect)m_To;
-				return new Rect(Ease(a.x, b.x, p), Ease(a.y, b.y, p), Ease(a.width, b.width, p), Ease(a.height, b.height, p));
-			}
+			return Ease((Vector3)m_From, (Vector3)m_To, p);
 		}
+
+		return Ease((float)m_From, (float)m_To, p);
 	}
 
 	Vector3 Ease(Vector3 start, Vector3 end, float p)
@@ -746,11 +553,6 @@ public class iTween : MonoBehaviour
 	// path, the neighbours across the join.
 	static Vector3[] ControlPoints(Vector3[] path)
 	{
-		if (path.Length == 1)
-		{
-			return new[] { path[0], path[0], path[0], path[0] };
-		}
-
 		int n = path.Length;
 		Vector3[] points = new Vector3[n + 2];
 		Array.Copy(path, 0, points, 1, n);
