@@ -35,18 +35,10 @@ public class FMOD_StudioSystem : MonoBehaviour
 	/// <summary>A new instance of the asset's event (each call makes another one, as FMOD does).</summary>
 	public EventInstance GetEvent(FMODAsset asset)
 	{
-		string id = asset.id;
-		string path = asset.path;
-		if (string.IsNullOrEmpty(id) && string.IsNullOrEmpty(path))
-		{
-			Debug.LogError("FMOD: Empty event path! (asset " + asset.name + ")");
-			return null;
-		}
-
-		return new EventInstance(string.IsNullOrEmpty(path) ? id : path, id);
+		return GetEvent(asset.path);
 	}
 
-	/// <summary>A new instance of the event named by its path ("event:/...", "snapshot:/...") or its GUID ("{...}").</summary>
+	/// <summary>A new instance of the event named by its path ("event:/...", "snapshot:/...").</summary>
 	public EventInstance GetEvent(string path)
 	{
 		if (string.IsNullOrEmpty(path))
@@ -55,18 +47,7 @@ public class FMOD_StudioSystem : MonoBehaviour
 			return null;
 		}
 
-		if (path.StartsWith("{"))
-		{
-			return new EventInstance(path, path);
-		}
-
-		if (path.StartsWith("event:") || path.StartsWith("snapshot:"))
-		{
-			return new EventInstance(path, null);
-		}
-
-		Debug.LogError("FMOD: Expected event path to start with 'event:/' (" + path + ")");
-		return null;
+		return new EventInstance(path);
 	}
 
 	[ModuleInitializer]

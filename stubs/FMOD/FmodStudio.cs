@@ -1,6 +1,5 @@
 // Stand-in for the FMOD Studio low-level C# wrapper (namespaces FMOD and FMOD.Studio): audio output is a device, so an
-// event instance only keeps its playback state, paused flag, volume and parameter values; nothing is heard.
-using System;
+// event instance only keeps its playback state, paused flag and volume; nothing is heard.
 using System.Collections.Generic;
 
 namespace FMOD
@@ -34,28 +33,20 @@ namespace FMOD.Studio
 		/// <summary>Stand-in only: every instance created and not yet freed (released and stopped), oldest first.</summary>
 		public static IReadOnlyList<EventInstance> Live { get { return s_Live; } }
 
-		readonly Dictionary<string, ParameterInstance> m_Parameters = new Dictionary<string, ParameterInstance>();
 		PLAYBACK_STATE m_State = PLAYBACK_STATE.STOPPED;
 		bool m_Paused;
 		float m_Volume = 1f;
 		bool m_Released;
 		bool m_Valid = true;
 
-		internal EventInstance(string path, string id)
+		internal EventInstance(string path)
 		{
 			Path = path;
-			Id = id;
 			s_Live.Add(this);
 		}
 
-		/// <summary>Stand-in only: the event's path ("event:/..." or "snapshot:/..."), or its id when only that was given.</summary>
+		/// <summary>Stand-in only: the event's path ("event:/..." or "snapshot:/...").</summary>
 		public string Path { get; private set; }
-
-		/// <summary>Stand-in only: the event's GUID string, when known.</summary>
-		public string Id { get; private set; }
-
-		/// <summary>Stand-in only: the parameters set or asked for so far, by name.</summary>
-		public IReadOnlyDictionary<string, ParameterInstance> Parameters { get { return m_Parameters; } }
 
 		public bool isValid()
 		{
@@ -147,8 +138,7 @@ namespace FMOD.Studio
 			return RESULT.OK;
 		}
 
-		/// <summary>The instance's parameter by name; the stand-in has no event description, so any name is accepted
-		/// and starts at 0.</summary>
+		/// <summary>The instance's parameter by name; the stand-in has no event description, so any name is accepted.</summary>
 		public RESULT getParameter(string name, out ParameterInstance instance)
 		{
 			instance = null;
@@ -157,18 +147,8 @@ namespace FMOD.Studio
 				return RESULT.ERR_INVALID_HANDLE;
 			}
 
-			if (!m_Parameters.TryGetValue(name, out instance))
-			{
-				instance = new ParameterInstance(this, name);
-				m_Parameters.Add(name, instance);
-			}
-
+			instance = new ParameterInstance(this);
 			return RESULT.OK;
-		}
-
-		public override string ToString()
-		{
-			return Path + " (" + m_State + (m_Paused ? ", paused" : "") + ", volume " + m_Volume + ")";
 		}
 
 		void Free()
@@ -188,35 +168,18 @@ namespace FMOD.Studio
 		}
 	}
 
-	/// <summary>A named parameter of one event instance.</summary>
+	/// <summary>A named parameter of one event instance: its value is not heard, so setting it only checks the handle.</summary>
 	public class ParameterInstance
 	{
 		readonly EventInstance m_Owner;
-		float m_Value;
 
-		internal ParameterInstance(EventInstance owner, string name)
+		internal ParameterInstance(EventInstance owner)
 		{
 			m_Owner = owner;
-			Name = name;
 		}
-
-		/// <summary>Stand-in only: the parameter's name.</summary>
-		public string Name { get; private set; }
 
 		public RESULT setValue(float value)
 		{
-			if (!m_Owner.isValid())
-			{
-				return RESULT.ERR_INVALID_HANDLE;
-			}
-
-			m_Value = value;
-			return RESULT.OK;
-		}
-
-		public RESULT getValue(out float value)
-		{
-			value = m_Value;
 			return m_Owner.isValid() ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
 		}
 	}
