@@ -1,7 +1,7 @@
 // Stand-in for I2 Localization's LocalizationManager (I2.Loc): a working replacement that reads the language source
 // from the CSV file I2Languages.csv in the Resources folder (UnityEngine.StandIn.ResourcesPath) and translates terms.
-// File format (RFC 4180): a header "Key,<language 1>,<language 2>,..." then one row per term; columns headed "Type" or
-// "Desc" (as in I2's own CSV export) are not languages and are skipped.
+// File format: a header "Key,<language 1>,<language 2>,..." then one line per term; a field holding commas or
+// edge spaces is in double quotes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +21,7 @@ namespace I2.Loc
 		static string s_CurrentLanguage;
 
 		/// <summary>The language terms are translated into; the first language of the source until set. Setting a
-		/// language the source lacks is ignored; "English (Canada)" selects "English" when only that is there.</summary>
+		/// language the source lacks is ignored.</summary>
 		public static string CurrentLanguage
 		{
 			get
@@ -32,7 +32,7 @@ namespace I2.Loc
 			set
 			{
 				InitializeIfNeeded();
-				int index = GetLanguageIndex(value, true);
+				int index = GetLanguageIndex(value);
 				if (index >= 0)
 				{
 					s_CurrentLanguage = s_Languages[index];
@@ -46,22 +46,18 @@ namespace I2.Loc
 			Load();
 		}
 
-		public static List<string> GetAllLanguages(bool SkipDisabled = true)
+		public static List<string> GetAllLanguages()
 		{
 			InitializeIfNeeded();
 			return new List<string>(s_Languages);
 		}
 
-		/// <summary>Whether the source has the language (case-insensitive; with AllowDiscartingRegion, also when only
-		/// the names without their region, "English (Canada)" / "English", match).</summary>
-		public static bool HasLanguage(string Language, bool AllowDiscartingRegion = true, bool Initialize = true, bool SkipDisabled = true)
+		/// <summary>Whether the source has the language (case-insensitive). The game's languages have no region, so
+		/// AllowDiscartingRegion finds no more.</summary>
+		public static bool HasLanguage(string Language, bool AllowDiscartingRegion, bool Initialize)
 		{
-			if (Initialize)
-			{
-				InitializeIfNeeded();
-			}
-
-			return GetLanguageIndex(Language, AllowDiscartingRegion) >= 0;
+			InitializeIfNeeded();
+			return GetLanguageIndex(Language) >= 0;
 		}
 
 		/// <summary>The term's text in the current language, or "" for an unknown term. Right-to-left fixing is a
@@ -69,19 +65,14 @@ namespace I2.Loc
 		public static string GetTermTranslation(string Term, bool FixForRTL = true)
 		{
 			InitializeIfNeeded();
-			if (string.IsNullOrEmpty(Term))
-			{
-				return string.Empty;
-			}
-
-			int index = s_CurrentLanguage == null ? -1 : s_Languages.IndexOf(s_CurrentLanguage);
+			int index = s_Languages.IndexOf(s_CurrentLanguage);
 			string[] texts;
-			if (index < 0 || !s_Terms.TryGetValue(Term, out texts))
+			if (Term == null || index < 0 || !s_Terms.TryGetValue(Term, out texts))
 			{
 				return string.Empty;
 			}
 
-			return texts[index] ?? string.Empty;
+			return texts[index];
 		}
 
 		static void InitializeIfNeeded()
@@ -92,47 +83,14 @@ namespace I2.Loc
 			}
 		}
 
-		static int GetLanguageIndex(string language, bool allowDiscardingRegion)
+		static int GetLanguageIndex(string language)
 		{
-			if (string.IsNullOrEmpty(language))
-			{
-				return -1;
-			}
-
-			for (int i = 0; i < s_Languages.Count; i++)
-			{
-				if (string.Equals(s_Languages[i], language, StringComparison.OrdinalIgnoreCase))
-				{
-					return i;
-				}
-			}
-
-			if (allowDiscardingRegion)
-			{
-				string wanted = WithoutRegion(language);
-				for (int i = 0; i < s_Languages.Count; i++)
-				{
-					if (string.Equals(WithoutRegion(s_Languages[i]), wanted, StringComparison.OrdinalIgnoreCase))
-					{
-						return i;
-					}
-				}
-			}
-
-			return -1;
-		}
-
-		// "English (Canada)" -> "English"
-		static string WithoutRegion(string language)
-		{
-			int cut = language.IndexOfAny(new[] { '(', '/', '\\', '[', ',', '{' });
-			return cut < 0 ? language.Trim() : language.Substring(0, cut).Trim();
+			return s_Languages.FindIndex(l => string.Equals(l, language, StringComparison.OrdinalIgnoreCase));
 		}
 
 		static void Load()
 		{
 			s_Loaded = true;
-			string previous = s_CurrentLanguage;
 			s_Languages.Clear();
 			s_Terms.Clear();
 			s_CurrentLanguage = null;
@@ -144,110 +102,34 @@ namespace I2.Loc
 				return;
 			}
 
-			List<List<string>> rows = ParseCsv(File.ReadAllText(file));
-			if (rows.Count == 0)
+			string[] lines = File.ReadAllLines(file);
+			List<string> header = ParseCsvLine(lines[0]);
+			s_Languages.AddRange(header.GetRange(1, header.Count - 1));
+			for (int r = 1; r < lines.Length; r++)
 			{
-				Debug.LogWarning("I2 Localization: the language source " + file + " is empty");
-				return;
+				List<string> row = ParseCsvLine(lines[r]);
+				s_Terms[row[0]] = row.GetRange(1, row.Count - 1).ToArray();
 			}
 
-			// Header: which columns hold languages.
-			List<string> header = rows[0];
-			List<int> columns = new List<int>();
-			for (int c = 1; c < header.Count; c++)
-			{
-				string name = header[c].Trim();
-				if (name.Length == 0 || name.Equals("Type", StringComparison.OrdinalIgnoreCase) || name.Equals("Desc", StringComparison.OrdinalIgnoreCase))
-				{
-					continue;
-				}
-
-				s_Languages.Add(name);
-				columns.Add(c);
-			}
-
-			for (int r = 1; r < rows.Count; r++)
-			{
-				List<string> row = rows[r];
-				string key = row[0].Trim();
-				if (key.Length == 0)
-				{
-					continue;
-				}
-
-				string[] texts = new string[columns.Count];
-				for (int l = 0; l < columns.Count; l++)
-				{
-					texts[l] = columns[l] < row.Count ? row[columns[l]] : string.Empty;
-				}
-
-				s_Terms[key] = texts;
-			}
-
-			// Keep the language chosen before a reload when the source still has it.
-			int kept = GetLanguageIndex(previous, false);
-			s_CurrentLanguage = kept >= 0 ? s_Languages[kept] : (s_Languages.Count > 0 ? s_Languages[0] : null);
+			s_CurrentLanguage = s_Languages.Count > 0 ? s_Languages[0] : null;
 		}
 
-		// RFC 4180: comma-separated fields; a quoted field may hold commas, newlines and doubled quotes; lines end
-		// with CRLF or LF. Blank lines are skipped.
-		static List<List<string>> ParseCsv(string text)
+		// Comma-separated fields; a field in double quotes may hold commas.
+		static List<string> ParseCsvLine(string line)
 		{
-			List<List<string>> rows = new List<List<string>>();
-			List<string> row = new List<string>();
+			List<string> fields = new List<string>();
 			StringBuilder field = new StringBuilder();
 			bool quoted = false;
-			bool fieldWasQuoted = false;
-			int i = 0;
-			if (text.Length > 0 && text[0] == '\uFEFF')
+			foreach (char ch in line)
 			{
-				i = 1;
-			}
-
-			for (; i < text.Length; i++)
-			{
-				char ch = text[i];
-				if (quoted)
+				if (ch == '"')
 				{
-					if (ch == '"')
-					{
-						if (i + 1 < text.Length && text[i + 1] == '"')
-						{
-							field.Append('"');
-							i++;
-						}
-						else
-						{
-							quoted = false;
-						}
-					}
-					else
-					{
-						field.Append(ch);
-					}
+					quoted = !quoted;
 				}
-				else if (ch == '"' && field.Length == 0 && !fieldWasQuoted)
+				else if (ch == ',' && !quoted)
 				{
-					quoted = true;
-					fieldWasQuoted = true;
-				}
-				else if (ch == ',')
-				{
-					row.Add(field.ToString());
+					fields.Add(field.ToString());
 					field.Clear();
-					fieldWasQuoted = false;
-				}
-				else if (ch == '\r' || ch == '\n')
-				{
-					if (ch == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
-					{
-						i++;
-					}
-
-					EndRow(rows, row, field, fieldWasQuoted);
-					row = new List<string>();
-					field.Clear();
-					fieldWasQuoted = false;
 				}
 				else
 				{
@@ -255,19 +137,8 @@ namespace I2.Loc
 				}
 			}
 
-			EndRow(rows, row, field, fieldWasQuoted);
-			return rows;
-		}
-
-		static void EndRow(List<List<string>> rows, List<string> row, StringBuilder field, bool fieldWasQuoted)
-		{
-			if (row.Count == 0 && field.Length == 0 && !fieldWasQuoted)
-			{
-				return;
-			}
-
-			row.Add(field.ToString());
-			rows.Add(row);
+			fields.Add(field.ToString());
+			return fields;
 		}
 
 		[ModuleInitializer]
