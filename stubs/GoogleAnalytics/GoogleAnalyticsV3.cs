@@ -57,12 +57,12 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 
 	public void LogEvent(EventHitBuilder builder)
 	{
-		Record(new Hit("Event", builder.GetEventCategory(), builder.GetEventAction(), builder.GetEventLabel(), builder.GetEventValue()));
+		Record(new Hit("Event", builder.m_Category, builder.m_Action, builder.m_Label, builder.m_Value));
 	}
 
 	public void LogTiming(TimingHitBuilder builder)
 	{
-		Record(new Hit("Timing", builder.GetTimingCategory(), builder.GetTimingName(), builder.GetTimingLabel(), builder.GetTimingInterval()));
+		Record(new Hit("Timing", builder.m_Category, builder.m_Name, builder.m_Label, builder.m_Interval));
 	}
 
 	static void Record(Hit hit)
@@ -81,10 +81,10 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 /// <summary>An event hit: category, action, label and value.</summary>
 public class EventHitBuilder
 {
-	string m_Category = "";
-	string m_Action = "";
-	string m_Label = "";
-	long m_Value;
+	internal string m_Category = "";
+	internal string m_Action = "";
+	internal string m_Label = "";
+	internal long m_Value;
 
 	public EventHitBuilder SetEventCategory(string eventCategory)
 	{
@@ -109,20 +109,15 @@ public class EventHitBuilder
 		m_Value = eventValue;
 		return this;
 	}
-
-	public string GetEventCategory() { return m_Category; }
-	public string GetEventAction() { return m_Action; }
-	public string GetEventLabel() { return m_Label; }
-	public long GetEventValue() { return m_Value; }
 }
 
 /// <summary>A timing hit: category, name, label and interval (milliseconds).</summary>
 public class TimingHitBuilder
 {
-	string m_Category = "";
-	string m_Name = "";
-	string m_Label = "";
-	long m_Interval;
+	internal string m_Category = "";
+	internal string m_Name = "";
+	internal string m_Label = "";
+	internal long m_Interval;
 
 	public TimingHitBuilder SetTimingCategory(string timingCategory)
 	{
@@ -147,9 +142,4 @@ public class TimingHitBuilder
 		m_Interval = timingInterval;
 		return this;
 	}
-
-	public string GetTimingCategory() { return m_Category; }
-	public string GetTimingName() { return m_Name; }
-	public string GetTimingLabel() { return m_Label; }
-	public long GetTimingInterval() { return m_Interval; }
 }
