@@ -10,11 +10,6 @@ namespace Monster
 	{
 		public enum State
 		{
-			NONE,
-			WAITING,
-			RESPONDING,
-			FINISHED,
-			FAILED
 		}
 	}
 }

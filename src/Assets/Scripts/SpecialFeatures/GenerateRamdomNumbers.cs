@@ -21,11 +21,6 @@ public class GenerateRamdomNumbers : MonoBehaviour
 		}
 	}
 
-	void Awake()
-	{
-		m_Instance = this;
-	}
-
 	public int GetRandomNumber( int min, int max )
 	{
 		// Random.Range leaves out its int max: the caller's max is included

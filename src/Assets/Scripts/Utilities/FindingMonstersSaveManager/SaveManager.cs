@@ -233,8 +233,8 @@ namespace FindingMonstersSaveManager
         }
 
         //Load an INT from key specified, stored with the encryption given (NONE: as SaveInt wrote it)
-        public int LoadInt(string token, int defaultValue, SaveType type, EncryptType encrypt, int specificSlot = -1) {
-            return LoadInt(token, defaultValue, type, specificSlot);
+        public int LoadInt(string token, int defaultValue, SaveType type, EncryptType encrypt) {
+            return LoadInt(token, defaultValue, type);
         }
 
         //Load a STRING from key specified
