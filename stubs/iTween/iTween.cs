@@ -9,14 +9,13 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	// The numbers are iTween's own, so a serialized ease type means the same thing here.
 	public enum EaseType
 	{
-		easeInSine = 12,
-		easeOutSine = 13,
-		easeInOutSine = 14,
-		easeOutExpo = 16,
-		linear = 21,
+		easeInSine,
+		easeOutSine,
+		easeInOutSine,
+		easeOutExpo,
+		linear,
 	}
 
 	const float DefaultTime = 1f;
@@ -68,7 +67,7 @@ public class iTween : MonoBehaviour
 		return hashTable;
 	}
 
-	/// <summary>Interpolates "from" to "to" (floats, ints and doubles counting as floats, or Vector3s) and sends each
+	/// <summary>Interpolates "from" to "to" (floats, ints counting as floats, or Vector3s) and sends each
 	/// value to the "onupdate" method. Linear unless "easetype" says otherwise.</summary>
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
@@ -112,7 +111,7 @@ public class iTween : MonoBehaviour
 		tween.Setup(args, type);
 	}
 
-	// As iTween does: keys are case-insensitive (lower-cased) and ints / doubles become floats.
+	// As iTween does: keys are case-insensitive (lower-cased) and ints become floats.
 	static Hashtable CleanArgs(Hashtable args)
 	{
 		Hashtable cleaned = new Hashtable(args.Count);
@@ -122,10 +121,6 @@ public class iTween : MonoBehaviour
 			if (value is int)
 			{
 				value = (float)(int)value;
-			}
-			else if (value is double)
-			{
-				value = (float)(double)value;
 			}
 
 			cleaned[item.Key.ToString().ToLowerInvariant()] = value;
