@@ -1,28 +1,20 @@
 // Stand-in for the FMOD Studio low-level C# wrapper (namespaces FMOD and FMOD.Studio): audio output is a device, so an
-// event instance only keeps its playback state, paused flag and volume; nothing is heard.
+// event instance only keeps its playback state, paused flag and volume; nothing is heard. No caller reads FMOD's
+// result codes, so the calls return nothing; on a freed instance they do nothing.
 using System.Collections.Generic;
-
-namespace FMOD
-{
-	public enum RESULT
-	{
-		OK = 0,
-		ERR_INVALID_HANDLE = 30,
-	}
-}
 
 namespace FMOD.Studio
 {
 	public enum STOP_MODE
 	{
-		ALLOWFADEOUT = 0,
-		IMMEDIATE = 1,
+		ALLOWFADEOUT,
+		IMMEDIATE,
 	}
 
 	public enum PLAYBACK_STATE
 	{
-		PLAYING = 0,
-		STOPPED = 2,
+		PLAYING,
+		STOPPED,
 	}
 
 	/// <summary>An event instance: created stopped; start() plays it until stop(); release() frees it once stopped.</summary>
@@ -53,22 +45,19 @@ namespace FMOD.Studio
 			return m_Valid;
 		}
 
-		public RESULT start()
+		public void start()
 		{
-			if (!m_Valid)
+			if (m_Valid)
 			{
-				return RESULT.ERR_INVALID_HANDLE;
+				m_State = PLAYBACK_STATE.PLAYING;
 			}
-
-			m_State = PLAYBACK_STATE.PLAYING;
-			return RESULT.OK;
 		}
 
-		public RESULT stop(STOP_MODE mode)
+		public void stop(STOP_MODE mode)
 		{
 			if (!m_Valid)
 			{
-				return RESULT.ERR_INVALID_HANDLE;
+				return;
 			}
 
 			// Both modes end at once: there is no sound whose fade-out could be waited for.
@@ -77,15 +66,13 @@ namespace FMOD.Studio
 			{
 				Free();
 			}
-
-			return RESULT.OK;
 		}
 
-		public RESULT release()
+		public void release()
 		{
 			if (!m_Valid)
 			{
-				return RESULT.ERR_INVALID_HANDLE;
+				return;
 			}
 
 			// As FMOD does: a released instance goes on playing and is freed once it has stopped.
@@ -94,61 +81,44 @@ namespace FMOD.Studio
 			{
 				Free();
 			}
-
-			return RESULT.OK;
 		}
 
-		public RESULT getPlaybackState(out PLAYBACK_STATE state)
+		public void getPlaybackState(out PLAYBACK_STATE state)
 		{
 			state = m_State;
-			return m_Valid ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
 		}
 
-		public RESULT getPaused(out bool paused)
+		public void getPaused(out bool paused)
 		{
 			paused = m_Paused;
-			return m_Valid ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
 		}
 
-		public RESULT setPaused(bool paused)
+		public void setPaused(bool paused)
 		{
-			if (!m_Valid)
+			if (m_Valid)
 			{
-				return RESULT.ERR_INVALID_HANDLE;
+				m_Paused = paused;
 			}
-
-			m_Paused = paused;
-			return RESULT.OK;
 		}
 
-		public RESULT getVolume(out float volume)
+		public void getVolume(out float volume)
 		{
 			volume = m_Volume;
-			return m_Valid ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
 		}
 
-		public RESULT setVolume(float volume)
+		public void setVolume(float volume)
 		{
-			if (!m_Valid)
+			if (m_Valid)
 			{
-				return RESULT.ERR_INVALID_HANDLE;
+				m_Volume = volume;
 			}
-
-			m_Volume = volume;
-			return RESULT.OK;
 		}
 
-		/// <summary>The instance's parameter by name; the stand-in has no event description, so any name is accepted.</summary>
-		public RESULT getParameter(string name, out ParameterInstance instance)
+		/// <summary>The instance's parameter by name (null on a freed instance); the stand-in has no event description,
+		/// so any name is accepted.</summary>
+		public void getParameter(string name, out ParameterInstance instance)
 		{
-			instance = null;
-			if (!m_Valid)
-			{
-				return RESULT.ERR_INVALID_HANDLE;
-			}
-
-			instance = new ParameterInstance(this);
-			return RESULT.OK;
+			instance = m_Valid ? new ParameterInstance() : null;
 		}
 
 		void Free()
@@ -168,19 +138,11 @@ namespace FMOD.Studio
 		}
 	}
 
-	/// <summary>A named parameter of one event instance: its value is not heard, so setting it only checks the handle.</summary>
+	/// <summary>A parameter of one event instance: its value is not heard, so setting it changes nothing.</summary>
 	public class ParameterInstance
 	{
-		readonly EventInstance m_Owner;
-
-		internal ParameterInstance(EventInstance owner)
+		public void setValue(float value)
 		{
-			m_Owner = owner;
-		}
-
-		public RESULT setValue(float value)
-		{
-			return m_Owner.isValid() ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
 		}
 	}
 }
