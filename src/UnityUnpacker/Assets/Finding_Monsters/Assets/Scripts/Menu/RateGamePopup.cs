@@ -22,6 +22,12 @@ namespace UISystem.Screens
 			m_Animator.SetTrigger("PlayOutro");
 		}
 
+		public void Never()
+		{
+			RateMeManager.Instance.NeverRate();
+			m_Animator.SetTrigger("PlayOutro");
+		}
+
 		private void Update()
 		{
 			if (Input.GetKeyDown(KeyCode.Escape))
