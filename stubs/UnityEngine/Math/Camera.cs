@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
@@ -16,8 +14,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float depth;
 		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
 		public RenderTexture targetTexture;
 		Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 		float m_Aspect = -1f; // < 0: follows the pixel size
@@ -33,8 +29,6 @@ namespace UnityEngine
 				return new Rect(m_Rect.x * w, m_Rect.y * h, m_Rect.width * w, m_Rect.height * h);
 			}
 		}
-		public int pixelWidth => (int)pixelRect.width;
-		public int pixelHeight => (int)pixelRect.height;
 		public float aspect
 		{
 			get
@@ -45,7 +39,6 @@ namespace UnityEngine
 			}
 			set { m_Aspect = value; }
 		}
-		public void ResetAspect() { m_Aspect = -1f; }
 
 		// The first enabled camera tagged "MainCamera" on an active object.
 		public static Camera main
@@ -69,7 +62,6 @@ namespace UnityEngine
 				return list.ToArray();
 			}
 		}
-		public static int allCamerasCount => allCameras.Length;
 
 		// Headless: there is nothing to draw.
 		public void Render() { }
@@ -102,20 +94,11 @@ namespace UnityEngine
 			return ToWorld(new Vector3(sx, sy, position.z));
 		}
 
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			Rect p = pixelRect;
-			return new Vector3(p.x + position.x * p.width, p.y + position.y * p.height, position.z);
-		}
-
 		public Vector3 ScreenToViewportPoint(Vector3 position)
 		{
 			Rect p = pixelRect;
 			return new Vector3((position.x - p.x) / p.width, (position.y - p.y) / p.height, position.z);
 		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
-		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
 		// The ray starts on the near plane; a perspective ray points away from the camera's position.
 		public Ray ViewportPointToRay(Vector3 position)
@@ -126,11 +109,5 @@ namespace UnityEngine
 		}
 		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
 
-		// Unity's camera matrices (OpenGL convention: camera space looks down -z).
-		public Matrix4x4 worldToCameraMatrix => Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-		public Matrix4x4 cameraToWorldMatrix => worldToCameraMatrix.inverse;
-		public Matrix4x4 projectionMatrix => orthographic
-			? Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane)
-			: Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
 	}
 }

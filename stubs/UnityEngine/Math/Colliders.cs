@@ -120,7 +120,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 	}
 
 	public class Collider2D : Behaviour
@@ -149,18 +148,11 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
-		public float drag;
-		public float angularDrag = 0.05f;
-		public bool useGravity = true;
 		public bool isKinematic;
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 
 		// Applies the change of velocity the force would make over one physics step.
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -175,6 +167,5 @@ namespace UnityEngine
 			}
 		}
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 	}
 }

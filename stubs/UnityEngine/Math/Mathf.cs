@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static float Ceil(float f) => (float)Math.Ceiling(f);
 		// Unity rounds halves to the even number (banker's rounding), like Math.Round.
 		public static float Round(float f) => (float)Math.Round(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 
@@ -52,21 +51,9 @@ namespace UnityEngine
 
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-		public static float LerpAngle(float a, float b, float t)
-		{
-			float delta = Repeat(b - a, 360f);
-			if (delta > 180f) delta -= 360f;
-			return a + delta * Clamp01(t);
-		}
 		public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
 		public static float MoveTowards(float current, float target, float maxDelta)
 			=> Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-		public static float MoveTowardsAngle(float current, float target, float maxDelta)
-		{
-			float delta = DeltaAngle(current, target);
-			if (-maxDelta < delta && delta < maxDelta) return target;
-			return MoveTowards(current, current + delta, maxDelta);
-		}
 		public static float SmoothStep(float from, float to, float t)
 		{
 			t = Clamp01(t);
@@ -97,24 +84,12 @@ namespace UnityEngine
 			}
 			return output;
 		}
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed = Infinity)
-			=> SmoothDamp(current, current + DeltaAngle(current, target), ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 
-		public static bool Approximately(float a, float b)
-			=> Math.Abs(b - a) < Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 		public static float PingPong(float t, float length)
 		{
 			t = Repeat(t, length * 2f);
 			return length - Math.Abs(t - length);
 		}
-		public static float DeltaAngle(float current, float target)
-		{
-			float delta = Repeat(target - current, 360f);
-			if (delta > 180f) delta -= 360f;
-			return delta;
-		}
-		public static bool IsPowerOfTwo(int value) => value > 0 && (value & (value - 1)) == 0;
-		public static int NextPowerOfTwo(int value) { int p = 1; while (p < value) p <<= 1; return p; }
 	}
 }

@@ -26,26 +26,13 @@ namespace UnityEngine
 		}
 
 		public static int NameToLayer(string layerName) => Array.IndexOf(s_Names, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : "";
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer != -1) mask |= 1 << layer;
-			}
-			return mask;
-		}
 	}
 
 	public static class Physics
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 		public static bool queriesHitTriggers = true;
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		// Enabled box/sphere/capsule colliders on active objects (mesh colliders are skipped).
 		static List<Collider> ActiveColliders()

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Collider collider => m_Collider;
 		public Transform transform => m_Collider != null ? m_Collider.transform : null;
-		public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
 	}
 
 	public struct Plane
@@ -42,9 +41,6 @@ namespace UnityEngine
 
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public float GetDistanceToPoint(Vector3 p) => Vector3.Dot(m_Normal, p) + m_Distance;
-		public bool GetSide(Vector3 p) => GetDistanceToPoint(p) > 0f;
-		public Vector3 ClosestPointOnPlane(Vector3 p) => p - m_Normal * GetDistanceToPoint(p);
 
 		// enter is the distance along the ray; false when parallel or the plane is behind the ray.
 		public bool Raycast(Ray ray, out float enter)

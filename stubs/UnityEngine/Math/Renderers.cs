@@ -8,9 +8,6 @@ namespace UnityEngine
 		bool m_Enabled = true;
 		Material[] m_Materials = new Material[0];
 		[NonSerialized] bool[] m_Owned = new bool[0]; // true where the slot holds this renderer's own copy
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public int sortingLayerID;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
@@ -91,8 +88,6 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;
-		public Transform rootBone;
-		public Transform[] bones = new Transform[0];
 
 		internal override Mesh DrawnMesh() => sharedMesh;
 
@@ -130,17 +125,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		Vector3[] m_Positions = new Vector3[0];
-		public bool useWorldSpace = true;
-		public float startWidth = 1f, endWidth = 1f;
-		public Color startColor = Color.white, endColor = Color.white;
-
-		public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, Math.Max(0, value)); } }
-		public void SetVertexCount(int count) { positionCount = count; }
-		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) => m_Positions[index];
-		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 
 	// Editor drawing: nothing to draw headless.
