@@ -47,7 +47,6 @@ namespace UnityEngine
 		internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
 
 		// Unity 4's scene loading, as SceneManager does it.
-		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
 		public static AsyncOperation LoadLevelAsync(string levelName) { return SceneManagement.SceneManager.LoadSceneAsync(levelName); }
 	}
 

@@ -26,7 +26,6 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length;
-		public float frameRate = 60f;
 		public WrapMode wrapMode;
 		public AnimationEvent[] events = new AnimationEvent[0];
 

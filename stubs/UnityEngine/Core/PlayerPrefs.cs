@@ -51,9 +51,7 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { return Data.floats.TryGetValue(key, out float v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Data.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 
-		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { s_Store = new Store(); s_LoadedFrom = FilePath; Save(); }
 
 		public static void Save()
 		{

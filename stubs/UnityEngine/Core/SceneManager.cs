@@ -7,12 +7,10 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		internal string m_Name;
-		internal int m_BuildIndex;
 		public string name { get { return m_Name ?? ""; } }
-		public int buildIndex { get { return m_Name == null ? -1 : m_BuildIndex; } }
 	}
 
-	// LoadScene and LoadSceneAsync both load at the start of the next StandIn.Frame (before the BeforeUpdate hooks), as Unity
+	// LoadSceneAsync loads at the start of the next StandIn.Frame (before the BeforeUpdate hooks), as Unity
 	// loads a scene in the next frame: every object that is not DontDestroyOnLoad (nor under one) is destroyed, the scene's
 	// builder runs with Awake/OnEnable held until it returns, then the AsyncOperation is done. The new objects get Start and
 	// Update in that same frame. A scene name that was not registered is logged as an error and nothing is loaded.
@@ -23,11 +21,7 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene() { return s_Active; }
 
-		public static void LoadScene(string sceneName) { Queue(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { Queue(NameOf(sceneBuildIndex)); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Queue(sceneName); }
-
-		static string NameOf(int index) { return index >= 0 && index < StandIn.s_SceneOrder.Count ? StandIn.s_SceneOrder[index] : "#" + index; }
 
 		static AsyncOperation Queue(string name)
 		{
@@ -56,8 +50,7 @@ namespace UnityEngine.SceneManagement
 		{
 			foreach (GameObject go in StandIn.s_GameObjects.ToArray())
 				if (!go.m_Destroyed && (object)go.transform.m_Parent == null && !go.m_DontDestroyOnLoad) StandIn.DestroyNow(go);
-			s_Active = new Scene { m_Name = name, m_BuildIndex = StandIn.s_SceneOrder.IndexOf(name) };
-			Time.LevelLoaded();
+			s_Active = new Scene { m_Name = name };
 			StandIn.BeginDefer();
 			try { StandIn.s_Scenes[name](); }
 			catch (Exception e) { Debug.LogException(e); }

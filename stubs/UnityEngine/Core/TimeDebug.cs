@@ -6,17 +6,15 @@ namespace UnityEngine
 	public class Time
 	{
 		static float s_TimeScale = 1f;
-		static float s_DeltaTime, s_Time, s_UnscaledDeltaTime, s_UnscaledTime, s_LevelLoadTime;
+		static float s_DeltaTime, s_Time, s_UnscaledDeltaTime, s_UnscaledTime;
 		internal static bool s_InFixedUpdate;
 
 		// During FixedUpdate deltaTime is fixedDeltaTime, as in Unity.
 		public static float deltaTime { get { return s_InFixedUpdate ? fixedDeltaTime : s_DeltaTime; } }
 		public static float time { get { return s_Time; } }
 		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-		public static float unscaledTime { get { return s_UnscaledTime; } }
 		// The stand-in's real time is the sum of the frames' unscaled deltas, so runs are deterministic.
 		public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-		public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static float timeScale
@@ -33,12 +31,10 @@ namespace UnityEngine
 			s_Time += s_DeltaTime;
 		}
 
-		internal static void LevelLoaded() { s_LevelLoadTime = s_Time; }
-
 		internal static void ResetState()
 		{
 			s_TimeScale = 1f;
-			s_DeltaTime = s_Time = s_UnscaledDeltaTime = s_UnscaledTime = s_LevelLoadTime = 0f;
+			s_DeltaTime = s_Time = s_UnscaledDeltaTime = s_UnscaledTime = 0f;
 			s_InFixedUpdate = false;
 			fixedDeltaTime = 0.02f;
 			frameCount = 0;

@@ -67,7 +67,6 @@ namespace UnityEngine
 			return t;
 		}
 
-
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 
 		public bool IsChildOf(Transform parent)
@@ -76,22 +75,11 @@ namespace UnityEngine
 			return false;
 		}
 
-		public int GetSiblingIndex() { return (object)m_Parent != null ? m_Parent.m_Children.IndexOf(this) : StandIn.RootIndex(this); }
-
-		public void SetSiblingIndex(int index)
+		public void SetAsFirstSibling()
 		{
 			if ((object)m_Parent == null) return;
-			List<Transform> list = m_Parent.m_Children;
-			list.Remove(this);
-			list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true);
+			m_Parent.m_Children.Remove(this);
+			m_Parent.m_Children.Insert(0, this);
 		}
 
 		// ---- local values ----
@@ -150,8 +138,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-		public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-		public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
 
 		// ---- movement ----
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
@@ -182,13 +168,6 @@ namespace UnityEngine
 			Quaternion r = Quaternion.AngleAxis(angle, axis);
 			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * r;
 			else rotation = r * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion r = Quaternion.AngleAxis(angle, axis);
-			position = point + r * (position - point);
-			rotation = r * rotation;
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
