@@ -55,7 +55,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return State(name); } }
 		public bool isPlaying { get { foreach (AnimationState s in m_States) if (s.enabled) return true; return false; } }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(States()).GetEnumerator(); }
-		public int GetClipCount() { return States().Count; }
 
 		// The states, the default clip's among them.
 		List<AnimationState> States() { if (clip != null) State(clip.name); return m_States; }

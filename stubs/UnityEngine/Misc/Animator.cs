@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal int m_FullPath, m_ShortName;
 		internal float m_NormalizedTime, m_Length;
 
-		public int fullPathHash { get { return m_FullPath; } }
-		public int shortNameHash { get { return m_ShortName; } }
 		public float normalizedTime { get { return m_NormalizedTime; } }
 		public float length { get { return m_Length; } }
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_FullPath || h == m_ShortName; }

@@ -32,12 +32,11 @@ namespace UnityEngine
 		internal Gyroscope() { }
 		public bool enabled { get; set; }
 		public Quaternion attitude { get { return Quaternion.identity; } }
-		public Vector3 rotationRate { get { return Vector3.zero; } }
 	}
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>();
 		internal static readonly bool[] s_MouseHeld = new bool[3], s_MouseDown = new bool[3], s_MouseUp = new bool[3];
 		internal static readonly List<Touch> s_Touches = new List<Touch>();
 		internal static Vector3 s_MousePosition;
@@ -46,19 +45,15 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_MouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_MouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_MouseUp[button]; }
-		public static bool anyKey { get { return s_Held.Count > 0 || Array.IndexOf(s_MouseHeld, true) >= 0; } }
 		public static bool anyKeyDown { get { return s_Down.Count > 0 || Array.IndexOf(s_MouseDown, true) >= 0; } }
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
 		public static int touchCount { get { return s_Touches.Count; } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
 		public static Touch[] touches { get { return s_Touches.ToArray(); } }
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		// Unity reports acceleration in g along the device's axes; a device lying still, face up, reads (0, 0, -1),
 		// the rest pose that matches the gyro's identity attitude.
@@ -83,7 +78,7 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Touches.Clear();
+			s_Held.Clear(); s_Down.Clear(); s_Touches.Clear();
 			Array.Clear(s_MouseHeld); Array.Clear(s_MouseDown); Array.Clear(s_MouseUp);
 			s_MousePosition = Vector3.zero; s_MouseDelta = Vector2.zero;
 			s_Gyro.enabled = false;
@@ -92,7 +87,7 @@ namespace UnityEngine
 		// After the frame: down/up flags end, an ended touch leaves, a touch still held is stationary until it moves again.
 		internal static void EndFrame()
 		{
-			s_Down.Clear(); s_Up.Clear();
+			s_Down.Clear();
 			Array.Clear(s_MouseDown); Array.Clear(s_MouseUp);
 			s_MouseDelta = Vector2.zero;
 			for (int i = s_Touches.Count - 1; i >= 0; i--)
@@ -106,7 +101,7 @@ namespace UnityEngine
 	}
 
 	// The host's input. Each gesture is a list of steps, one applied per frame at the start of the frame (before Update).
-	// Pointer gestures (Tap, Swipe) run one after another; each key has its own queue, so different keys can be down together.
+	// Taps run one after another; each key has its own queue, so different keys can be down together.
 	public static class StandInInput
 	{
 		static readonly Queue<Action> s_Pointer = new Queue<Action>();
@@ -127,32 +122,17 @@ namespace UnityEngine
 		// frame after, at screenPoint; OnMouseDown/OnMouseUp(AsButton) go to the collider under it (Physics.StandInMouse).
 		public static void Tap(Vector2 screenPoint)
 		{
-			s_Pointer.Enqueue(() => Begin(screenPoint, 1));
+			s_Pointer.Enqueue(() => Begin(screenPoint));
 			s_Pointer.Enqueue(() => End(screenPoint));
 		}
 
-		// A one-finger drag from one point to another: Began at from, then `frames` frames of Moved, each moving an equal
-		// part of the way (deltaPosition, and Mouse X/Y), then Ended at to the frame after. tapCount is 0: it is not a tap.
-		public static void Swipe(Vector2 from, Vector2 to, int frames)
-		{
-			int n = Math.Max(1, frames);
-			s_Pointer.Enqueue(() => Begin(from, 0));
-			for (int i = 1; i <= n; i++)
-			{
-				float f = (float)i / n;
-				Vector2 p = new Vector2(from.x + (to.x - from.x) * f, from.y + (to.y - from.y) * f);
-				s_Pointer.Enqueue(() => Move(p));
-			}
-			s_Pointer.Enqueue(() => End(to));
-		}
-
-		// A key press: GetKeyDown and GetKey in the next frame, GetKeyUp the frame after. KeyCode.Escape is Android's back key.
+		// A key press: GetKeyDown and GetKey in the next frame, released the frame after. KeyCode.Escape is Android's back key.
 		public static void PressKey(KeyCode key)
 		{
 			Queue<Action> q;
 			if (!s_Keys.TryGetValue(key, out q)) s_Keys[key] = q = new Queue<Action>();
 			q.Enqueue(() => { Input.s_Held.Add(key); Input.s_Down.Add(key); });
-			q.Enqueue(() => { Input.s_Held.Remove(key); Input.s_Up.Add(key); });
+			q.Enqueue(() => { Input.s_Held.Remove(key); });
 		}
 
 		static void Apply()
@@ -166,19 +146,13 @@ namespace UnityEngine
 			}
 		}
 
-		static void Begin(Vector2 p, int tapCount)
+		static void Begin(Vector2 p)
 		{
 			Input.s_Touches.Clear();
-			Input.s_Touches.Add(new Touch { fingerId = 0, position = p, deltaPosition = Vector2.zero, tapCount = tapCount, phase = TouchPhase.Began });
+			Input.s_Touches.Add(new Touch { fingerId = 0, position = p, deltaPosition = Vector2.zero, tapCount = 1, phase = TouchPhase.Began });
 			Input.s_MousePosition = new Vector3(p.x, p.y, 0f);
 			Input.s_MouseHeld[0] = true; Input.s_MouseDown[0] = true;
 			Physics.StandInMouse(p, true);
-		}
-
-		static void Move(Vector2 p)
-		{
-			SetTouch(p, TouchPhase.Moved);
-			Input.s_MousePosition = new Vector3(p.x, p.y, 0f);
 		}
 
 		static void End(Vector2 p)

@@ -27,9 +27,7 @@ namespace UnityEngine
 
 		public bool hasPath { get { return m_HasPath; } }
 		public bool pathPending { get { return false; } }
-		public bool isOnNavMesh { get { return true; } }
 		public bool isOnOffMeshLink { get { return false; } }
-		public Vector3 nextPosition { get { return transform.position; } }
 
 		// Where it is going; without a path, where it stands.
 		public Vector3 destination

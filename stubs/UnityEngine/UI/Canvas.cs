@@ -14,12 +14,10 @@ namespace UnityEngine
 		public bool ignoreParentGroups;
 	}
 
-	// The alpha the UI system draws an element with (times Graphic.color's).
+	// Headless: nothing is drawn, so the alpha is not kept.
 	public sealed class CanvasRenderer : Component
 	{
-		float m_Alpha = 1f;
-		public void SetAlpha(float alpha) { m_Alpha = alpha; }
-		public float GetAlpha() { return m_Alpha; }
+		public void SetAlpha(float alpha) { }
 	}
 }
 
@@ -27,7 +25,6 @@ namespace UnityEngine.UI
 {
 	public class LayoutElement : UnityEngine.EventSystems.UIBehaviour
 	{
-		public float minWidth = -1f;
 		public float minHeight = -1f;
 	}
 }

@@ -18,9 +18,8 @@ namespace UnityEngine.EventSystems
 		// The most recently enabled EventSystem that is still enabled; null when none is (e.g. the game disabled it to lock input).
 		public static EventSystem current { get { return s_Enabled.Count > 0 ? s_Enabled[s_Enabled.Count - 1] : null; } }
 
-		GameObject m_Selected;
-		public GameObject currentSelectedGameObject { get { return m_Selected; } }
-		public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
+		// Nothing in the game or the host selects a UI object.
+		public GameObject currentSelectedGameObject { get { return null; } }
 
 		protected virtual void OnEnable() { s_Enabled.Remove(this); s_Enabled.Add(this); }
 		protected virtual void OnDisable() { s_Enabled.Remove(this); }

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 		internal void Add(Delegate call) { if (call != null) m_Listeners.Add(call); }
 		internal void Remove(Delegate call) { m_Listeners.RemoveAll(d => d.Equals(call)); }
 		internal Delegate[] Snapshot() { return m_Listeners.ToArray(); }
-
-		public void RemoveAllListeners() { m_Listeners.Clear(); }
 	}
 
 	[Serializable]

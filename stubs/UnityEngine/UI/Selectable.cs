@@ -99,40 +99,5 @@ namespace UnityEngine.UI
 			foreach (Toggle t in m_Toggles.ToArray())
 				if (t != toggle) t.isOn = false;
 		}
-
-		public bool AnyTogglesOn() { foreach (Toggle t in m_Toggles) if (t.isOn) return true; return false; }
-		public IEnumerable<Toggle> ActiveToggles() { foreach (Toggle t in m_Toggles.ToArray()) if (t.isOn) yield return t; }
-		public void SetAllTogglesOff() { bool keep = allowSwitchOff; allowSwitchOff = true; foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false; allowSwitchOff = keep; }
-	}
-
-	public class Slider : Selectable
-	{
-		public class SliderEvent : UnityEvent<float> { }
-
-		public SliderEvent onValueChanged = new SliderEvent();
-		public float minValue = 0f;
-		public float maxValue = 1f;
-		public bool wholeNumbers;
-		[SerializeField] float m_Value;
-
-		// Setting value clamps it to [minValue, maxValue] (rounded if wholeNumbers) and fires onValueChanged when it changes.
-		public float value
-		{
-			get { return m_Value; }
-			set
-			{
-				float v = Mathf.Clamp(value, Mathf.Min(minValue, maxValue), Mathf.Max(minValue, maxValue));
-				if (wholeNumbers) v = Mathf.Round(v);
-				if (v == m_Value) return;
-				m_Value = v;
-				onValueChanged.Invoke(v);
-			}
-		}
-
-		public float normalizedValue
-		{
-			get { return minValue == maxValue ? 0f : Mathf.InverseLerp(minValue, maxValue, m_Value); }
-			set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-		}
 	}
 }
