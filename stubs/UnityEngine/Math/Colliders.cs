@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider, Collider2D, PolygonCollider2D and Rigidbody (UnityEngine): headless shapes that Physics queries.
+// Stand-in for the Unity engine's Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider, PolygonCollider2D and Rigidbody (UnityEngine): headless shapes that Physics queries.
 using System;
 using System.Collections.Generic;
 
@@ -8,10 +8,8 @@ namespace UnityEngine
 	{
 		bool m_Enabled = true;
 		public bool isTrigger;
-		public Material sharedMaterial;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
 		// World-space axis-aligned box around the collider.
 		public Bounds bounds
@@ -122,50 +120,14 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 	}
 
-	public class Collider2D : Behaviour
-	{
-		public bool isTrigger;
-	}
-
 	// Keeps its paths (local 2D points); no 2D physics runs here.
-	public class PolygonCollider2D : Collider2D
+	public class PolygonCollider2D : Behaviour
 	{
 		List<Vector2[]> m_Paths = new List<Vector2[]> { new Vector2[0] };
 
-		public int pathCount { get { return m_Paths.Count; } set { while (m_Paths.Count < value) m_Paths.Add(new Vector2[0]); if (m_Paths.Count > value) m_Paths.RemoveRange(value, m_Paths.Count - value); } }
-		public Vector2[] points { get { return GetPath(0); } set { SetPath(0, value); } }
 		public Vector2[] GetPath(int index) => (Vector2[])m_Paths[index].Clone();
-		public void SetPath(int index, Vector2[] points)
-		{
-			if (index >= pathCount) pathCount = index + 1;
-			m_Paths[index] = (Vector2[])points.Clone();
-		}
 	}
 
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
-	// Keeps its state; no dynamics are simulated. MovePosition/MoveRotation place the object.
-	public class Rigidbody : Component
-	{
-		public float mass = 1f;
-		public bool isKinematic;
-		public Vector3 velocity;
-
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-		// Applies the change of velocity the force would make over one physics step.
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			if (isKinematic) return;
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-			}
-		}
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
-	}
+	// src only declares fields of this type; nothing adds one.
+	public class Rigidbody : Component { }
 }

@@ -32,7 +32,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public static bool queriesHitTriggers = true;
 
 		// Enabled box/sphere/capsule colliders on active objects (mesh colliders are skipped).
 		static List<Collider> ActiveColliders()
@@ -43,48 +42,40 @@ namespace UnityEngine
 			return list;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		// Unity's default: queries hit triggers too.
+		static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
 		{
-			bool triggers = queryTriggerInteraction == QueryTriggerInteraction.Collide || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
 			var hits = new List<RaycastHit>();
 			foreach (Collider c in ActiveColliders())
 			{
-				if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !triggers)) continue;
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				RaycastHit hit;
 				if (c.Raycast(ray, out hit, maxDistance)) hits.Add(hit);
 			}
 			return hits.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-			=> RaycastAll(new Ray(origin, direction), maxDistance, layerMask, queryTriggerInteraction);
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = default(RaycastHit);
 			bool found = false;
-			foreach (RaycastHit hit in RaycastAll(ray, maxDistance, layerMask, queryTriggerInteraction))
+			foreach (RaycastHit hit in RaycastAll(ray, maxDistance, layerMask))
 				if (!found || hit.distance < hitInfo.distance) { hitInfo = hit; found = true; }
 			return found;
 		}
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-			=> RaycastAll(ray, maxDistance, layerMask, queryTriggerInteraction).Length > 0;
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-			=> Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-			=> Raycast(new Ray(origin, direction), maxDistance, layerMask, queryTriggerInteraction);
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+			=> Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-			=> Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask, queryTriggerInteraction);
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
 		{
 			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask, queryTriggerInteraction);
+			return Raycast(new Ray(start, end - start), out hit, (end - start).magnitude, layerMask);
 		}
 
 		// ---- Trigger messages ----
 		// Unity sends trigger messages only when one of the two colliders has a Rigidbody. The game's trigger receivers (tokens, camera
 		// triggers, zones, laps, portals) meet characters that src never gives a Rigidbody, so here any overlapping pair where at least one
-		// collider is a trigger counts. Colliders on the same GameObject or Rigidbody never pair. A pair whose collider is disabled,
+		// collider is a trigger counts. Colliders on the same GameObject never pair. A pair whose collider is disabled,
 		// deactivated or destroyed is dropped without OnTriggerExit, as in Unity.
 		static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
 
@@ -92,7 +83,7 @@ namespace UnityEngine
 		internal static void StandInInit()
 		{
 			StandIn.BeforeUpdate += UpdateTriggers;
-			StandIn.OnReset += () => { s_Touching.Clear(); s_Pressed = null; queriesHitTriggers = true; };
+			StandIn.OnReset += () => { s_Touching.Clear(); s_Pressed = null; };
 		}
 
 		static void UpdateTriggers()
@@ -100,8 +91,7 @@ namespace UnityEngine
 			var cols = ActiveColliders();
 			var shapes = new Collider.Shape[cols.Count];
 			var valid = new bool[cols.Count];
-			var rbs = new Rigidbody[cols.Count];
-			for (int i = 0; i < cols.Count; i++) { valid[i] = cols[i].GetShape(out shapes[i]); rbs[i] = cols[i].attachedRigidbody; }
+			for (int i = 0; i < cols.Count; i++) valid[i] = cols[i].GetShape(out shapes[i]);
 			var now = new HashSet<(Collider, Collider)>();
 			var order = new List<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
@@ -110,7 +100,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					if (!valid[j] || !(cols[i].isTrigger || cols[j].isTrigger)) continue;
-					if (cols[i].gameObject == cols[j].gameObject || (rbs[i] != null && rbs[i] == rbs[j])) continue;
+					if (cols[i].gameObject == cols[j].gameObject) continue;
 					if (!PhysicsShapes.Overlap(shapes[i], shapes[j])) continue;
 					var pair = cols[i].GetInstanceID() < cols[j].GetInstanceID() ? (cols[i], cols[j]) : (cols[j], cols[i]);
 					now.Add(pair);
