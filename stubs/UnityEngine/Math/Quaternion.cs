@@ -15,16 +15,11 @@ namespace UnityEngine
 
 		public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
 		public Vector3 eulerAngles
 		{
 			get { return ToEuler(this); }
 			set { this = Euler(value); }
 		}
-
-		public Quaternion normalized => Normalize(this);
-		public void Normalize() { this = Normalize(this); }
 
 		public static Quaternion Normalize(Quaternion q)
 		{
@@ -166,13 +161,6 @@ namespace UnityEngine
 			float sin = (float)Math.Sin(theta);
 			float wa = (float)Math.Sin((1f - t) * theta) / sin, wb = (float)Math.Sin(t * theta) / sin;
 			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
