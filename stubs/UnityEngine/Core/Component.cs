@@ -31,15 +31,9 @@ namespace UnityEngine
 		public Component GetComponentInParent(Type type, bool includeInactive = false) { return m_GameObject.GetComponentInParent(type, includeInactive); }
 		public T GetComponentInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentInParent<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(false); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { return m_GameObject.GetComponentsInParent(type, includeInactive); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, null, options); }
 
 		// Unity 4 shortcuts
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -120,17 +114,13 @@ namespace UnityEngine
 		public void StopAllCoroutines() { StandIn.StopCoroutines(this, null); }
 
 		// ---- Invoke: called by name (any access level) after `time` seconds of game time ----
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
 			if (m_Destroyed) return;
-			StandIn.s_Invokes.Add(new StandIn.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
+			StandIn.s_Invokes.Add(new StandIn.Invocation { owner = this, method = methodName, due = Time.time + time });
 		}
 
 		public void CancelInvoke() { StandIn.s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
 		public void CancelInvoke(string methodName) { StandIn.s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
-		public bool IsInvoking() { return StandIn.s_Invokes.Exists(i => ReferenceEquals(i.owner, this)); }
-		public bool IsInvoking(string methodName) { return StandIn.s_Invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's coroutine types (UnityEngine Coroutine, YieldInstruction, WaitFor*, CustomYieldInstruction, AsyncOperation, ResourceRequest).
+// Stand-in for the Unity engine's coroutine types (UnityEngine Coroutine, YieldInstruction, WaitForSeconds, AsyncOperation, ResourceRequest).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,34 +11,6 @@ namespace UnityEngine
 	{
 		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-
-	// Counts unscaled time (the stand-in's real time is the sum of the frames' unscaled deltas).
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_Time;
-		float m_WaitUntil = -1f;
-		public WaitForSecondsRealtime(float time) { m_Time = time; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + m_Time;
-				bool wait = Time.realtimeSinceStartup < m_WaitUntil;
-				if (!wait) m_WaitUntil = -1f;
-				return wait;
-			}
-		}
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -63,7 +35,6 @@ namespace UnityEngine
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		object m_Wait;
 		int m_WaitFrame;
-		bool m_WaitFromEndOfFrame;
 		float m_WaitUntil;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
@@ -75,12 +46,10 @@ namespace UnityEngine
 		}
 
 		// Whether what the coroutine yielded is over: null (and anything unknown) waits one frame, WaitForSeconds game time,
-		// WaitForEndOfFrame the end of the frame, a Coroutine its end, an AsyncOperation isDone. Nested IEnumerators
-		// (CustomYieldInstruction and WaitForSecondsRealtime among them) are run inside the coroutine itself.
-		internal bool Ready(bool endOfFrame)
+		// a Coroutine its end, an AsyncOperation isDone. Nested IEnumerators are run inside the coroutine itself.
+		internal bool Ready()
 		{
-			if (m_Wait is WaitForEndOfFrame) return endOfFrame && (!m_WaitFromEndOfFrame || StandIn.s_FrameIndex > m_WaitFrame);
-			if (endOfFrame || StandIn.s_FrameIndex <= m_WaitFrame) return false;
+			if (StandIn.s_FrameIndex <= m_WaitFrame) return false;
 			if (m_Wait is WaitForSeconds) return Time.time >= m_WaitUntil;
 			if (m_Wait is Coroutine c) return c.m_Done;
 			if (m_Wait is AsyncOperation op) return op.isDone;
@@ -103,7 +72,6 @@ namespace UnityEngine
 				if (current is IEnumerator nested && nested != top) { m_Stack.Push(nested); continue; }
 				m_Wait = current;
 				m_WaitFrame = StandIn.s_FrameIndex;
-				m_WaitFromEndOfFrame = StandIn.s_InEndOfFrame;
 				if (current is WaitForSeconds w) m_WaitUntil = Time.time + w.m_Seconds;
 				break;
 			}

@@ -189,16 +189,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>(bool includeInactive = false) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
 		public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
 
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			List<Component> found = new List<Component>();
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-				if (includeInactive || t.m_GameObject.activeInHierarchy) found.AddRange(t.m_GameObject.GetComponents(type));
-			return found.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Array.ConvertAll(GetComponentsInParent(typeof(T), includeInactive), c => (T)(object)c); }
-
 		// ---- Unity 4 shortcuts ----
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -219,20 +209,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in m_Transform.m_Children.ToArray())
-				if (child.m_GameObject.activeInHierarchy) child.m_GameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent) t.m_GameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
 		// ---- finding scene objects (active ones only) ----
 		// A name with '/' is a path through the hierarchy ("/Root/Child" anchors at a root object).

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's legacy Animation (UnityEngine Animation, AnimationState, AnimationEvent, WrapMode, PlayMode, QueueMode): states whose time runs with the frame loop.
+// Stand-in for the Unity engine's legacy Animation (UnityEngine Animation, AnimationState, AnimationEvent, WrapMode, PlayMode): states whose time runs with the frame loop.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	public sealed class AnimationEvent
 	{
@@ -23,7 +22,6 @@ namespace UnityEngine
 		public bool enabled;
 		public float time;
 		public float speed = 1f;
-		public float weight;
 		public WrapMode wrapMode;
 
 		// A clip without data (no length) lasts Animation.DefaultClipLength seconds.
@@ -40,7 +38,6 @@ namespace UnityEngine
 		public const float DefaultClipLength = 1f;
 
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		[SerializeField] WrapMode m_WrapMode;
 		readonly List<AnimationState> m_States = new List<AnimationState>();
 		readonly Queue<string> m_Queued = new Queue<string>();
@@ -96,18 +93,17 @@ namespace UnityEngine
 			if (s == null) return false;
 			foreach (AnimationState o in m_States) if (o != s) Halt(o);
 			s.enabled = true;
-			s.weight = 1f;
 			return true;
 		}
 
 		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
 
-		// CompleteOthers: starts when nothing else is playing (now, if nothing is); PlayNow: starts from the beginning at once.
-		public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
+		// As Unity's QueueMode.CompleteOthers: starts when nothing else is playing (now, if nothing is).
+		public AnimationState PlayQueued(string animation)
 		{
 			AnimationState s = State(animation);
 			if (s == null) return null;
-			if (queue == QueueMode.PlayNow || !isPlaying) { s.time = 0f; Play(animation, mode); }
+			if (!isPlaying) { s.time = 0f; Play(animation); }
 			else m_Queued.Enqueue(animation);
 			return s;
 		}
@@ -122,7 +118,7 @@ namespace UnityEngine
 
 		static void Halt(AnimationState s) { s.enabled = false; s.time = 0f; }
 
-		void Start() { if (playAutomatically && clip != null) Play(); }
+		void Start() { if (clip != null) Play(); }
 
 		void Update()
 		{

@@ -1,13 +1,8 @@
-// Stand-in for the Unity engine's Animator (UnityEngine Animator, AnimatorStateInfo, RuntimeAnimatorController): keeps parameters and the current state, whose time runs with the frame loop.
+// Stand-in for the Unity engine's Animator (UnityEngine Animator, AnimatorStateInfo): keeps parameters and the current state, whose time runs with the frame loop.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class RuntimeAnimatorController : Object
-	{
-		public AnimationClip[] animationClips = new AnimationClip[0];
-	}
-
 	public struct AnimatorStateInfo
 	{
 		internal int m_FullPath, m_ShortName;
@@ -19,13 +14,12 @@ namespace UnityEngine
 	}
 
 	// There is no state graph here: a state is entered only by Play/CrossFade (at once, without a transition), and triggers stay
-	// set until ResetTrigger. A state lasts as long as the controller's clip of the same name, else Animator.DefaultStateLength.
+	// set until ResetTrigger. There is no clip data: a state lasts Animator.DefaultStateLength.
 	// normalizedTime keeps growing past 1, as Unity's does (its whole part counts the loops).
 	public class Animator : Behaviour
 	{
 		public const float DefaultStateLength = 1f;
 
-		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
 
 		readonly Dictionary<int, float> m_Params = new Dictionary<int, float>();
@@ -48,18 +42,8 @@ namespace UnityEngine
 		public void SetTrigger(int id) { m_Params[id] = 1f; }
 		public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 		public void ResetTrigger(int id) { m_Params[id] = 0f; }
-		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-		public void SetBool(int id, bool value) { m_Params[id] = value ? 1f : 0f; }
-		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-		public bool GetBool(int id) { return GetFloat(id) != 0f; }
-		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-		public void SetFloat(int id, float value) { m_Params[id] = value; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-		public float GetFloat(int id) { float v; return m_Params.TryGetValue(id, out v) ? v : 0f; }
-		public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-		public void SetInteger(int id, int value) { m_Params[id] = value; }
-		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-		public int GetInteger(int id) { return (int)GetFloat(id); }
+		// Used only by the tests (a trigger reads as a set bool).
+		public bool GetBool(string name) { float v; return m_Params.TryGetValue(StringToHash(name), out v) && v != 0f; }
 
 		// As in Unity, playing the state already playing without a normalizedTime does not restart it.
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -89,13 +73,7 @@ namespace UnityEngine
 			};
 		}
 
-		float StateLength()
-		{
-			if (runtimeAnimatorController != null)
-				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
-					if (c != null && c.name == m_State && c.length > 0f) return c.length;
-			return DefaultStateLength;
-		}
+		float StateLength() { return DefaultStateLength; }
 
 		void Update() { m_StateTime += Time.deltaTime * speed; }
 	}

@@ -7,18 +7,15 @@ namespace UnityEngine
 	{
 		public float duration = 5f;
 		public bool loop = true;
-		public bool playOnAwake = true;
 		public bool enableEmission = true;
 		public float time;
 
 		bool m_Playing, m_Paused;
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
-		public bool isPaused { get { return m_Paused; } }
-		public bool isStopped { get { return !m_Playing && !m_Paused; } }
 
 		public void Play(bool withChildren = true)
 		{
-			foreach (ParticleSystem p in Targets(withChildren)) { if (p.isStopped) p.time = 0f; p.m_Playing = true; p.m_Paused = false; }
+			foreach (ParticleSystem p in Targets(withChildren)) { if (!p.m_Playing && !p.m_Paused) p.time = 0f; p.m_Playing = true; p.m_Paused = false; }
 		}
 
 		public void Stop(bool withChildren = true)
@@ -39,7 +36,8 @@ namespace UnityEngine
 			return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
 		}
 
-		void Awake() { if (playOnAwake) Play(false); }
+		// Unity's default playOnAwake.
+		void Awake() { Play(false); }
 
 		void Update()
 		{
