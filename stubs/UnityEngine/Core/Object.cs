@@ -54,8 +54,6 @@ namespace UnityEngine
 		// ---- Destroy: at the end of the current frame (or after t seconds of game time) ----
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { StandIn.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { StandIn.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { StandIn.DestroyNow(obj); }
 
 		// Marks the object's root GameObject (and so its whole tree) to survive scene loads.
 		public static void DontDestroyOnLoad(Object target)

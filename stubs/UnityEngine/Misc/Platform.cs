@@ -11,8 +11,6 @@ namespace UnityEngine
 			Debug.Log("Handheld.PlayFullScreenMovie: " + path + " (" + controlMode + ")");
 			return true;
 		}
-
-		public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
 	}
 
 	// There is no Java VM: objects are made but calls reach nothing, and every call or field read gives the type's default.
