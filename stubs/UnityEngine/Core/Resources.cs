@@ -101,7 +101,6 @@ namespace UnityEngine
 					if (File.Exists(file + ext))
 					{
 						TextAsset text = new TextAsset(File.ReadAllText(file + ext)) { name = name };
-						text.m_Bytes = File.ReadAllBytes(file + ext);
 						Remember(path, text);
 						return text;
 					}
@@ -230,11 +229,9 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string m_Text;
-		internal byte[] m_Bytes;
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { m_Text = text ?? ""; }
 		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return m_Bytes ?? System.Text.Encoding.UTF8.GetBytes(m_Text); } }
 		public override string ToString() { return m_Text; }
 	}
 }

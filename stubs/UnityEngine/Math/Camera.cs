@@ -12,7 +12,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float orthographicSize = 5f;
-		public float depth;
 		public int cullingMask = -1;
 		public RenderTexture targetTexture;
 		Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
@@ -108,6 +107,5 @@ namespace UnityEngine
 			return new Ray(origin, dir);
 		}
 		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
-
 	}
 }

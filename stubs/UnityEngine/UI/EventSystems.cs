@@ -25,20 +25,12 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnDisable() { s_Enabled.Remove(this); }
 	}
 
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
-
 	// What the host passes to a control's OnPointerClick (null will do too).
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public PointerEventData(EventSystem eventSystem) { }
 		public Vector2 position { get; set; }
-		public InputButton button { get; set; }
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 }

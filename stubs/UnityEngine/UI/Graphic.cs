@@ -10,7 +10,6 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 		public virtual void SetNativeSize() { }
 
 		// Sizes this graphic's RectTransform to a picture's pixel size.

@@ -8,9 +8,7 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		public Animator animator { get { return GetComponent<Animator>(); } }
 
 		// As in Unity: not interactable if switched off, or if a CanvasGroup above it (up to one that ignores its parents) is.
