@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public float alpha = 1f;
 		public bool interactable = true;
-		public bool ignoreParentGroups;
 	}
 
 	// Headless: nothing is drawn, so the alpha is not kept.

@@ -45,11 +45,10 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture;
-		public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 
 		public override void SetNativeSize()
 		{
-			if (texture != null) SetSize(texture.width * uvRect.width, texture.height * uvRect.height);
+			if (texture != null) SetSize(texture.width, texture.height);
 		}
 	}
 

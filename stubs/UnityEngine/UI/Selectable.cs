@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's UI controls (UnityEngine.UI Selectable, Button, Toggle, ToggleGroup, Slider): they hold state and fire their events.
-using System.Collections.Generic;
+// Stand-in for the Unity engine's UI controls (UnityEngine.UI Selectable, Button, Toggle): they hold state and fire their events.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -11,7 +10,7 @@ namespace UnityEngine.UI
 
 		public Animator animator { get { return GetComponent<Animator>(); } }
 
-		// As in Unity: not interactable if switched off, or if a CanvasGroup above it (up to one that ignores its parents) is.
+		// As in Unity: not interactable if switched off, or if a CanvasGroup above it is.
 		public virtual bool IsInteractable()
 		{
 			if (!interactable) return false;
@@ -20,7 +19,6 @@ namespace UnityEngine.UI
 				CanvasGroup g = t.GetComponent<CanvasGroup>();
 				if (g == null || !g.enabled) continue;
 				if (!g.interactable) return false;
-				if (g.ignoreParentGroups) break;
 			}
 			return true;
 		}
@@ -46,29 +44,15 @@ namespace UnityEngine.UI
 
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		[SerializeField] bool m_IsOn;
-		[SerializeField] ToggleGroup m_Group;
 
-		public ToggleGroup group
-		{
-			get { return m_Group; }
-			set
-			{
-				if (m_Group != null) m_Group.UnregisterToggle(this);
-				m_Group = value;
-				if (m_Group != null) { m_Group.RegisterToggle(this); if (m_IsOn) m_Group.NotifyToggleOn(this); }
-			}
-		}
-
-		// Setting isOn fires onValueChanged once, only when the value changes; turning on switches the rest of its group off.
+		// Setting isOn fires onValueChanged once, only when the value changes.
 		public bool isOn
 		{
 			get { return m_IsOn; }
 			set
 			{
 				if (m_IsOn == value) return;
-				if (!value && m_Group != null && !m_Group.allowSwitchOff && m_Group.IsOnlyOn(this)) return;
 				m_IsOn = value;
-				if (value && m_Group != null) m_Group.NotifyToggleOn(this);
 				onValueChanged.Invoke(m_IsOn);
 			}
 		}
@@ -77,25 +61,6 @@ namespace UnityEngine.UI
 		{
 			if (!IsActive() || !IsInteractable()) return;
 			isOn = !isOn;
-		}
-
-		protected virtual void OnEnable() { if (m_Group != null) m_Group.RegisterToggle(this); }
-		protected virtual void OnDisable() { if (m_Group != null) m_Group.UnregisterToggle(this); }
-	}
-
-	public class ToggleGroup : UIBehaviour
-	{
-		public bool allowSwitchOff;
-		readonly List<Toggle> m_Toggles = new List<Toggle>();
-
-		internal void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
-		internal void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
-		internal bool IsOnlyOn(Toggle toggle) { foreach (Toggle t in m_Toggles) if (t != toggle && t.isOn) return false; return true; }
-
-		public void NotifyToggleOn(Toggle toggle)
-		{
-			foreach (Toggle t in m_Toggles.ToArray())
-				if (t != toggle) t.isOn = false;
 		}
 	}
 }
