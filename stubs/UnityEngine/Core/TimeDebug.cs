@@ -64,7 +64,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Write(LogType.Error, Text(message)); }
 		public static void LogError(object message, Object context) { Write(LogType.Error, Text(message)); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 
 		// Lines are drawn in the Editor's Scene view only and Break pauses the Editor only: a player has neither.
 		public static void DrawLine(Vector3 start, Vector3 end) { }
