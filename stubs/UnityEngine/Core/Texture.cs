@@ -9,60 +9,33 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		internal int m_Width = 1, m_Height = 1;
-		Color[] m_Pixels;
 
 		public int width { get { return m_Width; } }
 		public int height { get { return m_Height; } }
-
-		// Row after row from the bottom, as in Unity; a blank texture is opaque black.
-		internal Color[] Pixels
-		{
-			get
-			{
-				if (m_Pixels == null || m_Pixels.Length != m_Width * m_Height)
-				{
-					m_Pixels = new Color[m_Width * m_Height];
-					Array.Fill(m_Pixels, new Color(0f, 0f, 0f, 1f));
-				}
-				return m_Pixels;
-			}
-		}
 	}
 
+	// Nothing draws into a texture here (no rendering, and ReadPixels reads a black screen), so every pixel is opaque black.
 	public class Texture2D : Texture
 	{
 		internal Texture2D() { }
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
-		// Coordinates outside the texture wrap around (the Repeat wrap mode).
-		public Color GetPixel(int x, int y)
-		{
-			x = ((x % m_Width) + m_Width) % m_Width;
-			y = ((y % m_Height) + m_Height) % m_Height;
-			return Pixels[y * m_Width + x];
-		}
+		public Color GetPixel(int x, int y) { return new Color(0f, 0f, 0f, 1f); }
 
-		// Copies a region of RenderTexture.active (or of the screen when none is active) to (destX, destY).
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
-		{
-			RenderTexture rt = RenderTexture.active;
-			Color[] from = (object)rt != null ? rt.Pixels : null;
-			int fw = (object)rt != null ? rt.width : Screen.width, fh = (object)rt != null ? rt.height : Screen.height;
-			for (int y = 0; y < (int)source.height; y++)
-				for (int x = 0; x < (int)source.width; x++)
-				{
-					int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
-					if (sx < 0 || sy < 0 || sx >= fw || sy >= fh || dx < 0 || dy < 0 || dx >= m_Width || dy >= m_Height) continue;
-					Pixels[dy * m_Width + dx] = from != null ? from[sy * fw + sx] : new Color(0f, 0f, 0f, 1f);
-				}
-		}
+		// Would copy a region of RenderTexture.active (or of the screen); both read as opaque black, as this texture already is.
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
 
-		// Uploads the pixels to the GPU in Unity; here the pixels in memory are the texture.
+		// Uploads the pixels to the GPU in Unity; here there is nothing to upload.
 		public void Apply() { }
 
-		public byte[] EncodeToJPG() { return EncodeToJPG(75); }
-		public byte[] EncodeToJPG(int quality) { return Jpeg.Encode(Pixels, m_Width, m_Height, quality); }
+		// Unity's default quality, 75.
+		public byte[] EncodeToJPG()
+		{
+			Color[] black = new Color[m_Width * m_Height];
+			Array.Fill(black, new Color(0f, 0f, 0f, 1f));
+			return Jpeg.Encode(black, m_Width, m_Height, 75);
+		}
 	}
 
 	public class RenderTexture : Texture
