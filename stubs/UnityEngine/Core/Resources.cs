@@ -15,14 +15,14 @@ namespace UnityEngine
 	//   caller asks for the ScriptableObject type. Fields are set by name (public and [SerializeField] ones, base classes too,
 	//   [FormerlySerializedAs] names too); enums by name or number; [Serializable] classes and Unity structs as objects
 	//   ({"x":1,"y":2}); arrays and Lists as arrays; a field of an Object type holds the asset's path and is loaded with Load.
-	// - TextAsset: the text of <path>.txt/.json/.csv/.xml/.bytes (a .json without "$type" is a TextAsset, as in Unity).
+	// - TextAsset: the text of <path>.json/.csv (a .json without "$type" is a TextAsset, as in Unity).
 	// - Sprite, Texture2D, AudioClip, AnimationClip, Material, ...: a blank placeholder named after the file, when a file
 	//   <path>.<any extension> exists.
 	// Otherwise null. Loaded assets are cached by path: the same path gives the same object until UnloadAsset.
 	public sealed class Resources
 	{
 		static readonly Dictionary<string, List<Object>> s_Cache = new Dictionary<string, List<Object>>(StringComparer.OrdinalIgnoreCase);
-		static readonly string[] s_TextExtensions = { ".txt", ".json", ".csv", ".xml", ".bytes", ".html", ".yaml" };
+		static readonly string[] s_TextExtensions = { ".json", ".csv" };
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
