@@ -113,12 +113,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> found = new List<Component>();
@@ -156,7 +150,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
@@ -173,7 +166,6 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public Component GetComponentInParent(Type type, bool includeInactive = false)
 		{
@@ -187,7 +179,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInParent<T>(bool includeInactive = false) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
-		public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
 
 		// ---- Unity 4 shortcuts ----
 		public Animation animation { get { return GetComponent<Animation>(); } }
