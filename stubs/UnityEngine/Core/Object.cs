@@ -40,16 +40,10 @@ namespace UnityEngine
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
 		// ---- Instantiate ----
-		public static Object Instantiate(Object original) { return StandInClone.Clone(original, null, false, default, default, true); }
-		public static Object Instantiate(Object original, Transform parent) { return StandInClone.Clone(original, parent, false, default, default, false); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return StandInClone.Clone(original, parent, false, default, default, instantiateInWorldSpace); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return StandInClone.Clone(original, null, true, position, rotation, true); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return StandInClone.Clone(original, parent, true, position, rotation, true); }
+		public static Object Instantiate(Object original) { return StandInClone.Clone(original, false, default, default); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return StandInClone.Clone(original, true, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
 		// ---- Destroy: at the end of the current frame (or after t seconds of game time) ----
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }

@@ -118,7 +118,7 @@ namespace UnityEngine
 	// Instantiate: clones a GameObject tree (or an asset) as Unity does.
 	internal static class StandInClone
 	{
-		internal static Object Clone(Object original, Transform parent, bool hasPose, Vector3 position, Quaternion rotation, bool worldStays)
+		internal static Object Clone(Object original, bool hasPose, Vector3 position, Quaternion rotation)
 		{
 			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
@@ -137,9 +137,8 @@ namespace UnityEngine
 				clone.name = srcGo.name + "(Clone)";
 				foreach (Component c in sources) SerializedData.CopyFields(c, map[c], map, 0);
 				Transform ct = clone.transform;
-				if ((object)parent != null) ct.SetParent(parent, false);
 				if (hasPose) { ct.position = position; ct.rotation = rotation; }
-				else if ((object)parent == null ? (object)st.m_Parent != null : worldStays)
+				else if ((object)st.m_Parent != null)
 				{
 					ct.rotation = wr;
 					ct.position = wp;
