@@ -4,7 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage
 	{
@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static bool s_Quit;
 
 		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return StandIn.Platform; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return StandIn.SystemLanguage; } }
 
 		// StandIn.PersistentDataPath, created on first use.

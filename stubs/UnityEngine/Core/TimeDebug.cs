@@ -41,17 +41,14 @@ namespace UnityEngine
 		}
 	}
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public class Debug
 	{
 		internal static void Write(LogType type, string message, string stackTrace = "")
 		{
-			if (StandIn.LogToConsole)
-			{
-				string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : type == LogType.Assert ? "Assertion failed: " : "Error: ";
-				Console.WriteLine(prefix + message + (type == LogType.Exception && stackTrace.Length > 0 ? "\n" + stackTrace : ""));
-			}
+			string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
+			Console.WriteLine(prefix + message + (type == LogType.Exception && stackTrace.Length > 0 ? "\n" + stackTrace : ""));
 			Application.RaiseLog(message, stackTrace, type);
 		}
 
