@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public sealed class AnimationEvent
@@ -31,7 +31,7 @@ namespace UnityEngine
 
 	// Playing is instant (CrossFade does not blend) and every state is on one layer. A state that does not exist yet is made
 	// when asked for by name (the stand-in has no animation data, so any named animation exists, with the default length).
-	// Once/Clamp: at the end the state stops and rewinds; ClampForever, Loop and PingPong keep playing and their time keeps
+	// Once: at the end the state stops and rewinds; ClampForever, Loop and PingPong keep playing and their time keeps
 	// growing past the length, as in Unity. The clip's AnimationEvents are sent (SendMessage) as the time passes them.
 	public sealed class Animation : Behaviour, IEnumerable
 	{

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus): the whole world is walkable and every path is a straight line.
 namespace UnityEngine
 {
-	public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+	public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
 
 	public sealed class NavMeshPath
 	{

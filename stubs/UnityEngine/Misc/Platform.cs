@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's device and platform services (UnityEngine Handheld, FullScreenMovieControlMode, AndroidJavaClass, AndroidJavaObject, LightmapSettings, LightmapData, GUI): there is no device, no Java and no screen to draw on.
 namespace UnityEngine
 {
-	public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+	public enum FullScreenMovieControlMode { CancelOnInput = 2 }
 
 	public static class Handheld
 	{
