@@ -113,13 +113,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) found.Add(c);
-			return found.ToArray();
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
