@@ -122,10 +122,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class LineRenderer : Renderer
-	{
-		Vector3[] m_Positions = new Vector3[0];
-	}
+	public class LineRenderer : Renderer { }
 
 	// Editor drawing: nothing to draw headless.
 	public static class Gizmos
