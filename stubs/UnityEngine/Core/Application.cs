@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Application, Screen, SleepTimeout and their enums (UnityEngine): a headless player the host configures through StandIn.
-using System;
 using System.IO;
 
 namespace UnityEngine

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour (UnityEngine): headless, runs the game's code.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
