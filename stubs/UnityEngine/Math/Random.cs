@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Random (UnityEngine): headless, runs the game's code.
-
 namespace UnityEngine
 {
 	public static class Random

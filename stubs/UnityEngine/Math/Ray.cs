@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Ray, RaycastHit and Space (UnityEngine): headless, runs the game's code.
-
 namespace UnityEngine
 {
 	public enum Space { World = 0, Self = 1 }
