@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine's Application, Screen, SleepTimeout and their enums (UnityEngine): a headless player the host configures through StandIn.
-using System;
 using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage
 	{
@@ -19,7 +18,7 @@ namespace UnityEngine
 		internal static bool s_Quit;
 
 		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return StandIn.Platform; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return StandIn.SystemLanguage; } }
 
 		// StandIn.PersistentDataPath, created on first use.
@@ -47,7 +46,6 @@ namespace UnityEngine
 		internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
 
 		// Unity 4's scene loading, as SceneManager does it.
-		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
 		public static AsyncOperation LoadLevelAsync(string levelName) { return SceneManagement.SceneManager.LoadSceneAsync(levelName); }
 	}
 

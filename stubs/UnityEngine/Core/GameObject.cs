@@ -113,19 +113,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) found.Add(c);
-			return found.ToArray();
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
@@ -156,7 +143,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
@@ -173,7 +159,6 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public Component GetComponentInParent(Type type, bool includeInactive = false)
 		{
@@ -187,17 +172,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInParent<T>(bool includeInactive = false) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
-		public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			List<Component> found = new List<Component>();
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-				if (includeInactive || t.m_GameObject.activeInHierarchy) found.AddRange(t.m_GameObject.GetComponents(type));
-			return found.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Array.ConvertAll(GetComponentsInParent(typeof(T), includeInactive), c => (T)(object)c); }
 
 		// ---- Unity 4 shortcuts ----
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -220,20 +194,6 @@ namespace UnityEngine
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in m_Transform.m_Children.ToArray())
-				if (child.m_GameObject.activeInHierarchy) child.m_GameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent) t.m_GameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
 		// ---- finding scene objects (active ones only) ----
 		// A name with '/' is a path through the hierarchy ("/Root/Child" anchors at a root object).
 		public static GameObject Find(string name)
@@ -250,14 +210,6 @@ namespace UnityEngine
 				if (i < 0 && (!rooted || (object)t == null)) return go;
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -67,7 +67,6 @@ namespace UnityEngine
 			return t;
 		}
 
-
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 
 		public bool IsChildOf(Transform parent)
@@ -76,22 +75,11 @@ namespace UnityEngine
 			return false;
 		}
 
-		public int GetSiblingIndex() { return (object)m_Parent != null ? m_Parent.m_Children.IndexOf(this) : StandIn.RootIndex(this); }
-
-		public void SetSiblingIndex(int index)
+		public void SetAsFirstSibling()
 		{
 			if ((object)m_Parent == null) return;
-			List<Transform> list = m_Parent.m_Children;
-			list.Remove(this);
-			list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true);
+			m_Parent.m_Children.Remove(this);
+			m_Parent.m_Children.Insert(0, this);
 		}
 
 		// ---- local values ----
@@ -127,8 +115,6 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
 		// ---- space conversion ----
 		public Vector3 TransformPoint(Vector3 p)
@@ -136,7 +122,6 @@ namespace UnityEngine
 			Vector3 q = m_LocalRotation * Vector3.Scale(m_LocalScale, p) + m_LocalPosition;
 			return (object)m_Parent != null ? m_Parent.TransformPoint(q) : q;
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -144,37 +129,22 @@ namespace UnityEngine
 			q = Quaternion.Inverse(m_LocalRotation) * (q - m_LocalPosition);
 			return new Vector3(Div(q.x, m_LocalScale.x), Div(q.y, m_LocalScale.y), Div(q.z, m_LocalScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-		public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-		public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
 
 		// ---- movement ----
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			position += relativeTo == Space.World ? translation : TransformDirection(translation);
 		}
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += (object)relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
-		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(float x, float y, float z, Transform relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			Quaternion r = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * r;
 			else rotation = r * rotation;
 		}
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
@@ -184,15 +154,7 @@ namespace UnityEngine
 			else rotation = r * rotation;
 		}
 
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion r = Quaternion.AngleAxis(angle, axis);
-			position = point + r * (position - point);
-			rotation = r * rotation;
-		}
-
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus): the whole world is walkable and every path is a straight line.
 namespace UnityEngine
 {
-	public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+	public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
 
 	public sealed class NavMeshPath
 	{
@@ -27,9 +27,7 @@ namespace UnityEngine
 
 		public bool hasPath { get { return m_HasPath; } }
 		public bool pathPending { get { return false; } }
-		public bool isOnNavMesh { get { return true; } }
 		public bool isOnOffMeshLink { get { return false; } }
-		public Vector3 nextPosition { get { return transform.position; } }
 
 		// Where it is going; without a path, where it stands.
 		public Vector3 destination

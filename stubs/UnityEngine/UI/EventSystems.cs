@@ -18,28 +18,19 @@ namespace UnityEngine.EventSystems
 		// The most recently enabled EventSystem that is still enabled; null when none is (e.g. the game disabled it to lock input).
 		public static EventSystem current { get { return s_Enabled.Count > 0 ? s_Enabled[s_Enabled.Count - 1] : null; } }
 
-		GameObject m_Selected;
-		public GameObject currentSelectedGameObject { get { return m_Selected; } }
-		public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
+		// Nothing in the game or the host selects a UI object.
+		public GameObject currentSelectedGameObject { get { return null; } }
 
 		protected virtual void OnEnable() { s_Enabled.Remove(this); s_Enabled.Add(this); }
 		protected virtual void OnDisable() { s_Enabled.Remove(this); }
 	}
 
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
-
 	// What the host passes to a control's OnPointerClick (null will do too).
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public PointerEventData(EventSystem eventSystem) { }
 		public Vector2 position { get; set; }
-		public InputButton button { get; set; }
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 		public virtual void SetNativeSize() { }
 
 		// Sizes this graphic's RectTransform to a picture's pixel size.
@@ -46,11 +45,10 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture;
-		public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 
 		public override void SetNativeSize()
 		{
-			if (texture != null) SetSize(texture.width * uvRect.width, texture.height * uvRect.height);
+			if (texture != null) SetSize(texture.width, texture.height);
 		}
 	}
 
