@@ -175,7 +175,6 @@ namespace CameraGame
                         if (m_EnvironmentDescriptor.m_DirtyScreen && m_EnvironmentDescriptor.m_DirtyEffectProperties.m_DirtyEffect != null)
                         {
                             MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, CameraEvent.MAKE_SCREEN_DIRTY, new CameraEvent(m_EnvironmentDescriptor));
-                            MessagingManager.Instance.DispatchEvent(DefaultChannels.UI_EVENTS, CameraEvent.MAKE_SCREEN_DIRTY, new CameraEvent(m_EnvironmentDescriptor));
                         }
                     }
                     break;
