@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace Host
 {
 	// The scenes the game loads by name, built in code with blank art: only the objects the game's scripts look up or hold
-	public static class Scenes
+	public static partial class Scenes
 	{
 		// The areas in world order (MapManager's m_AreaDescriptors); ICE and MOON hold no levels (the slot and pause views count their cogs)
 		public static readonly string[] AreaPaths = { "World/Forest/Area_Forest", "World/Ice/Area_Ice", "World/Moon/Area_Moon" };
