@@ -37,7 +37,7 @@ namespace Host
 
 				foreach( LevelDescriptor level in area.m_LevelsOnArea )
 				{
-					StandIn.RegisterScene( level.m_LevelName, BuildLevel );
+					StandIn.RegisterScene( level.m_LevelName, () => BuildLevel( level ) );
 
 					CutsceneDescriptor cutscene = level.m_TiedCutscene;
 					if( cutscene != null )
@@ -157,7 +157,7 @@ namespace Host
 		#region Level
 		// The camera stands on a rise at the origin, looking along +z and down (the rest pose the gyro gives it) at the monster,
 		// which stands 8 units in front of it in the middle of the screen. Every level of the data is played with the Yeti here.
-		static void BuildLevel()
+		static void BuildLevel( LevelDescriptor level )
 		{
 			CameraModeConfigs configs = new GameObject( "CameraModeConfigs" ).AddComponent<CameraModeConfigs>();
 			configs.m_ShutterPrefab = Resources.Load<GameObject>( ShutterPrefabPath );
