@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine's Application, Screen, SleepTimeout and their enums (UnityEngine): a headless player the host configures through StandIn.
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public enum SystemLanguage
 	{
@@ -18,7 +19,7 @@ namespace UnityEngine
 		internal static bool s_Quit;
 
 		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }   // this is the Android game
 		public static SystemLanguage systemLanguage { get { return StandIn.SystemLanguage; } }
 
 		// StandIn.PersistentDataPath, created on first use.
@@ -39,7 +40,20 @@ namespace UnityEngine
 			StandIn.SendMessageToAll("OnApplicationQuit");
 		}
 
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+		static readonly List<string> s_OpenedURLs = new List<string>();
+
+		/// <summary>Stand-in only: the URLs opened since the start (or the last StandIn.Reset), oldest first.</summary>
+		public static IReadOnlyList<string> OpenedURLs { get { return s_OpenedURLs; } }
+
+		// There is no browser or store app: the URL is recorded and logged.
+		public static void OpenURL(string url)
+		{
+			s_OpenedURLs.Add(url);
+			Debug.Log("Application.OpenURL: " + url);
+		}
+
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void StandInHook() { StandIn.OnReset += () => s_OpenedURLs.Clear(); }
 
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		public static event LogCallback logMessageReceived;
