@@ -6,7 +6,7 @@ namespace Host
 {
 	// The start: does the Unity player's part (see shared/DESIGN.md). Boots the game, then reads one command a line
 	// from standard input (see Commands) and prints what the game does: its states, screens, scene, music and Debug.Log.
-	//   dotnet run --project examples/Host [-- --save <folder>]
+	//   dotnet run --project examples/Host [-- --save <folder>] [--cheats]
 	public static class Program
 	{
 		public static int Main( string[] args )
@@ -18,9 +18,13 @@ namespace Host
 				{
 					saveFolder = args[++i];
 				}
+				else if( args[i] == "--cheats" )
+				{
+					Boot.UseCheats = true;   // the testers' cheats (InDeviceCheats), off as shipped
+				}
 				else
 				{
-					Console.Error.WriteLine( "usage: Host [--save <folder>]" );
+					Console.Error.WriteLine( "usage: Host [--save <folder>] [--cheats]" );
 					return 2;
 				}
 			}

@@ -60,7 +60,8 @@ public class InDeviceCheats : MonoBehaviour {
     private void UnlockAllLevels() {
         System.Collections.Generic.List<LevelInfo> levels = MapManager.Instance.GetCurrentAreaManager().m_AreaLevelInfos;
         foreach (LevelInfo info in levels) {
-            info.m_Score = info.LvlDescriptor.m_CogMinimumScores[info.LvlDescriptor.m_CogMinimumScores.Count - 1] + 1;
+            if (info.LvlDescriptor.m_CogMinimumScores.Count > 0)
+                info.m_Score = info.LvlDescriptor.m_CogMinimumScores[info.LvlDescriptor.m_CogMinimumScores.Count - 1] + 1;
             info.m_LevelState = LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED;
         }
 

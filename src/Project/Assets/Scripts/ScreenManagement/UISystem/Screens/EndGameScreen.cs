@@ -126,6 +126,7 @@ namespace UISystem.Screens
                 //Send analytics event
                 SendAnalyticsEvent(camEvt.m_GameResult.m_Cog, camEvt.m_GameResult.m_LevelInfo.LvlDescriptor.name);
 
+                AutoSavePhotos.Save(camEvt.m_GameResult);
             }
 
             if (camEvt.m_GameResult == null)
@@ -194,6 +195,7 @@ namespace UISystem.Screens
 		{
             //Send SFX Event
 			MessagingManager.Instance.DispatchEvent(DefaultChannels.AUDIO, AudioEvent.RED_BUTTON_CLICKED, null);
+            RateMeManager.Instance.RateMeTrigger();
             MapManager.Instance.LoadCurrentMap();
 		}
         #endregion

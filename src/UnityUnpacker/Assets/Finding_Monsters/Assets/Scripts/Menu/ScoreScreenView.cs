@@ -269,7 +269,9 @@ public class ScoreScreenView : MonoBehaviour
 
     public void UpdateQualifiedPhotosCounter()
     {
-        m_qualifiedPhotosText.text = m_ValidPhotos.Count + "/" + m_qualifiedPhotosAmount;
+        m_qualifiedPhotosText.text = m_currentPhoto + "/" + m_qualifiedPhotosAmount;
+        m_nextButton.enabled = m_currentPhoto < m_ValidPhotos.Count;
+        m_prevButton.enabled = m_currentPhoto > 1;
     }
 
     internal void ShowPictures()
