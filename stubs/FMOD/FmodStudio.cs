@@ -1,5 +1,5 @@
 // Stand-in for the FMOD Studio low-level C# wrapper (namespaces FMOD and FMOD.Studio): audio output is a device, so an
-// event instance only keeps its playback state, paused flag and volume; nothing is heard. No caller reads FMOD's
+// event instance only keeps its playback state, paused flag, volume and parameter values; nothing is heard. No caller reads FMOD's
 // result codes, so the calls return nothing; on a freed instance they do nothing.
 using System.Collections.Generic;
 
@@ -30,6 +30,7 @@ namespace FMOD.Studio
 		float m_Volume = 1f;
 		bool m_Released;
 		bool m_Valid = true;
+		readonly Dictionary<string, ParameterInstance> m_Parameters = new Dictionary<string, ParameterInstance>();
 
 		internal EventInstance(string path)
 		{
@@ -39,6 +40,9 @@ namespace FMOD.Studio
 
 		/// <summary>Stand-in only: the event's path ("event:/..." or "snapshot:/...").</summary>
 		public string Path { get; private set; }
+
+		/// <summary>Stand-in only: how many times the instance has been started (a start while it plays restarts it, as in FMOD).</summary>
+		public int Starts { get; private set; }
 
 		public bool isValid()
 		{
@@ -50,6 +54,7 @@ namespace FMOD.Studio
 			if (m_Valid)
 			{
 				m_State = PLAYBACK_STATE.PLAYING;
+				Starts++;
 			}
 		}
 
@@ -114,11 +119,16 @@ namespace FMOD.Studio
 			}
 		}
 
-		/// <summary>The instance's parameter by name (null on a freed instance); the stand-in has no event description,
-		/// so any name is accepted.</summary>
+		/// <summary>The instance's parameter by name, the same one each time (null on a freed instance); the stand-in has no
+		/// event description, so any name is accepted.</summary>
 		public void getParameter(string name, out ParameterInstance instance)
 		{
-			instance = m_Valid ? new ParameterInstance() : null;
+			instance = null;
+			if (m_Valid && !m_Parameters.TryGetValue(name, out instance))
+			{
+				instance = new ParameterInstance();
+				m_Parameters.Add(name, instance);
+			}
 		}
 
 		void Free()
@@ -138,11 +148,19 @@ namespace FMOD.Studio
 		}
 	}
 
-	/// <summary>A parameter of one event instance: its value is not heard, so setting it changes nothing.</summary>
+	/// <summary>A parameter of one event instance: it keeps its value (nothing is heard, so the value changes no sound).</summary>
 	public class ParameterInstance
 	{
+		float m_Value;
+
 		public void setValue(float value)
 		{
+			m_Value = value;
+		}
+
+		public void getValue(out float value)
+		{
+			value = m_Value;
 		}
 	}
 }

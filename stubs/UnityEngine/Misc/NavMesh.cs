@@ -11,8 +11,9 @@ namespace UnityEngine
 	}
 
 	// Each frame (its Update) an agent with a path that is not stopped moves its transform straight towards the destination at
-	// `speed`, halting stoppingDistance short of it; if updateRotation it turns at once to face where it goes. Paths are
-	// computed at once (pathPending is false); there are no off-mesh links.
+	// `speed`, halting just within stoppingDistance of it (so that remainingDistance <= stoppingDistance, as Unity's braking
+	// agent ends); if updateRotation it turns at once to face where it goes. Paths are computed at once (pathPending is
+	// false); there are no off-mesh links.
 	public sealed class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -76,7 +77,7 @@ namespace UnityEngine
 			if (!m_HasPath || isStopped) { velocity = Vector3.zero; return; }
 			float dt = Time.deltaTime;
 			Vector3 to = m_Destination - transform.position;
-			float left = to.magnitude - stoppingDistance;
+			float left = to.magnitude - stoppingDistance * 0.999f;
 			if (left <= 0f || dt <= 0f) { velocity = Vector3.zero; return; }
 			Vector3 dir = to / to.magnitude;
 			float step = Mathf.Min(speed * dt, left);
