@@ -74,6 +74,7 @@ namespace Host
 			cameraController.m_Distance = 12f;
 			cameraController.m_RotationVertical = 40f;
 			cameraController.m_AudioListenerHolder = Child( cameraObject, "AudioListenerHolder", Vector3.zero );
+			MapSounds( cameraController );
 
 			for( int i = 0; i < area.m_LevelsOnArea.Count; i++ )
 			{
@@ -111,6 +112,7 @@ namespace Host
 			character.m_CharacterManager = manager;
 			character.m_NavmeshAgent = agent;
 			character.m_AnimationController = animationController;
+			CharacterSounds( go, animation );
 			return character;
 		}
 
@@ -131,6 +133,7 @@ namespace Host
 			token.m_MainRespawnPoint = Child( go, "MainRespawnPoint", new Vector3( 0f, 0f, -1f ) );
 			token.m_SecondaryRespawnPoint = Child( go, "SecondaryRespawnPoint", new Vector3( 1.5f, 0f, -1f ) );
 			token.m_InfoPopupController = LevelPopup( go );
+			TokenSounds( token );
 		}
 
 		static LevelInfoPopupController LevelPopup( GameObject token )
@@ -176,6 +179,7 @@ namespace Host
 			new GameObject( "MonsterManager" ).AddComponent<MonsterManager>();
 
 			Monster( "Yeti", Resources.Load<AIDescriptor>( YetiAIPath ), new Vector3( 0f, 0f, 8f ) );
+			LevelSounds( level );
 		}
 
 		static void Monster( string name, AIDescriptor ai, Vector3 position )
@@ -215,6 +219,7 @@ namespace Host
 			StandIn.SetField( controller, "mAiWaypoints", waypoints );
 
 			go.AddComponent<MonsterAnimationController>();
+			MonsterSounds( go );
 
 			// a tap on the monster's body (the tutorial's "tap to wake it up")
 			foreach( ElementScoreInfo part in go.GetComponentsInChildren<ElementScoreInfo>() )

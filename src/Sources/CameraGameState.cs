@@ -27,6 +27,16 @@ namespace OverGame
 		{
 			MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, EventSystem.SimpleEvent.ENTER_STATE, new EventSystem.CameraEvent(m_LevelDescriptor));
 			MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, EventSystem.SimpleEvent.LATE_ENTER_STATE, new EventSystem.SimpleEvent());
+
+			// the level's music parameters and ambience in camera mode, as ExplorerGameState sets the token's on the map, and its
+			// environment's sounds
+			LevelAudioInfosDescriptor audio = m_LevelDescriptor.m_LevelAudioInfoDescriptor;
+			if (audio != null)
+			{
+				foreach (LevelAudioInfo info in audio.m_LevelAudioInfos) Audio.AudioManager.Instance.SetAudioParameters(info, Audio.AudioManager.AudioType.MP3);
+				foreach (LevelAudioInfo info in audio.m_AmbienceAudioInfos) Audio.AudioManager.Instance.SetAudioParameters(info, Audio.AudioManager.AudioType.SFX);
+			}
+			Audio.AudioManager.Instance.PlayAllCurrentAudioEnvironmentSounds();
 		}
 
 		public override void Exit(GenericStateMachine.GameEntity entity)

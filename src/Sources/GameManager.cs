@@ -66,12 +66,13 @@ namespace OverGame
 		}
 
 		/// <summary>
-		/// Stops the game's time; the callers that also want the audio paused pass true.
+		/// Stops the game's time and applies the pause snapshot; the callers that also want the audio paused pass true.
 		/// </summary>
 		public void Pause(bool pauseAudio)
 		{
 			m_IsPaused = true;
 			Time.timeScale = 0.0f;
+			PauseSnapshot(1.0f);
 
 			if (pauseAudio)
 			{
@@ -83,6 +84,13 @@ namespace OverGame
 		{
 			m_IsPaused = false;
 			Time.timeScale = 1.0f;
+			PauseSnapshot(0.0f);
+		}
+
+		private void PauseSnapshot(float intensity)
+		{
+			Messaging.MessagingManager.Instance.DispatchEvent(Messaging.DefaultChannels.AUDIO, Messaging.EventSystem.AudioEvent.SNAPSHOT,
+				new Messaging.EventSystem.AudioEvent(intensity, AudioFMODEvents.Snapshot.PAUSE, AudioFMODEvents.Snapshot.SnapshotParameter.INTENSITY));
 		}
 	}
 }
