@@ -274,6 +274,8 @@ namespace Host
 			// the HUD's animator holds the film counter
 			GameObject hud = Child( go, "CameraHUD", Vector3.zero );
 			Animator hudAnimator = hud.AddComponent<Animator>();
+			// its show states go back to Idle, the state in which it takes a pinch (CameraModeScreen.IsHudVisible)
+			foreach( string show in new[] { "ShowDefault", "ShowZoomFeedback", "ShowZoomOutFeedback" } ) hudAnimator.m_ExitTransitions.Add( new AnimatorExitTransition { from = show, to = "Idle" } );
 			FilmCounterView films = hud.AddComponent<FilmCounterView>();
 			StandIn.SetField( films, "m_Animator", hudAnimator );
 			StandIn.SetField( films, "m_filmAmountText", UI<Text>( hud, "FilmAmount" ) );

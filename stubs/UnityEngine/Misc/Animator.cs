@@ -13,7 +13,12 @@ namespace UnityEngine
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_FullPath || h == m_ShortName; }
 	}
 
-	// There is no state graph here: a state is entered only by Play/CrossFade (at once, without a transition), and triggers stay
+	// One exit-time transition of an animator controller: once state `from` has played its length, state `to` plays.
+	[System.Serializable]
+	public class AnimatorExitTransition { public string from, to; }
+
+	// There is no state graph here: a state is entered by Play/CrossFade (at once, without a transition) or by one of the
+	// controller's exit-time transitions, which the host sets as the prefab's controller (art) holds them; triggers stay
 	// set until ResetTrigger. There is no clip data: a state lasts Animator.DefaultStateLength.
 	// normalizedTime keeps growing past 1, as Unity's does (its whole part counts the loops).
 	public class Animator : Behaviour
@@ -21,6 +26,7 @@ namespace UnityEngine
 		public const float DefaultStateLength = 1f;
 
 		public float speed = 1f;
+		public List<AnimatorExitTransition> m_ExitTransitions = new List<AnimatorExitTransition>();
 
 		readonly Dictionary<int, float> m_Params = new Dictionary<int, float>();
 		string m_State = "";
@@ -75,6 +81,11 @@ namespace UnityEngine
 
 		float StateLength() { return DefaultStateLength; }
 
-		void Update() { m_StateTime += Time.deltaTime * speed; }
+		void Update()
+		{
+			m_StateTime += Time.deltaTime * speed;
+			AnimatorExitTransition exit = m_ExitTransitions.Find(t => t.from == m_State);
+			if (exit != null && m_StateTime >= StateLength()) Play(exit.to, -1, 0f);
+		}
 	}
 }

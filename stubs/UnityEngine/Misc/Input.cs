@@ -26,12 +26,13 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	// The device sits still: attitude is the reference attitude (identity) and it does not turn.
+	// The device's attitude in the gyro's right-handed reference frame, as the host turns it: identity lies flat, face up.
 	public class Gyroscope
 	{
 		internal Gyroscope() { }
+		internal Quaternion m_Attitude = Quaternion.identity;
 		public bool enabled { get; set; }
-		public Quaternion attitude { get { return Quaternion.identity; } }
+		public Quaternion attitude { get { return m_Attitude; } }
 	}
 
 	public static class Input
@@ -41,6 +42,8 @@ namespace UnityEngine
 		internal static readonly List<Touch> s_Touches = new List<Touch>();
 		internal static Vector3 s_MousePosition;
 		internal static Vector2 s_MouseDelta;
+		internal static readonly Vector3 Rest = new Vector3(0f, 0f, -1f);
+		internal static Vector3 s_Acceleration = Rest;
 		static readonly Gyroscope s_Gyro = new Gyroscope();
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
@@ -56,8 +59,8 @@ namespace UnityEngine
 		public static Touch[] touches { get { return s_Touches.ToArray(); } }
 
 		// Unity reports acceleration in g along the device's axes; a device lying still, face up, reads (0, 0, -1),
-		// the rest pose that matches the gyro's identity attitude.
-		public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
+		// the rest pose that matches the gyro's identity attitude. The host moves it (StandInInput.Accelerate).
+		public static Vector3 acceleration { get { return s_Acceleration; } }
 		public static Gyroscope gyro { get { return s_Gyro; } }
 
 		// Horizontal/Vertical: -1, 0 or 1 from the arrow or WASD keys held (no smoothing); Mouse X/Y: the pointer's move this frame
@@ -81,7 +84,7 @@ namespace UnityEngine
 			s_Held.Clear(); s_Down.Clear(); s_Touches.Clear();
 			Array.Clear(s_MouseHeld); Array.Clear(s_MouseDown); Array.Clear(s_MouseUp);
 			s_MousePosition = Vector3.zero; s_MouseDelta = Vector2.zero;
-			s_Gyro.enabled = false;
+			s_Gyro.enabled = false; s_Gyro.m_Attitude = Quaternion.identity; s_Acceleration = Rest;
 		}
 
 		// After the frame: down/up flags end, an ended touch leaves, a touch still held is stationary until it moves again.
@@ -101,10 +104,11 @@ namespace UnityEngine
 	}
 
 	// The host's input. Each gesture is a list of steps, one applied per frame at the start of the frame (before Update).
-	// Taps run one after another; each key has its own queue, so different keys can be down together.
+	// Taps, swipes and pinches run one after another; each key has its own queue, so different keys can be down together;
+	// the device's motion (its acceleration) has its own.
 	public static class StandInInput
 	{
-		static readonly Queue<Action> s_Pointer = new Queue<Action>();
+		static readonly Queue<Action> s_Pointer = new Queue<Action>(), s_Motion = new Queue<Action>();
 		static readonly Dictionary<KeyCode, Queue<Action>> s_Keys = new Dictionary<KeyCode, Queue<Action>>();
 
 		[System.Runtime.CompilerServices.ModuleInitializer]
@@ -112,11 +116,11 @@ namespace UnityEngine
 		{
 			StandIn.BeforeUpdate += Apply;
 			StandIn.AfterLateUpdate += Input.EndFrame;
-			StandIn.OnReset += () => { s_Pointer.Clear(); s_Keys.Clear(); Input.Clear(); };
+			StandIn.OnReset += () => { s_Pointer.Clear(); s_Motion.Clear(); s_Keys.Clear(); Input.Clear(); };
 		}
 
 		// True when no queued input is left to apply.
-		public static bool Idle { get { return s_Pointer.Count == 0 && s_Keys.Count == 0; } }
+		public static bool Idle { get { return s_Pointer.Count == 0 && s_Motion.Count == 0 && s_Keys.Count == 0; } }
 
 		// A one-finger tap (also mouse button 0): touch Began and mouse down in the next frame, touch Ended and mouse up the
 		// frame after, at screenPoint; OnMouseDown/OnMouseUp(AsButton) go to the collider under it (Physics.StandInMouse).
@@ -124,6 +128,42 @@ namespace UnityEngine
 		{
 			s_Pointer.Enqueue(() => Begin(screenPoint));
 			s_Pointer.Enqueue(() => End(screenPoint));
+		}
+
+		// A one-finger swipe (also mouse button 0, held): down at from in the next frame, then moved by delta in even steps over
+		// the given frames, then lifted where it ended.
+		public static void Swipe(Vector2 from, Vector2 delta, int frames)
+		{
+			s_Pointer.Enqueue(() => Begin(from));
+			for (int i = 1; i <= frames; i++)
+			{
+				Vector2 p = from + delta * ((float)i / frames);
+				s_Pointer.Enqueue(() => SetTouch(p, TouchPhase.Moved));
+			}
+			s_Pointer.Enqueue(() => End(from + delta));
+		}
+
+		// A two-finger pinch across the screen's center: the fingers go down `apart` pixels apart in the next frame, their
+		// distance changes by `change` (negative: they come together) in even steps over the given frames, then they lift.
+		public static void Pinch(float apart, float change, int frames)
+		{
+			s_Pointer.Enqueue(() => { Input.s_Touches.Clear(); Fingers(apart, TouchPhase.Began); });
+			for (int i = 1; i <= frames; i++)
+			{
+				float d = apart + change * i / frames;
+				s_Pointer.Enqueue(() => Fingers(d, TouchPhase.Moved));
+			}
+			s_Pointer.Enqueue(() => Fingers(apart + change, TouchPhase.Ended));
+		}
+
+		// The device turned to this attitude (the gyro's reference frame: identity lies flat, face up), at once.
+		public static void Turn(Quaternion attitude) { Input.gyro.m_Attitude = attitude; }
+
+		// The device moved: each frame reads the next acceleration (in g), then the device rests again.
+		public static void Accelerate(IEnumerable<Vector3> perFrame)
+		{
+			foreach (Vector3 a in perFrame) s_Motion.Enqueue(() => Input.s_Acceleration = a);
+			s_Motion.Enqueue(() => Input.s_Acceleration = Input.Rest);
 		}
 
 		// A key press: GetKeyDown and GetKey in the next frame, released the frame after. KeyCode.Escape is Android's back key.
@@ -138,6 +178,7 @@ namespace UnityEngine
 		static void Apply()
 		{
 			if (s_Pointer.Count > 0) s_Pointer.Dequeue()();
+			if (s_Motion.Count > 0) s_Motion.Dequeue()();
 			foreach (KeyCode key in new List<KeyCode>(s_Keys.Keys))
 			{
 				Queue<Action> q = s_Keys[key];
@@ -158,7 +199,6 @@ namespace UnityEngine
 		static void End(Vector2 p)
 		{
 			SetTouch(p, TouchPhase.Ended);
-			Input.s_MousePosition = new Vector3(p.x, p.y, 0f);
 			Input.s_MouseHeld[0] = false; Input.s_MouseUp[0] = true;
 			Physics.StandInMouse(p, false);
 		}
@@ -171,7 +211,20 @@ namespace UnityEngine
 			Vector2 d = new Vector2(p.x - t.position.x, p.y - t.position.y);
 			t.deltaPosition = d; t.position = p; t.phase = phase;
 			Input.s_Touches[0] = t;
+			Input.s_MousePosition = new Vector3(p.x, p.y, 0f);
 			Input.s_MouseDelta = d;
+		}
+
+		// Fingers 0 and 1 on the screen's middle line, `apart` pixels apart about its center (no mouse: a two-finger gesture).
+		static void Fingers(float apart, TouchPhase phase)
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				Vector2 p = new Vector2(Screen.width / 2f + (i == 0 ? -apart : apart) / 2f, Screen.height / 2f);
+				Touch t = i < Input.s_Touches.Count ? Input.s_Touches[i] : new Touch { fingerId = i, position = p, tapCount = 1 };
+				t.deltaPosition = p - t.position; t.position = p; t.phase = phase;
+				if (i < Input.s_Touches.Count) Input.s_Touches[i] = t; else Input.s_Touches.Add(t);
+			}
 		}
 	}
 }
