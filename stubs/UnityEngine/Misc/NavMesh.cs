@@ -49,7 +49,9 @@ namespace UnityEngine
 			}
 		}
 
-		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
+		// A new destination sets a stopped agent walking again: the monsters' AI states stop the agent on exit and move it
+		// only by SetDestination.
+		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; isStopped = false; return true; }
 
 		public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
 		{
