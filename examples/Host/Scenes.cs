@@ -195,10 +195,12 @@ namespace Host
 			ScoreCollider( pivot, "ArmRight", CameraMode.ElementScoreType.ARM_RIGHT, new Vector3( -0.9f, 1.5f, 0f ), new Vector3( 0.4f, 1f, 0.4f ) );
 			ScoreCollider( pivot, "ArmLeft", CameraMode.ElementScoreType.ARM_LEFT, new Vector3( 0.9f, 1.5f, 0f ), new Vector3( 0.4f, 1f, 0.4f ) );
 
+			// the AI's waypoints: spots on the ground round the monster's place, 3 units from it (scene objects: they stay as it walks)
+			GameObject spots = new GameObject( name + "_Waypoints" );
 			List<Transform> waypoints = new List<Transform>();
 			foreach( AIStateDescriptor.Destination destination in Enum.GetValues( typeof( AIStateDescriptor.Destination ) ) )
 			{
-				waypoints.Add( Child( go, "Waypoint_" + destination, Vector3.zero ).transform );
+				waypoints.Add( Child( spots, "Waypoint_" + destination, position + Quaternion.Euler( 0f, 36f * (int)destination, 0f ) * Vector3.forward * 3f ).transform );
 			}
 
 			MonsterHeightController height = go.AddComponent<MonsterHeightController>();

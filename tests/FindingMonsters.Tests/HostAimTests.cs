@@ -1,0 +1,89 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	// The first level's round, played with the phone's gestures and motion through the host; what the host reports is kept
+	public class HostAimTests : HostTest
+	{
+		readonly StringWriter m_Output = new StringWriter();
+		readonly AIController m_Yeti;
+
+		public HostAimTests()
+		{
+			StartFirstLevel();
+			m_Host = new Host.Commands( m_Output );
+			m_Yeti = GameObject.Find( "Yeti" ).GetComponent<AIController>();
+		}
+
+		bool YetiOnCamera
+		{
+			get { return MonsterManager.Instance.IsPlayerLookingAtMonster( m_Yeti.gameObject ); }
+		}
+
+		[Fact]
+		public void TurningTheCameraAwayAndBackMakesTheYetiWave()
+		{
+			Transform camera = CameraController.Instance.mainCamera.transform;
+			Assert.True( YetiOnCamera );
+			Assert.NotEqual( "Yeti_Wave", m_Yeti.CurrentState.name );
+
+			// a swipe to the left turns the camera right, off the Yeti
+			Run( "swipe 1000 600 -150 0", "wait 1" );
+			Assert.InRange( camera.eulerAngles.y, 50f, 70f );
+			Assert.False( YetiOnCamera );
+			Assert.NotEqual( "Yeti_Wave", m_Yeti.CurrentState.name );
+
+			// the phone turned left as far brings the Yeti back on camera: its camera-triggered group plays
+			Run( "gyro -60 0", "wait 0.5" );
+			Assert.True( YetiOnCamera );
+			Assert.Equal( "Yeti_Wave", m_Yeti.CurrentState.name );
+			string output = m_Output.ToString();
+			Assert.Contains( "[view] Yeti off camera", output );
+			Assert.Contains( "[view] Yeti on camera", output );
+			Assert.Contains( "[ai] Yeti: Yeti_Wave, group Yeti_Group_OnCamera", output );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void APinchZoomsInAndOut()
+		{
+			CameraController camera = CameraController.Instance;
+			Run( "wait 1", "pinch out" );
+			Assert.True( camera.IsZoomed );
+			Assert.Equal( 30f, camera.mainCamera.fieldOfView );
+			Assert.Contains( "[zoom] in, field of view 30", m_Output.ToString() );
+
+			Run( "wait 1", "pinch in" );
+			Assert.False( camera.IsZoomed );
+			Assert.Equal( 50f, camera.mainCamera.fieldOfView );
+			Assert.Contains( "[zoom] out, field of view 50", m_Output.ToString() );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void AMonsterWalksToItsWaypointAfterAStateChange()
+		{
+			// the Yeti stands (its standing state stopped its agent); a walking state, as a stream changes to it, takes it to a waypoint
+			Assert.Equal( AIStateDescriptor.AIState.STANDING, m_Yeti.CurrentState.stateType );
+			AIStateDescriptor walk = Object.Instantiate( m_Yeti.CurrentState );
+			walk.stateType = AIStateDescriptor.AIState.MOVEMENT;
+			walk.completionType = AIStateDescriptor.CompletionType.MOVEMENT;
+			walk.completionOfState = 1f;
+			walk.stateDestination = AIStateDescriptor.Destination.WAYPOINT_2;
+			walk.navMeshSpeed = 2;
+			MonsterAIStateWalk state = new MonsterAIStateWalk { m_AIController = m_Yeti, m_MonsterController = m_Yeti.m_MonsterController };
+			state.SetupState( walk );
+			m_Yeti.ChangeState( state );
+
+			Vector3 waypoint = m_Yeti.GetAIWaypoint( AIStateDescriptor.Destination.WAYPOINT_2 ).position;
+			Assert.True( Vector3.Distance( m_Yeti.transform.position, waypoint ) > 2f );
+			Run( "wait 1" );
+			Assert.InRange( Vector3.Distance( m_Yeti.transform.position, waypoint ), 0.5f, 2f );
+			Run( "wait 1" );
+			Assert.True( Vector3.Distance( m_Yeti.transform.position, waypoint ) < 0.01f );
+			Assert.Empty( m_Errors );
+		}
+	}
+}
