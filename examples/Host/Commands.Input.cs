@@ -25,14 +25,14 @@ namespace Host
 
 		void Gesture(string[] words)
 		{
-			switch(words[0].ToLowerInvariant())
+			switch (words[0].ToLowerInvariant())
 			{
 				case "swipe":
 					StandInInput.Swipe(new Vector2(Number(words, 1), Number(words, 2)), new Vector2(Number(words, 3), Number(words, 4)), GestureFrames);
 					break;
 				case "pinch":
 					string way = Word(words, 1).ToLowerInvariant();
-					if(way != "in" && way != "out") throw new HostCommandException("pinch in|out");
+					if (way != "in" && way != "out") throw new HostCommandException("pinch in|out");
 					StandInInput.Pinch(way == "in" ? 400f : 200f, way == "in" ? -200f : 200f, GestureFrames);
 					break;
 				case "gyro":
@@ -41,12 +41,12 @@ namespace Host
 				case "shake":
 					List<Vector3> shake = new List<Vector3>();
 					int frames = Mathf.RoundToInt((words.Length > 1 ? Number(words, 1) : 0.5f) / ShakeFrameTime);
-					for(int i = 0; i < frames; i++)
+					for (int i = 0; i < frames; i++)
 					{
 						shake.Add(new Vector3(i % 2 == 0 ? 3f : -3f, 0f, -1f));
 					}
 					StandInInput.Accelerate(shake);
-					while(!StandInInput.Idle)
+					while (!StandInInput.Idle)
 					{
 						StandIn.Frame(ShakeFrameTime);
 						Report();
