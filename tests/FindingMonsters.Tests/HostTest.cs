@@ -11,14 +11,16 @@ namespace FindingMonsters.Tests
 	// The game as the host starts it (Host.Boot) and plays it (the host's commands); the errors the game logs are kept
 	public abstract class HostTest : EngineTest, IDisposable
 	{
-		readonly LoggedErrors m_Log = new LoggedErrors();
+		readonly LoggedErrors m_Log;
 		protected readonly List<string> m_Errors;
 		protected readonly List<Photo> m_Photos = new List<Photo>();
 		protected GameResult m_Result;
 		protected Host.Commands m_Host;
 
+		// the log starts after EngineTest has cleared the last test's world: what that world logs as it goes is not this test's
 		protected HostTest()
 		{
+			m_Log = new LoggedErrors();
 			m_Errors = m_Log.m_Errors;
 		}
 
