@@ -245,6 +245,7 @@ namespace Host
 			CameraModeScreen screen = go.AddComponent<CameraModeScreen>();
 			StandIn.SetField( screen, "m_Hud", Child( go, "Hud", Vector3.zero ) );
 			StandIn.SetField( screen, "m_panelPause", Boot.PausePanel( "PanelPause", go.transform ).gameObject );
+			Boot.PauseDareList( go.GetComponentInChildren<PauseScreenView>( true ) );
 
 			GameObject countDown = Child( go, "CountDownPopup", Vector3.zero );
 			countDown.AddComponent<CountDownController>();
@@ -323,7 +324,7 @@ namespace Host
 			StandIn.SetField( popup, "m_CountDownPopup", countDown );
 			GameObject help = Child( go, "HelpPopup", Vector3.zero );
 			help.SetActive( false );
-			StandIn.SetField( popup, "m_HelpPopupView", help.AddComponent<HelpPopupView>() );
+			StandIn.SetField( popup, "m_HelpPopupView", Boot.HelpView( help.AddComponent<HelpPopupView>(), countDown ) );
 			StandIn.SetField( popup, "m_animator", go.AddComponent<Animator>() );
 			StandIn.SetField( popup, "m_gameModeName", UI<Text>( go, "GameModeName" ) );
 			StandIn.SetField( popup, "m_gameModeDescription", UI<Text>( go, "GameModeDescription" ) );
@@ -420,6 +421,7 @@ namespace Host
 			StandIn.SetField( taken.m_PrizesView, "m_FireworksText", UI<Text>( prizes, "Fireworks" ) );
 			StandIn.SetField( taken.m_PrizesView, "m_BonusLockedNote", Child( prizes, "BonusLocked", Vector3.zero ) );
 			StandIn.SetField( score, "m_PicturesTakenController", taken );
+			ScoreScreenMenus( score );   // its tooltip and dare list: Scenes.Menus.cs
 			return go;
 		}
 		#endregion

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Resources (UnityEngine): ScriptableObjects from JSON, prefabs the host registers, blank placeholder art, text assets.
+// Stand-in for the Unity engine's Resources and JsonUtility (UnityEngine): ScriptableObjects from JSON, prefabs the host registers, blank placeholder art, text assets; an object's fields from JSON.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -170,7 +170,7 @@ namespace UnityEngine
 			return s_Types[name] = found;
 		}
 
-		static void ReadFields(object target, JsonElement obj, int depth)
+		internal static void ReadFields(object target, JsonElement obj, int depth)
 		{
 			if (obj.ValueKind != JsonValueKind.Object) return;
 			FieldInfo[] fields = SerializedData.Fields(target.GetType());
@@ -223,6 +223,16 @@ namespace UnityEngine
 				ReadFields(value, e, depth + 1);
 			}
 			return value;
+		}
+	}
+
+	// An object's serialized fields from JSON, read as Resources reads a ScriptableObject's (the host reads a prefab's data with it)
+	public static class JsonUtility
+	{
+		public static void FromJsonOverwrite(string json, object objectToOverwrite)
+		{
+			using JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip });
+			Resources.ReadFields(objectToOverwrite, doc.RootElement, 0);
 		}
 	}
 

@@ -21,6 +21,8 @@ namespace Achievements
 
 		private List<AchievementController> m_AchievementControllers; //Runtime progress of each achievement
 
+		public List<AchievementController> AchievementControllers { get { return m_AchievementControllers; } }
+
 		#region Awake Functions
 		void Awake()
 		{
