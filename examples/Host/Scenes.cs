@@ -26,6 +26,7 @@ namespace Host
 			StandIn.RegisterPrefab( ShutterPrefabPath, typeof( ShutterController ) );
 			StandIn.RegisterPrefab( Boot.CameraModeScreenPath, BuildCameraModeScreen );
 			StandIn.RegisterPrefab( Boot.EndGameScreenPath, BuildEndGameScreen );
+			RegisterModes();
 
 			foreach( string path in AreaPaths )
 			{
@@ -176,6 +177,7 @@ namespace Host
 			new GameObject( "MonsterManager" ).AddComponent<MonsterManager>();
 
 			Monster( "Yeti", Resources.Load<AIDescriptor>( YetiAIPath ), new Vector3( 0f, 0f, 8f ) );
+			BuildModes( level );
 		}
 
 		static void Monster( string name, AIDescriptor ai, Vector3 position )
@@ -254,7 +256,7 @@ namespace Host
 			NormalScoreController score = Child( go, "NormalScore", Vector3.zero ).AddComponent<NormalScoreController>();
 			StandIn.SetField( score, "m_StarImages", new List<Image> { UI<Image>( score.gameObject, "Cog1" ), UI<Image>( score.gameObject, "Cog2" ), UI<Image>( score.gameObject, "Cog3" ) } );
 			StandIn.SetField( screen, "normalScoreController", score );
-			StandIn.SetField( screen, "royaleCollectibleItemController", Child( go, "RoyaleItems", Vector3.zero ).AddComponent<RoyaleCollectibleItemController>() );
+			StandIn.SetField( screen, "royaleCollectibleItemController", RoyaleItems( go ) );
 
 			StandIn.SetField( screen, "m_ButtonPause", Child( go, "ButtonPause", Vector3.zero ) );
 			StandIn.SetField( screen, "m_Timer", Child( go, "Timer", Vector3.zero ) );

@@ -147,7 +147,10 @@ public class FilmManager : MonoBehaviour
 			return;
 		}
 		
-        GetViableSpawner().Init();
+        for (int i = 0; i < quantity; i++)
+        {
+            GetViableSpawner().Init();
+        }
 	}
 
 	private void ShuffleSpawners(List<Inventory.FilmSpawnerController> spawnerList)

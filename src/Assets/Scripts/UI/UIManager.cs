@@ -39,6 +39,10 @@ namespace UISystem
 		public string dialoguePrefab;
 		[WeakLink(null)]
 		public string cutscenePrefab;
+		[WeakLink(null)]
+		public string roundStartPrefab;
+		[WeakLink(null)]
+		public string roundEndingPrefab;
 
         public Camera uiCamera;
 
@@ -82,6 +86,8 @@ namespace UISystem
         EncyclopediaScreen encyclopediaUI;
         DialogueScreen dialogueUI;
         CutsceneOverlayScreen cutsceneUI;
+        RoundScreenView roundStartUI;
+        RoundScreenView roundEndingUI;
 
         bool isOverUiElement;
         bool isUILayerOpen = false;
@@ -278,6 +284,18 @@ namespace UISystem
 
                 SetUICamera(cutsceneUI.gameObject, uiCamera);
                 break;
+
+            case UIView.FRUIT_ROYALE_START_SCREEN:
+                roundStartUI = (RoundScreenView)InstantiatePrefab(roundStartPrefab);
+                screens.Add(UIView.FRUIT_ROYALE_START_SCREEN, roundStartUI);
+                SetUICamera(roundStartUI.gameObject, uiCamera);
+                break;
+
+            case UIView.FRUIT_ROYALE_ENDING_SCREEN:
+                roundEndingUI = (RoundScreenView)InstantiatePrefab(roundEndingPrefab);
+                screens.Add(UIView.FRUIT_ROYALE_ENDING_SCREEN, roundEndingUI);
+                SetUICamera(roundEndingUI.gameObject, uiCamera);
+                break;
             }
 
 			//////// Prepare (Init and Hide) all of the Screens ////////
@@ -320,6 +338,8 @@ namespace UISystem
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.SHOW_START_SCREEN, ShowStartScreen);
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.OPEN_GAME_MENU, OpenGameMenu);
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.HIDE_GAME_MENU, ExitGameMenu);
+            MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.START_ROUND_SCREEN, ShowCollectibleItemRoyaleStartScreen);
+            MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.ENDING_ROUNDS_SCREEN, ShowCollectibleItemRoyaleEndingScreen);
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.EXIT_START_ROUND_SCREEN, ExitCollectibleItemRoyaleStartScreen);
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.EXIT_END_ROUND_SCREEN, ExitCollectibleItemRoyaleEndingScreen);
         }
@@ -597,6 +617,18 @@ namespace UISystem
         {
             SetCurrentViewActive(false);
             LoadView(UIManager.UIView.EXPLORER_GAME_UI);
+        }
+
+        void ShowCollectibleItemRoyaleStartScreen(Messaging.EventSystem.SimpleEvent evt)
+        {
+            LoadView(UIView.FRUIT_ROYALE_START_SCREEN);
+            roundStartUI.SetRound((int)evt.data);
+        }
+
+        void ShowCollectibleItemRoyaleEndingScreen(Messaging.EventSystem.SimpleEvent evt)
+        {
+            LoadView(UIView.FRUIT_ROYALE_ENDING_SCREEN);
+            roundEndingUI.SetRound((int)evt.data);
         }
 
         void ExitCollectibleItemRoyaleStartScreen(Messaging.EventSystem.SimpleEvent evt = null)

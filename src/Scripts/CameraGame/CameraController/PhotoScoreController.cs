@@ -433,7 +433,8 @@ public class PhotoScoreController : MonoBehaviour
 	private List<CameraMode.ElementScoreType> GetBodyParts()
 	{
 		List<CameraMode.ElementScoreType> result = new List<CameraMode.ElementScoreType>();
-		foreach (ElementScoreInfo eleScoreInfo in mObservables) 
+		// the environment's elements and the monsters' parts seen in this photo
+		foreach (ElementScoreInfo eleScoreInfo in m_TempEnvironmentScoreInfos) 
 		{
 			if (eleScoreInfo.ImageOnCameraValue > 50)
 			{

@@ -151,6 +151,7 @@ namespace UISystem.Screens
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, UICameraEvent.CHANGE_COMPASS_STATUS, SetCompassActive);
             SetupGameModeNormal();
             MessagingManager.Instance.RegisterEvent(DefaultChannels.CAMERA_GAME, GameModeTutorialEvent.SETUP, OnSetupGameModeTutorial);
+            MessagingManager.Instance.RegisterEvent(DefaultChannels.CAMERA_GAME, GameModeRoyaleEvent.UPDATE, OnUpdateGameModeRoyale);
 
             m_PhotoPreviewRoot.SetActive(false);
             m_ShutterOngoing = false;
@@ -247,6 +248,14 @@ namespace UISystem.Screens
             GameModeEvent gameModeEvent = (GameModeEvent)evt;
             m_CurrentGameResult = gameModeEvent.m_Result;
             normalScoreController.Set(gameModeEvent.m_Result.m_ValidPhotoScore);
+        }
+
+        // The films each side got, the player's from the left and the monster's from the right
+        void OnUpdateGameModeRoyale(SimpleEvent evt)
+        {
+            GameModeRoyaleEvent royaleEvent = (GameModeRoyaleEvent)evt;
+            royaleCollectibleItemController.Init(royaleEvent.m_PlayerCollectibleItems + royaleEvent.m_MonsterCollectibleItems);
+            royaleCollectibleItemController.UpdateCollectibleItems(royaleEvent.m_PlayerCollectibleItems, royaleEvent.m_MonsterCollectibleItems);
         }
 
         void OnSetupGameModeTutorial(SimpleEvent evt)
@@ -678,6 +687,7 @@ namespace UISystem.Screens
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, UICameraEvent.ON_BACK_BUTTON_PRESSED, OnBackPressed);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, UICameraEvent.CHANGE_COMPASS_STATUS, SetCompassActive);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, GameModeTutorialEvent.SETUP, OnSetupGameModeTutorial);
+            MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, GameModeRoyaleEvent.UPDATE, OnUpdateGameModeRoyale);
 
             m_CameraHUDAnimator.Play("Hidden");
             m_Hud.SetActive(false);
@@ -766,12 +776,12 @@ namespace UISystem.Screens
                 ShowMissingUIForTutorial();
             }
 
-            CameraGameManager.Instance.CheckFilmEnded();
-
             if (m_AfterPhotoPreview != null)
             {
                 m_AfterPhotoPreview();
             }
+
+            CameraGameManager.Instance.CheckFilmEnded();
 
             ShowFeedback();
         }

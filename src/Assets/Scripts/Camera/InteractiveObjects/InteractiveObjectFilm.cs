@@ -85,10 +85,6 @@ namespace InteractiveObjects
         public override void DestroyState()
         {
         }
-
-        public void Update()
-        {
-        }
     }
 
     /// COLLECTING
@@ -115,6 +111,7 @@ namespace InteractiveObjects
             else
             {
                 MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, Messaging.EventSystem.FilmEvent.PLAYER_CAPTURE_FILM, new Messaging.EventSystem.FilmEvent(m_InteractiveObjectFilm));
+                MessagingManager.Instance.DispatchEvent(DefaultChannels.AI, Messaging.EventSystem.CameraModeNormalTriggerEvent.AI_PLAYER_COLLECTED_FILM, null);
                 AudioManager.Instance.PlaySfx(AudioFMODEvents.SFX.PLUS1_ITEM_PICK_UP);
             }
 

@@ -108,12 +108,9 @@ namespace CameraGame
         {
             GameResult result = new GameResult();
 
-            GameMode lastMode = null;
-            int modeCount = m_GameModes.Count;
-            if (modeCount > 0)
+            foreach (GameMode mode in m_GameModes)
             {
-                lastMode = m_GameModes[modeCount - 1];
-                result.m_TotalPictures = lastMode.TotalPictures;
+                result.m_TotalPictures = System.Math.Max(result.m_TotalPictures, mode.TotalPictures);
             }
 
             result.m_ListPhotos = photoList;

@@ -13,9 +13,10 @@ namespace CameraGame
             m_CameraGameManager = cameraGameManager;
         }
 
+        // A mode that gives no films counts the photos taken
         public virtual int TotalPictures
         {
-            get { return 0; }
+            get { return m_CameraGameManager.GetPhotosTakenCount(); }
         }
 
         public virtual bool CheckRuleAccomplished()

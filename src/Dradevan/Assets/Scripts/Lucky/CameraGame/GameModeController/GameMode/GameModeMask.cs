@@ -34,5 +34,10 @@ namespace CameraGame
             }
             m_MonsterAnimation = mainAIObj.CurrentState;
         }
+
+        public override void End()
+        {
+            MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, GameModeEvent.PHOTO_TAKEN_RESULT, PhotoTaken);
+        }
     }
 }
