@@ -20,7 +20,7 @@ namespace Host
 		const string YetiRoyaleAIPath = "AI/Yeti/YetiRoyaleAI";
 
 		// The film spawners stand in front of the camera, left and right of the Yeti
-		static readonly Vector3[] FilmSpawnerPositions = { new Vector3( -4f, 1f, 9f ), new Vector3( 4f, 1f, 9f ), new Vector3( -2f, 1f, 12f ), new Vector3( 2f, 1f, 12f ) };
+		static readonly Vector3[] FilmSpawnerPositions = { new Vector3( -4f, 0f, 9f ), new Vector3( 4f, 0f, 9f ), new Vector3( -2f, 0f, 12f ), new Vector3( 2f, 0f, 12f ) };
 
 		static void RegisterModes()
 		{

@@ -54,6 +54,12 @@ namespace FindingMonsters.Tests
 		{
 			BootToMap();
 			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4", "call LevelInfoPopup_TUTORIAL InfoPopupController.DisablePopup", "click Button", "wait 3" );
+			KeepPhotosAndResult();
+		}
+
+		// The level's photos and result, as the camera game tells them
+		protected void KeepPhotosAndResult()
+		{
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_RESULT, e => m_Result = ( (CameraResultEvent)e ).m_GameResult );
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
 		}

@@ -13,10 +13,9 @@ namespace CameraGame
             m_CameraGameManager = cameraGameManager;
         }
 
-        // A mode that gives no films counts the photos taken
         public virtual int TotalPictures
         {
-            get { return m_CameraGameManager.GetPhotosTakenCount(); }
+            get { return 0; }
         }
 
         public virtual bool CheckRuleAccomplished()
