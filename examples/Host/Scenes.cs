@@ -23,6 +23,7 @@ namespace Host
 
 		public static void RegisterAll()
 		{
+			RegisterEventPrefabs();
 			StandIn.RegisterPrefab( ShutterPrefabPath, typeof( ShutterController ) );
 			StandIn.RegisterPrefab( Boot.CameraModeScreenPath, BuildCameraModeScreen );
 			StandIn.RegisterPrefab( Boot.EndGameScreenPath, BuildEndGameScreen );
@@ -176,6 +177,7 @@ namespace Host
 			new GameObject( "MonsterManager" ).AddComponent<MonsterManager>();
 
 			Monster( "Yeti", Resources.Load<AIDescriptor>( YetiAIPath ), new Vector3( 0f, 0f, 8f ) );
+			BuildLevelEvents( level );
 		}
 
 		static void Monster( string name, AIDescriptor ai, Vector3 position )
@@ -266,7 +268,7 @@ namespace Host
 			StandIn.SetField( screen, "_filmRemainingText", UI<Text>( go, "FilmRemaining" ) );
 			StandIn.SetField( screen, "m_DirectionHolder", Child( go, "DirectionHolder", Vector3.zero ) );
 			StandIn.SetField( screen, "m_NewMonsterIndicator", UI<Image>( go, "NewMonsterIndicator" ).gameObject );
-			StandIn.SetField( screen, "m_SelfieButton", Child( go, "SelfieButton", Vector3.zero ) );
+			StandIn.SetField( screen, "m_SelfieButton", SelfieButton( go ) );
 			StandIn.SetField( screen, "m_ButtonShutterParticleSystem", Child( go, "ShutterParticles", Vector3.zero ).AddComponent<ParticleSystem>() );
 			StandIn.SetField( screen, "m_ButtonShutterParticleSystemIdle", Child( go, "ShutterParticlesIdle", Vector3.zero ).AddComponent<ParticleSystem>() );
 			StandIn.SetField( screen, "m_ButtonZoomParticleSystem", Child( go, "ZoomParticles", Vector3.zero ).AddComponent<ParticleSystem>() );

@@ -181,7 +181,7 @@ public class SelfieController : MonoBehaviour
 
         iTween.MoveTo(CameraController.Instance.gameObject,
                       iTween.Hash("name", "selfieTween",
-                                  "localPosition", m_SelectedSelfieChar.m_CameraHolder.position,
+                                  "position", m_SelectedSelfieChar.m_CameraHolder.position,
                                   "time", .5f,
                                   "easetype", iTween.EaseType.easeInOutSine));
         
@@ -236,7 +236,7 @@ public class SelfieController : MonoBehaviour
         m_FollowCameraRotation = false;
 
         iTween.MoveTo(CameraController.Instance.gameObject,
-                      iTween.Hash("localPosition", CameraController.Instance.m_CameraRotationPivot.localPosition,
+                      iTween.Hash("position", CameraController.Instance.m_CameraRotationPivot.localPosition, "islocal", true,
                                   "time", .5f,
                                   "easetype", iTween.EaseType.easeInOutSine));
 

@@ -18,7 +18,7 @@ public class MonsterAIStateChaseCamera : MonsterAIStateGoToTarget {
 	}
 	
 	public override void LateUpdate (GenericStateMachine.GameEntity entity) {
-		base.Update(entity);
+		base.LateUpdate(entity);
 
 		SetTarget( MonsterManager.Instance.FindCameraSweetSpot(this.m_MonsterController.gameObject ) );
 	}

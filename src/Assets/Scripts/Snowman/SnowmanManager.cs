@@ -47,7 +47,7 @@ public class SnowmanManager : MonoBehaviour
 	{
 		foreach(SnowmanController snow in m_AllSnowmans)
 		{
-			if(snow.RightSnowmanBroken == null)
+			if(snow.RightSnowmanBroken != null)
 			{
 				snow.HideSnowman();
 			}

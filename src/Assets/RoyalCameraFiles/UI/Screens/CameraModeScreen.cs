@@ -670,7 +670,7 @@ namespace UISystem.Screens
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, GameModeTutorialEvent.SHOW_LOOK_TO_MONSTER_POPUP, OnLookToMonsterPopup);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, UIEvent.COUNTDOWN_ENDED, CountdownEnded);
 
-            MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, CameraEvent.MAKE_SCREEN_DIRTY, OnStartEnvironment);
+            MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, CameraEvent.MAKE_SCREEN_DIRTY, OnStartEnvironment);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, CameraEvent.END_ENVIRONMENT, OnEndEnvironment);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, CameraEvent.SELFIE_ANIMATION_ENDED, OnSelfieAnimationEnded);
 

@@ -55,7 +55,7 @@ public class FireWorkController : GenericStateMachine.GameEntity
     public override void Awake()
     {
         base.Awake();
-        SetState(new ReadyState());
+        Init();
     }
     private void OnEnable()
     {

@@ -95,13 +95,13 @@ public class ExplodingState : State
         if ( m_FireworkEntity.m_ProjectileParticles != null)
         {
             m_FireworkEntity.m_ProjectileParticles.Stop();
-            m_ExplosionDuration = m_FireworkEntity.m_ExplosionParticles.duration;
         }
         
 
         // Play Particles
         if(m_FireworkEntity.m_ExplosionParticles != null)
         {
+            m_ExplosionDuration = m_FireworkEntity.m_ExplosionParticles.duration;
             m_FireworkEntity.m_ExplosionParticles.Play();
         }
 
