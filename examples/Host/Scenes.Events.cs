@@ -249,13 +249,5 @@ namespace Host
 			StandIn.SetField( feedback, "m_MonsterIcon", icon );
 			return go;
 		}
-
-		// The HUD's selfie button, wired to CameraModeScreen.SelfieItemClick as in the screen's prefab
-		static GameObject SelfieButton( GameObject screen )
-		{
-			Button button = UI<Button>( screen, "SelfieButton" );
-			button.onClick.AddListener( screen.GetComponent<CameraModeScreen>().SelfieItemClick );
-			return button.gameObject;
-		}
 	}
 }

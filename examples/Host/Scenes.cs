@@ -268,7 +268,7 @@ namespace Host
 			StandIn.SetField( screen, "_filmRemainingText", UI<Text>( go, "FilmRemaining" ) );
 			StandIn.SetField( screen, "m_DirectionHolder", Child( go, "DirectionHolder", Vector3.zero ) );
 			StandIn.SetField( screen, "m_NewMonsterIndicator", UI<Image>( go, "NewMonsterIndicator" ).gameObject );
-			StandIn.SetField( screen, "m_SelfieButton", SelfieButton( go ) );
+			StandIn.SetField( screen, "m_SelfieButton", UI<Button>( go, "SelfieButton" ).gameObject );
 			StandIn.SetField( screen, "m_ButtonShutterParticleSystem", Child( go, "ShutterParticles", Vector3.zero ).AddComponent<ParticleSystem>() );
 			StandIn.SetField( screen, "m_ButtonShutterParticleSystemIdle", Child( go, "ShutterParticlesIdle", Vector3.zero ).AddComponent<ParticleSystem>() );
 			StandIn.SetField( screen, "m_ButtonZoomParticleSystem", Child( go, "ZoomParticles", Vector3.zero ).AddComponent<ParticleSystem>() );

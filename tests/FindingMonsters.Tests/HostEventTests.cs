@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CameraGame;
+using Messaging;
+using Messaging.EventSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace FindingMonsters.Tests
+{
+	// The level events, played through the host in the storm level (Forest TOKEN_9, the level whose data holds an environment)
+	public class HostEventTests : HostTest
+	{
+		const string StormLevelPath = "World/Forest/Levels/Level_09";
+
+		readonly System.IO.StringWriter m_Seen = new System.IO.StringWriter();   // what the host reports
+
+		// The levels before the storm level finished and the characters left on its token, as the game saves them; a new run
+		// of the game on that save starts the level from its token's popup, up to the end of its countdown
+		void StartStormLevel()
+		{
+			BootToMap();
+			AreaManager area = MapManager.Instance.GetCurrentAreaManager();
+			LevelInfo storm = MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( StormLevelPath ) );
+			foreach( LevelInfo level in area.m_AreaLevelInfos.TakeWhile( l => l != storm ) )
+			{
+				level.m_LevelState = LevelInfo.LevelState.FINISHED;
+				level.m_Score = 100000;
+			}
+			area.SaveLevelInfos();
+			MapManager.Instance.SaveLastVisitedToken( storm.LvlDescriptor.m_TokenNumberOnScene, area.m_AreaDescriptor.m_MapType );
+			StandIn.Reset();
+			Host.Boot.Create();
+			m_Host = new Host.Commands( m_Seen );
+			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3", "click Button", "wait 3" );
+			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
+			StartRound();
+			Assert.Equal( storm.LvlDescriptor.m_LevelName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
+		}
+
+		// Runs frames until the condition holds (at most `seconds` of game time)
+		void Until( Func<bool> condition, float seconds = 30f )
+		{
+			for( float t = 0f; !condition(); t += Host.Commands.FrameTime )
+			{
+				Assert.True( t < seconds, "timed out" );
+				m_Host.Frames( 1 );
+			}
+		}
+
+		static T Find<T>() where T : Component
+		{
+			return UnityEngine.Object.FindObjectOfType<T>();
+		}
+
+		static GameObject Yeti
+		{
+			get { return GameObject.Find( "Yeti" ); }
+		}
+
+		static string AIState
+		{
+			get { return Yeti.GetComponent<AIController>().CurrentState.name; }
+		}
+
+		static string Storm
+		{
+			get { return PrivateField( Find<EnvironmentController>(), "m_EnvironmentState" ).ToString(); }
+		}
+
+		static bool LensDirty
+		{
+			get { return CameraController.Instance.m_CameraDirtyEffect != null; }
+		}
+
+		static object PrivateField( object target, string name )
+		{
+			return target.GetType().GetField( name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).GetValue( target );
+		}
+
+		// A tap where the camera sees that point
+		void Tap( Vector3 world )
+		{
+			Vector3 p = CameraController.Instance.mainCamera.WorldToViewportPoint( world );
+			Run( "tap " + (int)( p.x * Screen.width ) + " " + (int)( p.y * Screen.height ) );
+		}
+
+		List<SnowmanController> ShownSnowmen()
+		{
+			return UnityEngine.Object.FindObjectsOfType<SnowmanController>().Where( s => s.renderer.enabled ).ToList();
+		}
+
+		bool MonsterShown
+		{
+			get { return Yeti.GetComponentInChildren<SkinnedMeshRenderer>().enabled; }
+		}
+
+		[Fact]
+		public void TheStormDirtiesTheLensAPhotoThroughItScoresNothingAndAShakeCleansIt()
+		{
+			StartStormLevel();
+			Until( () => LensDirty );
+			Image icon = Find<UISystem.Screens.CameraModeScreen>().transform.Find( "CameraChanger" ).GetComponent<Image>();
+			Assert.Equal( "DirtyLensIcon", icon.sprite.name );
+			Assert.True( icon.gameObject.activeSelf );
+			ShutterClick();
+			Assert.Equal( 0, m_Photos[0].m_PhotoScore );
+
+			// shaken, the lens is wiped: the next photo scores again, and once wiped the icon goes
+			Run( "shake" );
+			Assert.Contains( "[lens] being wiped", m_Seen.ToString() );
+			ShutterClick();
+			Assert.True( m_Photos[1].m_PhotoScore > 0 );
+			Until( () => !LensDirty );
+			Assert.False( icon.gameObject.activeSelf );
+			Assert.Empty( m_Errors );
+		}
+
+		// The storm's end reaches the camera game with no particles in its effect, while the lens is still dirty; the lens's wipe
+		// (the end of its clip) does not stop a storm under way, and its own timer wipes it
+		[Fact]
+		public void TheStormEndsOnItsOwnAWipeDoesNotStopItAndTheLensTimerCleansTheLens()
+		{
+			StartStormLevel();
+			Until( () => Storm == "INCREASING" );
+			MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, CameraEvent.EFFECT_ANIMATION_END );
+			Assert.Equal( "INCREASING", Storm );
+			Until( () => !MonsterShown, 10f );
+			Assert.NotEmpty( ShownSnowmen() );
+
+			Assert.True( LensDirty );
+			float dirtied = Time.time;
+			Assert.True( PhotoScoreController.Instance.GetEnvironmentEffectActive() );
+			Until( () => Storm == "COOLDOWN" );
+			Assert.False( PhotoScoreController.Instance.GetEnvironmentEffectActive() );
+			Assert.True( LensDirty );
+
+			Until( () => !LensDirty );
+			Assert.True( Time.time - dirtied >= Resources.Load<LevelDescriptor>( StormLevelPath ).m_Environment.m_IntervalToCleanScreen );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void TheSnowmenComeWithTheStormAndTappingTheShiveringOneFindsTheMonster()
+		{
+			StartStormLevel();
+			Until( () => ShownSnowmen().Count > 0 );
+			Assert.False( MonsterShown );
+			List<SnowmanController> shown = ShownSnowmen();
+			SnowmanController right = shown.Single( s => s.m_IsYetiHere );
+			Assert.Equal( right.transform.position, Yeti.transform.position );   // the monster went into it as the storm rose
+
+			for( int i = 0; i < right.m_TapsToBreak; i++ )
+			{
+				Tap( right.transform.position + Vector3.up );
+			}
+			Assert.True( MonsterShown );
+			Assert.False( right.renderer.enabled );
+			Assert.Equal( shown.Count - 1, ShownSnowmen().Count );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void ASnowmanTimeOutShowsTheMonsterAndTheNextStormHidesTheWaveLeftStanding()
+		{
+			StartStormLevel();
+			Until( () => ShownSnowmen().Count > 0 );
+			List<SnowmanController> first = ShownSnowmen();
+			Until( () => MonsterShown, first.Single( s => s.m_IsYetiHere ).m_Timeout + 1f );
+			List<SnowmanController> wrong = ShownSnowmen();
+			Assert.Equal( first.Count - 1, wrong.Count );
+
+			Until( () => !MonsterShown );
+			Assert.Empty( ShownSnowmen().Intersect( wrong ) );
+			Assert.NotEmpty( ShownSnowmen() );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void ATappedFireworkLaunchesAndAPhotoOfItsBurstGetsTheFireworksBonus()
+		{
+			StartStormLevel();
+			FireWorkController firework = Find<FireWorkController>();
+			YetiInView( true );
+			ShutterClick();
+			Assert.False( m_Photos[0].m_Fireworks );   // before it is launched its burst does not count
+
+			Tap( firework.transform.position + Vector3.up );
+			Assert.IsType<CountDownState>( firework.GetCurrentState() );
+			Until( () => firework.GetCurrentState() is LauchState );
+			Assert.True( Playing( "event:/SFX/fireworks_launch" ) );
+			Until( () => firework.GetCurrentState() is ExplodingState );
+			YetiInView( true );
+			ShutterClick();
+			Assert.True( m_Photos[1].m_Fireworks );
+			Assert.True( m_Photos[1].m_BonusScore > 0 );
+			Until( () => firework.GetCurrentState() is ReadyState );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void TheSelfieButtonTurnsTheCameraOnTheKidAndBackAndASelfieGetsItsBonus()
+		{
+			StartStormLevel();
+			Transform camera = CameraController.Instance.transform;
+			SelfieController selfie = camera.GetComponent<SelfieController>();
+			CharControllerSelfie kid = Find<CharControllerSelfie>();
+			Run( "call CameraModeScreen CameraModeScreen.SelfieItemClick", "wait 1.5" );
+			Assert.True( selfie.m_SelfieModeEnabled );
+			Assert.True( kid.m_RendererBody.enabled );
+			Assert.Equal( kid.m_CameraHolder.position, camera.position );
+			Assert.True( MonsterManager.Instance.IsPlayerLookingAtMonster( kid.gameObject ) );
+			YetiInView( true );
+			ShutterClick();
+			Assert.True( m_Photos[0].m_Selfie );
+			Assert.True( m_Photos[0].m_BonusScore > 0 );
+
+			Run( "call CameraModeScreen CameraModeScreen.SelfieItemClick", "wait 1.5" );
+			Assert.False( selfie.m_SelfieModeEnabled );
+			Assert.False( kid.m_RendererBody.enabled );
+			Assert.True( camera.localPosition.magnitude < 0.01f );
+			Run( "call CameraModeScreen CameraModeScreen.ToggleZoom" );
+			Assert.True( Find<UISystem.Screens.CameraModeScreen>().IsZoomed() );
+			Assert.Empty( m_Errors );
+		}
+
+		// The farthest the camera goes off its pivot over that time
+		float CameraOffset( float seconds )
+		{
+			float offset = 0f;
+			for( float t = 0f; t < seconds; t += Host.Commands.FrameTime )
+			{
+				m_Host.Frames( 1 );
+				offset = Mathf.Max( offset, CameraController.Instance.transform.localPosition.magnitude );
+			}
+			return offset;
+		}
+
+		[Fact]
+		public void AShakeOrPunchTriggerMovesTheCameraOnlyWhileTheMonsterIsInView()
+		{
+			StartStormLevel();
+			foreach( string trigger in new[] { "CAMERA_SHAKE", "CAMERA_PUNCH" } )
+			{
+				Run( "call Yeti AIController.FireTrigger " + trigger );
+				Assert.True( CameraOffset( 1f ) > 0.05f, trigger );
+				Assert.True( CameraController.Instance.transform.localPosition.magnitude < 0.01f, trigger );
+			}
+			Run( "gyro 180 0", "wait 1", "call Yeti AIController.FireTrigger CAMERA_SHAKE" );
+			Assert.True( CameraOffset( 1f ) < 0.01f );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void TheBalloonOverTheMonsterIsHitByATapThatMakesItThrowItsItem()
+		{
+			StartStormLevel();
+			Until( () => AIState == "YetiStorm_Question" );
+			Until( () => m_Seen.ToString().Contains( "[balloon] Spawn" ), 1f );
+			Run( "call FeedbackBalloon BalloonExpressions.OnFeedbackSpawned" );   // the spawn clip's event
+
+			YetiInView( true );
+			Tap( Yeti.transform.position + Vector3.up * 1.2f );
+			Assert.Contains( "[balloon] Hit", m_Seen.ToString() );
+			Assert.Equal( "YetiStorm_Throw", AIState );
+			Assert.NotNull( GameObject.Find( "Snowball(Clone)" ) );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
+		public void APhotoShowsItsGradeAndOnlyAnAwesomeOnePlaysThePerfectSound()
+		{
+			StartStormLevel();
+			YetiInView( true );
+			ShutterClick();
+			Photo photo = m_Photos[0];
+			int awesome = PhotoScoreFeedbackManager.MONSTER_AWESOME_FEEDBACK_VALUE;
+			Assert.True( awesome > 0 );
+			Text grade = Find<PhotoScoreFeedbackManager>().GetComponentInChildren<Text>();
+			Assert.Equal( photo.m_PoseScores[0] >= awesome ? "AWESOME" : photo.m_PoseScores[0] >= 300 ? "GREAT" : "GOOD", grade.text );
+			Assert.Equal( photo.m_PhotoScore > awesome, Playing( "event:/SFX/camera_perfect_shoot" ) );
+			Assert.Empty( m_Errors );
+		}
+
+		static float DistanceToTheCamerasFeet()
+		{
+			Vector3 camera = CameraController.Instance.transform.position;
+			return Vector3.Distance( new Vector3( camera.x, 0f, camera.z ), Yeti.transform.position );
+		}
+
+		[Fact]
+		public void TheMonsterWalksItsWaypointsHidesWhenZoomedChasesTheCameraWhenLookedAwayAndWalksOffWhenTimeIsUp()
+		{
+			StartStormLevel();
+			Until( () => AIState == "YetiStorm_Walk1" );
+			Assert.True( Vector3.Distance( GameObject.Find( "Waypoint_WAYPOINT_0" ).transform.position, Yeti.transform.position ) < 0.5f );
+
+			// zoomed in on, it runs to the hiding place
+			Run( "call CameraModeScreen CameraModeScreen.ToggleZoom" );
+			Assert.Equal( "YetiStorm_Hide", AIState );
+			Until( () => AIState != "YetiStorm_Hide", 5f );
+			Assert.True( Vector3.Distance( GameObject.FindGameObjectsWithTag( Tags.HidingPlace )[0].transform.position, Yeti.transform.position ) < 1f );
+
+			// looked away for 3 s, it chases the camera for its 3 s
+			Run( "gyro 180 0" );
+			Until( () => AIState == "YetiStorm_Chase", 5f );
+			float chased = Time.time, away = DistanceToTheCamerasFeet();
+			Until( () => AIState != "YetiStorm_Chase", 5f );
+			Assert.True( Time.time - chased > 2.9f );   // not half of them
+			Assert.True( DistanceToTheCamerasFeet() < away / 2f );
+
+			// time up: it walks off
+			Until( () => CameraGameManager.Instance.m_CurrentState == AIController.AIGameState.POST_GAME, 60f );
+			Until( () => AIState == "YetiStorm_GameOver", 10f );
+			Assert.Empty( m_Errors );
+		}
+	}
+}
