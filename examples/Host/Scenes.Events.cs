@@ -59,8 +59,8 @@ namespace Host
 			monster.GetComponent<AIController>().m_MonsterAi = Resources.Load<AIDescriptor>( StormAIPath );
 			Child( monster, "pos_balloon", new Vector3( 0f, 3.2f, 0f ) );
 			StandIn.SetField( monster.AddComponent<MonsterFeedbackController>(), "m_MonsterFeedbacksPrefab", Resources.Load<GameObject>( BalloonPath ) );
-			Waypoint( "Waypoint_WAYPOINT_0", new Vector3( -3f, 0f, 9f ) );
-			Waypoint( "Waypoint_WAYPOINT_1", new Vector3( 3f, 0f, 9f ) );
+			GameObject.Find( "Waypoint_WAYPOINT_0" ).transform.position = new Vector3( -3f, 0f, 9f );
+			GameObject.Find( "Waypoint_WAYPOINT_1" ).transform.position = new Vector3( 3f, 0f, 9f );
 			new GameObject( "HidingPlace" ) { tag = Tags.HidingPlace }.transform.position = new Vector3( 9f, 0f, 14f );
 
 			// two waves of snowmen, in front of the camera
@@ -81,13 +81,6 @@ namespace Host
 			grades.m_FeedbackPrefab = Resources.Load<GameObject>( PhotoFeedbackPath );
 			StandIn.SetField( grades, "m_Monster", Grades( 0, 300, 350 ) );
 			StandIn.SetField( grades, "m_Environment", Grades( 0, 20, 40 ) );
-		}
-
-		static void Waypoint( string name, Vector3 position )
-		{
-			Transform waypoint = GameObject.Find( name ).transform;
-			waypoint.SetParent( null );
-			waypoint.position = position;
 		}
 
 		static List<FeedbackScores> Grades( int good, int great, int awesome )
