@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CameraGame;
-using UISystem.Screens;
 using UnityEngine;
 using UnityEngine.UI;
 
