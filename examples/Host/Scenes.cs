@@ -10,7 +10,7 @@ namespace Host
 	// The scenes the game loads by name, built in code with blank art: only the objects the game's scripts look up or hold
 	public static partial class Scenes
 	{
-		// The areas in world order (MapManager's m_AreaDescriptors); ICE and MOON hold no levels (the slot and pause views count their cogs)
+		// The areas in world order (MapManager's m_AreaDescriptors); MOON holds no levels (the slot and pause views count its cogs)
 		public static readonly string[] AreaPaths = { "World/Forest/Area_Forest", "World/Ice/Area_Ice", "World/Moon/Area_Moon" };
 
 		// CameraModeConfigs (a level scene object) holds the shutter that CameraController puts under the main camera
@@ -42,7 +42,7 @@ namespace Host
 					CutsceneDescriptor cutscene = level.m_TiedCutscene;
 					if( cutscene != null )
 					{
-						StandIn.RegisterScene( cutscene.m_CutsceneName, BuildCutscene );
+						StandIn.RegisterScene( cutscene.m_CutsceneName, CutsceneBuilder( level ) );
 					}
 				}
 			}
@@ -79,6 +79,7 @@ namespace Host
 			{
 				Token( area.m_LevelsOnArea[i], new Vector3( i * TokenSpacing, 0f, 0f ) );
 			}
+			BuildStory( area, areaController, characterManager );
 		}
 
 		static OverworldCharacterController Character( string name, OverworldCharacterManager.CharacterType type, OverworldCharacterManager manager, Vector3 position )
@@ -130,7 +131,7 @@ namespace Host
 			token.m_TokenNumber = level.m_TokenNumberOnScene;
 			token.m_MainRespawnPoint = Child( go, "MainRespawnPoint", new Vector3( 0f, 0f, -1f ) );
 			token.m_SecondaryRespawnPoint = Child( go, "SecondaryRespawnPoint", new Vector3( 1.5f, 0f, -1f ) );
-			token.m_InfoPopupController = LevelPopup( go );
+			token.m_InfoPopupController = TransitionPopup( go, level ) ?? LevelPopup( go );
 		}
 
 		static LevelInfoPopupController LevelPopup( GameObject token )

@@ -208,6 +208,7 @@ public class OverworldCharacterAnimationController : MonoBehaviour
 				if (m_Animation[m_CurrentAnimation].normalizedTime > 1f)
 				{
 					Play( DefaultAnimation.Idle, AnimationType.None );
+					MessagingManager.Instance.DispatchEvent( DefaultChannels.EXPLORER, OverworldNavigationEvent.CELEBRATION_ANIMATION_END, null );
 				}
 				m_Animation.CrossFade( m_CurrentAnimation, m_CrossfadeDamp );
 				break;

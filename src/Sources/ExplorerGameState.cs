@@ -18,6 +18,7 @@ namespace OverGame
 
 		public ExplorerGameState(bool reset = false)
         {
+			firstTime |= reset;
 		}
 
 		public LevelInfo GetLastLevelVisited()

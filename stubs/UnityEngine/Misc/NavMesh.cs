@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus): the whole world is walkable and every path is a straight line.
+// Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus, OffMeshLink): the whole world is walkable and every path is a straight line.
 namespace UnityEngine
 {
 	public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
@@ -11,8 +11,8 @@ namespace UnityEngine
 	}
 
 	// Each frame (its Update) an agent with a path that is not stopped moves its transform straight towards the destination at
-	// `speed`, halting stoppingDistance short of it; if updateRotation it turns at once to face where it goes. Paths are
-	// computed at once (pathPending is false); there are no off-mesh links.
+	// `speed`, halting once within stoppingDistance of it; if updateRotation it turns at once to face where it goes. Paths are
+	// computed at once (pathPending is false); an agent walking a path is on an OffMeshLink while it crosses one.
 	public sealed class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		public bool hasPath { get { return m_HasPath; } }
 		public bool pathPending { get { return false; } }
-		public bool isOnOffMeshLink { get { return false; } }
+		public bool isOnOffMeshLink { get { return m_HasPath && !isStopped && OffMeshLink.Crossed(transform.position); } }
 
 		// Where it is going; without a path, where it stands.
 		public Vector3 destination
@@ -79,11 +79,32 @@ namespace UnityEngine
 			float left = to.magnitude - stoppingDistance;
 			if (left <= 0f || dt <= 0f) { velocity = Vector3.zero; return; }
 			Vector3 dir = to / to.magnitude;
-			float step = Mathf.Min(speed * dt, left);
+			float step = Mathf.Min(speed * dt, to.magnitude);
 			transform.position += dir * step;
 			velocity = dir * (step / dt);
 			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
 			if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
+		}
+	}
+
+	// A link between two points of the walkable world (a jump, a bridge): an agent is on it while it stands within Width of the
+	// segment from startTransform to endTransform.
+	public sealed class OffMeshLink : Behaviour
+	{
+		public const float Width = 1f;
+
+		public Transform startTransform;
+		public Transform endTransform;
+
+		internal static bool Crossed(Vector3 position)
+		{
+			foreach (OffMeshLink link in FindObjectsOfType<OffMeshLink>())
+			{
+				Vector3 start = link.startTransform.position, along = link.endTransform.position - start;
+				float t = Mathf.Clamp01(Vector3.Dot(position - start, along) / Mathf.Max(along.sqrMagnitude, 1e-6f));
+				if ((start + along * t - position).magnitude <= Width) return true;
+			}
+			return false;
 		}
 	}
 }

@@ -166,8 +166,9 @@ public class MapManager : MonoBehaviour
 
 	/**
 	 * The map scene is up: bind its AreaController to the current area, stand on the last visited token,
-	 * play the unlock of the levels just unlocked, then show the explorer, place the characters and
-	 * check the dialogues of the level just finished (or let the map go idle)
+	 * play the unlock of the levels just unlocked, then show the explorer, place the characters (who react
+	 * to the level just played, or play the intro after the tutorial) and check the dialogues of the level
+	 * just finished (or let the map go idle)
 	 **/
 	public void NewAreaControllerLoaded(AreaController areaController)
 	{
@@ -195,6 +196,25 @@ public class MapManager : MonoBehaviour
 
 		MessagingManager.Instance.DispatchEvent(DefaultChannels.UI_EVENTS, UIEvent.SHOW_EXPLORING_GAME);
 		MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, OverworldNavigationEvent.SET_INITIAL_CHAR_POSITIONS);
+
+		// back from a level's result screen: the characters, on its token, react to the last result
+		if (MessagingManager.Instance.HasQueueItems(DefaultChannels.CAMERA_RESULT))
+		{
+			QueuedMessage.CameraResultMessage result = null;
+			while (MessagingManager.Instance.HasQueueItems(DefaultChannels.CAMERA_RESULT))
+			{
+				result = (QueuedMessage.CameraResultMessage)MessagingManager.Instance.DequeueMessage(DefaultChannels.CAMERA_RESULT);
+			}
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, OverworldNavigationEvent.WARP_CHARACTERS, new OverworldNavigationEvent(m_CurrentActiveToken));
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, OverworldNavigationEvent.CELEBRATION_ANIMATION_START, new OverworldNavigationEvent(result.m_LevelPassed));
+		}
+
+		// the first entry after the tutorial plays the map's intro, once
+		if (IsInTutorialLvl() && GetTutorialLevel().m_LevelState.Equals(LevelInfo.LevelState.FINISHED))
+		{
+			m_CurrentLevelPlayed = null;
+			MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, ScriptedSequenceEvent.GAME_START_SEQUENCE);
+		}
 
 		if (MessagingManager.Instance.HasQueueItems(DefaultChannels.LEVEL_FINISHED))
 		{
@@ -293,14 +313,18 @@ public class MapManager : MonoBehaviour
 
 	public void TravelToPreviousArea()
 	{
-		TravelToArea(GetAreaManagerOfType(m_CurrentAreaManager.m_AreaDescriptor.m_PreviousMap.m_MapType), TokenController.TokenNumber.NONE);
+		// the first area leads nowhere back
+		if (m_CurrentAreaManager.m_AreaDescriptor.m_PreviousMap != null)
+		{
+			TravelToArea(GetAreaManagerOfType(m_CurrentAreaManager.m_AreaDescriptor.m_PreviousMap.m_MapType), TokenController.TokenNumber.NONE);
+		}
 	}
 
 	private void TravelToArea(AreaManager areaManager, TokenController.TokenNumber tokenNumber)
 	{
 		m_CurrentAreaManager = areaManager;
 		SaveLastVisitedToken(tokenNumber, areaManager.m_AreaDescriptor.m_MapType);
-		LoadCurrentMap();
+		GameManager.Instance.ChangeState(new ExplorerGameState(true)); // the new area's music
 	}
 	#endregion Travel
 

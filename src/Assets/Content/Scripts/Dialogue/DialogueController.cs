@@ -88,6 +88,11 @@ public class DialogueController : UnityEngine.MonoBehaviour
 			else
 			{
 				MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, TransitionEvent.FINISH_LEVEL_UNLOCK_DIALOGUE);
+				// after a played level's dialogue the map is idle; a way out's goes on with the ending
+				if (m_LevelDescriptor.m_TokenNumberOnScene != TokenController.TokenNumber.TRANSITION_NEXT && m_LevelDescriptor.m_TokenNumberOnScene != TokenController.TokenNumber.TRANSITION_PREV)
+				{
+					MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, TransitionEvent.OVERWORLD_ENTERED_IDLE);
+				}
 			}
 
 			var snapshotEvent = new AudioEvent(0.0f, Audio.AudioFMODEvents.Snapshot.DIALOGUE, Audio.AudioFMODEvents.Snapshot.SnapshotParameter.INTENSITY);

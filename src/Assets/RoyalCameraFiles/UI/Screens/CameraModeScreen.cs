@@ -580,6 +580,7 @@ namespace UISystem.Screens
             ResumeClick();
             EndCameraGame();
             CameraGameManager.Instance.SetGaveUp();
+            FindingMonstersSaveManager.SaveManager.Instance.QuitGame();
             GameManager.Instance.ChangeState(new MainMenuGameState());
         }
 

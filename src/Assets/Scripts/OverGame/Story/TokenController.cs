@@ -383,6 +383,10 @@ public class TokenController : MonoBehaviour
 				{
 					m_LevelInfoPopupController.UpdatePlayability (MapManager.Instance.GetCurrentAreaManager ().GetAreaCogsCount ());
 				}
+				else
+				{
+					MapManager.Instance.SaveLastVisitedToken (m_TokenNumber, MapManager.Instance.GetCurrentAreaManager ().m_AreaDescriptor.m_MapType);
+				}
 				if (m_TokenFX != null)
 				{
 					m_TokenFX.SetActive(true);

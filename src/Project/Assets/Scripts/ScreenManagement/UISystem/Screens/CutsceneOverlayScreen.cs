@@ -65,7 +65,10 @@ namespace UISystem.Screens
 
         private void ExitCutscene()
         {
-            m_CutsceneController.EndCutscene();
+            if (m_CutsceneController != null)
+                m_CutsceneController.EndCutscene();
+            else
+                CutsceneManager.Instance.CutsceneEnded();
 
         }
         #endregion
