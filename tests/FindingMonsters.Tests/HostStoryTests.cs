@@ -12,6 +12,9 @@ namespace FindingMonsters.Tests
 	{
 		readonly StringWriter m_Output = new StringWriter();
 		const string Next = "call DialogueScreen DialogueController.Next";
+		// a new game in slot 0, the intro skipped, the tutorial's Yeti woken up
+		static readonly string[] ToTheTutorial = { "wait 8", "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1",
+			"key Space", "key Space", "wait 5", "tap 640 360", "wait 8" };
 
 		// A run of the host that reports to m_Output
 		void BootReporting()
@@ -91,7 +94,7 @@ namespace FindingMonsters.Tests
 		public void TheTutorialsSpindleLinesShowInItsBalloon()
 		{
 			BootReporting();
-			Run( "wait 8", "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1", "key Space", "key Space", "wait 5", "tap 640 360", "wait 8" );
+			Run( ToTheTutorial );
 			InOrder( "[scene] Forest_Level_Tutorial", "[spindle] Tap the monster to wake it up!" );
 		}
 
@@ -99,7 +102,7 @@ namespace FindingMonsters.Tests
 		public void TheMapIntroPlaysOnTheFirstEntryAfterTheTutorialThenItsDialogueAndOnlyOnce()
 		{
 			BootReporting();
-			Run( "wait 8", "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1", "key Space", "key Space", "wait 5", "tap 640 360", "wait 8" );
+			Run( ToTheTutorial );
 			for( int i = 0; i < 4; i++ )
 			{
 				ShutterClick();
@@ -147,7 +150,8 @@ namespace FindingMonsters.Tests
 			ContinueAgain();
 			Assert.Equal( popups, m_Output.ToString().Split( "[popup]" ).Length );
 		}
-			[Fact]
+
+		[Fact]
 		public void ALevelsTiedCutscenePlaysItsTimelineOnUnlockAndItsSkipReturnsToTheMapWithItsMusic()
 		{
 			ContinueBefore( "World/Forest/Levels/Level_10" );
@@ -219,6 +223,7 @@ namespace FindingMonsters.Tests
 			Run( "wait 5", "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
 			Assert.IsType<MainMenuGameState>( GameManager.Instance.GetCurrentState() );
 			Assert.True( SaveManager.Instance.PeekTimePlayed( 0 ) >= before + TimeSpan.FromSeconds( 5 ) );
+			Assert.Empty( m_Errors );
 		}
 
 		[Fact]
@@ -230,6 +235,7 @@ namespace FindingMonsters.Tests
 			SaveManager.Instance.SaveString( SaveTokensSlotSelection.LAST_PLAY_DAY, DateTime.Today.AddDays( -1 ).Ticks.ToString() );
 			ContinueAgain();
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( "AchievementCompleteAchievement_Regular_title", 0 ) );
+			Assert.Empty( m_Errors );
 		}
 	}
 }
