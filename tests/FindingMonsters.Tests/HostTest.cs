@@ -73,9 +73,12 @@ namespace FindingMonsters.Tests
 			StartRound();
 		}
 
+		// (a level with help pages shows them first: the player starts from their last page)
 		protected void StartRound()
 		{
-			Run( "call StartPopup StartPopupView.ClosePopup", "call CountDownPopup CountDownController.CountDownEnded", "wait 1" );
+			Run( "call StartPopup StartPopupView.ClosePopup" );
+			if( GameObject.Find( "HelpPopup" ) != null ) Run( "call HelpPopup HelpPopupView.ButtonStartHandler" );
+			Run( "call CountDownPopup CountDownController.CountDownEnded", "wait 1" );
 		}
 
 		protected void ShutterClick()

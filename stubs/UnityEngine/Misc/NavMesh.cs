@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus): the whole world is walkable and every path is a straight line.
+// Stand-in for the Unity engine's navigation (UnityEngine NavMeshAgent, NavMeshPath, NavMeshPathStatus, OffMeshLink): the whole world is walkable and every path is a straight line.
 namespace UnityEngine
 {
 	public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
@@ -13,7 +13,7 @@ namespace UnityEngine
 	// Each frame (its Update) an agent with a path that is not stopped moves its transform straight towards the destination at
 	// `speed`, halting just within stoppingDistance of it (so that remainingDistance <= stoppingDistance, as Unity's braking
 	// agent ends); if updateRotation it turns at once to face where it goes. Paths are computed at once (pathPending is
-	// false); there are no off-mesh links.
+	// false); an agent walking a path is on an OffMeshLink while it crosses one.
 	public sealed class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -28,7 +28,7 @@ namespace UnityEngine
 
 		public bool hasPath { get { return m_HasPath; } }
 		public bool pathPending { get { return false; } }
-		public bool isOnOffMeshLink { get { return false; } }
+		public bool isOnOffMeshLink { get { return m_HasPath && !isStopped && OffMeshLink.Crossed(transform.position); } }
 
 		// Where it is going; without a path, where it stands.
 		public Vector3 destination
@@ -87,6 +87,27 @@ namespace UnityEngine
 			velocity = dir * (step / dt);
 			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
 			if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
+		}
+	}
+
+	// A link between two points of the walkable world (a jump, a bridge): an agent is on it while it stands within Width of the
+	// segment from startTransform to endTransform.
+	public sealed class OffMeshLink : Behaviour
+	{
+		public const float Width = 1f;
+
+		public Transform startTransform;
+		public Transform endTransform;
+
+		internal static bool Crossed(Vector3 position)
+		{
+			foreach (OffMeshLink link in FindObjectsOfType<OffMeshLink>())
+			{
+				Vector3 start = link.startTransform.position, along = link.endTransform.position - start;
+				float t = Mathf.Clamp01(Vector3.Dot(position - start, along) / Mathf.Max(along.sqrMagnitude, 1e-6f));
+				if ((start + along * t - position).magnitude <= Width) return true;
+			}
+			return false;
 		}
 	}
 }

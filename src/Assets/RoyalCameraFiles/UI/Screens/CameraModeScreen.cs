@@ -589,6 +589,7 @@ namespace UISystem.Screens
             ResumeClick();
             EndCameraGame();
             CameraGameManager.Instance.SetGaveUp();
+            FindingMonstersSaveManager.SaveManager.Instance.QuitGame();
             GameManager.Instance.ChangeState(new MainMenuGameState());
         }
 
