@@ -149,6 +149,7 @@ namespace FindingMonsters.Tests
 				Run( "call RoundEndingScreen RoundScreenView.ContinueClick" );
 			}
 			Assert.Equal( 4, m_Photos.Count );
+			Assert.Equal( 2, FMOD.Studio.EventInstance.Live.Count( e => e.Path == "event:/SFX/objectives" ) );   // one round start each
 			AssertResult( 2, 2, 3 );   // the last round's photos
 			ContinueToMap( "Level_Round" );
 

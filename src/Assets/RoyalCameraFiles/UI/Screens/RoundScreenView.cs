@@ -23,7 +23,7 @@ namespace UISystem.Screens
 
         public void ContinueClick()
         {
-            MessagingManager.Instance.DispatchEvent(DefaultChannels.UI_EVENTS, m_EndingScreen ? UIEvent.EXIT_END_ROUND_SCREEN : UIEvent.EXIT_START_ROUND_SCREEN);
+            MessagingManager.Instance.DispatchEvent(DefaultChannels.UI_EVENTS, m_EndingScreen ? UIEvent.EXIT_END_ROUND_SCREEN : UIEvent.EXIT_START_ROUND_SCREEN, new SimpleEvent());
         }
     }
 }
