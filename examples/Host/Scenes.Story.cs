@@ -30,18 +30,10 @@ namespace Host
 		};
 
 		#region Map
-		// After BuildMap: the characters' start (where a travel arrives), the root of the scripted animations, the intro in the area
-		// of the tutorial, a link on the Ice map's path to its last token and the ending on the way out that ties the ending cutscene
-		static void BuildStory( AreaDescriptor area, AreaController areaController, OverworldCharacterManager characters )
+		// After BuildMap: the root of the scripted animations, the intro in the area of the tutorial, a link on the Ice map's path
+		// to its last token and the ending on the way out that ties the ending cutscene
+		static void BuildStory( AreaDescriptor area, OverworldCharacterManager characters )
 		{
-			GameObject arrival = TokenObject( TokenController.TokenNumber.TRANSITION_PREV ) ?? TokenObject( TokenController.TokenNumber.TRANSITION_NEXT );
-			if( arrival != null )
-			{
-				TokenController token = arrival.GetComponent<TokenController>();
-				areaController.m_MainCharacterStartPosition.position = token.m_MainRespawnPoint.transform.position;
-				areaController.m_SecondCharacterStartPosition.position = token.m_SecondaryRespawnPoint.transform.position;
-			}
-
 			// the reactions hold their last pose until the animation controller sees them end
 			foreach( OverworldCharacterController character in characters.m_Characters )
 			{

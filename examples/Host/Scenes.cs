@@ -82,7 +82,7 @@ namespace Host
 			{
 				Token( area.m_LevelsOnArea[i], new Vector3( i * TokenSpacing, 0f, 0f ) );
 			}
-			BuildStory( area, areaController, characterManager );
+			BuildStory( area, characterManager );
 		}
 
 		static OverworldCharacterController Character( string name, OverworldCharacterManager.CharacterType type, OverworldCharacterManager manager, Vector3 position )

@@ -186,6 +186,7 @@ namespace FindingMonsters.Tests
 			Run( "click TravelButton", "wait 4" );
 			Assert.Equal( "Ice_Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
 			Assert.True( Playing( "event:/Music/music_ice" ) );
+			Assert.True( Playing( "event:/Ambience/ambience_ice" ) && !Playing( "event:/Ambience/ambience_forest" ) );
 			Assert.Equal( TokenController.TokenNumber.TRANSITION_PREV, MapManager.Instance.m_CurrentActiveToken.m_TokenNumber );
 			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4" );
 			Assert.Equal( TokenController.TokenNumber.TOKEN_1, MapManager.Instance.m_CurrentActiveToken.m_TokenNumber );

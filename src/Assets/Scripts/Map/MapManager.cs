@@ -305,10 +305,10 @@ public class MapManager : MonoBehaviour
 		MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, TransitionEvent.CHECK_NAVIGATION_BUTTONS);
 	}
 
-	// A new area is entered at its start positions (no token: OverworldCharacterManager's NONE)
+	// A new area is entered on its way back to the area left: the map starts on that token, with its ambience
 	public void TravelToNextArea()
 	{
-		TravelToArea(GetAreaManagerOfType(m_CurrentAreaManager.m_AreaDescriptor.m_NextMap.m_MapType), TokenController.TokenNumber.NONE);
+		TravelToArea(GetAreaManagerOfType(m_CurrentAreaManager.m_AreaDescriptor.m_NextMap.m_MapType), TokenController.TokenNumber.TRANSITION_PREV);
 	}
 
 	public void TravelToPreviousArea()
@@ -316,7 +316,7 @@ public class MapManager : MonoBehaviour
 		// the first area leads nowhere back
 		if (m_CurrentAreaManager.m_AreaDescriptor.m_PreviousMap != null)
 		{
-			TravelToArea(GetAreaManagerOfType(m_CurrentAreaManager.m_AreaDescriptor.m_PreviousMap.m_MapType), TokenController.TokenNumber.NONE);
+			TravelToArea(GetAreaManagerOfType(m_CurrentAreaManager.m_AreaDescriptor.m_PreviousMap.m_MapType), TokenController.TokenNumber.TRANSITION_NEXT);
 		}
 	}
 
