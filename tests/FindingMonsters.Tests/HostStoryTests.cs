@@ -197,6 +197,15 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
+		public void TheIceLevelPlaysItsAreasAmbienceAndEnvironmentSounds()
+		{
+			ContinueBefore( "World/Ice/Levels/Level_TransitionNext" );
+			Run( "click Button", "wait 3" );
+			Assert.True( Playing( "event:/Ambience/ambience_ice" ) && Playing( "event:/Environment/environment_ice" ) );
+			Assert.Empty( m_Errors );
+		}
+
+		[Fact]
 		public void TheCharactersCrossALinkOnTheirPathWithItsTraverseAnimation()
 		{
 			ContinueBefore( "World/Ice/Levels/Level_TransitionNext" );
