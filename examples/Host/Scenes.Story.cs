@@ -251,7 +251,9 @@ namespace Host
 			timeline.m_SpecialMusicEmitter = Child( go, "SpecialMusic", Vector3.zero );
 			timeline.m_SpecialSfxEmitter = Child( go, "SpecialSfx", Vector3.zero );
 			timeline.m_AmbienceLoop = Child( go, "AmbienceLoop", Vector3.zero );
-			timeline.m_AmbienceLoop.AddComponent<FMOD_StudioEventEmitter>().asset = Resources.Load<FMODAsset>( ambience );
+			FMOD_StudioEventEmitter loop = timeline.m_AmbienceLoop.AddComponent<FMOD_StudioEventEmitter>();
+			loop.startEventOnAwake = false;   // the timeline plays it, if the sound is on
+			loop.asset = Resources.Load<FMODAsset>( ambience );
 			timeline.m_Acts = new List<CutsceneAct>( acts );
 		}
 
