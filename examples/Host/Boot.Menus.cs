@@ -68,7 +68,7 @@ namespace Host
 			List<ProgressScreenItemView> levels = new List<ProgressScreenItemView>();
 			foreach (string area in Scenes.AreaPaths)
 			{
-				foreach (LevelDescriptor level in Resources.Load<AreaDescriptor>(area).m_LevelsOnArea)
+				foreach (LevelDescriptor level in Resources.Load<AreaDescriptor>(area).m_LevelsOnArea.FindAll(l => !ProgressScreenView.IsWayOut(l)))
 				{
 					ProgressScreenItemView item = Child<ProgressScreenItemView>("Progress_" + level.name, page.transform);
 					StandIn.SetField(item, "m_Cogs", Cogs(item.transform));

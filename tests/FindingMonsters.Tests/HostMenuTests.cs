@@ -236,6 +236,8 @@ namespace FindingMonsters.Tests
 			Assert.True( Find( "Progress_Level_01/Cog2" ).GetComponent<Image>().enabled );
 			Assert.False( Find( "Progress_Level_01/Cog3" ).GetComponent<Image>().enabled );
 			Assert.Equal( "Windy meadow", Text( "Progress_Level_02", "m_LevelName" ) );
+			Assert.Equal( "Mask level", Text( "Progress_Level_Mask", "m_LevelName" ) );
+			Assert.DoesNotContain( UnityEngine.Object.FindObjectsOfType<ProgressScreenItemView>(), item => ProgressScreenView.IsWayOut( item.m_LevelInfo.LvlDescriptor ) );
 
 			Run( "call Progress_Level_01 ProgressScreenItemView.Click" );
 			Assert.Equal( "Sleepy hill", Text( "PopupMonsterScreen", "m_MonsterLevel" ) );

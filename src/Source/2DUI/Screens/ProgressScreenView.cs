@@ -19,7 +19,7 @@ namespace Encyclopedia
 			{
 				foreach (LevelInfo level in area.m_AreaLevelInfos)
 				{
-					if (i < m_Levels.Length)
+					if (i < m_Levels.Length && !IsWayOut(level.LvlDescriptor))
 					{
 						m_Levels[i++].Setup(level);
 					}
@@ -30,6 +30,12 @@ namespace Encyclopedia
 			{
 				m_Levels[i].gameObject.SetActive(false);
 			}
+		}
+
+		// the ways between the areas are no levels of the page
+		public static bool IsWayOut(LevelDescriptor level)
+		{
+			return level.m_TokenNumberOnScene == TokenController.TokenNumber.TRANSITION_NEXT || level.m_TokenNumberOnScene == TokenController.TokenNumber.TRANSITION_PREV;
 		}
 
 		public override void BeforeShowScreen()
