@@ -82,6 +82,7 @@ namespace Host
 			intro.m_BoyAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.BOY, clips, out intro.m_BoyAnimations );
 			intro.m_GirlAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.GIRL, clips, out intro.m_GirlAnimations );
 			intro.m_SpindleAnimController = Spindle( root, clips, out intro.m_SpindleAnimations );
+			SoundEvents( new[] { intro.m_BoyAnimations, intro.m_GirlAnimations }, "PlayAnimationIntroStart", "PlayAnimationIntroLoop", "PlayAnimationIntroEnd" );
 			intro.m_CameraTrigger = CameraShots( intro.gameObject, root.transform, 3 );
 		}
 
@@ -97,6 +98,7 @@ namespace Host
 			ending.m_BoyAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.BOY, clips, out ending.m_BoyAnimations );
 			ending.m_GirlAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.GIRL, clips, out ending.m_GirlAnimations );
 			ending.m_SpindleAnimController = Spindle( token, clips, out ending.m_SpindleAnimations );
+			SoundEvents( new[] { ending.m_BoyAnimations, ending.m_GirlAnimations }, "PlayAnimationEndingLoop", "PlayAnimationEndingExit" );
 			ending.m_CameraTrigger = CameraShots( token, token.transform, 2 );
 		}
 
@@ -105,6 +107,15 @@ namespace Host
 			OverworldCharacterController character = characters.m_Characters.Find( item => item.m_CharacterType == type );
 			clips = Array.ConvertAll( names, clip => new AnimationClip { name = character.name + "_" + clip } );
 			return character.GetComponent<Animation>();
+		}
+
+		// The kids' clips' events that play their sounds of the story (CharacterSoundController), a clip each
+		static void SoundEvents( AnimationClip[][] kids, params string[] functions )
+		{
+			foreach( AnimationClip[] clips in kids )
+			{
+				for( int i = 0; i < functions.Length; i++ ) clips[i].AddEvent( new AnimationEvent { functionName = functions[i] } );
+			}
 		}
 
 		// Spindle shows only in the scripted sequences

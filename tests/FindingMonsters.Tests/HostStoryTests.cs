@@ -114,7 +114,7 @@ namespace FindingMonsters.Tests
 			Run( "wait 5" );
 			Assert.IsType<OverworldCharacterStateScripted>( Character( true ).GetCurrentState() );
 			Run( "wait 10", Next, Next, Next, "wait 6" );
-			InOrder( "[scene] Forest_Map", "[anim] Spindle: Spindle_Intro_Arrive", "[dialogue] Spindle (Happy): Welcome to the Grasslands!", "[dialogue] Tess (Surprised)",
+			InOrder( "[scene] Forest_Map", "[anim] Spindle: Spindle_Intro_Arrive", "[sound] event:/Characters/characters_intro_start starts", "[dialogue] Spindle (Happy): Welcome to the Grasslands!", "[dialogue] Tess (Surprised)",
 				"[dialogue] Liam (Laughing)", "[screen] ExplorerScreen", "[anim] Boy: Boy_Intro_Cheer" );
 			Assert.Null( GameObject.Find( "Spindle" ) );
 			Assert.Null( Character( true ).transform.parent );
@@ -227,8 +227,8 @@ namespace FindingMonsters.Tests
 			Assert.IsType<CutsceneState>( GameManager.Instance.GetCurrentState() );
 			Run( "wait 12" );
 			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
-			InOrder( "[anim] Boy: Boy_Ending_Board", "[anim] Spindle: Spindle_Ending_Board", "[dialogue] Spindle (Happy): You found every monster of the ice!",
-				"[dialogue] Tess (Laughing)", "[anim] Boy: Boy_Ending_Fly", "[anim] Rug: Rug_Fly", "[scene] Cutscene_Ending", "[anim] Kids: Kids_Home",
+			InOrder( "[sound] event:/Characters/characters_ending_loop starts", "[anim] Boy: Boy_Ending_Board", "[anim] Spindle: Spindle_Ending_Board", "[dialogue] Spindle (Happy): You found every monster of the ice!",
+				"[dialogue] Tess (Laughing)", "[anim] Boy: Boy_Ending_Fly", "[anim] Rug: Rug_Fly", "[sound] event:/Characters/characters_ending_exit starts", "[scene] Cutscene_Ending", "[anim] Kids: Kids_Home",
 				"[credits] Game design: The design team", "[credits] Programming", "[credits] Art", "[credits] Special thanks: Our families and friends, Everyone who played",
 				"[state] ExplorerGameState", "[music] event:/Music/music_ice", "[scene] Ice_Map" );
 		}
