@@ -265,6 +265,7 @@ namespace FindingMonsters.Tests
 			Tap( Yeti.transform.position + Vector3.up * 1.2f );
 			Assert.Contains( "[balloon] Hit", m_Seen.ToString() );
 			Assert.Equal( "YetiStorm_Throw", AIState );
+			Assert.True( Playing( "event:/Monsters/Yeti/yeti_throw" ) && !Playing( "event:/Monsters/Yeti/yeti_idle" ) );   // the throw's sound, not the question's
 			Assert.NotNull( GameObject.Find( "Snowball(Clone)" ) );
 			Assert.Empty( m_Errors );
 		}
