@@ -30,18 +30,10 @@ namespace Host
 		};
 
 		#region Map
-		// After BuildMap: the characters' start (where a travel arrives), the root of the scripted animations, the intro in the area
-		// of the tutorial, a link on the Ice map's path to its last token and the ending on the way out that ties the ending cutscene
-		static void BuildStory( AreaDescriptor area, AreaController areaController, OverworldCharacterManager characters )
+		// After BuildMap: the root of the scripted animations, the intro in the area of the tutorial, a link on the Ice map's path
+		// to its last token and the ending on the way out that ties the ending cutscene
+		static void BuildStory( AreaDescriptor area, OverworldCharacterManager characters )
 		{
-			GameObject arrival = TokenObject( TokenController.TokenNumber.TRANSITION_PREV ) ?? TokenObject( TokenController.TokenNumber.TRANSITION_NEXT );
-			if( arrival != null )
-			{
-				TokenController token = arrival.GetComponent<TokenController>();
-				areaController.m_MainCharacterStartPosition.position = token.m_MainRespawnPoint.transform.position;
-				areaController.m_SecondCharacterStartPosition.position = token.m_SecondaryRespawnPoint.transform.position;
-			}
-
 			// the reactions hold their last pose until the animation controller sees them end
 			foreach( OverworldCharacterController character in characters.m_Characters )
 			{
@@ -90,6 +82,7 @@ namespace Host
 			intro.m_BoyAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.BOY, clips, out intro.m_BoyAnimations );
 			intro.m_GirlAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.GIRL, clips, out intro.m_GirlAnimations );
 			intro.m_SpindleAnimController = Spindle( root, clips, out intro.m_SpindleAnimations );
+			SoundEvents( new[] { intro.m_BoyAnimations, intro.m_GirlAnimations }, "PlayAnimationIntroStart", "PlayAnimationIntroLoop", "PlayAnimationIntroEnd" );
 			intro.m_CameraTrigger = CameraShots( intro.gameObject, root.transform, 3 );
 		}
 
@@ -105,6 +98,7 @@ namespace Host
 			ending.m_BoyAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.BOY, clips, out ending.m_BoyAnimations );
 			ending.m_GirlAnimController = CharacterAnimation( characters, OverworldCharacterManager.CharacterType.GIRL, clips, out ending.m_GirlAnimations );
 			ending.m_SpindleAnimController = Spindle( token, clips, out ending.m_SpindleAnimations );
+			SoundEvents( new[] { ending.m_BoyAnimations, ending.m_GirlAnimations }, "PlayAnimationEndingLoop", "PlayAnimationEndingExit" );
 			ending.m_CameraTrigger = CameraShots( token, token.transform, 2 );
 		}
 
@@ -113,6 +107,15 @@ namespace Host
 			OverworldCharacterController character = characters.m_Characters.Find( item => item.m_CharacterType == type );
 			clips = Array.ConvertAll( names, clip => new AnimationClip { name = character.name + "_" + clip } );
 			return character.GetComponent<Animation>();
+		}
+
+		// The kids' clips' events that play their sounds of the story (CharacterSoundController), a clip each
+		static void SoundEvents( AnimationClip[][] kids, params string[] functions )
+		{
+			foreach( AnimationClip[] clips in kids )
+			{
+				for( int i = 0; i < functions.Length; i++ ) clips[i].AddEvent( new AnimationEvent { functionName = functions[i] } );
+			}
 		}
 
 		// Spindle shows only in the scripted sequences
@@ -259,7 +262,9 @@ namespace Host
 			timeline.m_SpecialMusicEmitter = Child( go, "SpecialMusic", Vector3.zero );
 			timeline.m_SpecialSfxEmitter = Child( go, "SpecialSfx", Vector3.zero );
 			timeline.m_AmbienceLoop = Child( go, "AmbienceLoop", Vector3.zero );
-			timeline.m_AmbienceLoop.AddComponent<FMOD_StudioEventEmitter>().asset = Resources.Load<FMODAsset>( ambience );
+			FMOD_StudioEventEmitter loop = timeline.m_AmbienceLoop.AddComponent<FMOD_StudioEventEmitter>();
+			loop.startEventOnAwake = false;   // the timeline plays it, if the sound is on
+			loop.asset = Resources.Load<FMODAsset>( ambience );
 			timeline.m_Acts = new List<CutsceneAct>( acts );
 		}
 
