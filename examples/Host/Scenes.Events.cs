@@ -146,9 +146,9 @@ namespace Host
 			firework.m_PhotoScoreCollider = burst;
 
 			FireworkSoundController sound = go.AddComponent<FireworkSoundController>();
-			StandIn.SetField( sound, "m_SparkEmitter", Emitter( go, "fireworks_spark" ) );
-			StandIn.SetField( sound, "m_LaunchEmitter", Emitter( go, "fireworks_launch" ) );
-			StandIn.SetField( sound, "m_ExplosionEmitter", Emitter( go, "fireworks_explosion" ) );
+			StandIn.SetField( sound, "m_SparkEmitter", Emitter( go, "fireworks_spark", "SFX/fireworks_spark" ) );
+			StandIn.SetField( sound, "m_LaunchEmitter", Emitter( go, "fireworks_launch", "SFX/fireworks_launch" ) );
+			StandIn.SetField( sound, "m_ExplosionEmitter", Emitter( go, "fireworks_explosion", "SFX/fireworks_explosion" ) );
 		}
 
 		static ParticleSystem Particles( GameObject parent, string name, float duration )
@@ -157,14 +157,6 @@ namespace Host
 			particles.loop = false;
 			particles.duration = duration;
 			return particles;
-		}
-
-		static FMOD_StudioEventEmitter Emitter( GameObject parent, string sfx )
-		{
-			FMOD_StudioEventEmitter emitter = Child( parent, sfx, Vector3.zero ).AddComponent<FMOD_StudioEventEmitter>();
-			emitter.asset = Resources.Load<FMODAsset>( "Audio/FMODAssets/SFX/" + sfx );
-			emitter.startEventOnAwake = false;
-			return emitter;
 		}
 
 		// The lens's dirt: its first clip dirties, its second wipes it off, ending (the clip's event) in FXControl.NotifyEnd
