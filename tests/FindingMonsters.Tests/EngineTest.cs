@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 namespace FindingMonsters.Tests
 {
@@ -21,6 +22,18 @@ namespace FindingMonsters.Tests
 			for( int i = 0; i < count; i++ )
 			{
 				StandIn.Frame( deltaTime );
+			}
+		}
+
+		// The expected lines stand in the output in that order
+		protected static void AssertInOrder( string output, params string[] expected )
+		{
+			int at = 0;
+			foreach( string line in expected )
+			{
+				int found = output.IndexOf( line, at, StringComparison.Ordinal );
+				Assert.True( found >= 0, "expected \"" + line + "\" after position " + at + " in:\n" + output );
+				at = found + line.Length;
 			}
 		}
 

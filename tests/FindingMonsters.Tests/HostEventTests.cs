@@ -40,21 +40,6 @@ namespace FindingMonsters.Tests
 			Assert.Equal( storm.LvlDescriptor.m_LevelName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
 		}
 
-		// Runs frames until the condition holds (at most `seconds` of game time)
-		void Until( Func<bool> condition, float seconds = 30f )
-		{
-			for( float t = 0f; !condition(); t += Host.Commands.FrameTime )
-			{
-				Assert.True( t < seconds, "timed out" );
-				m_Host.Frames( 1 );
-			}
-		}
-
-		static T Find<T>() where T : Component
-		{
-			return UnityEngine.Object.FindObjectOfType<T>();
-		}
-
 		static GameObject Yeti
 		{
 			get { return GameObject.Find( "Yeti" ); }

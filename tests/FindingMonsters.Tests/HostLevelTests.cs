@@ -15,16 +15,6 @@ namespace FindingMonsters.Tests
 	{
 		readonly List<int> m_ExpectedScores = new List<int>();
 
-		static LevelInfo Level( string name )
-		{
-			return MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( "World/Forest/Levels/" + name ) );
-		}
-
-		static T Find<T>() where T : Component
-		{
-			return Object.FindObjectOfType<T>();
-		}
-
 		// A shot of the Yeti's pose at this moment: scored by the pose's rarity and the moment's value (a quarter of it when repeated)
 		void Shoot( bool repeated )
 		{
@@ -149,15 +139,6 @@ namespace FindingMonsters.Tests
 		static int Cogs( int score )
 		{
 			return new[] { 200, 500, 800 }.Count( threshold => score >= threshold );
-		}
-
-		static string Text( Component parent, string name )
-		{
-			foreach( Text text in parent.GetComponentsInChildren<Text>( true ) )
-			{
-				if( text.name == name ) return text.text;
-			}
-			return null;
 		}
 
 		static int CountShownCogs( ScoreScreenView screen )

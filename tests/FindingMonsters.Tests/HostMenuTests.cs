@@ -17,18 +17,9 @@ namespace FindingMonsters.Tests
 	// achievements pages, a level's help and dare list (Level_02), the result's tooltip
 	public class HostMenuTests : HostTest
 	{
-		static LevelInfo Level( string name )
-		{
-			return MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( "World/Forest/Levels/" + name ) );
-		}
-
 		static string Text( string objectName, string textName )
 		{
-			foreach( Text text in GameObject.Find( objectName ).GetComponentsInChildren<Text>( true ) )
-			{
-				if( text.name == textName ) return text.text;
-			}
-			return null;
+			return Text( GameObject.Find( objectName ).transform, textName );
 		}
 
 		static GameObject Find( string path )

@@ -13,11 +13,6 @@ namespace FindingMonsters.Tests
 	// Each game mode's level of the forest, played through the host from the map to its result and back
 	public class HostModeTests : HostTest
 	{
-		static LevelInfo Level( string name )
-		{
-			return MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( "World/Forest/Levels/" + name ) );
-		}
-
 		// From the map to the level's token (by fast travel, the encyclopedia's way to a level) and its popup's play button
 		void EnterLevel( string name )
 		{
@@ -33,15 +28,6 @@ namespace FindingMonsters.Tests
 			StartRound();
 		}
 
-		void WaitFor( Func<bool> condition )
-		{
-			for( int i = 0; i < 600 && !condition(); i++ )
-			{
-				Run( "wait 0.1" );
-			}
-			Assert.True( condition() );
-		}
-
 		static string YetiState()
 		{
 			return GameObject.Find( "Yeti" ).GetComponent<AIController>().CurrentState.name;
@@ -55,7 +41,7 @@ namespace FindingMonsters.Tests
 		// The result's valid photos and score are the photos the mode's rule lets through
 		void AssertResult( int totalPictures, params int[] validPhotos )
 		{
-			WaitFor( () => m_Result != null );
+			Until( () => m_Result != null, 60f );
 			Assert.Equal( validPhotos.Length, m_Result.m_ValidPhotos.Count );   // the best photo first
 			foreach( int i in validPhotos ) Assert.Contains( m_Photos[i], m_Result.m_ValidPhotos );
 			Assert.Equal( validPhotos.Sum( i => m_Photos[i].m_PhotoScore ), m_Result.m_ValidPhotoScore );
@@ -77,11 +63,11 @@ namespace FindingMonsters.Tests
 		public void APhotoOfTheYetiInTheMaskRulesStateEndsTheMaskLevel()
 		{
 			StartLevel( "Level_Mask" );
-			WaitFor( () => YetiState() == "Yeti_Idle" );
+			Until( () => YetiState() == "Yeti_Idle", 60f );
 			ShutterClick();
 			Assert.Equal( AIController.AIGameState.GAME, GameState() );
 
-			WaitFor( () => YetiState() == "Yeti_LookAround" );
+			Until( () => YetiState() == "Yeti_LookAround", 60f );
 			ShutterClick();
 			Assert.Equal( AIController.AIGameState.POST_GAME, GameState() );
 			AssertResult( 3, 0, 1 );
@@ -104,7 +90,7 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Photos );   // no film yet
 
 			// the Yeti goes for a film; two taps take it first: it goes, the Yeti stops, and the player has the film to shoot
-			WaitFor( () => YetiState() == "Yeti_ChaseFilm" );
+			Until( () => YetiState() == "Yeti_ChaseFilm", 60f );
 			InteractiveObjectFilm film = GameObject.Find( "Yeti" ).GetComponent<MonsterAIEntity>().m_TargetInteractableItem.GetComponent<InteractiveObjectFilm>();
 			Vector3 point = Camera.main.WorldToViewportPoint( film.transform.position );
 			string tap = "tap " + point.x * Screen.width + " " + point.y * Screen.height;
@@ -120,7 +106,7 @@ namespace FindingMonsters.Tests
 			Assert.Single( m_Photos );
 
 			// the Yeti walks to a film and takes it
-			WaitFor( () => RoyaleBar()[1] > 0 );
+			Until( () => RoyaleBar()[1] > 0, 60f );
 			Assert.Equal( 1, RoyaleBar()[0] );
 			AssertResult( 1, 0 );
 			ContinueToMap( "Level_Royale" );
@@ -196,7 +182,7 @@ namespace FindingMonsters.Tests
 			Run( "gyro 90 0", "wait 1", "gyro 0 0", "wait 0.3" );   // the camera turned away and back: the Yeti waves
 			Assert.Equal( "Yeti_Wave", YetiState() );
 			ShutterClick();
-			WaitFor( () => YetiState() != "Yeti_Wave" );
+			Until( () => YetiState() != "Yeti_Wave", 60f );
 			ShutterClick();
 			AssertResult( 3, 1 );
 			ContinueToMap( "Level_Animation" );

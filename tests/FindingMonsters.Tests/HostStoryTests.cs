@@ -78,14 +78,7 @@ namespace FindingMonsters.Tests
 
 		void InOrder( params string[] expected )
 		{
-			string output = m_Output.ToString();
-			int at = 0;
-			foreach( string line in expected )
-			{
-				int found = output.IndexOf( line, at, StringComparison.Ordinal );
-				Assert.True( found >= 0, "expected \"" + line + "\" after position " + at + " in:\n" + output );
-				at = found + line.Length;
-			}
+			AssertInOrder( m_Output.ToString(), expected );
 			Assert.Empty( m_Errors );
 		}
 

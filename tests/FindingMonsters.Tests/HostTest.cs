@@ -5,6 +5,7 @@ using CameraGame;
 using Messaging;
 using Messaging.EventSystem;
 using UnityEngine;
+using Xunit;
 
 namespace FindingMonsters.Tests
 {
@@ -84,6 +85,37 @@ namespace FindingMonsters.Tests
 		protected void ShutterClick()
 		{
 			Run( "call CameraModeScreen CameraModeScreen.ShutterClick", "wait 2" );
+		}
+
+		// A Forest level's progress, by its asset's name
+		protected static LevelInfo Level( string name )
+		{
+			return MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( "World/Forest/Levels/" + name ) );
+		}
+
+		protected static T Find<T>() where T : Component
+		{
+			return UnityEngine.Object.FindObjectOfType<T>();
+		}
+
+		// The text of that name under parent (shown or hidden)
+		protected static string Text( Component parent, string name )
+		{
+			foreach( UnityEngine.UI.Text text in parent.GetComponentsInChildren<UnityEngine.UI.Text>( true ) )
+			{
+				if( text.name == name ) return text.text;
+			}
+			return null;
+		}
+
+		// Runs frames until the condition holds (at most `seconds` of game time)
+		protected void Until( Func<bool> condition, float seconds = 30f )
+		{
+			for( float t = 0f; !condition(); t += Host.Commands.FrameTime )
+			{
+				Assert.True( t < seconds, "timed out" );
+				m_Host.Frames( 1 );
+			}
 		}
 
 		// The level's Yeti stands 10 units before the camera, or behind it

@@ -62,17 +62,6 @@ namespace FindingMonsters.Tests
 			return output;
 		}
 
-		private static void InOrder( string output, params string[] expected )
-		{
-			int at = 0;
-			foreach( string line in expected )
-			{
-				int found = output.IndexOf( line, at, StringComparison.Ordinal );
-				Assert.True( found >= 0, "expected \"" + line + "\" after position " + at + " in:\n" + output );
-				at = found + line.Length;
-			}
-		}
-
 		// The screen of that type UIManager holds, shown or hidden
 		private static T Screen<T>() where T : Component
 		{
@@ -100,7 +89,7 @@ namespace FindingMonsters.Tests
 			PlayTheIntroAndTheTutorial();
 			Boot();
 			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "wait 3" );
-			InOrder( output, "[screen] LoadingScreenView", "[state] ExplorerGameState", "[scene] Forest_Map", "[screen] ExplorerScreen" );
+			AssertInOrder( output, "[screen] LoadingScreenView", "[state] ExplorerGameState", "[scene] Forest_Map", "[screen] ExplorerScreen" );
 			return output;
 		}
 
@@ -124,7 +113,7 @@ namespace FindingMonsters.Tests
 			Assert.False( Screen<LoadingScreenView>().gameObject.activeSelf );
 			Assert.Null( Screen<LogoScreen>() );
 
-			InOrder( output, "[state] LogoGameState", "[screen] LogoScreen", "[music] event:/Music/theme_music",
+			AssertInOrder( output, "[state] LogoGameState", "[screen] LogoScreen", "[music] event:/Music/theme_music",
 				"[state] SplashGameState", "[screen] LoadingScreenView",
 				"[state] MainMenuGameState", "[screen] StartScreen", "[music] event:/Music/theme_music" );
 			Assert.True( AudioManager.Instance.MusicIsOn );
@@ -135,7 +124,7 @@ namespace FindingMonsters.Tests
 		{
 			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick",
 				"call CharSelectScreen CharSelectScreen.SelectGirl", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1" );
-			InOrder( output, "[screen] CharSelectScreen", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
+			AssertInOrder( output, "[screen] CharSelectScreen", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
 			// the scene's load keeps the boot scene's objects
 			Assert.True( AudioManager.Instance != null && SaveManager.Instance != null && Encyclopedia.EncyclopediaNotificationManager.Instance != null );
 			Assert.NotNull( GameObject.Find( "FMOD_StudioSystem" ) );
@@ -145,7 +134,7 @@ namespace FindingMonsters.Tests
 			// the first key shows the skip overlay, the second skips
 			Assert.DoesNotContain( "[state]", Play( "key Space", "wait 1" ) );
 			output = Play( "key Space", "wait 3" );
-			InOrder( output, "SkippedCinematic-Cutscene_Intro", "[state] CameraGameState", "[scene] Forest_Level_Tutorial", "[screen] CameraModeScreen" );
+			AssertInOrder( output, "SkippedCinematic-Cutscene_Intro", "[state] CameraGameState", "[scene] Forest_Level_Tutorial", "[screen] CameraModeScreen" );
 		}
 
 		[Fact]
@@ -153,13 +142,13 @@ namespace FindingMonsters.Tests
 		{
 			Play( "wait 5", ToSlots, ToSlots, "call Slot1 SlotSelectionItemView.SlotClick" );
 			Assert.True( SaveManager.Instance.IsSlotUsed( 1 ) );
-			InOrder( Play( "back" ), "[state] MainMenuGameState", "[screen] StartScreen" );
+			AssertInOrder( Play( "back" ), "[state] MainMenuGameState", "[screen] StartScreen" );
 			Assert.False( SaveManager.Instance.IsSlotUsed( 1 ) );
 
 			Play( ToSlots, ToSlots, "call Slot1 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame", "wait 1" );
 			Boot();
 			string output = Play( "wait 5", ToSlots, ToSlots, "call Slot1 SlotSelectionItemView.SlotClick", "wait 2" );
-			InOrder( output, "[screen] LoadingScreenView", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
+			AssertInOrder( output, "[screen] LoadingScreenView", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
 		}
 
 		[Fact]
@@ -236,7 +225,7 @@ namespace FindingMonsters.Tests
 			// the notification waits for the game to run again: it shows once the book is closed
 			string output = Play( "call Masks MasksScreenView.OpenMenu", "call EncyclopediaScreen EncyclopediaScreen.OnPreviousPage", "back",
 				"call Menu EncyclopediaMenuView.OutroMenuAnimationFinished", "call EncyclopediaScreen EncyclopediaScreen.BookOutroMove", "wait 2" );
-			InOrder( output, "[screen] ExplorerScreen", "[overlay] AchievementsNotificationView: \"Bookworm\" \"Open the encyclopedia\"" );
+			AssertInOrder( output, "[screen] ExplorerScreen", "[overlay] AchievementsNotificationView: \"Bookworm\" \"Open the encyclopedia\"" );
 			Assert.False( GameManager.Instance.IsPaused );
 			Assert.Equal( 1, SaveManager.Instance.LoadInt( "AchievementCompleteAchievement_Bookworm_title", 0 ) );
 
@@ -267,7 +256,7 @@ namespace FindingMonsters.Tests
 			Assert.Equal( 1f, Time.timeScale );
 
 			string output = Play( "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
-			InOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
+			AssertInOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
 		}
 
 		[Fact]
@@ -283,7 +272,7 @@ namespace FindingMonsters.Tests
 			Assert.Null( GameObject.Find( "CanvasPause" ) );
 
 			string output = Play( "back", "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1" );
-			InOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
+			AssertInOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
 
 			Play( "back" );
 			Assert.True( UnityEngine.Object.FindObjectOfType<StartScreenView>().m_NotificationShown );
