@@ -46,6 +46,8 @@ namespace Host
 			environment.m_CurrentEnvironment = Child( environment.gameObject, "Storm", Vector3.zero ).AddComponent<EnvironmentController>();
 			environment.m_CurrentEnvironment.m_EnvironmentEffect = Blank( "StormCloud" );
 			environment.m_CurrentEnvironment.m_EnvironmentEffect.transform.position = new Vector3( 0f, 4f, 10f );
+			// its snow (the environment's particles, not played on awake): with them, the storm's reset tells the camera game it ended
+			environment.m_CurrentEnvironment.m_EnvironmentEffect.AddComponent<ParticleSystem>().Stop();
 
 			GameObject cameraObject = GameObject.Find( "MainCamera" );
 			cameraObject.AddComponent<CameraShakeManager>();

@@ -436,7 +436,6 @@ public class CameraController : MonoBehaviour
     {
         m_CameraDirtyEffectAnimation.Play(m_CameraDirtyEffectIndexedAnimations[1].name);
         m_ScreenDirty = false;
-        PhotoScoreController.Instance.SetCameraChangerActive(false);
 
         Achievements.AchievementsManager.Instance.DispatchTrigger( Achievements.Triggers.CLEAN_LENSES, null );
     }

@@ -80,11 +80,15 @@ namespace OverGame
 			}
 		}
 
+		/// <summary>
+		/// Starts the game's time again, releases the pause snapshot and resumes the sounds a pause paused.
+		/// </summary>
 		public void UnPause()
 		{
 			m_IsPaused = false;
 			Time.timeScale = 1.0f;
 			PauseSnapshot(0.0f);
+			AudioManager.Instance.ResumeAllSounds();
 		}
 
 		private void PauseSnapshot(float intensity)

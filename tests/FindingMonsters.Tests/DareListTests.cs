@@ -35,28 +35,5 @@ namespace FindingMonsters.Tests
 			ProgressWorld.Restart();
 			Assert.True( ProgressWorld.Level( "Progress/Map/Forest1" ).m_DareListManager.m_DareListCompleted );
 		}
-
-		[Fact]
-		public void AnUnfinishedDareStartsAgainWithEachCameraGame()
-		{
-			ProgressWorld.Boot();
-			LevelInfo forest1 = ProgressWorld.Level( "Progress/Map/Forest1" );
-			MessagingManager.Instance.DispatchEvent( DefaultChannels.EXPLORER, TokenController.LOAD_LEVEL_MESSAGE, new LoadLevelEvent( forest1 ) );
-			forest1.m_DareListManager.DispatchTrigger( Triggers.TAKE_PICTURE_WITH_X_POINTS_OR_MORE, 300 );
-
-			// "Two Pictures" wants both in the same game; "High Score", done, stays done
-			for( int game = 0; game < 2; game++ )
-			{
-				MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, SimpleEvent.LATE_ENTER_STATE, new SimpleEvent() );
-				forest1.m_DareListManager.DispatchTrigger( Triggers.TAKE_PICTURE, 0 );
-				MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, SimpleEvent.EXIT_STATE, new SimpleEvent() );
-				Assert.False( forest1.m_DareListManager.m_DareListCompleted );
-			}
-
-			MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, SimpleEvent.LATE_ENTER_STATE, new SimpleEvent() );
-			forest1.m_DareListManager.DispatchTrigger( Triggers.TAKE_PICTURE, 0 );
-			forest1.m_DareListManager.DispatchTrigger( Triggers.TAKE_PICTURE, 0 );
-			Assert.True( forest1.m_DareListManager.m_DareListCompleted );
-		}
 	}
 }

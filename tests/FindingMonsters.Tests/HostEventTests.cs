@@ -82,40 +82,37 @@ namespace FindingMonsters.Tests
 			get { return Yeti.GetComponentInChildren<SkinnedMeshRenderer>().enabled; }
 		}
 
+		// A wipe's end (its clip's event) ends the storm's event: the lens clears, its penalty goes, the storm cools down
 		[Fact]
-		public void TheStormDirtiesTheLensAPhotoThroughItScoresNothingAndAShakeCleansIt()
+		public void TheStormDirtiesTheLensAPhotoThroughItScoresNothingAndAShakeWipesItAndEndsTheStorm()
 		{
 			StartStormLevel();
 			Until( () => LensDirty );
+			float dirtied = Time.time;
 			Image icon = Find<UISystem.Screens.CameraModeScreen>().transform.Find( "CameraChanger" ).GetComponent<Image>();
 			Assert.Equal( "DirtyLensIcon", icon.sprite.name );
 			Assert.True( icon.gameObject.activeSelf );
 			ShutterClick();
 			Assert.Equal( 0, m_Photos[0].m_PhotoScore );
 
-			// shaken, the lens is wiped: the next photo scores again, and once wiped the icon goes
 			Run( "shake" );
 			Assert.Contains( "[lens] being wiped", m_Seen.ToString() );
+			Until( () => !LensDirty );
+			Assert.True( Time.time - dirtied < Resources.Load<LevelDescriptor>( StormLevelPath ).m_Environment.m_EventTransitionDuration );
+			Assert.Equal( "COOLDOWN", Storm );
+			Assert.False( icon.gameObject.activeSelf );
 			ShutterClick();
 			Assert.True( m_Photos[1].m_PhotoScore > 0 );
-			Until( () => !LensDirty );
-			Assert.False( icon.gameObject.activeSelf );
 			Assert.Empty( m_Errors );
 		}
 
-		// The storm's end reaches the camera game with no particles in its effect, while the lens is still dirty; the lens's wipe
-		// (the end of its clip) does not stop a storm under way, and its own timer wipes it
+		// Unwiped, the storm ends on its own: its end reaches the camera game (its particles stop) while the lens is still
+		// dirty, and the lens's own timer wipes it
 		[Fact]
-		public void TheStormEndsOnItsOwnAWipeDoesNotStopItAndTheLensTimerCleansTheLens()
+		public void TheStormEndsOnItsOwnAndTheLensTimerCleansTheLens()
 		{
 			StartStormLevel();
-			Until( () => Storm == "INCREASING" );
-			MessagingManager.Instance.DispatchEvent( DefaultChannels.CAMERA_GAME, CameraEvent.EFFECT_ANIMATION_END );
-			Assert.Equal( "INCREASING", Storm );
-			Until( () => !MonsterShown, 10f );
-			Assert.NotEmpty( ShownSnowmen() );
-
-			Assert.True( LensDirty );
+			Until( () => LensDirty );
 			float dirtied = Time.time;
 			Assert.True( PhotoScoreController.Instance.GetEnvironmentEffectActive() );
 			Until( () => Storm == "COOLDOWN" );

@@ -216,6 +216,29 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// A photo of nothing is no picture of the Yeti; a dare left unfinished (both films) starts again on the level's next visit
+		[Fact]
+		public void APhotoOfNothingLeavesTheYetiDareUndoneAndAnUnfinishedDareStartsAgainOnTheNextVisit()
+		{
+			EnterSecondLevel();
+			StartRound();
+			Run( "gyro 180 0", "wait 1" );
+			ShutterClick();
+			List<DareListController> dares = Level( "Level_02" ).m_DareListManager.m_DareListControllers;
+			Assert.False( dares[0].m_Complete );
+			Assert.Equal( 1, dares[2].m_CurrentProgress );
+			Until( () => GameManager.Instance.GetCurrentState() is CameraResultGameState, 70f );
+			Run( "call EndGameScreen EndGameScreen.ContinueButtonHandler", "call EndGameScreen EndGameScreen.ContinueButtonHandler", "wait 4" );
+			Assert.Equal( 0, SaveManager.Instance.LoadInt( "DareListAchievementCompleteDare_one_picture", 0 ) );
+
+			Run( "call LevelInfoPopup_TOKEN_2 LevelInfoPopupController.StartLevel", "wait 3" );
+			StartRound();
+			ShutterClick();
+			Assert.Equal( 1, dares[2].m_CurrentProgress );
+			Assert.False( dares[2].m_Complete );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void TheProgressPageListsTheLevelsAndALevelsPopupShowsItsBestScoreAndFastTravelsToIt()
 		{

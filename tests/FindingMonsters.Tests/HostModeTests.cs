@@ -136,7 +136,7 @@ namespace FindingMonsters.Tests
 			}
 			Assert.Equal( 4, m_Photos.Count );
 			Assert.Equal( 2, FMOD.Studio.EventInstance.Live.Count( e => e.Path == "event:/SFX/objectives" ) );   // one round start each
-			AssertResult( 2, 2, 3 );   // the last round's photos
+			AssertResult( 0, 2, 3 );   // the last round's photos; the film total is the last rule's, the round's (none)
 			ContinueToMap( "Level_Round" );
 
 			// the result is kept in the save

@@ -79,8 +79,27 @@ namespace FindingMonsters.Tests
 			Assert.Contains( "[sound] event:/Environment/environment_forest stops", off );
 			Assert.Equal( 0, SaveManager.Instance.LoadInt( SaveTokensSettings.SOUND_SETTING, 1, SaveManager.SaveType.GLOBAL ) );
 			Run( "call PanelPause PauseScreenView.OnInGameExitAnimationEnd" );
-			Assert.DoesNotContain( UntilTheYetiChangesState(), line => line.StartsWith( "[sound] event:/Monsters/" ) );
+			Assert.DoesNotContain( UntilTheYetiChangesState(), line => line.StartsWith( "[sound] event:/Monsters/" ) && line.EndsWith( " starts" ) );
 			Assert.False( Playing( YetiSound() ) );
+			Assert.Empty( m_Errors );
+		}
+
+		// A level's pause pauses what is heard; its resume plays it again
+		[Fact]
+		public void ALevelsPausePausesItsMusicAndAmbienceAndItsResumePlaysThemAgain()
+		{
+			StartFirstLevel();
+			Listen();
+			Run( "wait 0.1" );
+			Heard();
+			Run( "back" );
+			string[] paused = Heard();
+			Assert.Contains( "[music] event:/Music/music_forest paused", paused );
+			Assert.Contains( "[sound] event:/Ambience/ambience_forest paused", paused );
+			Run( "call PanelPause PauseScreenView.ResumeGame", "call PanelPause PauseScreenView.OnInGameExitAnimationEnd" );
+			string[] resumed = Heard();
+			Assert.Contains( "[music] event:/Music/music_forest resumes", resumed );
+			Assert.Contains( "[sound] event:/Ambience/ambience_forest resumes", resumed );
 			Assert.Empty( m_Errors );
 		}
 

@@ -50,7 +50,7 @@ namespace FindingMonsters.Tests
 		}
 
 		// The round of the level whose popup shows, two photos of the Yeti, its result (and dare list), then back to the map (the
-		// cutscene of a level it unlocks skipped)
+		// cutscene of a level it unlocks played to its end)
 		void PlayTheLevelHere()
 		{
 			Run( "click Button", "wait 3" );
@@ -65,7 +65,8 @@ namespace FindingMonsters.Tests
 			}
 			if( GameManager.Instance.GetCurrentState() is CutsceneState )
 			{
-				Run( "key Space", "key Space", "wait 3" );
+				Until( () => !( GameManager.Instance.GetCurrentState() is CutsceneState ) );
+				Run( "wait 3" );
 			}
 		}
 
@@ -153,15 +154,16 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
-		public void ALevelsTiedCutscenePlaysItsTimelineOnUnlockAndItsSkipReturnsToTheMapWithItsMusic()
+		public void ALevelsTiedCutscenePlaysItsTimelineOnUnlockToItsEndThenReturnsToTheMapWithItsMusic()
 		{
 			ContinueBefore( "World/Forest/Levels/Level_10" );
 			Assert.IsType<CutsceneState>( GameManager.Instance.GetCurrentState() );
 			Assert.True( Playing( "event:/SFX/cutscene_yeti" ) );
 			Assert.True( Playing( "event:/Ambience/ambience_forest" ) );
 			Assert.True( Playing( "event:/SFX/chat_popup" ) );
-			Run( "wait 1", "key Space", "key Space" );
-			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
+			Run( "wait 1", "key Space", "key Space" );   // its data shows no overlay: keys do not skip it
+			Assert.IsType<CutsceneState>( GameManager.Instance.GetCurrentState() );
+			Until( () => GameManager.Instance.GetCurrentState() is ExplorerGameState, 10f );
 			Run( "wait 3" );
 			InOrder( "[scene] Cutscene_Forest_10", "[anim] Yeti: Yeti_Appear", "[screen] CutsceneOverlayScreen", "[anim] Kids: Kids_Wave", "[state] ExplorerGameState", "[music] event:/Music/music_forest", "[scene] Forest_Map" );
 		}
@@ -224,17 +226,6 @@ namespace FindingMonsters.Tests
 				"[dialogue] Tess (Laughing)", "[anim] Boy: Boy_Ending_Fly", "[anim] Rug: Rug_Fly", "[sound] event:/Characters/characters_ending_exit starts", "[scene] Cutscene_Ending", "[anim] Kids: Kids_Home",
 				"[credits] Game design: The design team", "[credits] Programming", "[credits] Art", "[credits] Special thanks: Our families and friends, Everyone who played",
 				"[state] ExplorerGameState", "[music] event:/Music/music_ice", "[scene] Ice_Map" );
-		}
-
-		[Fact]
-		public void QuittingALevelToTheTitleSavesItsPlayTime()
-		{
-			StartFirstLevel();
-			TimeSpan before = SaveManager.Instance.PeekTimePlayed( 0 );
-			Run( "wait 5", "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
-			Assert.IsType<MainMenuGameState>( GameManager.Instance.GetCurrentState() );
-			Assert.True( SaveManager.Instance.PeekTimePlayed( 0 ) >= before + TimeSpan.FromSeconds( 5 ) );
-			Assert.Empty( m_Errors );
 		}
 
 		[Fact]

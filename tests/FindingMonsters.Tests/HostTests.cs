@@ -241,6 +241,7 @@ namespace FindingMonsters.Tests
 			Play( "wait 5", ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick", "call CharSelectScreen CharSelectScreen.StartExploringGame",
 				"wait 1", "key Space", "key Space", "wait 3" );
 			Assert.IsType<CameraGameState>( GameManager.Instance.GetCurrentState() );
+			TimeSpan before = SaveManager.Instance.PeekTimePlayed( 0 );
 
 			Assert.Contains( "[pause] on", Play( "back" ) );
 			Assert.True( GameObject.Find( "PanelPause" ).activeInHierarchy );
@@ -255,8 +256,11 @@ namespace FindingMonsters.Tests
 			Assert.Null( GameObject.Find( "PanelPause" ) );
 			Assert.Equal( 1f, Time.timeScale );
 
-			string output = Play( "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
-			AssertInOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen", "[music] event:/Music/theme_music" );
+			// quit to the title, which saves the level's play time; the music switched off, the title's music is not heard
+			string output = Play( "wait 5", "back", "call CameraModeScreen CameraModeScreen.QuitGameClick", "wait 1" );
+			AssertInOrder( output, "[pause] on", "[state] MainMenuGameState", "[pause] off", "[screen] StartScreen" );
+			Assert.DoesNotContain( "[music] event:/Music/theme_music", output );
+			Assert.True( SaveManager.Instance.PeekTimePlayed( 0 ) >= before + TimeSpan.FromSeconds( 5 ) );
 		}
 
 		[Fact]

@@ -40,6 +40,7 @@ namespace Achievements
 
 		private void OnExitState(SimpleEvent evt)
 		{
+			MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.LATE_ENTER_STATE, OnLateEnterState);
 			MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.EXIT_STATE, OnExitState);	
 		}
 		#endregion

@@ -176,6 +176,15 @@ public class MapManager : MonoBehaviour
 		m_CurrentAreaManager.InitCurrentAreaController();
 		SetCurrentActiveToken(LoadTokenNumber(SaveTokensLevels.LEVEL_LAST_VISITED));
 
+		// a dare is done within one camera game: the next visit of a level starts its unfinished dares again
+		foreach (LevelInfo level in m_CurrentAreaManager.m_AreaLevelInfos)
+		{
+			if (level.LvlDescriptor.m_DareListSet != null)
+			{
+				level.m_DareListManager.ResetIncompleteDare();
+			}
+		}
+
 		foreach (KeyValuePair<LevelInfo, TokenController> token in areaController.m_TokensByInfo)
 		{
 			LevelInfo level = token.Key;

@@ -190,7 +190,6 @@ namespace CameraGame
                             m_EnvironmentParticle.Stop();
                         }
                         ResetEnvironmentEvent();
-                        MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, CameraEvent.END_ENVIRONMENT);
                     }
                     break;
                 case EnvironmentState.NONE:
@@ -210,6 +209,7 @@ namespace CameraGame
             if (null != m_EnvironmentParticle)
             {
                 m_EnvironmentParticle.Stop();
+                MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, CameraEvent.END_ENVIRONMENT);
             }
 
             SetMaterialAlpha(0);

@@ -18,7 +18,7 @@ namespace CameraGame
             MessagingManager.Instance.RegisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.EXIT_STATE, OnExitState);
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, UIEvent.COUNTDOWN_ENDED, OnStartRound);
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, UICameraEvent.SHOW_END_GAME_NOTIFICATION, OnEndRound);
-            MessagingManager.Instance.RegisterEvent(DefaultChannels.CAMERA_GAME, CameraEvent.END_ENVIRONMENT, EnvironmentEventFinished);
+            MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, CameraEvent.END_ENVIRONMENT, EnvironmentEventFinished);
         }
 
         public void Setup(SimpleEvent evt)
@@ -40,7 +40,7 @@ namespace CameraGame
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.EXIT_STATE, OnExitState);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, UIEvent.COUNTDOWN_ENDED, OnStartRound);
             MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, UICameraEvent.SHOW_END_GAME_NOTIFICATION, OnEndRound);
-            MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, CameraEvent.END_ENVIRONMENT, EnvironmentEventFinished);
+            MessagingManager.Instance.UnregisterEvent(DefaultChannels.UI_EVENTS, CameraEvent.END_ENVIRONMENT, EnvironmentEventFinished);
         }
 
         public void OnStartRound(SimpleEvent evt)

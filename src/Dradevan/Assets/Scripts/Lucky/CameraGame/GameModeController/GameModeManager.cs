@@ -108,9 +108,12 @@ namespace CameraGame
         {
             GameResult result = new GameResult();
 
-            foreach (GameMode mode in m_GameModes)
+            GameMode lastMode = null;
+            int modeCount = m_GameModes.Count;
+            if (modeCount > 0)
             {
-                result.m_TotalPictures = System.Math.Max(result.m_TotalPictures, mode.TotalPictures);
+                lastMode = m_GameModes[modeCount - 1];
+                result.m_TotalPictures = lastMode.TotalPictures;
             }
 
             result.m_ListPhotos = photoList;

@@ -65,10 +65,7 @@ namespace UISystem.Screens
 
         private void ExitCutscene()
         {
-            if (m_CutsceneController != null)
-                m_CutsceneController.EndCutscene();
-            else
-                CutsceneManager.Instance.CutsceneEnded();
+            m_CutsceneController.EndCutscene();
 
         }
         #endregion

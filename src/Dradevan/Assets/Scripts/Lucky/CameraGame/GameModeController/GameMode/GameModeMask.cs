@@ -17,7 +17,7 @@ namespace CameraGame
 
         public override bool CheckRuleAccomplished()
         {
-            return m_MonsterAnimation != null && m_MatchAnimation.GetDescriptorState().Equals(m_MonsterAnimation.GetDescriptorState());
+            return m_MatchAnimation.GetDescriptorState().Equals(m_MonsterAnimation.GetDescriptorState());
         }
 
         private void PhotoTaken(SimpleEvent evt)
