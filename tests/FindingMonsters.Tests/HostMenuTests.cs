@@ -265,6 +265,23 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// A locked level, in this area or the next, is not fast travelled to: the kids stay on their token, in their area
+		[Fact]
+		public void FastTravelToALockedLevelLeavesTheKidsWhereTheyAre()
+		{
+			BootToMap();
+			TokenController token = MapManager.Instance.m_CurrentActiveToken;
+			foreach( string locked in new[] { "Progress_Level_10", "Progress_Level_01#1" } )
+			{
+				OpenEncyclopediaPage( "ProgressClickHandler" );
+				Run( "call " + locked + " ProgressScreenItemView.Click", "call PopupMonsterScreen PopupMonsterScreen.FastTravel", "wait 4" );
+				Assert.Same( token, MapManager.Instance.m_CurrentActiveToken );
+				Assert.Equal( "Forest_Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
+				Assert.Equal( "FOREST", SaveManager.Instance.LoadString( SaveTokensMap.CURRENT_MAP_SELECTED, "FOREST", SaveManager.SaveType.SLOT ) );
+			}
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void TheAchievementsPageShowsEachAchievementsProgressAndWhetherItIsDone()
 		{

@@ -178,8 +178,10 @@ namespace FindingMonsters.Tests
 			MapManager.Instance.TravelToPreviousArea();
 			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
 
+			int travel = m_Output.ToString().Length;
 			Run( "click TravelButton", "wait 4" );
 			Assert.Equal( "Ice_Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
+			Assert.DoesNotContain( "[sound] event:/Ambience/ambience_forest starts", m_Output.ToString().Substring( travel ) );   // only the new area's
 			Assert.True( Playing( "event:/Music/music_ice" ) );
 			Assert.True( Playing( "event:/Ambience/ambience_ice" ) && !Playing( "event:/Ambience/ambience_forest" ) );
 			Assert.Equal( TokenController.TokenNumber.TRANSITION_PREV, MapManager.Instance.m_CurrentActiveToken.m_TokenNumber );

@@ -302,13 +302,22 @@ public class MapManager : MonoBehaviour
 	#endregion Rules
 
 	#region Travel
+	// a fast travel, as the map's own walk, never reaches a locked level: the kids stay where they are
 	public void FastTravelToDescriptorArea(LevelDescriptor levelDescriptor)
 	{
+		if (FindLevelByDescriptor(levelDescriptor).m_LevelState.Equals(LevelInfo.LevelState.LOCKED))
+		{
+			return;
+		}
 		TravelToArea(FindAreaManagerOfLevel(levelDescriptor), levelDescriptor.m_TokenNumberOnScene);
 	}
 
 	public void FastTravelToDescriptorToken(LevelDescriptor levelDescriptor)
 	{
+		if (FindLevelByDescriptor(levelDescriptor).m_LevelState.Equals(LevelInfo.LevelState.LOCKED))
+		{
+			return;
+		}
 		SetCurrentActiveToken(levelDescriptor.m_TokenNumberOnScene);
 		MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, OverworldNavigationEvent.WARP_CHARACTERS, new OverworldNavigationEvent(m_CurrentActiveToken));
 		MessagingManager.Instance.DispatchEvent(DefaultChannels.EXPLORER, TransitionEvent.CHECK_NAVIGATION_BUTTONS);
@@ -332,6 +341,7 @@ public class MapManager : MonoBehaviour
 	private void TravelToArea(AreaManager areaManager, TokenController.TokenNumber tokenNumber)
 	{
 		m_CurrentAreaManager = areaManager;
+		m_CurrentActiveToken = null; // the area left keeps its token: the new map sets its own once loaded
 		SaveLastVisitedToken(tokenNumber, areaManager.m_AreaDescriptor.m_MapType);
 		GameManager.Instance.ChangeState(new ExplorerGameState(true)); // the new area's music
 	}
