@@ -107,8 +107,8 @@ namespace Host
 			go.transform.position = new Vector3( x, 0f, z );
 			go.layer = LayerMask.NameToLayer( Layers.Snowman );
 			BoxCollider box = go.AddComponent<BoxCollider>();
-			box.size = new Vector3( 1.2f, 2f, 1.2f );
-			box.center = new Vector3( 0f, 1f, 0f );
+			box.size = new Vector3( 2.4f, 3f, 1.6f );   // it covers the monster it holds: head, arms and all (Scenes.Monster's score colliders)
+			box.center = new Vector3( 0f, 1.5f, 0f );
 			SnowmanController snowman = go.AddComponent<SnowmanController>();
 			snowman.m_TapEffect = snowman.m_DestroyEffect = snowman.m_ShiverEffect = Resources.Load<GameObject>( SnowmanFxPath );
 			return snowman;

@@ -19,8 +19,9 @@ namespace Host
 		const string FilmDescriptorPath = "Inventory/CollectableFilm";
 		const string YetiRoyaleAIPath = "AI/Yeti/YetiRoyaleAI";
 
-		// The film spawners stand in front of the camera, left and right of the Yeti
-		static readonly Vector3[] FilmSpawnerPositions = { new Vector3( -4f, 0f, 9f ), new Vector3( 4f, 0f, 9f ), new Vector3( -2f, 0f, 12f ), new Vector3( 2f, 0f, 12f ) };
+		// The film spawners stand in front of the camera, behind the Yeti to its left and right, out of the monster's avoid
+		// radius round its place (FilmManager.MONSTER_CLOUD_RADIUS): wherever it stands, some are free
+		static readonly Vector3[] FilmSpawnerPositions = { new Vector3( -9f, 0f, 18f ), new Vector3( 9f, 0f, 18f ), new Vector3( -4f, 0f, 22f ), new Vector3( 4f, 0f, 22f ) };
 
 		static void RegisterModes()
 		{

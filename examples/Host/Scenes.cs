@@ -174,7 +174,7 @@ namespace Host
 			GameObject cameraObject = Child( pivot, "MainCamera", Vector3.zero );
 			cameraObject.tag = Tags.MainCamera;
 			Camera camera = cameraObject.AddComponent<Camera>();
-			camera.fieldOfView = 60f;
+			camera.fieldOfView = 50f;   // the game's unzoomed view (CameraController's zoom out)
 			cameraObject.AddComponent<CameraController>();
 			cameraObject.AddComponent<PhotoScoreController>();
 
@@ -397,14 +397,15 @@ namespace Host
 			StandIn.SetField( score, "m_qualifiedPhotosText", UI<Text>( view, "QualifiedPhotos" ) );
 			StandIn.SetField( score, "m_NoPictureText", UI<Text>( view, "NoPicture" ) );
 			StandIn.SetField( score, "m_ScoreScreenLevelComplete", "Score_Screen_Level_Complete" );
-			StandIn.SetField( score, "m_nextButton", Child( view, "NextPhoto", Vector3.zero ).AddComponent<Button>() );
-			StandIn.SetField( score, "m_prevButton", Child( view, "PrevPhoto", Vector3.zero ).AddComponent<Button>() );
 			StandIn.SetField( score, "m_NoScoreText", Child( view, "NoScoreText", Vector3.zero ) );
 			StandIn.SetField( score, "m_GaleryText", Child( view, "GaleryText", Vector3.zero ) );
 			StandIn.SetField( score, "m_PhotoInfo", Child( view, "PhotoInfo", Vector3.zero ) );
 			score.m_CenterPicture = Child( view, "CenterPicture", Vector3.zero );
 			score.m_CenterNoPicture = Child( view, "CenterNoPicture", Vector3.zero );
 			StandIn.SetField( score, "m_DisplayImages", new List<RawImage> { UI<RawImage>( score.m_CenterPicture, "BestPhoto" ) } );
+			// the photo arrows, on the picture panel: a result with no photo shows neither
+			StandIn.SetField( score, "m_nextButton", Child( score.m_CenterPicture, "NextPhoto", Vector3.zero ).AddComponent<Button>() );
+			StandIn.SetField( score, "m_prevButton", Child( score.m_CenterPicture, "PrevPhoto", Vector3.zero ).AddComponent<Button>() );
 
 			List<Image> cogs = new List<Image>();
 			List<GameObject> cogEffects = new List<GameObject>();

@@ -49,6 +49,21 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// A level over with no photo: the result holds none, and its photo arrows (on the picture panel) are not shown
+		[Fact]
+		public void AResultWithNoPhotoShowsNoPhotoArrows()
+		{
+			EnterFirstLevel();
+			StringWriter seen = new StringWriter();
+			m_Host = new Host.Commands( seen );
+			StartRound();
+			Until( () => GameManager.Instance.GetCurrentState() is CameraResultGameState, 120f );
+			Run( "click NextPhoto" );
+			Assert.Contains( "[result] score 0, cogs 0, photos 0, films 2", seen.ToString() );
+			Assert.Contains( "? no shown object NextPhoto", seen.ToString() );
+			Assert.Empty( m_Errors );
+		}
+
 		// Every third level finished asks for a rating, then for a share: Rate opens the store, Share sends the picture to Android
 		[Fact]
 		public void TheThirdFinishedLevelAsksForARatingThenForAShare()

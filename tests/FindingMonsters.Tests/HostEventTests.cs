@@ -45,6 +45,12 @@ namespace FindingMonsters.Tests
 			get { return GameObject.Find( "Yeti" ); }
 		}
 
+		static void YetiBeforeTheCamera( float distance )
+		{
+			Transform cam = CameraController.Instance.mainCamera.transform;
+			Yeti.transform.position = cam.position + cam.forward * distance;
+		}
+
 		static string AIState
 		{
 			get { return Yeti.GetComponent<AIController>().CurrentState.name; }
@@ -92,6 +98,7 @@ namespace FindingMonsters.Tests
 			Image icon = Find<UISystem.Screens.CameraModeScreen>().transform.Find( "CameraChanger" ).GetComponent<Image>();
 			Assert.Equal( "DirtyLensIcon", icon.sprite.name );
 			Assert.True( icon.gameObject.activeSelf );
+			YetiBeforeTheCamera( 8f );   // in front of the snowmen
 			ShutterClick();
 			Assert.Equal( 0, m_Photos[0].m_PhotoScore );
 
@@ -101,6 +108,7 @@ namespace FindingMonsters.Tests
 			Assert.True( Time.time - dirtied < Resources.Load<LevelDescriptor>( StormLevelPath ).m_Environment.m_EventTransitionDuration );
 			Assert.Equal( "COOLDOWN", Storm );
 			Assert.False( icon.gameObject.activeSelf );
+			YetiBeforeTheCamera( 8f );
 			ShutterClick();
 			Assert.True( m_Photos[1].m_PhotoScore > 0 );
 			Assert.Empty( m_Errors );
@@ -130,9 +138,13 @@ namespace FindingMonsters.Tests
 			StartStormLevel();
 			Until( () => ShownSnowmen().Count > 0 );
 			Assert.False( MonsterShown );
+			Run( "shake" );
+			Until( () => !LensDirty );
+			ShutterClick();   // through the wiped lens, the snowman covers the monster in it
 			List<SnowmanController> shown = ShownSnowmen();
 			SnowmanController right = shown.Single( s => s.m_IsYetiHere );
 			Assert.Equal( right.transform.position, Yeti.transform.position );   // the monster went into it as the storm rose
+			Assert.Equal( 0, m_Photos[0].m_PhotoScore );
 
 			for( int i = 0; i < right.m_TapsToBreak; i++ )
 			{
@@ -252,18 +264,21 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// Facing the camera 10 units away as the round starts, the Yeti scores 420 (AWESOME: 350 or more, the level's grades);
+		// then 8 units away, 300 (GREAT): only the awesome photo plays the perfect sound
 		[Fact]
 		public void APhotoShowsItsGradeAndOnlyAnAwesomeOnePlaysThePerfectSound()
 		{
 			StartStormLevel();
-			YetiInView( true );
-			ShutterClick();
-			Photo photo = m_Photos[0];
-			int awesome = PhotoScoreFeedbackManager.MONSTER_AWESOME_FEEDBACK_VALUE;
-			Assert.True( awesome > 0 );
-			Text grade = Find<PhotoScoreFeedbackManager>().GetComponentInChildren<Text>();
-			Assert.Equal( photo.m_PoseScores[0] >= awesome ? "AWESOME" : photo.m_PoseScores[0] >= 300 ? "GREAT" : "GOOD", grade.text );
-			Assert.Equal( photo.m_PhotoScore > awesome, Playing( "event:/SFX/camera_perfect_shoot" ) );
+			foreach( var (distance, score, shown) in new[] { ( 10f, 420, "AWESOME" ), ( 8f, 300, "GREAT" ) } )
+			{
+				YetiBeforeTheCamera( distance );
+				ShutterClick();
+				Assert.Equal( score, m_Photos[m_Photos.Count - 1].m_PhotoScore );
+				Assert.Equal( shown, Find<PhotoScoreFeedbackManager>().GetComponentInChildren<Text>().text );
+				Assert.Equal( 1, FMOD.Studio.EventInstance.Live.Count( e => e.Path == "event:/SFX/camera_perfect_shoot" ) );
+				Run( "wait 3" );
+			}
 			Assert.Empty( m_Errors );
 		}
 

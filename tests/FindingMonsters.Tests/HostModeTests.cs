@@ -86,6 +86,9 @@ namespace FindingMonsters.Tests
 			StartLevel( "Level_Royale" );
 			InteractiveObjectFilm[] films = UnityEngine.Object.FindObjectsOfType<InteractiveObjectFilm>();
 			Assert.Equal( 2, films.Length );
+			// each on its own spawner, out of the Yeti's avoid radius
+			Assert.NotEqual( films[0].transform.position, films[1].transform.position );
+			Assert.All( films, f => Assert.True( Vector3.Distance( f.transform.position, GameObject.Find( "Yeti" ).transform.position ) > FilmManager.MONSTER_CLOUD_RADIUS ) );
 			ShutterClick();
 			Assert.Empty( m_Photos );   // no film yet
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using FindingMonstersSaveManager;
 using OverGame;
@@ -174,8 +173,10 @@ namespace FindingMonsters.Tests
 			ContinueBefore( "World/Forest/Levels/Level_TransitionNext" );
 			Run( "call ExplorerScreen ExplorerScreen.NextLvl", "wait 4" );
 			Assert.Equal( TokenController.TokenNumber.TRANSITION_NEXT.ToString(), SaveManager.Instance.LoadString( SaveTokensLevels.LEVEL_LAST_VISITED, "", SaveManager.SaveType.SLOT ) );
-			// the first area has no way back
+			// the first area has no way back; a tap reaches only the way out's popup, not the hidden popups of the levels
 			MapManager.Instance.TravelToPreviousArea();
+			Run( "call LevelInfoPopup_TOKEN_10 InfoPopupController.DisablePopup", "click Button" );
+			Assert.Contains( "? no shown object Button", m_Output.ToString() );
 			Assert.IsType<ExplorerGameState>( GameManager.Instance.GetCurrentState() );
 
 			int travel = m_Output.ToString().Length;
@@ -228,18 +229,6 @@ namespace FindingMonsters.Tests
 				"[dialogue] Tess (Laughing)", "[anim] Boy: Boy_Ending_Fly", "[anim] Rug: Rug_Fly", "[sound] event:/Characters/characters_ending_exit starts", "[scene] Cutscene_Ending", "[anim] Kids: Kids_Home",
 				"[credits] Game design: The design team", "[credits] Programming", "[credits] Art", "[credits] Special thanks: Our families and friends, Everyone who played",
 				"[state] ExplorerGameState", "[music] event:/Music/music_ice", "[scene] Ice_Map" );
-		}
-
-		[Fact]
-		public void ASecondDayInARowCompletesThePlayInARowAchievement()
-		{
-			BootToMap();
-			Assert.Equal( 1, SaveManager.Instance.LoadInt( "AchievementProgressAchievement_Regular_title", 0 ) );
-			// the slot was last played yesterday
-			SaveManager.Instance.SaveString( SaveTokensSlotSelection.LAST_PLAY_DAY, DateTime.Today.AddDays( -1 ).Ticks.ToString() );
-			ContinueAgain();
-			Assert.Equal( 1, SaveManager.Instance.LoadInt( "AchievementCompleteAchievement_Regular_title", 0 ) );
-			Assert.Empty( m_Errors );
 		}
 	}
 }

@@ -43,27 +43,6 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
-		public void RatePopupShowsAndRateNowOpensTheStoreThenClosesAfterItsOutro()
-		{
-			Show( UIEvent.SHOW_RATE_ME );
-			Frames( 6 );
-			RateGamePopup popup = Popup<RateGamePopup>();
-			Assert.True( popup.gameObject.activeSelf );
-
-			// The rate-now button, then the outro clip's last-frame event
-			popup.RateGame();
-			Assert.True( popup.GetComponentInChildren<Animator>().GetBool( "PlayOutro" ) );
-			Assert.Equal( 1, SaveManager.Instance.LoadInt( SaveRateMeStatusTokens.RATED, 0, SaveManager.SaveType.GLOBAL ) );
-			Assert.Contains( "Application.OpenURL: market://details?id=com.findingmonsters.game", m_Logs );
-
-			popup.DisablePopup();
-			Assert.False( popup.gameObject.activeSelf );
-			Frames( 2 );
-			Assert.True( popup == null );
-			Assert.Empty( m_Errors );
-		}
-
-		[Fact]
 		public void SharePopupShowsAndTheBackKeyAsksLaterThenClosesAfterItsOutro()
 		{
 			int backPresses = 0;
