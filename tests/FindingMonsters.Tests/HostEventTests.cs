@@ -45,12 +45,6 @@ namespace FindingMonsters.Tests
 			get { return GameObject.Find( "Yeti" ); }
 		}
 
-		static void YetiBeforeTheCamera( float distance )
-		{
-			Transform cam = CameraController.Instance.mainCamera.transform;
-			Yeti.transform.position = cam.position + cam.forward * distance;
-		}
-
 		static string AIState
 		{
 			get { return Yeti.GetComponent<AIController>().CurrentState.name; }

@@ -121,8 +121,14 @@ namespace FindingMonsters.Tests
 		// The level's Yeti stands 10 units before the camera, or behind it
 		protected static void YetiInView( bool inView )
 		{
+			YetiBeforeTheCamera( inView ? 10f : -10f );
+		}
+
+		// The level's Yeti stands that far along the camera's view
+		protected static void YetiBeforeTheCamera( float distance )
+		{
 			Transform cam = CameraController.Instance.mainCamera.transform;
-			GameObject.Find( "Yeti" ).transform.position = cam.position + cam.forward * ( inView ? 10f : -10f );
+			GameObject.Find( "Yeti" ).transform.position = cam.position + cam.forward * distance;
 		}
 	}
 
