@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CameraGame;
-using Messaging;
-using Messaging.EventSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,7 +21,7 @@ namespace FindingMonsters.Tests
 		{
 			BootToMap();
 			AreaManager area = MapManager.Instance.GetCurrentAreaManager();
-			LevelInfo storm = MapManager.Instance.FindLevelByDescriptor( Resources.Load<LevelDescriptor>( StormLevelPath ) );
+			LevelInfo storm = Level( "Level_09" );
 			foreach( LevelInfo level in area.m_AreaLevelInfos.TakeWhile( l => l != storm ) )
 			{
 				level.m_LevelState = LevelInfo.LevelState.FINISHED;
@@ -35,7 +33,7 @@ namespace FindingMonsters.Tests
 			Host.Boot.Create();
 			m_Host = new Host.Commands( m_Seen );
 			Run( "wait 8", "call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0", "wait 3", "click Button", "wait 3" );
-			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, CameraResultEvent.PHOTO_TAKEN, e => m_Photos.Add( ( (CameraResultEvent)e ).m_Photo ) );
+			KeepPhotosAndResult();
 			StartRound();
 			Assert.Equal( storm.LvlDescriptor.m_LevelName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
 		}

@@ -42,11 +42,7 @@ namespace FindingMonsters.Tests
 		private string[] UntilTheYetiChangesState()
 		{
 			AIStateDescriptor state = Yeti().CurrentAIState;
-			for( int i = 0; i < 40 && Yeti().CurrentAIState == state; i++ )
-			{
-				Run( "wait 0.25" );
-			}
-			Assert.NotSame( state, Yeti().CurrentAIState );
+			Until( () => Yeti().CurrentAIState != state, 10f );
 			return Heard();
 		}
 
