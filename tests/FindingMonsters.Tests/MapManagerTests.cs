@@ -62,6 +62,19 @@ namespace FindingMonsters.Tests
 		}
 
 		[Fact]
+		public void ATokenWithoutAMonsterEndsItsUnlock()
+		{
+			ProgressWorld.Boot();
+			ProgressWorld.Play( ProgressWorld.Level( "Progress/Map/Forest1" ), 150 );
+
+			LoadForestScene( false );
+			Frames( 2 );
+
+			Assert.Equal( LevelInfo.LevelState.ANIMATED_AND_NOT_PLAYED, ProgressWorld.Level( "Progress/Map/Forest2" ).m_LevelState );
+			Assert.Empty( ProgressWorld.Errors );
+		}
+
+		[Fact]
 		public void AfterALevelWithDialoguesTheMapChecksThemInsteadOfIdling()
 		{
 			ProgressWorld.Boot();
@@ -151,8 +164,9 @@ namespace FindingMonsters.Tests
 			Assert.Equal( 0f, ProgressWorld.Level( "Progress/Map/Forest1" ).m_Score );
 		}
 
-		// The forest's map scene is loaded (ExplorerGameState): its area and a token per level, then the map's ENTER_STATE
-		static void LoadForestScene()
+		// The forest's map scene is loaded (ExplorerGameState): its area and a token per level (its token's animation, and its
+		// monster's if monsters), then the map's ENTER_STATE
+		static void LoadForestScene( bool monsters = true )
 		{
 			StandIn.RegisterPrefab( "Token", typeof( TokenController ) );
 			StandIn.Build( () =>
@@ -162,6 +176,7 @@ namespace FindingMonsters.Tests
 				{
 					TokenController token = UnityEngine.Object.Instantiate( Resources.Load<GameObject>( "Token" ) ).GetComponent<TokenController>();
 					token.m_TokenNumber = number;
+					if( !monsters ) token.m_Monster = null;
 					// Its popups face the overworld camera, not in this scene
 					token.m_InfoPopupController.gameObject.SetActive( false );
 					token.m_LevelInfoPopupController.gameObject.SetActive( false );

@@ -168,7 +168,7 @@ public class TokenController : MonoBehaviour
 				{
 					m_TimeCounter += Time.deltaTime;
 				}
-				else if ((m_Token != null && !m_Token.animation.isPlaying && !m_Monster.animation.isPlaying) || (m_Token == null || m_Monster == null)) 
+				else if ((m_Token == null || m_Monster == null) || (!m_Token.animation.isPlaying && !m_Monster.animation.isPlaying)) 
 				{
 					PlayActivateComplete ();
 				}
