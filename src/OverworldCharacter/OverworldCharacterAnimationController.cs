@@ -268,7 +268,7 @@ public class OverworldCharacterAnimationController : MonoBehaviour
 
 	private void CalculateEventAnimOffset(AnimationClip anim)
 	{
-		TraverseAnimation animTraverse = m_TraverseAnimation.Find( item => item.animationClip.Equals( anim ) );
+		TraverseAnimation animTraverse = m_TraverseAnimation.Find( item => item.animationClip != null && item.animationClip.Equals( anim ) );
 
 		if (animTraverse != null)
 		{
