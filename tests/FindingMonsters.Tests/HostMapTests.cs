@@ -47,5 +47,18 @@ namespace FindingMonsters.Tests
 			Assert.Same( first.m_LevelInfo, MapManager.Instance.m_CurrentLevelPlayed );
 			Assert.Empty( m_Errors );
 		}
+
+		[Fact]
+		public void TheMapCameraStartsAtItsAngleBehindTheMainCharacter()
+		{
+			Run( "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1", "call StartScreen StartScreenView.StartHandler", "call StartScreen StartScreenView.StartHandler",
+				"call SlotSelectionScreen SlotSelectionScreenView.LoadGame 0" );
+			Until( () => CameraControllerOverworld.instance != null && CameraControllerOverworld.instance.CameraStateIsDefault() );
+
+			// 12 units back from the character along its view, 40 degrees down
+			CameraControllerOverworld camera = CameraControllerOverworld.instance;
+			Vector3 expected = OverworldCharacterManager.instance.GetMainCharacter().m_AnimationController.m_RootBone.position - Quaternion.Euler( 40f, 0f, 0f ) * Vector3.forward * 12f;
+			Assert.True( Vector3.Distance( expected, camera.transform.position ) < 0.1f, camera.transform.position.ToString() );
+		}
 	}
 }

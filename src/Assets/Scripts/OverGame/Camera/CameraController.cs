@@ -217,8 +217,8 @@ public class CameraControllerOverworld : MonoBehaviour {
 
 	private void CalculateCameraPosition (CameraSettings cameraSettings, bool lerpTarget)
 	{
-		m_CamRefPosition.transform.position = cameraSettings.FollowPosition + cameraSettings.m_Offset + m_CamRefPosition.transform.forward * -cameraSettings.m_CamPositionHVD.z;
 		m_CamRefPosition.transform.eulerAngles = new Vector3 (cameraSettings.m_CamPositionHVD.y, cameraSettings.m_CamPositionHVD.x, 0);
+		m_CamRefPosition.transform.position = cameraSettings.FollowPosition + cameraSettings.m_Offset + m_CamRefPosition.transform.forward * -cameraSettings.m_CamPositionHVD.z;
 		
 		m_CamRefLookAt.transform.position = lerpTarget ? Vector3.Lerp (m_CamRefLookAt.transform.position, cameraSettings.LookAtPosition + cameraSettings.m_Offset, Time.deltaTime * cameraSettings.m_Damp) : cameraSettings.LookAtPosition + cameraSettings.m_Offset;
 		transform.position = lerpTarget ?Vector3.Lerp (transform.position, m_CamRefPosition.transform.position, Time.deltaTime * cameraSettings.m_Damp) : m_CamRefPosition.transform.position;
