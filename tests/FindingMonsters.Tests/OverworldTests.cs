@@ -21,5 +21,35 @@ namespace FindingMonsters.Tests
 
 			Assert.True( animation.IsPlaying( "Boy_Idle" ) );
 		}
+
+		// Each clip of the sequencer (and its child's) in turn, then the first again
+		[Fact]
+		public void ASequencerOfTwoClipsPlaysThemInALoop()
+		{
+			GameObject go = new GameObject( "Sequencer" );
+			Animation animation = go.AddComponent<Animation>();
+			GameObject child = new GameObject( "Monster" );
+			Animation childAnimation = child.AddComponent<Animation>();
+			AnimationSequencer sequencer = go.AddComponent<AnimationSequencer>();
+			sequencer.animations = new AnimationClip[2];
+			sequencer.MonsterAnimations = new AnimationClip[2];
+			for( int i = 0; i < 2; i++ )
+			{
+				sequencer.animations[i] = new AnimationClip { name = "Rig_" + i, length = 0.5f };
+				sequencer.MonsterAnimations[i] = new AnimationClip { name = "Monster_" + i, length = 0.5f };
+				animation.AddClip( sequencer.animations[i], sequencer.animations[i].name );
+				childAnimation.AddClip( sequencer.MonsterAnimations[i], sequencer.MonsterAnimations[i].name );
+			}
+			sequencer.AnimationChild = child;
+
+			using( LoggedErrors log = new LoggedErrors() )
+			{
+				Frames( 8 );
+				Assert.True( animation.IsPlaying( "Rig_1" ) && childAnimation.IsPlaying( "Monster_1" ) );
+				Frames( 8 );
+				Assert.True( animation.IsPlaying( "Rig_0" ) && childAnimation.IsPlaying( "Monster_0" ) );
+				Assert.Empty( log.m_Errors );
+			}
+		}
 	}
 }

@@ -16,6 +16,12 @@ public class AnimationSequencer : MonoBehaviour {
     }
 	
 	void Update () {
+		if(currentAnimation == animations.Length)
+		{
+			animating = false;
+			currentAnimation = 0;				
+		}
+		
 		if(currentAnimation == 0 && animating ==  false)		
 		{
 			StartCoroutine(PlayAnimation(0,0));
@@ -63,12 +69,6 @@ public class AnimationSequencer : MonoBehaviour {
 			StartCoroutine(PlayAnimation(7,7));
 			animating = true;
 		}	
-		
-		if(currentAnimation == animations.Length)
-		{
-			animating = false;
-			currentAnimation = 0;				
-		}
 	}
 	
 	IEnumerator PlayAnimation(int GOAnimation, int childAnimation){
