@@ -51,5 +51,26 @@ namespace FindingMonsters.Tests
 				Assert.Empty( log.m_Errors );
 			}
 		}
+
+		// The reset key (A) while a sequence of meshes runs: they all stay off
+		[Fact]
+		public void TheMeshSequencerStopsItsSequenceOnReset()
+		{
+			MeshSequencer sequencer = new GameObject( "Sequencer" ).AddComponent<MeshSequencer>();
+			sequencer.meshes = new Transform[3];
+			for( int i = 0; i < 3; i++ )
+			{
+				sequencer.meshes[i] = new GameObject( "Mesh" + i ).transform;
+			}
+			Frames( 1 );
+
+			StandInInput.PressKey( KeyCode.Q );
+			Frames( 5 );
+			Assert.True( sequencer.meshes[0].gameObject.activeSelf );
+			StandInInput.PressKey( KeyCode.A );
+			Frames( 15 );
+
+			Assert.DoesNotContain( sequencer.meshes, m => m.gameObject.activeSelf );
+		}
 	}
 }

@@ -27,7 +27,7 @@ public class MeshSequencer : MonoBehaviour {
 		currentMesh = 0;
 		print ("EMITTING MESHES************************");
 		meshes[0].gameObject.SetActive(true);
-		StartCoroutine(CallNextMesh(frameTime));		
+		StartCoroutine("CallNextMesh", frameTime);		
 	}
 	
 	void CleanEmitMeshes(){
@@ -36,7 +36,7 @@ public class MeshSequencer : MonoBehaviour {
 		currentMesh = 0;
 		print ("CLEAN EMITTING MESHES+++++++++++++++++++++++++++++++++++");
 		meshes[0].gameObject.SetActive(true);
-		StartCoroutine(CallNextMesh(frameTime));		
+		StartCoroutine("CallNextMesh", frameTime);		
 	}
 	
 	// Update is called once per frame
@@ -67,7 +67,7 @@ public class MeshSequencer : MonoBehaviour {
 			
 			currentMesh ++ ;
 			meshes[currentMesh].gameObject.SetActive(true);
-			StartCoroutine(CallNextMesh(frameTime));
+			StartCoroutine("CallNextMesh", frameTime);
 		}
 		else{
 			DisableAllMeshes();
