@@ -72,5 +72,26 @@ namespace FindingMonsters.Tests
 
 			Assert.DoesNotContain( sequencer.meshes, m => m.gameObject.activeSelf );
 		}
+
+		// A second paused, half a second playing, in turn
+		[Fact]
+		public void TheStepAnimatedParticlesPauseAndPlayInTurn()
+		{
+			GameObject go = new GameObject( "Particles" );
+			ParticleSystem particles = go.AddComponent<ParticleSystem>();
+			StepAnimateParticleSystem step = go.AddComponent<StepAnimateParticleSystem>();
+			step.downtime = 1f;
+			step.uptime = 0.5f;
+
+			string played = "";
+			for( int i = 0; i < 40; i++ )
+			{
+				Frames( 1 );
+				played += particles.isPlaying ? "+" : "-";
+			}
+
+			// (a frame more or less as the steps' ends fall between frames of a tenth of a second)
+			Assert.Matches( "^-{11,12}\\+{6,7}-{11,12}\\+{6,7}-*$", played );
+		}
 	}
 }

@@ -5,6 +5,7 @@ public class StepAnimateParticleSystem : MonoBehaviour
 {
 
     private bool stepControlled = true;
+    private bool stepping;
     public bool paused = true;
     public float downtime;
     public float uptime;
@@ -12,8 +13,14 @@ public class StepAnimateParticleSystem : MonoBehaviour
     void Awake(){
 	}
 
+    // a step's coroutine ends with the object's deactivation: the next step starts on enable
+    void OnDisable() {
+        StopAllCoroutines();
+        stepping = false;
+    }
+
     void Update() {
-        if (stepControlled) {
+        if (stepControlled && !stepping) {
             if (paused) {
                 StartCoroutine(DelayedPause(downtime));
                 GetComponent<ParticleSystem>().Pause();
@@ -27,17 +34,21 @@ public class StepAnimateParticleSystem : MonoBehaviour
 
     IEnumerator DelayedPause(float delay) {
 
+        stepping = true;
         paused = true;
         yield return new WaitForSeconds(delay);
         paused = false;
+        stepping = false;
 
     }
 
     IEnumerator DelayedResume(float delay) {
 
+        stepping = true;
         paused = false;
         yield return new WaitForSeconds(delay);
         paused = true;
+        stepping = false;
     }
 
 }
