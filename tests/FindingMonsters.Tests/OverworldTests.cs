@@ -52,6 +52,26 @@ namespace FindingMonsters.Tests
 			}
 		}
 
+		// A trigger that ignores another while it is active: once left, the other one takes the camera
+		[Fact]
+		public void ACameraTriggerIgnoresAnotherOnlyWhileActive()
+		{
+			new GameObject( "MapCamera" ).AddComponent<CameraControllerOverworld>();
+			CameraTrigger bridge = new GameObject( "Bridge" ).AddComponent<CameraTrigger>();
+			CameraTrigger river = new GameObject( "River" ).AddComponent<CameraTrigger>();
+			bridge.m_IgnoreTriggers = new List<CameraTrigger> { river };
+			river.m_IgnoreTriggers = new List<CameraTrigger>();
+			Frames( 1 );
+
+			bridge.Init();
+			river.Init();
+			Assert.False( river.m_Active );
+
+			bridge.Exit();
+			river.Init();
+			Assert.True( river.m_Active );
+		}
+
 		// The reset key (A) while a sequence of meshes runs: they all stay off
 		[Fact]
 		public void TheMeshSequencerStopsItsSequenceOnReset()

@@ -91,7 +91,7 @@ public class CameraTrigger : MonoBehaviour
 
 	public void Init(Transform t = null)
 	{
-		if(m_LastActiveTrigger != null && m_LastActiveTrigger.m_IgnoreTriggers.Contains(this))
+		if(m_LastActiveTrigger != null && m_LastActiveTrigger.m_Active && m_LastActiveTrigger.m_IgnoreTriggers.Contains(this))
 		{
 			return;
 		}
