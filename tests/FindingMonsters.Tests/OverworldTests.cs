@@ -52,6 +52,21 @@ namespace FindingMonsters.Tests
 			}
 		}
 
+		// A level scene's stored lightmaps are the ones drawn once it starts
+		[Fact]
+		public void ALevelsSettingsApplyItsStoredLightmaps()
+		{
+			Texture2D near = new Texture2D( 4, 4 ), far = new Texture2D( 4, 4 );
+			LevelSettings settings = new GameObject( "LevelSettings" ).AddComponent<LevelSettings>();
+			settings.lightmaps = new[] { new LevelSettings.LightmapTextures { lightmapNear = near, lightmapFar = far } };
+
+			Frames( 1 );
+
+			Assert.Single( LightmapSettings.lightmaps );
+			Assert.Same( near, LightmapSettings.lightmaps[0].lightmapNear );
+			Assert.Same( far, LightmapSettings.lightmaps[0].lightmapFar );
+		}
+
 		// A trigger that ignores another while it is active: once left, the other one takes the camera
 		[Fact]
 		public void ACameraTriggerIgnoresAnotherOnlyWhileActive()

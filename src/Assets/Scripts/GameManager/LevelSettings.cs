@@ -25,6 +25,7 @@ public class LevelSettings : MonoBehaviour
             lightmaps[i].lightmapFar = this.lightmaps[i].lightmapFar;
             lightmaps[i].lightmapNear = this.lightmaps[i].lightmapNear;
         }
+        LightmapSettings.lightmaps = lightmaps;
     }
 
     public void StoreLightmaps()
