@@ -150,7 +150,7 @@ public class CameraController : MonoBehaviour
 
         m_CameraRotationPivot = transform.parent;
         m_CameraRotationParent = m_CameraRotationPivot.parent;
-        m_CameraInitialPosition = m_CameraRotationPivot.localPosition;
+        m_CameraInitialPosition = transform.localPosition;
     }
     
     void OnEnable()
@@ -544,7 +544,7 @@ public class CameraController : MonoBehaviour
 	//Restore Initial Position
  	public void RestoreInitialPosition()
  	{
- 		transform.position = m_CameraInitialPosition;
+ 		transform.localPosition = m_CameraInitialPosition;
  	}
 
  	//Get Initial Position - Note: overrided in cinematic

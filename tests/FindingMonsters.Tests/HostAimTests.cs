@@ -62,5 +62,17 @@ namespace FindingMonsters.Tests
 			Assert.Contains( "[zoom] out, field of view 50", m_Output.ToString() );
 			Assert.Empty( m_Errors );
 		}
+
+		[Fact]
+		public void TheCameraRaisedReturnsToItsPlaceOnTheRig()
+		{
+			CameraController camera = CameraController.Instance;
+			Vector3 start = camera.transform.position;
+			camera.AddCameraHeight( 2f );
+			Assert.Equal( start.y + 2f, camera.GetCameraHeight(), 3 );
+
+			camera.RestoreInitialPosition();
+			Assert.True( Vector3.Distance( start, camera.transform.position ) < 0.001f, camera.transform.position.ToString() );
+		}
 	}
 }
