@@ -61,8 +61,8 @@ public class ZMapController : MonoBehaviour
 		int xCoord = (int)(normalizedPos.x * m_ZMapImage.width);
 		int yCoord = (int)(normalizedPos.y * m_ZMapImage.height);
 		
-		xCoord = Mathf.Clamp(xCoord, 0, m_ZMapImage.width);
-		yCoord = Mathf.Clamp(yCoord, 0, m_ZMapImage.height);
+		xCoord = Mathf.Clamp(xCoord, 0, m_ZMapImage.width - 1);
+		yCoord = Mathf.Clamp(yCoord, 0, m_ZMapImage.height - 1);
 		
 		Color mapState = m_ZMapImage.GetPixel(xCoord, yCoord);
 
@@ -85,8 +85,8 @@ public class ZMapController : MonoBehaviour
 	private Vector2 GetUVCoordinate (Vector3 position)
 	{
 		Vector3 relativePosition = position - m_MinTerrainCoordinates.transform.position;
-		Vector2 normalizedPos = new Vector2(Mathf.Max(ValidateMinPosition(relativePosition.x), ValidateMaxPosition(relativePosition.x, m_MaxNormalizedX)),
-		                                    Mathf.Max(ValidateMinPosition(relativePosition.z), ValidateMaxPosition(relativePosition.z, m_MaxNormalizedY)));
+		Vector2 normalizedPos = new Vector2(ValidateMaxPosition(ValidateMinPosition(relativePosition.x), m_MaxNormalizedX),
+		                                    ValidateMaxPosition(ValidateMinPosition(relativePosition.z), m_MaxNormalizedY));
 		
 		normalizedPos.x = normalizedPos.x / m_MaxNormalizedX;
 		normalizedPos.y = normalizedPos.y / m_MaxNormalizedY;
