@@ -25,7 +25,7 @@ public class OverworldCharacterStateMoving:State
 	{
 		base.Update (entity);
 		
-		if( m_Entity.m_NavmeshAgent.remainingDistance <= m_Entity.m_NavmeshAgent.stoppingDistance )
+		if( !m_Entity.m_NavmeshAgent.pathPending && m_Entity.m_NavmeshAgent.remainingDistance <= m_Entity.m_NavmeshAgent.stoppingDistance )
 		{
 			m_Entity.StopWalking();
 		}

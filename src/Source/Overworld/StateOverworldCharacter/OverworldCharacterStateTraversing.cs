@@ -131,7 +131,7 @@ public class OverworldCharacterStateTraversing:State
 		{
 		case TraverseState.MovingToStartPosition:
 		{
-			if( m_Entity.m_NavmeshAgent.remainingDistance <= m_Entity.m_NavmeshAgent.stoppingDistance )
+			if( !m_Entity.m_NavmeshAgent.pathPending && m_Entity.m_NavmeshAgent.remainingDistance <= m_Entity.m_NavmeshAgent.stoppingDistance )
 			{
 				SetTraverseState( TraverseState.WaitingBrother );
 				TryToJump();
