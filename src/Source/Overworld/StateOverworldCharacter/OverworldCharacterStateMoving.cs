@@ -41,6 +41,8 @@ public class OverworldCharacterStateMoving:State
 	{
 		if( !m_PathCalculated )
 			return 1.0f;
+		if( m_TotalPathLenght <= 0f )
+			return 0.0f;
 		return m_Entity.m_NavmeshAgent.remainingDistance/m_TotalPathLenght;
 	}
 	
