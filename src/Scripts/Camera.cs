@@ -178,7 +178,7 @@ public class CameraController : MonoBehaviour
         }
 
         float speed = Quaternion.Angle(currentRotation, referenceRotation);
-        int m_Direction = currentRotation.eulerAngles.y < referenceRotation.eulerAngles.y ? -1 : 1;
+        int m_Direction = Mathf.DeltaAngle(referenceRotation.eulerAngles.y, currentRotation.eulerAngles.y) < 0 ? -1 : 1;
         speed *= m_Direction;
         return speed;
     }

@@ -39,5 +39,11 @@ namespace UnityEngine
 		}
 
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
+		// The shortest turn from current to target, in degrees (-180..180].
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			return delta > 180f ? delta - 360f : delta;
+		}
 	}
 }
