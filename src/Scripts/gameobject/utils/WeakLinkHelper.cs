@@ -40,7 +40,7 @@ public class WeakLinkHelper : MonoBehaviour {
     }
 
     private IEnumerator ProcessLoadAssetAsync(string asset, Type type, Action<UnityEngine.Object> LoadEnded){
-        var request = RequestLoadAssetAsync(asset, type);
+        var request = Resources.LoadAsync(asset, type);
 
         while(!request.isDone){
             yield return null;
