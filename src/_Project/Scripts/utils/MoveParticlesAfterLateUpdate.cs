@@ -13,6 +13,8 @@ public class MoveParticlesAfterLateUpdate : MonoBehaviour
             enabled = false;
             return;
         }
+        m_LastFramePos = m_Target.position;
+        m_LastFrameRot = m_Target.rotation;
     }
 
     void Update(){
