@@ -56,6 +56,7 @@ public class IndestructibleObjectFlocking : MonoBehaviour
 		initialRotation = Quaternion.Euler(Random.Range(-360,360), Random.Range(-360,360), Random.Range(-360,360));
 		transform.rotation = initialRotation;
 		RandomizeSpeed();
+		RandomizeLookSpeed();
 		
 		randomSpeedInterval = Random.Range(minRandomizeSpeedTime, maxRandomizeSpeedTime);
 		randomLookInterval = Random.Range(minRandomizeLookTime, maxRandomizeLookTime);
