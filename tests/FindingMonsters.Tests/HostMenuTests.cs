@@ -216,6 +216,20 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// The pause's star bar: each star's mark at its share of the bar, a score between two stars fills by its progress from one to the next
+		[Fact]
+		public void ThePausesStarBarFillsByTheProgressPastTheLastStarReached()
+		{
+			StartFirstLevel();
+			Run( "back" );
+			Image fill = Find( "PanelPause/m_ProgressFill" ).GetComponent<Image>();
+			Run( "call PanelPause PauseScreenView.PopulateScore 200 500 800 350 Grasslands" );
+			Assert.Equal( 0.22f + 0.31f / 2f, fill.fillAmount, 3 );
+			Run( "call PanelPause PauseScreenView.PopulateScore 200 500 800 650 Grasslands" );
+			Assert.Equal( 0.53f + 0.47f / 2f, fill.fillAmount, 3 );
+			Assert.Empty( m_Errors );
+		}
+
 		// A photo of nothing is no picture of the Yeti; a dare left unfinished (both films) starts again on the level's next visit
 		[Fact]
 		public void APhotoOfNothingLeavesTheYetiDareUndoneAndAnUnfinishedDareStartsAgainOnTheNextVisit()

@@ -127,14 +127,14 @@ public class PauseScreenView : MonoBehaviour
 		}
 		else if (p_currentScore < p_star02Score)
 		{
-			float num = 0.30999997f * (float)p_currentScore / (float)p_star02Score;
+			float num = 0.30999997f * (float)(p_currentScore - p_star01Score) / (float)(p_star02Score - p_star01Score);
 			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_01_PERCENT + num;
 			this.m_Star01Image.gameObject.SetActive(true);
 			print("PORCENT= " + num);
 		}
 		else if (p_currentScore < p_star03Score)
 		{
-			float num = 0.47000003f * (float)p_currentScore / (float)p_star03Score;
+			float num = 0.47000003f * (float)(p_currentScore - p_star02Score) / (float)(p_star03Score - p_star02Score);
 			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_02_PERCENT + num;
 			this.m_Star01Image.gameObject.SetActive(true);
 			this.m_Star02Image.gameObject.SetActive(true);
