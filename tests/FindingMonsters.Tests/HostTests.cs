@@ -151,6 +151,16 @@ namespace FindingMonsters.Tests
 			AssertInOrder( output, "[screen] LoadingScreenView", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
 		}
 
+		// A screen event UIManager has no screen for (the ending screen) leaves the title as it was, and the next screen comes as ever
+		[Fact]
+		public void AScreenWithoutItsPrefabLeavesTheShownScreenAsItWas()
+		{
+			Play( "wait 5" );
+			Messaging.MessagingManager.Instance.DispatchEvent( Messaging.DefaultChannels.UI_EVENTS, Messaging.EventSystem.UIEvent.SHOW_ENDING_SCREEN );
+			Assert.True( Screen<StartScreen>().gameObject.activeSelf );
+			Assert.Contains( "[screen] CharSelectScreen", Play( ToSlots, ToSlots, "call Slot0 SlotSelectionItemView.SlotClick" ) );
+		}
+
 		[Fact]
 		public void ContinuingAUsedSlotGoesToTheMapAndDeletingASlotClearsIt()
 		{

@@ -377,10 +377,17 @@ namespace UISystem
 
 		void LoadView (UIView view)
 		{
-            isGameInputEnabled = false;
-            
 			RemoveLastView();
 
+			// a view it has no screen for leaves the shown one as it was
+			InstantiateCustomView(view);
+			if (!screens.ContainsKey(view))
+			{
+				return;
+			}
+
+            isGameInputEnabled = false;
+            
 			lastView = currentView;
 			currentView = view;	
 
