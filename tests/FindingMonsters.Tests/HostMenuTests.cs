@@ -108,6 +108,20 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// Help of fewer pages than the popup's cards: the start waits for its last page, not the last card
+		[Fact]
+		public void ALevelsHelpOfTwoPagesEnablesTheStartOnItsSecondPage()
+		{
+			EnterSecondLevel();
+			Level( "Level_02" ).LvlDescriptor.m_TutorialSpriteSequences.RemoveAt( 2 );
+			Run( "call StartPopup StartPopupView.ClosePopup" );
+			Button start = Find( "HelpPopup/StartButton" ).GetComponent<Button>();
+			Assert.False( start.interactable );
+			Run( "call HelpPopup HelpPopupView.NextImage" );
+			Assert.True( start.interactable );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void ThePolicySwitchIsSavedWhenTheSettingsCloseAndTurnsAnalyticsOff()
 		{

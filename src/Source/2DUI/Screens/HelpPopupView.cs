@@ -139,7 +139,7 @@ public class HelpPopupView : MonoBehaviour
             m_NextBtn.animator.SetTrigger("Disabled");
         }
 
-        if(m_InGameHelp && m_CurrentImage == m_Cards.Length - 1)
+        if(m_InGameHelp && m_CurrentImage == m_loadedImages.Count - 1)
         {
             m_StartBtn.interactable = true;
             m_StartBtn.animator.SetTrigger("Normal");
