@@ -151,6 +151,19 @@ namespace FindingMonsters.Tests
 			AssertInOrder( output, "[screen] LoadingScreenView", "[state] CutsceneState", "[scene] Cutscene_Intro", "[screen] CutsceneOverlayScreen" );
 		}
 
+		// A mistyped number or key name is reported as a command the host could not run, and the host reads on
+		[Fact]
+		public void AMistypedNumberOrKeyIsReportedAndTheHostReadsOn()
+		{
+			int start = m_Output.GetStringBuilder().Length;
+			foreach( string line in new[] { "wait x", "tap 640 y", "key Spce" } )
+			{
+				Assert.True( m_Commands.Run( line ) );
+			}
+			AssertInOrder( m_Output.ToString().Substring( start ), "? 'x' is no number", "? 'y' is no number", "? no key Spce" );
+			Assert.Contains( "[screen] StartScreen", Play( "wait 5" ) );
+		}
+
 		// A screen event UIManager has no screen for (the ending screen) leaves the title as it was, and the next screen comes as ever
 		[Fact]
 		public void AScreenWithoutItsPrefabLeavesTheShownScreenAsItWas()
