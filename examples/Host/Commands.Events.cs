@@ -37,11 +37,11 @@ namespace Host
 			Seen(ref m_Firework, firework != null ? firework.GetCurrentState().GetType().Name : null, "firework");
 
 			MonsterFeedbackController feedback = Object.FindObjectOfType<MonsterFeedbackController>();
+			Seen(ref m_Monster, feedback == null ? null : feedback.GetComponentInChildren<SkinnedMeshRenderer>().enabled ? "shown" : "hidden", "monster");
 			string thrown = null, balloon = null;
 			if (feedback != null)
 			{
 				AIController ai = feedback.GetComponent<AIController>();
-				Seen(ref m_Monster, feedback.GetComponentInChildren<SkinnedMeshRenderer>().enabled ? "shown" : "hidden", "monster");
 				int items = 0;
 				foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
 				{

@@ -148,6 +148,22 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// The level left while its monster hides: on the level's next visit the monster's first sight is no change to report
+		[Fact]
+		public void TheMonsterHiddenWhenTheLevelIsLeftIsNotReportedShownOnTheNextVisit()
+		{
+			StartStormLevel();
+			Until( () => ShownSnowmen().Count > 0 );
+			Assert.Contains( "[monster] hidden", m_Seen.ToString() );
+			Run( "back", "call CameraModeScreen CameraModeScreen.BackToWorldMapClick", "wait 4" );
+			int left = m_Seen.GetStringBuilder().Length;
+			Run( "call LevelInfoPopup_TOKEN_9 LevelInfoPopupController.StartLevel", "wait 3" );
+			StartRound();
+			Assert.True( MonsterShown );
+			Assert.DoesNotContain( "[monster]", m_Seen.ToString().Substring( left ) );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void ASnowmanTimeOutShowsTheMonsterAndTheNextStormHidesTheWaveLeftStanding()
 		{
