@@ -26,7 +26,7 @@ namespace UISystem.Screens
                 return;
 
             List<Photo> photos = new List<Photo>(result.m_ListPhotos);
-            if (setting == SettingsScreen.SavePhotos.BEST)
+            if (setting == SettingsScreen.SavePhotos.BEST && photos.Count > 0)
             {
                 photos.Sort((a, b) => b.m_PhotoScore.CompareTo(a.m_PhotoScore));
                 photos.RemoveRange(1, photos.Count - 1);
