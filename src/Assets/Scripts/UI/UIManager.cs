@@ -531,13 +531,13 @@ namespace UISystem
         IEnumerator DestroyRateMeNow()
         {
             yield return new WaitForSeconds(0.1f);
-            Destroy(rateMeUI);
+            Destroy(rateMeUI.gameObject);
         }
 
         IEnumerator DestroyShareMeNow()
         {
             yield return new WaitForSeconds(0.1f);
-            Destroy(shareMeUI);
+            Destroy(shareMeUI.gameObject);
         }
 
         public void ShowLogoScreen(Messaging.EventSystem.SimpleEvent evt)
