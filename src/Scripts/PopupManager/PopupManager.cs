@@ -25,6 +25,13 @@ public class PopupManager : MonoBehaviour
         MessagingManager.Instance.RegisterEvent(DefaultChannels.EXPLORER, RateMeManager.SHARE_HAPPENED,
                     ProcessMaskPopups );
 	}
+
+	private void OnDestroy()
+	{
+		MessagingManager.Instance.UnregisterEvent( DefaultChannels.POPUP_CHANNEL, EventSystem.MaskPopupEvent.MASK_POPUP_VIEWED, MaskPopupViewed );
+		MessagingManager.Instance.UnregisterEvent( DefaultChannels.EXPLORER, EventSystem.TransitionEvent.OVERWORLD_ENTERED_IDLE, ProcessMaskPopups );
+		MessagingManager.Instance.UnregisterEvent( DefaultChannels.EXPLORER, RateMeManager.SHARE_HAPPENED, ProcessMaskPopups );
+	}
 		
 	private void ProcessMaskPopups(EventSystem.SimpleEvent evt)
 	{
