@@ -482,7 +482,7 @@ namespace UISystem.Screens
 
         void OnApplicationPause(bool pauseStatus)
         {
-            if(pauseStatus == false)
+            if(pauseStatus == false && !m_PauseScreenView.gameObject.activeInHierarchy)
             {
                 PauseClick();
             }
