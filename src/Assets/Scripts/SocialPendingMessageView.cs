@@ -75,6 +75,7 @@ public class SocialPendingMessageView : MonoBehaviour
 
     public void ShowLoading(Messaging.EventSystem.SimpleEvent evt)
     {
+        StopAllCoroutines();
         HideAll();
 
         m_LoadingPanel.SetActive(true);

@@ -65,10 +65,7 @@ public class DialogueContentView : MonoBehaviour
 
 		gameObject.SetActive(true);
 
-		if (p_speech != string.Empty)
-		{
-			m_IsTalking = true;
-		}
+		m_IsTalking = p_speech != string.Empty;
 
 		m_Animator.StopPlayback();
 

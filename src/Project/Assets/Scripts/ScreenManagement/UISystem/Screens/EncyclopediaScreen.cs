@@ -47,7 +47,7 @@ namespace UISystem.Screens
 
             m_BookInitialPosition = book.transform.localPosition;
             book.transform.position = new Vector3(book.transform.position.x + m_ItemBookGeo.bounds.size.x, book.transform.position.y, 0.5f);
-            m_BookFinalPosition = book.transform.position;
+            m_BookFinalPosition = book.transform.localPosition;
 
             MessagingManager.Instance.RegisterEvent(DefaultChannels.UI_EVENTS, UICameraEvent.FINISHED_ENCYCLOPEDIA_BOOK_OUTRO_ANIMATION, BookOutroAnimation);
         }
