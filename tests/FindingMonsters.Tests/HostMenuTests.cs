@@ -108,6 +108,20 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// Help of fewer pages than the popup's cards: the start waits for its last page, not the last card
+		[Fact]
+		public void ALevelsHelpOfTwoPagesEnablesTheStartOnItsSecondPage()
+		{
+			EnterSecondLevel();
+			Level( "Level_02" ).LvlDescriptor.m_TutorialSpriteSequences.RemoveAt( 2 );
+			Run( "call StartPopup StartPopupView.ClosePopup" );
+			Button start = Find( "HelpPopup/StartButton" ).GetComponent<Button>();
+			Assert.False( start.interactable );
+			Run( "call HelpPopup HelpPopupView.NextImage" );
+			Assert.True( start.interactable );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void ThePolicySwitchIsSavedWhenTheSettingsCloseAndTurnsAnalyticsOff()
 		{
@@ -213,6 +227,20 @@ namespace FindingMonsters.Tests
 			BootToMap();
 			Assert.True( Level( "Level_02" ).m_DareListManager.m_DareListCompleted );
 			Assert.Equal( 3, Level( "Level_02" ).CheckCogsOnLevel() );
+			Assert.Empty( m_Errors );
+		}
+
+		// The pause's star bar: each star's mark at its share of the bar, a score between two stars fills by its progress from one to the next
+		[Fact]
+		public void ThePausesStarBarFillsByTheProgressPastTheLastStarReached()
+		{
+			StartFirstLevel();
+			Run( "back" );
+			Image fill = Find( "PanelPause/m_ProgressFill" ).GetComponent<Image>();
+			Run( "call PanelPause PauseScreenView.PopulateScore 200 500 800 350 Grasslands" );
+			Assert.Equal( 0.22f + 0.31f / 2f, fill.fillAmount, 3 );
+			Run( "call PanelPause PauseScreenView.PopulateScore 200 500 800 650 Grasslands" );
+			Assert.Equal( 0.53f + 0.47f / 2f, fill.fillAmount, 3 );
 			Assert.Empty( m_Errors );
 		}
 

@@ -377,10 +377,17 @@ namespace UISystem
 
 		void LoadView (UIView view)
 		{
-            isGameInputEnabled = false;
-            
 			RemoveLastView();
 
+			// a view it has no screen for leaves the shown one as it was
+			InstantiateCustomView(view);
+			if (!screens.ContainsKey(view))
+			{
+				return;
+			}
+
+            isGameInputEnabled = false;
+            
 			lastView = currentView;
 			currentView = view;	
 
@@ -524,13 +531,13 @@ namespace UISystem
         IEnumerator DestroyRateMeNow()
         {
             yield return new WaitForSeconds(0.1f);
-            Destroy(rateMeUI);
+            Destroy(rateMeUI.gameObject);
         }
 
         IEnumerator DestroyShareMeNow()
         {
             yield return new WaitForSeconds(0.1f);
-            Destroy(shareMeUI);
+            Destroy(shareMeUI.gameObject);
         }
 
         public void ShowLogoScreen(Messaging.EventSystem.SimpleEvent evt)
