@@ -124,6 +124,25 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// A storm whose effect is particles alone (no mesh to fade) rises over its transition all the same, and its event starts
+		[Fact]
+		public void AStormOfParticlesAloneRisesAndItsEventStarts()
+		{
+			EnvironmentDescriptor descriptor = Resources.Load<LevelDescriptor>( StormLevelPath ).m_Environment;
+			EnvironmentController storm = new GameObject( "Storm" ).AddComponent<EnvironmentController>();
+			storm.m_EnvironmentEffect = new GameObject( "Snow" );
+			storm.m_EnvironmentEffect.AddComponent<ParticleSystem>().Stop();
+			storm.Setup( descriptor );
+			storm.RoundStarded = true;
+			Frames( (int)( descriptor.m_maxIntervalDuration / 0.1f ) + 1 );
+			Assert.Equal( "INCREASING", Storm );
+			float rising = Time.time;
+			for( int i = 0; i < 50 && Storm == "INCREASING"; i++ ) Frames( 1 );
+			Assert.Equal( "ENVIRONMENT_EVENT", Storm );
+			Assert.InRange( Time.time - rising, descriptor.m_EventTransitionDuration - 0.2f, descriptor.m_EventTransitionDuration + 0.2f );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void TheSnowmenComeWithTheStormAndTappingTheShiveringOneFindsTheMonster()
 		{

@@ -143,10 +143,10 @@ namespace CameraGame
                     }
                     break;
                 case EnvironmentState.INCREASING:
+                    float t = (Time.time - m_EventTransitionTotalTimer) / m_EnvironmentDescriptor.m_EventTransitionDuration;
+                    alpha = Mathf.SmoothStep(0, m_EnvironmentDescriptor.m_EnvironmentIntensity, t);
                     if (m_Materials.Count > 0)
                     {
-                        float t = (Time.time - m_EventTransitionTotalTimer) / m_EnvironmentDescriptor.m_EventTransitionDuration;
-                        alpha = Mathf.SmoothStep(0, m_EnvironmentDescriptor.m_EnvironmentIntensity, t);
                         SetMaterialAlpha(alpha);
                     }
 
