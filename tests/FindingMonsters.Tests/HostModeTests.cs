@@ -115,6 +115,22 @@ namespace FindingMonsters.Tests
 			ContinueToMap( "Level_Royale" );
 		}
 
+		// The Yeti amid the spawners, every free one in its avoid radius: a new film goes to a free one, not one holding a film
+		[Fact]
+		public void WithEveryFreeSpawnerNearTheYetiANewFilmGoesToAFreeSpawner()
+		{
+			StartLevel( "Level_Royale" );
+			GameObject.Find( "Yeti" ).transform.position = new Vector3( 0f, 0f, 20f );
+			FilmManager.mInstance.SpawnFilm();   // as a film taken does
+			for( int i = 0; i < 20; i++ )
+			{
+				Assert.Null( FilmManager.mInstance.GetViableSpawner().CurrentFilm );
+			}
+			Run( "wait 2.5" );
+			Assert.Equal( 3, UnityEngine.Object.FindObjectsOfType<InteractiveObjectFilm>().Select( f => f.transform.position ).Distinct().Count() );
+			Assert.Empty( m_Errors );
+		}
+
 		static string RoundShown()
 		{
 			return UnityEngine.Object.FindObjectOfType<RoundScreenView>().GetComponentInChildren<Text>().text;

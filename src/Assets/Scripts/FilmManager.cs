@@ -130,8 +130,13 @@ public class FilmManager : MonoBehaviour
             for (int i = 0; i < m_FilmSpawners.Count; i++)
             {
                 Inventory.FilmSpawnerController currentSpawner = m_FilmSpawners[i];
-                availableSpawners.Add(m_FilmSpawners[i]);
+                if (currentSpawner.CurrentFilm == null)
+                    availableSpawners.Add(m_FilmSpawners[i]);
             }
+
+            //And in case every spawner holds a film
+            if (availableSpawners.Count == 0)
+                availableSpawners.AddRange(m_FilmSpawners);
         }
 
         ShuffleSpawners(availableSpawners);
