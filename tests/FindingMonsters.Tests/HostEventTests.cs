@@ -276,11 +276,15 @@ namespace FindingMonsters.Tests
 		}
 
 		// Facing the camera 10 units away as the round starts, the Yeti scores 420 (AWESOME: 350 or more, the level's grades);
-		// then 8 units away, 300 (GREAT): only the awesome photo plays the perfect sound
+		// then 8 units away, 300 (GREAT): only the awesome photo plays the perfect sound. The grades show after their panel is
+		// hidden and shown again
 		[Fact]
 		public void APhotoShowsItsGradeAndOnlyAnAwesomeOnePlaysThePerfectSound()
 		{
 			StartStormLevel();
+			GameObject panel = Find<PhotoScoreFeedbackManager>().gameObject;
+			panel.SetActive( false );
+			panel.SetActive( true );
 			foreach( var (distance, score, shown) in new[] { ( 10f, 420, "AWESOME" ), ( 8f, 300, "GREAT" ) } )
 			{
 				YetiBeforeTheCamera( distance );

@@ -30,10 +30,14 @@ namespace CameraGame
 		void Start()
 		{
 			m_Feedbacks = new List<PhotoScoreFeedback>();
+			MONSTER_AWESOME_FEEDBACK_VALUE = GetGradeValue(PhotoScoreFeedback.m_Grade.Awesome);
+		}
+
+		void OnEnable()
+		{
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.SHOW_FEEDBACK, ShowPhotoScoreFeedback);
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.REMOVE_FEEDBACK, RemovePhotoScoreFeedback);
 			MessagingManager.Instance.RegisterEvent( DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.RESET_FEEDBACK, ResetFeedbacks);
-			MONSTER_AWESOME_FEEDBACK_VALUE = GetGradeValue(PhotoScoreFeedback.m_Grade.Awesome);
 		}
 
 		void OnDisable()
