@@ -19,6 +19,38 @@ namespace FindingMonsters.Tests
 			Assert.False( new MomentPhoto( 1, null, "yeti_idle", MaskInfo.MaskModifier.NONE, false, false, 5f ).IsRepeated( first ) );
 		}
 
+		// An element of the scenery before the camera, as a level places it: it scores in the photos it is seen in
+		static ElementScoreInfo SceneryElement( CameraMode.ElementScoreType type, float right )
+		{
+			Transform camera = CameraController.Instance.mainCamera.transform;
+			GameObject go = new GameObject( type.ToString() );
+			go.layer = LayerMask.NameToLayer( Layers.ScoreCollider );
+			go.transform.position = camera.position + camera.forward * 10f + camera.rotation * Vector3.right * right;
+			go.AddComponent<BoxCollider>();
+			ElementScoreInfo info = go.AddComponent<ElementScoreInfo>();
+			info.m_Environment = true;
+			info.elementType = type;
+			return info;
+		}
+
+		// A medium landmark scores the medium landmark's value (40 for a whole one); an ambient creature marks only the photos
+		// it is seen in
+		[Fact]
+		public void ALandmarkScoresItsOwnValueAndAnAmbientCreatureMarksOnlyThePhotosItIsSeenIn()
+		{
+			StartFirstLevel();
+			SceneryElement( CameraMode.ElementScoreType.ENV_LANDMARK_MEDIUM, -3f );
+			ElementScoreInfo creature = SceneryElement( CameraMode.ElementScoreType.ENV_AMBIENT_CREATURE, 3f );
+			ShutterClick();
+			Assert.Equal( 40, m_Photos[0].m_EnvironmentScore );
+			Assert.True( m_Photos[0].m_AmbienceCreature );
+
+			creature.transform.position = CameraController.Instance.mainCamera.transform.position - CameraController.Instance.mainCamera.transform.forward * 10f;
+			ShutterClick();
+			Assert.False( m_Photos[1].m_AmbienceCreature );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void PhotoTagsShowTheMedalOfTheHighestThresholdThePhotoReaches()
 		{

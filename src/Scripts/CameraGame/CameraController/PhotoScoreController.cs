@@ -127,6 +127,7 @@ public class PhotoScoreController : MonoBehaviour
 		EnvironScore result = new EnvironScore();
 		result.dirtyLens = CalculateLensScore();
 		result.environmentEffect = CalculateEnvironmentScore();
+		m_AmbienceCreature = false;
 		foreach (ElementScoreInfo eleScoreInfo in mObservables) 
 		{
 			if(null == eleScoreInfo)
@@ -174,7 +175,7 @@ public class PhotoScoreController : MonoBehaviour
 				}
 				break;
 			case CameraMode.ElementScoreType.ENV_AMBIENT_CREATURE:
-				if(!m_AmbienceCreature)
+				if(eleScoreInfo.ImageOnCameraValue > 0)
 				{
 					m_AmbienceCreature = true;
 				}
@@ -186,8 +187,8 @@ public class PhotoScoreController : MonoBehaviour
 		
 		result.environmentScore = ((result.highExposureWhoopsie * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_WHOOPSIE)) +
 		                           (result.highExposureLandmark * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_BIG)) +
-		                           (result.highExposureMinions * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_MEDIUM)) +
-		                           (result.highExposureSpindle * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_SMALL))) / 100;
+		                           (result.highExposureMinions * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_SMALL)) +
+		                           (result.highExposureSpindle * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_MEDIUM))) / 100;
 		
 		return result;
 	}
