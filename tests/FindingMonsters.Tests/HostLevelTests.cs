@@ -89,6 +89,21 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// With no mask yet the selfie is locked: the countdown does not show its button, nor does a zoom in and out
+		[Fact]
+		public void ALockedSelfieStaysHiddenAfterAZoomInAndOut()
+		{
+			EnterFirstLevel();
+			MaskManager.Instance.CurrentMask = null;
+			StartRound();
+			Animator hud = GameObject.Find( "CameraHUD" ).GetComponent<Animator>();
+			Assert.False( hud.GetBool( "ShowSelfie" ) );
+			Run( "wait 1", "pinch out", "wait 1", "pinch in" );
+			Assert.False( CameraController.Instance.IsZoomed );
+			Assert.False( hud.GetBool( "ShowSelfie" ) );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void ContinuingFromTheResultUnlocksTheNextLevelAndTheResultIsSaved()
 		{

@@ -391,7 +391,7 @@ namespace UISystem.Screens
             m_ZoomIcon.sprite = m_SpriteZoomPlus;
             UpdateZoom(0);
             m_CameraHUDAnimator.Play("ShowZoomOutFeedback");
-            if(MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_CanUseSelfie)
+            if(!MaskManager.Instance.IsSelfieLocked() && MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_CanUseSelfie)
             {
                 m_CameraHUDAnimator.SetTrigger("ShowSelfie");
             }
