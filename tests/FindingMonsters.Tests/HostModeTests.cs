@@ -131,6 +131,28 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// A film's feedback balloon (the monster's balloon prefab, an animator's), spawned again and again over a session: its
+		// holder takes the deformation's size increment once, not once more each time
+		[Fact]
+		public void AFilmFeedbackBalloonSpawnedAgainKeepsItsSize()
+		{
+			Boot();
+			GameObject go = new GameObject( "FilmFeedback" );
+			go.SetActive( false );
+			FilmFeedbackController feedback = go.AddComponent<FilmFeedbackController>();
+			GameObject holder = new GameObject( "Holder" );
+			holder.transform.SetParent( go.transform, false );
+			StandIn.SetField( feedback, "m_MonsterFeedbacksHolder", holder );
+			StandIn.SetField( feedback, "m_MonsterFeedbacksPrefab", Resources.Load<GameObject>( "Monster/FeedbackBalloon" ) );
+			go.SetActive( true );
+			for( int i = 0; i < 3; i++ )
+			{
+				feedback.SpawnFeedback( MonsterFeedback.Type.QUESTION );
+			}
+			Assert.Equal( new Vector3( 1.5f, 1.5f, 1.5f ), holder.transform.localScale );
+			Assert.Empty( m_Errors );
+		}
+
 		static string RoundShown()
 		{
 			return UnityEngine.Object.FindObjectOfType<RoundScreenView>().GetComponentInChildren<Text>().text;

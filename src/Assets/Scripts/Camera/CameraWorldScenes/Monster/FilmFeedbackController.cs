@@ -12,6 +12,7 @@ public class FilmFeedbackController : MonoBehaviour
     private Animator m_Anim;
     private Dictionary<MonsterFeedback.Type, MonsterFeedback.Vfx> m_Feedbacks;
     private GameObject m_MonsterFeedbacks;
+    private Vector3 m_HolderScale;
     private int m_AnimationTrigger = Animator.StringToHash("AnimationTrigger");
     private int m_SpawnTrigger = Animator.StringToHash("Spawn");
     private int m_HitTrigger = Animator.StringToHash("Hit");
@@ -59,7 +60,7 @@ public class FilmFeedbackController : MonoBehaviour
         {
             expression.SetExpression(type);
 
-            Vector3 originalScale = m_MonsterFeedbacksHolder.transform.localScale;
+            Vector3 originalScale = m_HolderScale;
             m_MonsterFeedbacksHolder.transform.localScale = originalScale + new Vector3(0.5f, 0.5f, 0.5f);  //Add a size increment to make the deformation look more appropriate
         }
     }
@@ -106,6 +107,7 @@ public class FilmFeedbackController : MonoBehaviour
 
     void Awake()
     {
+        m_HolderScale = m_MonsterFeedbacksHolder.transform.localScale;
         InstantiatePrefab();
         PopulateFeedbackList();
     }
