@@ -66,6 +66,12 @@ namespace Inventory
 			MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.ENTER_STATE, OnEnterState );
 			MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.EXIT_STATE, OnExitState );
 		}
+
+		void OnDestroy()
+		{
+			MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.ENTER_STATE, OnEnterState );
+			MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, SimpleEvent.EXIT_STATE, OnExitState );
+		}
 		#endregion
 		
 		void KillItem()

@@ -27,7 +27,7 @@ namespace InteractiveObjects
         void PlayFX(int index)
         {
             // Check if prefab has particles
-            if (m_FX != null && m_FX.Length > 3)
+            if (m_FX != null && m_FX.Length > index)
             {
                 m_FX[index].particleSystem.Play();
             }
@@ -275,6 +275,7 @@ namespace InteractiveObjects
         {
             m_InteractiveObject.gameObject.transform.position = m_OriginalPosition;
             m_InteractiveObject.ActionPlayerInteracted = null;
+            m_InteractiveObject.ActionMonsterInteracted = null;
         }
     }
 
