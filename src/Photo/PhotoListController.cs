@@ -38,6 +38,7 @@ public class PhotoListController
         {
             return;
         }
+        DestroyList();
         int count = m_PhotoList.Count;
         for (int x = 0; x < count; x++)
         {

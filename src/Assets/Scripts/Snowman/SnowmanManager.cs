@@ -168,9 +168,9 @@ public class SnowmanManager : MonoBehaviour
 		Messaging.MessagingManager.Instance.UnregisterEvent(Messaging.DefaultChannels.CAMERA_MODE_TRIGGERS,
 		                                  Messaging.EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT,
 		                                  SpawnSnowmans);
-		if(m_Waves != null && m_Waves.Count > m_CurrentWave && m_CurrentWave >= 0)
+		if(m_AllSnowmans != null)
 		{
-			foreach(SnowmanController snow in m_Waves[m_CurrentWave].m_SnowmansInWave)
+			foreach(SnowmanController snow in m_AllSnowmans)
 			{
 				snow.RightSnowmanBroken -= RightSnowmanDestroyed;
 			}
