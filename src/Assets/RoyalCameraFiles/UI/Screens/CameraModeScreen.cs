@@ -656,7 +656,10 @@ namespace UISystem.Screens
                 CameraController.Instance.Lock();
             }
 
-
+            if (!_showPhotoPreview)
+            {
+                ExitPhotoPreview();
+            }
         }
 
         public override void OnHide()
@@ -840,7 +843,7 @@ namespace UISystem.Screens
             if (null != canvasRenderer)
             {
                 canvasRenderer.SetAlpha(alpha);
-                m_NewMonsterIndicator.SetActive(alpha >= 0.1f);
+                m_NewMonsterIndicator.SetActive(alpha >= 0.1f && !m_panelPause.activeInHierarchy);
             }
         }
 
