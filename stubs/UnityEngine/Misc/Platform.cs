@@ -28,7 +28,7 @@ namespace UnityEngine
 	// default. The device's permissions (the game's plug-in calls Has<Kind>Permissions, Request<Kind>Permissions) are the
 	// one state kept: a request shows the system's dialog, where the player allows it, and the game gets the focus back
 	// (OnApplicationFocus) at the next frame.
-	public class AndroidJavaObject
+	public class AndroidJavaObject : System.IDisposable
 	{
 		static readonly List<string> s_Recorded = new List<string>();
 		static readonly HashSet<string> s_Granted = new HashSet<string>();
@@ -43,6 +43,8 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args) { Answer<object>(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
 		public T GetStatic<T>(string fieldName) { return default(T); }
+		// the Java reference released: recorded and logged as a call
+		public void Dispose() { Answer<object>("Dispose", new object[0]); }
 
 		T Answer<T>(string methodName, object[] args)
 		{

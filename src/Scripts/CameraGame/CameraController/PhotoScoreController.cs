@@ -560,8 +560,10 @@ public class PhotoScoreController : MonoBehaviour
 	{
 		string path = "test";
 		
-		AndroidJavaObject testJavaObject = new AndroidJavaObject("br.org.lanrevio.findingmonster.support.DirectoryHelper");
-		path = testJavaObject.Call<string>("CameraRollDir");
+		using (AndroidJavaObject testJavaObject = new AndroidJavaObject("br.org.lanrevio.findingmonster.support.DirectoryHelper"))
+		{
+			path = testJavaObject.Call<string>("CameraRollDir");
+		}
 		
 		
 		return path;
