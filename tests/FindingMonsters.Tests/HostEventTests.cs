@@ -124,6 +124,25 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// A storm whose effect is particles alone (no mesh to fade) rises over its transition all the same, and its event starts
+		[Fact]
+		public void AStormOfParticlesAloneRisesAndItsEventStarts()
+		{
+			EnvironmentDescriptor descriptor = Resources.Load<LevelDescriptor>( StormLevelPath ).m_Environment;
+			EnvironmentController storm = new GameObject( "Storm" ).AddComponent<EnvironmentController>();
+			storm.m_EnvironmentEffect = new GameObject( "Snow" );
+			storm.m_EnvironmentEffect.AddComponent<ParticleSystem>().Stop();
+			storm.Setup( descriptor );
+			storm.RoundStarded = true;
+			Frames( (int)( descriptor.m_maxIntervalDuration / 0.1f ) + 1 );
+			Assert.Equal( "INCREASING", Storm );
+			float rising = Time.time;
+			for( int i = 0; i < 50 && Storm == "INCREASING"; i++ ) Frames( 1 );
+			Assert.Equal( "ENVIRONMENT_EVENT", Storm );
+			Assert.InRange( Time.time - rising, descriptor.m_EventTransitionDuration - 0.2f, descriptor.m_EventTransitionDuration + 0.2f );
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void TheSnowmenComeWithTheStormAndTappingTheShiveringOneFindsTheMonster()
 		{
@@ -273,11 +292,15 @@ namespace FindingMonsters.Tests
 		}
 
 		// Facing the camera 10 units away as the round starts, the Yeti scores 420 (AWESOME: 350 or more, the level's grades);
-		// then 8 units away, 300 (GREAT): only the awesome photo plays the perfect sound
+		// then 8 units away, 300 (GREAT): only the awesome photo plays the perfect sound. The grades show after their panel is
+		// hidden and shown again
 		[Fact]
 		public void APhotoShowsItsGradeAndOnlyAnAwesomeOnePlaysThePerfectSound()
 		{
 			StartStormLevel();
+			GameObject panel = Find<PhotoScoreFeedbackManager>().gameObject;
+			panel.SetActive( false );
+			panel.SetActive( true );
 			foreach( var (distance, score, shown) in new[] { ( 10f, 420, "AWESOME" ), ( 8f, 300, "GREAT" ) } )
 			{
 				YetiBeforeTheCamera( distance );

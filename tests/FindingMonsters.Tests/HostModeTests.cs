@@ -115,6 +115,44 @@ namespace FindingMonsters.Tests
 			ContinueToMap( "Level_Royale" );
 		}
 
+		// The Yeti amid the spawners, every free one in its avoid radius: a new film goes to a free one, not one holding a film
+		[Fact]
+		public void WithEveryFreeSpawnerNearTheYetiANewFilmGoesToAFreeSpawner()
+		{
+			StartLevel( "Level_Royale" );
+			GameObject.Find( "Yeti" ).transform.position = new Vector3( 0f, 0f, 20f );
+			FilmManager.mInstance.SpawnFilm();   // as a film taken does
+			for( int i = 0; i < 20; i++ )
+			{
+				Assert.Null( FilmManager.mInstance.GetViableSpawner().CurrentFilm );
+			}
+			Run( "wait 2.5" );
+			Assert.Equal( 3, UnityEngine.Object.FindObjectsOfType<InteractiveObjectFilm>().Select( f => f.transform.position ).Distinct().Count() );
+			Assert.Empty( m_Errors );
+		}
+
+		// A film's feedback balloon (the monster's balloon prefab, an animator's), spawned again and again over a session: its
+		// holder takes the deformation's size increment once, not once more each time
+		[Fact]
+		public void AFilmFeedbackBalloonSpawnedAgainKeepsItsSize()
+		{
+			Boot();
+			GameObject go = new GameObject( "FilmFeedback" );
+			go.SetActive( false );
+			FilmFeedbackController feedback = go.AddComponent<FilmFeedbackController>();
+			GameObject holder = new GameObject( "Holder" );
+			holder.transform.SetParent( go.transform, false );
+			StandIn.SetField( feedback, "m_MonsterFeedbacksHolder", holder );
+			StandIn.SetField( feedback, "m_MonsterFeedbacksPrefab", Resources.Load<GameObject>( "Monster/FeedbackBalloon" ) );
+			go.SetActive( true );
+			for( int i = 0; i < 3; i++ )
+			{
+				feedback.SpawnFeedback( MonsterFeedback.Type.QUESTION );
+			}
+			Assert.Equal( new Vector3( 1.5f, 1.5f, 1.5f ), holder.transform.localScale );
+			Assert.Empty( m_Errors );
+		}
+
 		static string RoundShown()
 		{
 			return UnityEngine.Object.FindObjectOfType<RoundScreenView>().GetComponentInChildren<Text>().text;

@@ -391,7 +391,7 @@ namespace UISystem.Screens
             m_ZoomIcon.sprite = m_SpriteZoomPlus;
             UpdateZoom(0);
             m_CameraHUDAnimator.Play("ShowZoomOutFeedback");
-            if(MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_CanUseSelfie)
+            if(!MaskManager.Instance.IsSelfieLocked() && MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_CanUseSelfie)
             {
                 m_CameraHUDAnimator.SetTrigger("ShowSelfie");
             }
@@ -656,7 +656,10 @@ namespace UISystem.Screens
                 CameraController.Instance.Lock();
             }
 
-
+            if (!_showPhotoPreview)
+            {
+                ExitPhotoPreview();
+            }
         }
 
         public override void OnHide()
@@ -840,7 +843,7 @@ namespace UISystem.Screens
             if (null != canvasRenderer)
             {
                 canvasRenderer.SetAlpha(alpha);
-                m_NewMonsterIndicator.SetActive(alpha >= 0.1f);
+                m_NewMonsterIndicator.SetActive(alpha >= 0.1f && !m_panelPause.activeInHierarchy);
             }
         }
 
