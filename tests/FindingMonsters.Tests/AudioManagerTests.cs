@@ -43,5 +43,20 @@ namespace FindingMonsters.Tests
 			Assert.False( Playing( "event:/Music/music_forest" ) );
 			Assert.Empty( m_Log.m_Errors );
 		}
+
+		// What the scenes and the data leave out: an emitter no one assigned, an ambience the ambience list does not hold
+		[Fact]
+		public void AnUnassignedEmitterPlaysNothingAndAnAmbienceMissingFromTheListLeavesThePlayingOne()
+		{
+			Host.Boot.Create();
+			Frames( 1 );
+			AudioManager.Instance.PlaySfx( (FMOD_StudioEventEmitter)null );
+
+			AudioManager.Instance.SetAudioParameters( new LevelAudioInfo { m_AssetName = "ambience_forest", m_ParameterName = "Token" }, AudioManager.AudioType.SFX );
+			AudioManager.Instance.SetAudioParameters( new LevelAudioInfo { m_AssetName = "ambience_desert", m_ParameterName = "Token" }, AudioManager.AudioType.SFX );
+			Frames( 1 );
+			Assert.True( Playing( "event:/Ambience/ambience_forest" ) );
+			Assert.Empty( m_Log.m_Errors );
+		}
 	}
 }

@@ -366,10 +366,10 @@ namespace Audio
                 emitter.StartEvent();
                 emitter.Play();
                 m_SfxEmitters.Add(emitter);
-            }
 
-            float volume = GameManager.Instance.m_CallOngoing ? 0 : 1;
-            emitter.SetVolume(volume);
+                float volume = GameManager.Instance.m_CallOngoing ? 0 : 1;
+                emitter.SetVolume(volume);
+            }
         }
 
         /// <summary>
@@ -849,6 +849,10 @@ namespace Audio
         public void SetAmbienceParameter(string parameterName, string assetName, float value)
         {
             FMODAsset fmodAsset = m_AmbienceAudioDescriptor.m_FMODAssets.Find(item => item.name == assetName);
+            if (null == fmodAsset)
+            {
+                return;
+            }
 
             if(null != m_AmbienceEmitter.asset && !m_AmbienceEmitter.asset.name.Equals(assetName))
             {
