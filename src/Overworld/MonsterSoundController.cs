@@ -126,8 +126,8 @@ namespace Audio
 				&& m_StompAsset != null)
 			{
 				m_StompSoundEmitter = AudioManager.CreateEmitter(gameObject, m_StompAsset);
-				AudioManager.Instance.PlaySfx(m_StompSoundEmitter);
 			}
+			AudioManager.Instance.PlaySfx(m_StompSoundEmitter);
 		}
 
 		public void PlaySnakeGroundSound()

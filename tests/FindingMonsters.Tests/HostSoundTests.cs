@@ -99,6 +99,24 @@ namespace FindingMonsters.Tests
 			Assert.Empty( m_Errors );
 		}
 
+		// The Yeti's stomps (its clip's event) each play the stomp sound, from the emitter its prefab holds
+		[Fact]
+		public void EachStompOfTheMonsterPlaysItsStompSound()
+		{
+			StartFirstLevel();
+			FMOD_StudioEventEmitter stomp = Yeti().gameObject.AddComponent<FMOD_StudioEventEmitter>();
+			stomp.startEventOnAwake = false;
+			stomp.asset = new FMODAsset { name = "yeti_stomp", path = "event:/Monsters/Yeti/yeti_stomp" };
+			StandIn.SetField( Yeti().GetComponent<Audio.MonsterSoundController>(), "m_StompSoundEmitter", stomp );
+			Listen();
+			for( int i = 0; i < 2; i++ )
+			{
+				Run( "call Yeti MonsterSoundController.PlayStompSound" );
+				Assert.Contains( "[sound] event:/Monsters/Yeti/yeti_stomp starts", Heard() );
+			}
+			Assert.Empty( m_Errors );
+		}
+
 		[Fact]
 		public void TheCharactersStepWhileTheyWalkTheTokenSoundsOnArrivalAndThePauseAppliesItsSnapshot()
 		{
