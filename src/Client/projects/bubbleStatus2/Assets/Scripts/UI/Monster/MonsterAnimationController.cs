@@ -257,6 +257,8 @@ public class MonsterAnimationController : MonoBehaviour {
 
     private void OnDestroy()
     {
+        MessagingManager.Instance.UnregisterEvent(DefaultChannels.MONSTER_ANIMATION_EVENTS,
+            MonsterAnimationEvent.PLAY_ANIMATION_EVENT, HandleAnimationEvent);
         UnregisterFeedbackListeners();
     }
 
@@ -378,7 +380,7 @@ public class MonsterAnimationController : MonoBehaviour {
                     m_IsPlaying = false;
                 }
 
-                AnimationClipEnded((int)m_AIController.CurrentState.stateType);
+                AnimationClipEnded((int)currentAiState.stateType);
             }
         }
 
@@ -394,7 +396,7 @@ public class MonsterAnimationController : MonoBehaviour {
     /// <returns><c>true</c> if this instance is current clip loop animation; otherwise, <c>false</c>.</returns>
     public Boolean IsCurrentClipLoopAnimation()
     {
-        return (monsterAnimation.wrapMode == WrapMode.Loop);
+        return (monsterAnimation[currentAnimationPlaying.name].wrapMode == WrapMode.Loop);
     }
 
     /// <summary>
