@@ -343,7 +343,7 @@ public class AIController : MonoBehaviour
 		{
 			GameObject g = (GameObject)Instantiate(mCurrentStateDescriptor.m_StateEffect);
 			g.transform.parent = transform;
-			g.transform.position = Vector3.zero;
+			g.transform.localPosition = Vector3.zero;
 		}
 		mMonsterFSM.SetState(state);
 	}
@@ -359,7 +359,7 @@ public class AIController : MonoBehaviour
 		m_WatchDog.m_PickedTimes++;
 		if(m_WatchDog.m_PickedTimes > 5)
 		{
-			m_CurrentGroup = mDefaultGroup;
+			group = mDefaultGroup;
 		}
 		StartNewGroup(group);
 	}
@@ -415,8 +415,9 @@ public class AIController : MonoBehaviour
 	{
 		if(m_QueuedTriggers.Count > 0)
 		{
-			ProcessTrigger(m_QueuedTriggers[0].m_TriggerType, null, m_QueuedTriggers[0].m_CommunicationType);
+			TriggerQueue queue = m_QueuedTriggers[0];
 			m_QueuedTriggers.Clear();
+			ProcessTrigger(queue.m_TriggerType, null, queue.m_CommunicationType);
 		}
 	}
 
@@ -529,8 +530,7 @@ public class AIController : MonoBehaviour
 			if(!requirementsMeet || outOfRandomCriteria)
 			{
 				newGroup = null;
-				if(!requirementsMeet)
-					possibleGroups.RemoveAt(groupIndex);
+				possibleGroups.RemoveAt(groupIndex);
 			}
 		}
 
@@ -574,6 +574,7 @@ public class AIController : MonoBehaviour
 	private void OnDestroy()
 	{
 		MessagingManager.Instance.UnregisterEvent(DefaultChannels.CAMERA_GAME, EventSystem.SimpleEvent.LATE_ENTER_STATE, GameLateEnter);
+		OnExitState(null);
 	}
 
 	public void FireTrigger(string trigger)
