@@ -331,6 +331,7 @@ public class MonsterController : MonoBehaviour {
 		if(m_AIController.CurrentState.moments == null)
 		{
 			Debug.LogError("FM ERROR: Animation: " + m_AIController.CurrentState.animation.name + " in Prefab: " + gameObject.name + " is missing moments! Please run the Moment Tool generator in Black River>Animation Moment Editor");
+			return -1;
 		}
 		return m_AIController.CurrentState.moments.GetMomentIndexAtTime(time);
 	}
