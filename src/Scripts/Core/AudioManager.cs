@@ -430,6 +430,7 @@ namespace Audio
                         instance.release();
                         m_SfxEmitters.Remove(emitter);
                         Destroy(emitter);
+                        i--;
                     }
                 }
                 else
@@ -496,6 +497,8 @@ namespace Audio
             {
                 emitter.Play();
             }
+
+            instance.release();
         }
 
         /// <summary>
@@ -588,7 +591,14 @@ namespace Audio
             {
                 if (null != emitter && emitter.enabled)
                 {
-                    emitter.Stop();
+                    if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
+                    {
+                        emitter.StopWithFade();
+                    }
+                    else
+                    {
+                        emitter.Stop();
+                    }
                 }
             }
         }
@@ -659,7 +669,7 @@ namespace Audio
             {
                 if (null == emitter)
                 {
-                    return;
+                    continue;
                 }
 
                 if (sfxName == "all")
@@ -683,7 +693,14 @@ namespace Audio
         {
             if (mMusicEmitter != null && mMusicEmitter.enabled)
             {
-                mMusicEmitter.Stop();
+                if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
+                {
+                    mMusicEmitter.StopWithFade();
+                }
+                else
+                {
+                    mMusicEmitter.Stop();
+                }
             }
         }
 
@@ -716,7 +733,14 @@ namespace Audio
         {
             if (m_AmbienceEmitter != null && m_AmbienceEmitter.enabled)
             {
-                m_AmbienceEmitter.Stop();
+                if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
+                {
+                    m_AmbienceEmitter.StopWithFade();
+                }
+                else
+                {
+                    m_AmbienceEmitter.Stop();
+                }
             }
         }
 
