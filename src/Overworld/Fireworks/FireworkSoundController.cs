@@ -31,7 +31,7 @@ public class FireworkSoundController : MonoBehaviour
 
     private void OnFireworkCountdownEnded(SimpleEvent obj)
     {
-		AudioManager.Instance.PlaySfx(m_SparkEmitter);
+		AudioManager.Instance.StopSfx(m_SparkEmitter);
     }
 
     private void OnFireworkLaunchStarted(SimpleEvent obj)
