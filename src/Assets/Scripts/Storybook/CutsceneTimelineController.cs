@@ -124,10 +124,13 @@ public class CutsceneTimelineController : MonoBehaviour
 	
 						if(pair.m_AudioClip != null)
 						{
-							AnimationEvent evt = new AnimationEvent();
-							evt.time = 0.0f;
-							evt.functionName = "PlaySoundClip";
-							pair.m_Clip.AddEvent(evt);
+							if(!System.Array.Exists(pair.m_Clip.events, e => e.functionName == "PlaySoundClip"))
+							{
+								AnimationEvent evt = new AnimationEvent();
+								evt.time = 0.0f;
+								evt.functionName = "PlaySoundClip";
+								pair.m_Clip.AddEvent(evt);
+							}
 
 							CutsceneSoundPlayer soundPlayer = pair.m_Animation.gameObject.GetComponent<CutsceneSoundPlayer>();
 							if(soundPlayer == null)
@@ -182,8 +185,9 @@ public class CutsceneTimelineController : MonoBehaviour
 				{
 					audio.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 					audio.release();
-					audio.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
 				}
+
+				m_SpecialSfxEmitterComponent.StopWithFade();
 			}
 
 			Destroy(m_SpecialSfxEmitterComponent);
