@@ -591,15 +591,21 @@ namespace Audio
             {
                 if (null != emitter && emitter.enabled)
                 {
-                    if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
-                    {
-                        emitter.StopWithFade();
-                    }
-                    else
-                    {
-                        emitter.Stop();
-                    }
+                    Stop(emitter, mode);
                 }
+            }
+        }
+
+        // An emitter stopped as asked: faded out, or at once
+        static void Stop(FMOD_StudioEventEmitter emitter, FMOD.Studio.STOP_MODE mode)
+        {
+            if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
+            {
+                emitter.StopWithFade();
+            }
+            else
+            {
+                emitter.Stop();
             }
         }
 
@@ -693,14 +699,7 @@ namespace Audio
         {
             if (mMusicEmitter != null && mMusicEmitter.enabled)
             {
-                if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
-                {
-                    mMusicEmitter.StopWithFade();
-                }
-                else
-                {
-                    mMusicEmitter.Stop();
-                }
+                Stop(mMusicEmitter, mode);
             }
         }
 
@@ -733,14 +732,7 @@ namespace Audio
         {
             if (m_AmbienceEmitter != null && m_AmbienceEmitter.enabled)
             {
-                if (mode == FMOD.Studio.STOP_MODE.ALLOWFADEOUT)
-                {
-                    m_AmbienceEmitter.StopWithFade();
-                }
-                else
-                {
-                    m_AmbienceEmitter.Stop();
-                }
+                Stop(m_AmbienceEmitter, mode);
             }
         }
 
