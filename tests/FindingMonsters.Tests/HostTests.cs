@@ -294,8 +294,10 @@ namespace FindingMonsters.Tests
 			Assert.True( GameManager.Instance.IsPaused );
 			Assert.True( GameObject.Find( "CanvasPause" ).activeInHierarchy );
 
-			// back again plays the pause's outro, whose end resumes
-			Assert.Contains( "[pause] off", Play( "back", "call CanvasPause PauseScreenView.OnExitAnimationEnd" ) );
+			// the settings closed by their own button leave the back key to the pause: back again plays the pause's outro, whose end resumes
+			Play( "call ExplorerScreen ExplorerScreen.SettingsClick", "call SettingsScreen SettingsScreen.BackClick", "call SettingsScreen SettingsScreen.DisableSettingsScreen", "back" );
+			Assert.True( GameObject.Find( "CanvasPause" ).GetComponent<Animator>().GetBool( "PlayOutro" ) );
+			Assert.Contains( "[pause] off", Play( "call CanvasPause PauseScreenView.OnExitAnimationEnd" ) );
 			Assert.Null( GameObject.Find( "CanvasPause" ) );
 
 			string output = Play( "back", "call ExplorerScreen ExplorerScreen.QuitGameClick", "wait 1" );
