@@ -64,14 +64,14 @@ public class RateMeManager : MonoBehaviour {
 
             byte[] bytes = m_ShareMeNowPhoto.EncodeToJPG();
 
-			AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+			using AndroidJavaClass unity=new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			using AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
 			//Second parameter will put this in the intent, while the third one is the title of Share action to produce
 			object[] args = { currentActivity, bytes, FMLocalizationManager.Instance.GetTermTranslation("Social_Intent_Message"), FMLocalizationManager.Instance.GetTermTranslation("Social_Post_Message") };
 
 			//Call to java, to see the receiver inside the java plugin under Android Studio
-			AndroidJavaObject contentShareHandler = new AndroidJavaObject("br.org.lanrevio.findingmonster.support.ContentShareHandler");
+			using AndroidJavaObject contentShareHandler = new AndroidJavaObject("br.org.lanrevio.findingmonster.support.ContentShareHandler");
 			//Call to message to make it save and build the intent
 			contentShareHandler.Call<bool>("invokeShare", args);
 
