@@ -375,7 +375,6 @@ namespace UISystem.Screens
         private void ScreenEvent()
         {
             m_SettingsScreen.m_CloseCallback = null; //local code unsubscribe
-            Messaging.MessagingManager.Instance.UnregisterEvent(Messaging.DefaultChannels.UI_EVENTS, Messaging.EventSystem.UICameraEvent.ON_BACK_BUTTON_PRESSED, BackFromSettingsClick);
             Messaging.MessagingManager.Instance.RegisterSingleEvent(Messaging.DefaultChannels.UI_EVENTS, Messaging.EventSystem.UICameraEvent.ON_BACK_BUTTON_PRESSED, ResumeClick);
 
             AnalyticsHelper.Instance.ScreenEvent(AnalyticsEvent.WORLD_PAUSE, MapManager.Instance.GetCurrentAreaManager().m_AreaDescriptor.m_MapType.ToString());
