@@ -35,9 +35,9 @@ namespace Messaging.EventSystem
 			m_PhotoList = photoList;
 		}
 
-		public CameraEvent( bool isTutorial )
+		public CameraEvent( bool normalGame )
 		{
-			m_normalGame = isTutorial;
+			m_normalGame = normalGame;
 		}
 
 		public CameraEvent( Photo bestPhoto )
