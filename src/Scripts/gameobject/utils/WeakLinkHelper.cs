@@ -27,7 +27,7 @@ public class WeakLinkHelper : MonoBehaviour {
         realAsset = Resources.Load(fileName, type);
 
         // prefabs de sprites não devem ser instanciados
-        if(realAsset is Sprite) return (realAsset as Sprite);
+        if(realAsset is Sprite) return realAsset;
 
         return UnityEngine.Object.Instantiate(realAsset);
     }
@@ -47,7 +47,7 @@ public class WeakLinkHelper : MonoBehaviour {
         }
 
         if(request.asset != null && LoadEnded != null){
-            if(request.asset is Sprite) LoadEnded(request.asset as Sprite);
+            if(request.asset is Sprite) LoadEnded(request.asset);
             else LoadEnded(UnityEngine.Object.Instantiate(request.asset));
         }
     }
