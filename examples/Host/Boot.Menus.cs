@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Encyclopedia;
-using FMLocalizationManages;
 using UISystem.Screens;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace FMLocalizationManages
+namespace UISystem.Screens
 {
 	// The credits page of the settings screen: every company with its roles and their team, rolling up the page.
 	public class CreditsScreenView : MonoBehaviour

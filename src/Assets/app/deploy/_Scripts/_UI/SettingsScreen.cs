@@ -1,6 +1,5 @@
 using System;
 using FindingMonstersSaveManager;
-using FMLocalizationManages;
 using Messaging;
 using Messaging.EventSystem;
 using UnityEngine;
