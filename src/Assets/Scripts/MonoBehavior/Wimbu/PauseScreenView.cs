@@ -122,20 +122,19 @@ public class PauseScreenView : MonoBehaviour
 		}
 		else if (p_currentScore < p_star01Score)
 		{
-			float num = PauseScreenView.STAR_01_PERCENT * (float)p_currentScore / (float)p_star01Score;
-			this.m_ProgressFill.fillAmount = num;
+			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_01_PERCENT * p_currentScore / p_star01Score;
 		}
 		else if (p_currentScore < p_star02Score)
 		{
-			float num = 0.30999997f * (float)(p_currentScore - p_star01Score) / (float)(p_star02Score - p_star01Score);
-			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_01_PERCENT + num;
+			float fill = (PauseScreenView.STAR_02_PERCENT - PauseScreenView.STAR_01_PERCENT) * (p_currentScore - p_star01Score) / (p_star02Score - p_star01Score);
+			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_01_PERCENT + fill;
 			this.m_Star01Image.gameObject.SetActive(true);
-			print("PORCENT= " + num);
+			print("PORCENT= " + fill);
 		}
 		else if (p_currentScore < p_star03Score)
 		{
-			float num = 0.47000003f * (float)(p_currentScore - p_star02Score) / (float)(p_star03Score - p_star02Score);
-			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_02_PERCENT + num;
+			float fill = (PauseScreenView.STAR_03_PERCENT - PauseScreenView.STAR_02_PERCENT) * (p_currentScore - p_star02Score) / (p_star03Score - p_star02Score);
+			this.m_ProgressFill.fillAmount = PauseScreenView.STAR_02_PERCENT + fill;
 			this.m_Star01Image.gameObject.SetActive(true);
 			this.m_Star02Image.gameObject.SetActive(true);
 		}
@@ -160,8 +159,8 @@ public class PauseScreenView : MonoBehaviour
 		GameObject[] dareListItens = this.m_DareListItens;
 		for (int i = 0; i < dareListItens.Length; i++)
 		{
-			GameObject gameObject = dareListItens[i];
-			gameObject.SetActive(false);
+			GameObject dareListItem = dareListItens[i];
+			dareListItem.SetActive(false);
 		}
 	}
 
