@@ -50,7 +50,7 @@ namespace Encyclopedia
 
 			m_EncyclopediaNotificationList = new Dictionary<EncyclopediaNotificationType, List<string>>();
 
-			for(int i = 0; i < 4; i++)
+			for(int i = 0; i < (int)EncyclopediaNotificationType.COUNT; i++)
 			{
 				m_EncyclopediaNotificationList.Add((EncyclopediaNotificationType) i, new List<string>());
 			}

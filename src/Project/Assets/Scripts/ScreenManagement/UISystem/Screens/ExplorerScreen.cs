@@ -117,7 +117,7 @@ namespace UISystem.Screens
 
         private void CheckEncyclopediaNotifications()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)EncyclopediaNotificationType.COUNT; i++)
             {
                 List<string> notificationList = EncyclopediaNotificationManager.Instance.GetNotificationList((EncyclopediaNotificationType)i);
                 if (notificationList.Count > 0)
