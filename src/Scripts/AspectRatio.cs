@@ -7,7 +7,7 @@ public class AspectRatio : MonoBehaviour
 	{
 		if(_aspectRatio == 0)
 		{
-			_aspectRatio = GetAspectRatioValue((float)Screen.width, (float)Screen.height);
+			_aspectRatio = GetAspectRatioValue(Screen.width, Screen.height);
 		}
 		return _aspectRatio;
 	}

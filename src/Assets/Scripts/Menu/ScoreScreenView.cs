@@ -176,7 +176,7 @@ public class ScoreScreenView : MonoBehaviour
             if (star.enabled)
             {
                 SetStarSpriteByArea(star);
-                GameObject starVFX = (GameObject)Instantiate(m_SlotCogs[index]);
+                GameObject starVFX = Instantiate(m_SlotCogs[index]);
                 m_StarVFXs.Add(starVFX);
 
                 starVFX.transform.parent = star.transform.parent;

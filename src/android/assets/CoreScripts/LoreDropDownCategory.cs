@@ -53,7 +53,7 @@ public class LoreDropDownCategory : MonoBehaviour {
 
         for (int i = 0; i < loreItem.m_LoreItemInfo.m_LoreItens.Count; i++)
         {
-            GameObject child = Instantiate(dropDownPrefab) as GameObject;
+            GameObject child = Instantiate(dropDownPrefab);
             child.transform.parent = dropDownParent.transform;
             child.transform.localScale = dropDownPrefab.transform.localScale;
             child.transform.position = dropDownPrefab.transform.position;

@@ -53,7 +53,7 @@ public class LoreListCategory : MonoBehaviour {
 
     private void AddItem(LoreItemInfo loreItem, GameObject prefab)
     {
-        var obj = (GameObject)Instantiate(prefab);
+        var obj = Instantiate(prefab);
 
         obj.transform.SetParent(m_ItemList.transform, false);
 

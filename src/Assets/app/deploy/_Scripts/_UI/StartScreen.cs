@@ -26,7 +26,7 @@ namespace UISystem.Screens
             base.Init();
 
             //Create the Settings Screen
-            GameObject settings = (GameObject)GameObject.Instantiate(m_SettingsScreenPrefab);
+            GameObject settings = GameObject.Instantiate(m_SettingsScreenPrefab);
             settings.transform.parent = this.transform;
 
             SettingsScreen settingsScreen = settings.GetComponent<SettingsScreen>();

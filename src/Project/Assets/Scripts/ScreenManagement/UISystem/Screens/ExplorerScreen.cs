@@ -41,7 +41,7 @@ namespace UISystem.Screens
         {
             base.Init();
 
-            GameObject settingsScreenInstance = (GameObject)Instantiate(m_SettingsScreenPrefab);
+            GameObject settingsScreenInstance = Instantiate(m_SettingsScreenPrefab);
             settingsScreenInstance.transform.parent = this.transform;
             m_SettingsScreen = settingsScreenInstance.GetComponent<SettingsScreen>();
             m_SettingsScreen.Init();
@@ -288,7 +288,7 @@ namespace UISystem.Screens
                 {
                     if (level.LvlDescriptor.m_LevelAudioInfoDescriptor.m_LevelAudioExplorerInfos.Length > 0)
                     {
-                        LevelAudioInfo newSongToPlay = (LevelAudioInfo)level.LvlDescriptor.m_LevelAudioInfoDescriptor.m_LevelAudioExplorerInfos[cont];
+                        LevelAudioInfo newSongToPlay = level.LvlDescriptor.m_LevelAudioInfoDescriptor.m_LevelAudioExplorerInfos[cont];
                         Audio.AudioManager.Instance.SetAudioParameters(newSongToPlay, Audio.AudioManager.AudioType.MP3);
                     }
                 }
@@ -297,7 +297,7 @@ namespace UISystem.Screens
                 {
                     if (level.LvlDescriptor.m_LevelAudioInfoDescriptor.m_AmbienceAudioExplorerInfos.Length > 0)
                     {
-                        LevelAudioInfo newSongToPlay = (LevelAudioInfo)level.LvlDescriptor.m_LevelAudioInfoDescriptor.m_AmbienceAudioExplorerInfos[cont];
+                        LevelAudioInfo newSongToPlay = level.LvlDescriptor.m_LevelAudioInfoDescriptor.m_AmbienceAudioExplorerInfos[cont];
                         Audio.AudioManager.Instance.SetAudioParameters(newSongToPlay, Audio.AudioManager.AudioType.SFX);
                     }
                 }

@@ -39,7 +39,7 @@ namespace UISystem.Screens
             for (int i = 0; i < totalItens; i++)
             {
                 //instantiate
-                GameObject item = (GameObject)Instantiate(m_ItemPrefab);
+                GameObject item = Instantiate(m_ItemPrefab);
                 item.transform.SetParent(m_ItemList, false);
 
                 //initialize itemclass
