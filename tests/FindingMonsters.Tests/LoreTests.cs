@@ -39,7 +39,7 @@ namespace FindingMonsters.Tests
 			ProgressWorld.Boot();
 			LoreManager.Instance.CheckLoreUnlock();
 			// What the lore screen's line does once selected (LoreListItem.Select)
-			LoreManager.Instance.GetLore()[0].m_LoreItemInfo.m_LoreItens[0].m_NotificationViewed = true;
+			LoreManager.Instance.GetLore()[0].m_LoreCategoryInfo.m_LoreItens[0].m_NotificationViewed = true;
 			LoreManager.Instance.SaveLoreInfos();
 
 			ProgressWorld.Restart();
@@ -59,7 +59,7 @@ namespace FindingMonsters.Tests
 			LoreListCategory category = Object.Instantiate( Resources.Load<GameObject>( "LoreListCategory" ) ).GetComponent<LoreListCategory>();
 			category.m_LoreItem = LoreManager.Instance.GetLore()[0];
 			LoreListItem item = Object.Instantiate( Resources.Load<GameObject>( "LoreListItem" ) ).GetComponent<LoreListItem>();
-			item.Initialize( category, category.m_LoreItem.m_LoreItemInfo.m_LoreItens[index] );
+			item.Initialize( category, category.m_LoreItem.m_LoreCategoryInfo.m_LoreItens[index] );
 			return item;
 		}
 	}

@@ -16,7 +16,7 @@ namespace Encyclopedia
 
 	public class LoreCategoryInfo
 	{
-		public LoreCategoryDescriptor m_LoreItemDescriptor = null;
+		public LoreCategoryDescriptor m_LoreCategoryDescriptor = null;
 		public List<LoreItemInfo> m_LoreItens = new List<LoreItemInfo>();
 	}
 }

@@ -51,7 +51,7 @@ public class LoreDropDownCategory : MonoBehaviour {
     {
         dropDownItem = new List<LoreDropDownItem>();
 
-        for (int i = 0; i < loreItem.m_LoreItemInfo.m_LoreItens.Count; i++)
+        for (int i = 0; i < loreItem.m_LoreCategoryInfo.m_LoreItens.Count; i++)
         {
             GameObject child = Instantiate(dropDownPrefab);
             child.transform.parent = dropDownParent.transform;
@@ -61,20 +61,20 @@ public class LoreDropDownCategory : MonoBehaviour {
 
             dropDownItem.Add(child.GetComponent<LoreDropDownItem>());
 
-            SetValues(dropDownItem[i], loreItem.m_LoreItemInfo.m_LoreItens[i]);
+            SetValues(dropDownItem[i], loreItem.m_LoreCategoryInfo.m_LoreItens[i]);
         }
 
-        additionalHeight = loreItem.m_LoreItemInfo.m_LoreItens.Count * 220;
+        additionalHeight = loreItem.m_LoreCategoryInfo.m_LoreItens.Count * 220;
     }
 
     public void UpdateItem(LoreItem loreItem)
     {
-        for (int i = 0; i < loreItem.m_LoreItemInfo.m_LoreItens.Count; i++)
+        for (int i = 0; i < loreItem.m_LoreCategoryInfo.m_LoreItens.Count; i++)
         {
-            SetValues(dropDownItem[i], loreItem.m_LoreItemInfo.m_LoreItens[i]);
+            SetValues(dropDownItem[i], loreItem.m_LoreCategoryInfo.m_LoreItens[i]);
         }
 
-        additionalHeight = loreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_Itens.Count * 220f;
+        additionalHeight = loreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_Itens.Count * 220f;
     }
 
     private void SetValues(LoreDropDownItem item, LoreItemInfo loreItem)

@@ -5,10 +5,10 @@ using Encyclopedia;
 /// </summary>
 public class LoreItem
 {
-	public LoreCategoryInfo m_LoreItemInfo;
+	public LoreCategoryInfo m_LoreCategoryInfo;
 
 	public LoreItem(LoreCategoryInfo loreCategoryInfo)
 	{
-		m_LoreItemInfo = loreCategoryInfo;
+		m_LoreCategoryInfo = loreCategoryInfo;
 	}
 }

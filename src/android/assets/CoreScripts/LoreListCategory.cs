@@ -33,8 +33,8 @@ public class LoreListCategory : MonoBehaviour {
         m_LoreListItems = new List<LoreListItem>();
         m_LoreScreen = loreScreen;
         m_LoreItem = loreItem;
-        m_TitleText.text = FMLocalizationManager.Instance.GetTermTranslation(m_LoreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_LoreCategoryDescriptionName);
-        m_LoreItems = m_LoreItem.m_LoreItemInfo.m_LoreItens;
+        m_TitleText.text = FMLocalizationManager.Instance.GetTermTranslation(m_LoreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_LoreCategoryDescriptionName);
+        m_LoreItems = m_LoreItem.m_LoreCategoryInfo.m_LoreItens;
         PopulateItens();
     }
 

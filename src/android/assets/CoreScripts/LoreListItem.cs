@@ -75,7 +75,7 @@ public class LoreListItem : MonoBehaviour {
 
     private void CheckNotification()
     {
-        if (m_NotificationList.Count > 0 && m_NotificationList.Contains(m_ParentItem.m_LoreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_LoreCategoryDescriptionName + m_LoreItem.m_LoreItemDescriptor.m_Id.ToString()))
+        if (m_NotificationList.Count > 0 && m_NotificationList.Contains(m_ParentItem.m_LoreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_LoreCategoryDescriptionName + m_LoreItem.m_LoreItemDescriptor.m_Id.ToString()))
         {
             ShowNotificationAlert();
             m_ParentItem.ChildHasNotification();
@@ -92,10 +92,10 @@ public class LoreListItem : MonoBehaviour {
         m_ParentItem.ItemSelected(this);
         m_TitleText.color = m_SelectedColor;
         m_Title.interactable = false;
-        if (m_NotificationList.Contains(m_ParentItem.m_LoreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_LoreCategoryDescriptionName + m_LoreItem.m_LoreItemDescriptor.m_Id.ToString()))
+        if (m_NotificationList.Contains(m_ParentItem.m_LoreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_LoreCategoryDescriptionName + m_LoreItem.m_LoreItemDescriptor.m_Id.ToString()))
         {
             HideNotificationAlert();
-            m_NotificationList.Remove(m_ParentItem.m_LoreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_LoreCategoryDescriptionName + m_LoreItem.m_LoreItemDescriptor.m_Id.ToString());
+            m_NotificationList.Remove(m_ParentItem.m_LoreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_LoreCategoryDescriptionName + m_LoreItem.m_LoreItemDescriptor.m_Id.ToString());
             m_LoreItem.m_NotificationViewed = true;
             m_ParentItem.ChildViewedNotification();
             LoreManager.Instance.SaveLoreInfos();

@@ -41,7 +41,7 @@ public class LoreManager : MonoBehaviour
 		foreach(LoreCategoryDescriptor category in m_LoreDescriptor.m_LoreCategories)
 		{
 			LoreCategoryInfo categoryInfo = new LoreCategoryInfo();
-			categoryInfo.m_LoreItemDescriptor = category;
+			categoryInfo.m_LoreCategoryDescriptor = category;
 
 			foreach(LoreItemDescriptor item in category.m_Itens)
 			{
@@ -65,7 +65,7 @@ public class LoreManager : MonoBehaviour
 	{
 		foreach(LoreItem loreItem in m_LoreItems)
 		{
-			foreach(LoreItemInfo itemInfo in loreItem.m_LoreItemInfo.m_LoreItens)
+			foreach(LoreItemInfo itemInfo in loreItem.m_LoreCategoryInfo.m_LoreItens)
 			{
 				if(UnlockableManager.RequirementsMet(itemInfo.m_LoreItemDescriptor))
 				{
@@ -89,7 +89,7 @@ public class LoreManager : MonoBehaviour
 	#region Persistence Handling
 	private string NotificationName(LoreItem loreItem, LoreItemInfo itemInfo)
 	{
-		return loreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_LoreCategoryDescriptionName + itemInfo.m_LoreItemDescriptor.m_Id.ToString();
+		return loreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_LoreCategoryDescriptionName + itemInfo.m_LoreItemDescriptor.m_Id.ToString();
 	}
 
 	private string NotificationViewedKey(LoreItem loreItem, LoreItemInfo itemInfo)
@@ -106,7 +106,7 @@ public class LoreManager : MonoBehaviour
 	{
 		foreach(LoreItem loreItem in m_LoreItems)
 		{
-			foreach(LoreItemInfo itemInfo in loreItem.m_LoreItemInfo.m_LoreItens)
+			foreach(LoreItemInfo itemInfo in loreItem.m_LoreCategoryInfo.m_LoreItens)
 			{
 				SaveManager.Instance.SaveInt(NotificationViewedKey(loreItem, itemInfo), itemInfo.m_NotificationViewed ? 1 : 0, SaveManager.SaveType.SLOT);
 				SaveManager.Instance.SaveInt(AchievementNotifiedKey(loreItem, itemInfo), itemInfo.m_AchievementNotified ? 1 : 0, SaveManager.SaveType.SLOT);
@@ -118,7 +118,7 @@ public class LoreManager : MonoBehaviour
 	{
 		foreach(LoreItem loreItem in m_LoreItems)
 		{
-			foreach(LoreItemInfo itemInfo in loreItem.m_LoreItemInfo.m_LoreItens)
+			foreach(LoreItemInfo itemInfo in loreItem.m_LoreCategoryInfo.m_LoreItens)
 			{
 				itemInfo.m_NotificationViewed = SaveManager.Instance.LoadInt(NotificationViewedKey(loreItem, itemInfo), 0, SaveManager.SaveType.SLOT) == 0 ? false : true;
 				itemInfo.m_AchievementNotified = SaveManager.Instance.LoadInt(AchievementNotifiedKey(loreItem, itemInfo), 0, SaveManager.SaveType.SLOT) == 0 ? false : true;
@@ -130,7 +130,7 @@ public class LoreManager : MonoBehaviour
 	{
 		foreach(LoreItem loreItem in m_LoreItems)
 		{
-			foreach(LoreItemInfo itemInfo in loreItem.m_LoreItemInfo.m_LoreItens)
+			foreach(LoreItemInfo itemInfo in loreItem.m_LoreCategoryInfo.m_LoreItens)
 			{
 				SaveManager.Instance.DeleteKey(NotificationViewedKey(loreItem, itemInfo), SaveManager.SaveType.SLOT);
 				SaveManager.Instance.DeleteKey(AchievementNotifiedKey(loreItem, itemInfo), SaveManager.SaveType.SLOT);
