@@ -53,14 +53,14 @@ public class LoreListCategory : MonoBehaviour {
 
     private void AddItem(LoreItemInfo loreItem, GameObject prefab)
     {
-        var obj = Instantiate(prefab);
+        var item = Instantiate(prefab);
 
-        obj.transform.SetParent(m_ItemList.transform, false);
+        item.transform.SetParent(m_ItemList.transform, false);
 
-        var loreListItem = obj.GetComponent<LoreListItem>();
+        var loreListItem = item.GetComponent<LoreListItem>();
         loreListItem.Initialize(this, loreItem);
 
-        obj.SetActive(true);
+        item.SetActive(true);
         m_LoreListItems.Add(loreListItem);
     }
 

@@ -124,7 +124,7 @@ public class PopupMonsterScreen : MonoBehaviour
 		m_LevelPhoto.SetNativeSize();
 
 		bool isGraffitiMonster = m_CurrentLevelInfo.LvlDescriptor.m_TokenNumberOnScene.Equals(TokenController.TokenNumber.TUTORIAL);
-		bool isForestArea = m_CurrentLevelInfo.LvlDescriptor.m_SpecialLevel;
+		bool isSpecialLevel = m_CurrentLevelInfo.LvlDescriptor.m_SpecialLevel;
 
 		AreaDescriptor.AreaType areaType = MapManager.Instance.FindAreaByDescriptor(m_CurrentLevelInfo.LvlDescriptor);
 		switch(areaType)
@@ -144,7 +144,7 @@ public class PopupMonsterScreen : MonoBehaviour
 			
 		for (int i = 0; i < m_Cogs.Length; i++)
 		{
-			m_Cogs[i].enabled = !(isGraffitiMonster || isForestArea);
+			m_Cogs[i].enabled = !(isGraffitiMonster || isSpecialLevel);
 			m_DareStarBackground.SetActive(!isGraffitiMonster);
 
 			if (m_CurrentLevelInfo.m_LevelState.Equals(LevelInfo.LevelState.LOCKED))
@@ -163,7 +163,7 @@ public class PopupMonsterScreen : MonoBehaviour
 				}
 			}
 		}
-		m_BestScoreObject.SetActive(!isGraffitiMonster && !isForestArea);
+		m_BestScoreObject.SetActive(!isGraffitiMonster && !isSpecialLevel);
 
 		if (m_CurrentLevelInfo.m_LevelState.Equals(LevelInfo.LevelState.LOCKED))
 		{

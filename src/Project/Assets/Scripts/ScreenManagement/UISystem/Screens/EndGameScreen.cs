@@ -64,7 +64,7 @@ namespace UISystem.Screens
 
         #region unregiseterd event callbacks
 
-        private void OnShowCameraResult(SimpleEvent obj)
+        private void OnShowCameraResult(SimpleEvent evt)
         {
         }
         #endregion
