@@ -33,8 +33,8 @@ public class LoreListCategory : MonoBehaviour {
         m_LoreListItems = new List<LoreListItem>();
         m_LoreScreen = loreScreen;
         m_LoreItem = loreItem;
-        m_TitleText.text = FMLocalizationManager.Instance.GetTermTranslation(m_LoreItem.m_LoreItemInfo.m_LoreItemDescriptor.m_LoreCategoryDescriptionName);
-        m_LoreItems = m_LoreItem.m_LoreItemInfo.m_LoreItens;
+        m_TitleText.text = FMLocalizationManager.Instance.GetTermTranslation(m_LoreItem.m_LoreCategoryInfo.m_LoreCategoryDescriptor.m_LoreCategoryDescriptionName);
+        m_LoreItems = m_LoreItem.m_LoreCategoryInfo.m_LoreItens;
         PopulateItens();
     }
 
@@ -53,14 +53,14 @@ public class LoreListCategory : MonoBehaviour {
 
     private void AddItem(LoreItemInfo loreItem, GameObject prefab)
     {
-        var obj = (GameObject)Instantiate(prefab);
+        var item = Instantiate(prefab);
 
-        obj.transform.SetParent(m_ItemList.transform, false);
+        item.transform.SetParent(m_ItemList.transform, false);
 
-        var loreListItem = obj.GetComponent<LoreListItem>();
+        var loreListItem = item.GetComponent<LoreListItem>();
         loreListItem.Initialize(this, loreItem);
 
-        obj.SetActive(true);
+        item.SetActive(true);
         m_LoreListItems.Add(loreListItem);
     }
 
