@@ -47,8 +47,8 @@ public class Photo {
         m_BonusScore = bonusScore;
         m_Fireworks = fireworks;
         m_Selfie = selfie;
-        MaskUnlockableInfo tmp = MaskManager.Instance.CurrentMask;
-        m_Mask = tmp != null && !tmp.m_MaskUnlockableDescriptor.m_MaskType.Equals(MaskUnlockableDescriptor.MaskType.NONE);
+        MaskUnlockableInfo currentMask = MaskManager.Instance.CurrentMask;
+        m_Mask = currentMask != null && !currentMask.m_MaskUnlockableDescriptor.m_MaskType.Equals(MaskUnlockableDescriptor.MaskType.NONE);
         m_MonsterPhotoInfos = new List<MonsterPhotoInfo>();
         m_SecondaryPhotoInfos = new List<MonsterPhotoInfo>();
 

@@ -49,12 +49,12 @@ namespace Inventory
 			
 		}
 
-		void OnEnterState(SimpleEvent obj)
+		void OnEnterState(SimpleEvent evt)
 		{
 			
 		}
 		
-		void OnExitState(SimpleEvent obj)
+		void OnExitState(SimpleEvent evt)
 		{
 			if(m_CurrentFilm != null)
 			{

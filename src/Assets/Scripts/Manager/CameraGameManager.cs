@@ -75,7 +75,7 @@ namespace CameraGame
             CameraController.Instance.ApplyZoom(evt);
         }
 
-        private void OnCameraShutterClick(SimpleEvent obj)
+        private void OnCameraShutterClick(SimpleEvent evt)
         {
             if (!m_GameModeManager.CanPlayerTakePicture())
             {

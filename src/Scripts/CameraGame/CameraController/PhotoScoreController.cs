@@ -123,7 +123,7 @@ public class PhotoScoreController : MonoBehaviour
 	
 	private EnvironScore GetEnvironScore()
 	{
-		ScoreTypeReader str = ScoreTypeReader.Instance;
+		ScoreTypeReader scoreTypeReader = ScoreTypeReader.Instance;
 		EnvironScore result = new EnvironScore();
 		result.dirtyLens = CalculateLensScore();
 		result.environmentEffect = CalculateEnvironmentScore();
@@ -144,12 +144,12 @@ public class PhotoScoreController : MonoBehaviour
 			{
 			case CameraMode.ElementScoreType.ENV_MONSTER_MINOR:
 				if (eleScoreInfo.ImageOnCameraValue > 0){
-					result.monsterMinorScore += ((eleScoreInfo.ImageOnCameraValue * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_MONSTER_MINOR)) / 100);
+					result.monsterMinorScore += ((eleScoreInfo.ImageOnCameraValue * scoreTypeReader.GetElementScoreValue(CameraMode.ElementScoreType.ENV_MONSTER_MINOR)) / 100);
 				}
 				break;
 			case CameraMode.ElementScoreType.ENV_MONSTER_MAJOR:
 				if (eleScoreInfo.ImageOnCameraValue > 0){
-					result.monsterMajorScore += ((eleScoreInfo.ImageOnCameraValue * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_MONSTER_MAJOR)) / 100);
+					result.monsterMajorScore += ((eleScoreInfo.ImageOnCameraValue * scoreTypeReader.GetElementScoreValue(CameraMode.ElementScoreType.ENV_MONSTER_MAJOR)) / 100);
 				}
 				break;
 			case CameraMode.ElementScoreType.ENV_WHOOPSIE:
@@ -185,10 +185,10 @@ public class PhotoScoreController : MonoBehaviour
 			}
 		}
 		
-		result.environmentScore = ((result.highExposureWhoopsie * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_WHOOPSIE)) +
-		                           (result.highExposureLandmark * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_BIG)) +
-		                           (result.highExposureMinions * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_SMALL)) +
-		                           (result.highExposureSpindle * str.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_MEDIUM))) / 100;
+		result.environmentScore = ((result.highExposureWhoopsie * scoreTypeReader.GetElementScoreValue(CameraMode.ElementScoreType.ENV_WHOOPSIE)) +
+		                           (result.highExposureLandmark * scoreTypeReader.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_BIG)) +
+		                           (result.highExposureMinions * scoreTypeReader.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_SMALL)) +
+		                           (result.highExposureSpindle * scoreTypeReader.GetElementScoreValue(CameraMode.ElementScoreType.ENV_LANDMARK_MEDIUM))) / 100;
 		
 		return result;
 	}
@@ -369,11 +369,11 @@ public class PhotoScoreController : MonoBehaviour
 		{
 			foreach(Photo photo in photos)
 			{
-				foreach(MomentPhoto test in photo.m_MomentsPhoto)
+				foreach(MomentPhoto takenMoment in photo.m_MomentsPhoto)
 				{
 					foreach (MomentPhoto momentPhoto in momentPhotoList)
 					{
-						if(!momentPhoto.m_Repeated && momentPhoto.IsRepeated(test))
+						if(!momentPhoto.m_Repeated && momentPhoto.IsRepeated(takenMoment))
 						{
 							momentPhoto.m_Repeated = true;
 							if(false == result.Contains(photo))
@@ -560,9 +560,9 @@ public class PhotoScoreController : MonoBehaviour
 	{
 		string path = "test";
 		
-		using (AndroidJavaObject testJavaObject = new AndroidJavaObject("br.org.lanrevio.findingmonster.support.DirectoryHelper"))
+		using (AndroidJavaObject directoryHelper = new AndroidJavaObject("br.org.lanrevio.findingmonster.support.DirectoryHelper"))
 		{
-			path = testJavaObject.Call<string>("CameraRollDir");
+			path = directoryHelper.Call<string>("CameraRollDir");
 		}
 		
 		

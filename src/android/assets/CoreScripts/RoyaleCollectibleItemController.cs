@@ -15,16 +15,16 @@ public class RoyaleCollectibleItemController : MonoBehaviour {
 
 		m_CollectibleItemSlots = new List<RoyaleCollectibleItemSlot>();
 		for(int i=0 ; i<fruitTotal ; ++i) {
-			GameObject obj = (GameObject)Object.Instantiate(m_CollectibleItemSlotPrefab);
-			obj.transform.parent = this.gameObject.transform;
-			obj.transform.localScale = new Vector3(1,1,1);
+			GameObject slotObject = (GameObject)Object.Instantiate(m_CollectibleItemSlotPrefab);
+			slotObject.transform.parent = this.gameObject.transform;
+			slotObject.transform.localScale = new Vector3(1,1,1);
 
-			Vector3 newPos = obj.transform.localPosition;
+			Vector3 newPos = slotObject.transform.localPosition;
 			newPos.z = 0;
 
-			obj.transform.localPosition = newPos;
+			slotObject.transform.localPosition = newPos;
 
-			RoyaleCollectibleItemSlot RoyaleCollectibleItemSlot = obj.GetComponent<RoyaleCollectibleItemSlot>();
+			RoyaleCollectibleItemSlot RoyaleCollectibleItemSlot = slotObject.GetComponent<RoyaleCollectibleItemSlot>();
 			m_CollectibleItemSlots.Add( RoyaleCollectibleItemSlot );
 		}
 	}

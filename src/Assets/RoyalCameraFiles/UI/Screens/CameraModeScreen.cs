@@ -336,7 +336,7 @@ namespace UISystem.Screens
             }
         }
 
-        private void OnSelfieAnimationEnded(SimpleEvent obj)
+        private void OnSelfieAnimationEnded(SimpleEvent evt)
         {
             Button selfieButton = m_SelfieButton.GetComponent<Button>(); 
             selfieButton.enabled = true;
@@ -606,7 +606,7 @@ namespace UISystem.Screens
             }
         }
 
-        private void CameraCantShutterClick(SimpleEvent obj)
+        private void CameraCantShutterClick(SimpleEvent evt)
         {
             m_CameraHUDAnimator.SetTrigger("FilmAlert");
         }
@@ -835,10 +835,10 @@ namespace UISystem.Screens
 
         private void UpdateMonsterCompass()
         {
-            float a = MonsterManager.Instance.AngleCameraToMonster();
-            Vector3 r = m_DirectionHolder.transform.rotation.eulerAngles;
-            m_DirectionHolder.transform.rotation = Quaternion.Euler(new Vector3(r.x, r.y, -a));
-            float alpha = Mathf.Abs(a) / 180.0f;
+            float angle = MonsterManager.Instance.AngleCameraToMonster();
+            Vector3 eulerAngles = m_DirectionHolder.transform.rotation.eulerAngles;
+            m_DirectionHolder.transform.rotation = Quaternion.Euler(new Vector3(eulerAngles.x, eulerAngles.y, -angle));
+            float alpha = Mathf.Abs(angle) / 180.0f;
             CanvasRenderer canvasRenderer = m_NewMonsterIndicator.GetComponent<CanvasRenderer>();
             if (null != canvasRenderer)
             {

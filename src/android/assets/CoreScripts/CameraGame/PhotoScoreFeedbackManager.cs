@@ -216,12 +216,12 @@ namespace CameraGame
 
 		private PhotoScoreFeedback CreateFeedback(ElementScoreInfo info)
 		{
-			GameObject obj = (GameObject)GameObject.Instantiate(m_FeedbackPrefab);
-			obj.transform.SetParent(this.transform);
-			obj.transform.localScale = Vector3.one;
-			obj.transform.localPosition = Vector3.zero;
+			GameObject feedbackObject = (GameObject)GameObject.Instantiate(m_FeedbackPrefab);
+			feedbackObject.transform.SetParent(this.transform);
+			feedbackObject.transform.localScale = Vector3.one;
+			feedbackObject.transform.localPosition = Vector3.zero;
 
-			PhotoScoreFeedback feedback = obj.GetComponent<PhotoScoreFeedback>();
+			PhotoScoreFeedback feedback = feedbackObject.GetComponent<PhotoScoreFeedback>();
 			feedback.SetAnchorPosition(info.transform);
 
 			return feedback;

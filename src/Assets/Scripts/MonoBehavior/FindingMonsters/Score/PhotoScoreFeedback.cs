@@ -93,8 +93,8 @@ public class PhotoScoreFeedback : MonoBehaviour
 	{
 		if (this.m_AnchorTransform != null)
 		{
-			Vector2 vector = CameraController.Instance.camera.WorldToViewportPoint(this.m_AnchorTransform.position);
-			base.GetComponent<RectTransform>().anchoredPosition = new Vector2(vector.x * this.m_ParentWidth, vector.y * this.m_ParentHeight);
+			Vector2 viewportPoint = CameraController.Instance.camera.WorldToViewportPoint(this.m_AnchorTransform.position);
+			base.GetComponent<RectTransform>().anchoredPosition = new Vector2(viewportPoint.x * this.m_ParentWidth, viewportPoint.y * this.m_ParentHeight);
 		}
 	}
 }
