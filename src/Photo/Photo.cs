@@ -84,18 +84,18 @@ public class Photo {
     public List<string> GetMomentTag()
     {
         List<string> tags = new List<string>();
-        foreach (MonsterPhotoInfo photo in m_MonsterPhotoInfos)
+        foreach (MonsterPhotoInfo info in m_MonsterPhotoInfos)
         {
-            if (photo.m_CurrentAIState != null && photo.m_CurrentAIState.moments != null)
+            if (info.m_CurrentAIState != null && info.m_CurrentAIState.moments != null)
             {
-                tags.AddRange(photo.m_CurrentAIState.moments.GetTagsAtTime(photo.m_CurrentAnimationTime));
+                tags.AddRange(info.m_CurrentAIState.moments.GetTagsAtTime(info.m_CurrentAnimationTime));
             }
         }
-        foreach (MonsterPhotoInfo photo in m_SecondaryPhotoInfos)
+        foreach (MonsterPhotoInfo info in m_SecondaryPhotoInfos)
         {
-            if (photo.m_CurrentAIState != null && photo.m_CurrentAIState.moments != null)
+            if (info.m_CurrentAIState != null && info.m_CurrentAIState.moments != null)
             {
-                tags.AddRange(photo.m_CurrentAIState.moments.GetTagsAtTime(photo.m_CurrentAnimationTime));
+                tags.AddRange(info.m_CurrentAIState.moments.GetTagsAtTime(info.m_CurrentAnimationTime));
             }
         }
         tags.Sort();

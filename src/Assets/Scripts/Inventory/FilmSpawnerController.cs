@@ -21,17 +21,17 @@ namespace Inventory
 
 		public             bool m_FirstSpawner;
 
-		GameObject         mGameObject;
+		GameObject         mFilmObject;
 		
 		public void        Init () 
 		{
-			mGameObject = (GameObject)Instantiate (m_Film.m_Item);
+			mFilmObject = (GameObject)Instantiate (m_Film.m_Item);
 
-			mGameObject.transform.parent = transform;
-			mGameObject.transform.localPosition = Vector3.zero;
-            mGameObject.transform.LookAt(CameraController.Instance.mainCamera.transform);
+			mFilmObject.transform.parent = transform;
+			mFilmObject.transform.localPosition = Vector3.zero;
+            mFilmObject.transform.LookAt(CameraController.Instance.mainCamera.transform);
 
-			InteractiveObjects.InteractiveObjectFilm filmController = mGameObject.GetComponent < InteractiveObjects.InteractiveObjectFilm > ();
+			InteractiveObjects.InteractiveObjectFilm filmController = mFilmObject.GetComponent < InteractiveObjects.InteractiveObjectFilm > ();
 			m_CurrentFilm = filmController;
             m_CurrentFilm.Init();
 			m_FirstSpawner = false;

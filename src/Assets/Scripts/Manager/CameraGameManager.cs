@@ -532,23 +532,23 @@ namespace CameraGame
             MessagingManager.Instance.QueueMessage(DefaultChannels.CAMERA_GAME, evt);
         }
 
-        private void ClearPhotos(GameResult m_GameResult)
+        private void ClearPhotos(GameResult result)
         {
-            if (m_GameResult != null)
+            if (result != null)
             {
-                var length = m_GameResult.m_ValidPhotos.Count;
+                var length = result.m_ValidPhotos.Count;
                 for (int i = 0; i < length; i++)
                 {
-                    Destroy(m_GameResult.m_ValidPhotos[i].picture);
-                    m_GameResult.m_ValidPhotos[i].picture = null;
+                    Destroy(result.m_ValidPhotos[i].picture);
+                    result.m_ValidPhotos[i].picture = null;
                 }
-                length = m_GameResult.m_ListPhotos.Count;
+                length = result.m_ListPhotos.Count;
                 for (int i = 0; i < length; i++)
                 {
-                    if (m_GameResult.m_ListPhotos[i].picture != null)
+                    if (result.m_ListPhotos[i].picture != null)
                     {
-                        Destroy(m_GameResult.m_ListPhotos[i].picture);
-                        m_GameResult.m_ListPhotos[i].picture = null;
+                        Destroy(result.m_ListPhotos[i].picture);
+                        result.m_ListPhotos[i].picture = null;
                     }
                 }
             }

@@ -56,13 +56,13 @@ public class SnowmanManager : MonoBehaviour
 
 	private void SpawnSnowmans(Messaging.EventSystem.SimpleEvent evt)
 	{
-		var teleportEvt = (Messaging.EventSystem.CameraModeNormalTriggerEvent)evt;
+		var triggerEvt = (Messaging.EventSystem.CameraModeNormalTriggerEvent)evt;
 
-		if(teleportEvt.m_TriggerType == TriggerObject.TriggerType.ENVIRONMENT_CHANGE_START)
+		if(triggerEvt.m_TriggerType == TriggerObject.TriggerType.ENVIRONMENT_CHANGE_START)
 		{
 			NewSnowmanWave();
 		}
-		else if(teleportEvt.m_TriggerType == TriggerObject.TriggerType.ENVIRONMENT_CHANGE_END)
+		else if(triggerEvt.m_TriggerType == TriggerObject.TriggerType.ENVIRONMENT_CHANGE_END)
 		{	
 			ActivateSnowmans();
 			Messaging.MessagingManager.Instance.DispatchEvent(Messaging.DefaultChannels.UI_EVENTS,

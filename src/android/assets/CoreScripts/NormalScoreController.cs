@@ -39,9 +39,9 @@ public class NormalScoreController : MonoBehaviour {
 		}
 	}
 
-	private void UnlockStar(Image m_star) {
-		m_star.sprite = m_UnlockedStarSprite;
-		m_star.SetNativeSize();
-		m_star.color = m_UnlockedColor;
+	private void UnlockStar(Image star) {
+		star.sprite = m_UnlockedStarSprite;
+		star.SetNativeSize();
+		star.color = m_UnlockedColor;
 	}
 }

@@ -26,9 +26,9 @@ public class CharControllerSelfie : MonoBehaviour {
 	{
 		List<string> clipNames = new List<string>();
 		
-		foreach (AnimationState clip in animation)
+		foreach (AnimationState state in animation)
 		{
-			clipNames.Add(clip.clip.name);
+			clipNames.Add(state.clip.name);
 		}
 		
 		return clipNames;

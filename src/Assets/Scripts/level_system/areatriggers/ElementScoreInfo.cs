@@ -105,8 +105,8 @@ public class ElementScoreInfo : MonoBehaviour
         mask = ~mask;
         for (int i = 0; i < mPoints.Count; i++)
         {
-            Vector3 objPoints = mPoints[i];
-            Vector3 viewportPoint = mCamera.WorldToViewportPoint(objPoints);
+            Vector3 point = mPoints[i];
+            Vector3 viewportPoint = mCamera.WorldToViewportPoint(point);
             if (viewportPoint.x > 0 && viewportPoint.y > 0 && viewportPoint.z > 0 && viewportPoint.x < 1 && viewportPoint.y < 1)
             {
                 if (m_Environment)
@@ -115,7 +115,7 @@ public class ElementScoreInfo : MonoBehaviour
                 }
                 else
                 {
-                    if (!Physics.Linecast(this.mCamera.transform.position, objPoints, mask))
+                    if (!Physics.Linecast(this.mCamera.transform.position, point, mask))
                     {
                         verifyValue++;
                     }

@@ -5,19 +5,19 @@ namespace CameraGame
 {
     public class GameModeMask : GameMode
     {
-        private AIStateDescriptor m_MatchAnimation;
-        private AIStateDescriptor m_MonsterAnimation;
+        private AIStateDescriptor m_MatchState;
+        private AIStateDescriptor m_MonsterState;
 
         public GameModeMask(GameModeRule rule, CameraGameManager cameraGameManager) :
             base(rule, cameraGameManager)
         {
-            m_MatchAnimation = ((RuleMaskDescriptor)m_Rule).m_MatchState;
+            m_MatchState = ((RuleMaskDescriptor)m_Rule).m_MatchState;
             MessagingManager.Instance.RegisterEvent(DefaultChannels.CAMERA_GAME, GameModeEvent.PHOTO_TAKEN_RESULT, PhotoTaken);
         }
 
         public override bool CheckRuleAccomplished()
         {
-            return m_MatchAnimation.GetDescriptorState().Equals(m_MonsterAnimation.GetDescriptorState());
+            return m_MatchState.GetDescriptorState().Equals(m_MonsterState.GetDescriptorState());
         }
 
         private void PhotoTaken(SimpleEvent evt)
@@ -32,7 +32,7 @@ namespace CameraGame
                     break;
                 }
             }
-            m_MonsterAnimation = mainAIObj.CurrentState;
+            m_MonsterState = mainAIObj.CurrentState;
         }
 
         public override void End()

@@ -14,7 +14,7 @@ namespace CameraGame
         private int m_FilmsCollected;
         private float m_RespawnCooldown;
         private List<string> m_FilmHistory;
-        private int m_Film;
+        private int m_FilmCount;
 
         public GameModeRoyale(GameModeRule rule, CameraGameManager cameraGameManager) :
             base(rule, cameraGameManager)
@@ -40,21 +40,21 @@ namespace CameraGame
 
         private void UpdateFilmCount(SimpleEvent evt = null)
         {
-            int filmCount = (m_Film - m_CameraGameManager.GetPhotosTakenCount()) > 0 ? (m_Film - m_CameraGameManager.GetPhotosTakenCount()) : 0;
+            int filmCount = (m_FilmCount - m_CameraGameManager.GetPhotosTakenCount()) > 0 ? (m_FilmCount - m_CameraGameManager.GetPhotosTakenCount()) : 0;
             m_CameraGameManager.NotifyFilmCount(filmCount);
         }
 
         private void IncreaseFilmeCount()
         {
-            m_Film++;
-            int filmCount = (m_Film - m_CameraGameManager.GetPhotosTakenCount()) > 0 ? (m_Film - m_CameraGameManager.GetPhotosTakenCount()) : 0;
+            m_FilmCount++;
+            int filmCount = (m_FilmCount - m_CameraGameManager.GetPhotosTakenCount()) > 0 ? (m_FilmCount - m_CameraGameManager.GetPhotosTakenCount()) : 0;
             MapManager.Instance.m_CurrentLevelPlayed.m_DareListManager.DispatchTrigger(Triggers.FILM_COLLECTED, filmCount);
             UpdateFilmCount();
         }
 
         public override bool CanPlayerTakePicture()
         {
-            return (m_Film - m_CameraGameManager.GetPhotosTakenCount()) > 0;
+            return (m_FilmCount - m_CameraGameManager.GetPhotosTakenCount()) > 0;
         }
 
         private void HighjackCameraGameManagerFlow()
@@ -127,7 +127,7 @@ namespace CameraGame
             m_MonsterFilms = 0;
             m_PlayerFilms = 0;
             m_FilmsCollected = 0;
-            m_Film = 0;
+            m_FilmCount = 0;
         }
     }
 }

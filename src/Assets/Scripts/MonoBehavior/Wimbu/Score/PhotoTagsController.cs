@@ -71,10 +71,10 @@ public class PhotoTagsController : MonoBehaviour
 			t.m_Icon.SetActive(false);
 		}
 
-		MedalIcon MedalIcon = m_PoseMedalIcons.Find(delegate(MedalIcon Item) {
+		MedalIcon medalIcon = m_PoseMedalIcons.Find(delegate(MedalIcon Item) {
 			return Item.m_MedalType == ScoreManager.Instance.GetPoseMedalAtScore(score);
 		});
-		if (MedalIcon != null) MedalIcon.m_Icon.SetActive(true);
+		if (medalIcon != null) medalIcon.m_Icon.SetActive(true);
 	}
 
 	private void EnvironmentIconPicker(int score)
