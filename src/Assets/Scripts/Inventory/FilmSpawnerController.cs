@@ -31,8 +31,7 @@ namespace Inventory
 			mFilmObject.transform.localPosition = Vector3.zero;
             mFilmObject.transform.LookAt(CameraController.Instance.mainCamera.transform);
 
-			InteractiveObjects.InteractiveObjectFilm filmController = mFilmObject.GetComponent < InteractiveObjects.InteractiveObjectFilm > ();
-			m_CurrentFilm = filmController;
+			m_CurrentFilm = mFilmObject.GetComponent < InteractiveObjects.InteractiveObjectFilm > ();
             m_CurrentFilm.Init();
 			m_FirstSpawner = false;
 		}

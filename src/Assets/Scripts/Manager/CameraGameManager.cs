@@ -528,8 +528,7 @@ namespace CameraGame
                 ClearPhotos(m_GameResult);
             }
             
-            SimpleEvent evt = new SimpleEvent();
-            MessagingManager.Instance.QueueMessage(DefaultChannels.CAMERA_GAME, evt);
+            MessagingManager.Instance.QueueMessage(DefaultChannels.CAMERA_GAME, new SimpleEvent());
         }
 
         private void ClearPhotos(GameResult result)

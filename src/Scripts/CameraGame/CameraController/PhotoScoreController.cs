@@ -245,8 +245,7 @@ public class PhotoScoreController : MonoBehaviour
 				photoInfo.m_CurrentAnimationTime = photoInfo.m_CurrentAnimationStates.time;
 				photoInfo.m_CurrentAIState = ai.m_MonsterController.mMonsterAnimationController.CurrentAIState;
 				result.photoInfos.Add(photoInfo);
-				MomentPhoto momentPhoto = new MomentPhoto(ai.m_MonsterController.GetCurrentMomentID(), ai, ai.m_MonsterController.mMonsterAnimationController.GetAnimationName(), ai.m_MonsterController.mMonsterAnimationController.CurrentAIState.mask, CameraController.Instance.IsZoomed, m_IsSelfieActive, CameraModeConfigs.Instance.m_RepeatedPhotoCooldown);
-				result.momentPhotos.Add(momentPhoto);
+				result.momentPhotos.Add(new MomentPhoto(ai.m_MonsterController.GetCurrentMomentID(), ai, ai.m_MonsterController.mMonsterAnimationController.GetAnimationName(), ai.m_MonsterController.mMonsterAnimationController.CurrentAIState.mask, CameraController.Instance.IsZoomed, m_IsSelfieActive, CameraModeConfigs.Instance.m_RepeatedPhotoCooldown));
 			}
 		}
 		
@@ -297,8 +296,7 @@ public class PhotoScoreController : MonoBehaviour
 				photoInfo.m_CurrentAnimationTime = photoInfo.m_CurrentAnimationStates.time;
 				photoInfo.m_CurrentAIState = ai.m_MonsterController.mMonsterAnimationController.CurrentAIState;
 				score.secondaryPhotoInfos.Add(photoInfo);
-				MomentPhoto momentPhoto = new MomentPhoto(ai.m_MonsterController.GetCurrentMomentID(), ai, ai.m_MonsterController.mMonsterAnimationController.GetAnimationName(), ai.m_MonsterController.mMonsterAnimationController.CurrentAIState.mask, CameraController.Instance.IsZoomed, m_IsSelfieActive, CameraModeConfigs.Instance.m_RepeatedPhotoCooldown);
-					score.secondaryMomentPhotos.Add(momentPhoto);
+				score.secondaryMomentPhotos.Add(new MomentPhoto(ai.m_MonsterController.GetCurrentMomentID(), ai, ai.m_MonsterController.mMonsterAnimationController.GetAnimationName(), ai.m_MonsterController.mMonsterAnimationController.CurrentAIState.mask, CameraController.Instance.IsZoomed, m_IsSelfieActive, CameraModeConfigs.Instance.m_RepeatedPhotoCooldown));
 			}
 		}
 	}
@@ -606,8 +604,7 @@ public class PhotoScoreController : MonoBehaviour
 	
 	private float CalculateEnvironmentScore()
 	{
-		float enviScore = 1f;
-		return enviScore;
+		return 1f;
 	}
 	
 	private float CalculateLensScore()

@@ -24,8 +24,7 @@ public class RoyaleCollectibleItemController : MonoBehaviour {
 
 			slotObject.transform.localPosition = newPos;
 
-			RoyaleCollectibleItemSlot RoyaleCollectibleItemSlot = slotObject.GetComponent<RoyaleCollectibleItemSlot>();
-			m_CollectibleItemSlots.Add( RoyaleCollectibleItemSlot );
+			m_CollectibleItemSlots.Add( slotObject.GetComponent<RoyaleCollectibleItemSlot>() );
 		}
 	}
 

@@ -810,8 +810,7 @@ namespace UISystem.Screens
             if (!MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_SpecialLevel
                 && !MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_TokenNumberOnScene.Equals(TokenController.TokenNumber.TUTORIAL))
             {
-                Photo photo = PhotoScoreController.Instance.GetPhoto();
-                MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.SHOW_FEEDBACK,new PhotoScoreFeedbackEvent(photo));
+                MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.SHOW_FEEDBACK,new PhotoScoreFeedbackEvent(PhotoScoreController.Instance.GetPhoto()));
             }
         }
 
@@ -823,9 +822,7 @@ namespace UISystem.Screens
         void UpdateGameTime(SimpleEvent uiEvent)
         {
             UICameraEvent e = (UICameraEvent)uiEvent;
-            float value = e.gameTimeValue;
-            float total = e.gameTimeTotal;
-            m_GameTimeSlider.SetValue(value, total);
+            m_GameTimeSlider.SetValue(e.gameTimeValue, e.gameTimeTotal);
         }
 
         void Update()

@@ -91,8 +91,7 @@ public class ElementScoreInfo : MonoBehaviour
             float x = center.x + UnityEngine.Random.value * mColliderGoTarget.size.x - halfX;
             float y = center.y + UnityEngine.Random.value * mColliderGoTarget.size.y - halfY;
             float z = center.z + UnityEngine.Random.value * mColliderGoTarget.size.z - halfZ;
-            Vector3 rPoint = new Vector3(x, y, z);
-            points.Add(this.mColliderGoTarget.transform.TransformPoint(rPoint));
+            points.Add(this.mColliderGoTarget.transform.TransformPoint(new Vector3(x, y, z)));
         }
         return points;
     }

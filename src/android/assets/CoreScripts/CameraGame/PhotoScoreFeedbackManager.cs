@@ -52,8 +52,7 @@ namespace CameraGame
 			PhotoScoreFeedbackEvent e = (PhotoScoreFeedbackEvent)evt;
 			if (m_Feedbacks != null)
 			{
-				PhotoScoreFeedback feedback = e.m_Feedback;
-				DestroyFeedback(feedback);
+				DestroyFeedback(e.m_Feedback);
 			}
 		}
 

@@ -60,8 +60,7 @@ public class FilmFeedbackController : MonoBehaviour
         {
             expression.SetExpression(type);
 
-            Vector3 originalScale = m_HolderScale;
-            m_MonsterFeedbacksHolder.transform.localScale = originalScale + new Vector3(0.5f, 0.5f, 0.5f);  //Add a size increment to make the deformation look more appropriate
+            m_MonsterFeedbacksHolder.transform.localScale = m_HolderScale + new Vector3(0.5f, 0.5f, 0.5f);  //Add a size increment to make the deformation look more appropriate
         }
     }
 

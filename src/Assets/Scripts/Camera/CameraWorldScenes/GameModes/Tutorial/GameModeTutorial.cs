@@ -153,7 +153,7 @@ namespace CameraGame
 
             foreach (Photo photo in photoList)
             {
-                if (photo.m_MonsterPhotoInfos.Find((MonsterPhotoInfo Item) => { bool validation = true; return Item.m_MonsterInPhoto == validation; }) != null)
+                if (photo.m_MonsterPhotoInfos.Find((MonsterPhotoInfo Item) => { return Item.m_MonsterInPhoto; }) != null)
                 {
                     validPhotos.Add(photo);
                 }

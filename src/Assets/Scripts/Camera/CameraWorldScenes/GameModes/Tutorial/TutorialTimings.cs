@@ -51,7 +51,7 @@ namespace CameraGame
 
         long ConvertSecondsToMilliseconds(float sec)
         {
-            return (long)Mathf.CeilToInt(sec * 1000);
+            return Mathf.CeilToInt(sec * 1000);
         }
     }
 }
