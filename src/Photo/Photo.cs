@@ -47,8 +47,8 @@ public class Photo {
         m_BonusScore = bonusScore;
         m_Fireworks = fireworks;
         m_Selfie = selfie;
-        MaskUnlockableInfo tmp = MaskManager.Instance.CurrentMask;
-        m_Mask = tmp != null && !tmp.m_MaskUnlockableDescriptor.m_MaskType.Equals(MaskUnlockableDescriptor.MaskType.NONE);
+        MaskUnlockableInfo currentMask = MaskManager.Instance.CurrentMask;
+        m_Mask = currentMask != null && !currentMask.m_MaskUnlockableDescriptor.m_MaskType.Equals(MaskUnlockableDescriptor.MaskType.NONE);
         m_MonsterPhotoInfos = new List<MonsterPhotoInfo>();
         m_SecondaryPhotoInfos = new List<MonsterPhotoInfo>();
 
@@ -84,18 +84,18 @@ public class Photo {
     public List<string> GetMomentTag()
     {
         List<string> tags = new List<string>();
-        foreach (MonsterPhotoInfo photo in m_MonsterPhotoInfos)
+        foreach (MonsterPhotoInfo info in m_MonsterPhotoInfos)
         {
-            if (photo.m_CurrentAIState != null && photo.m_CurrentAIState.moments != null)
+            if (info.m_CurrentAIState != null && info.m_CurrentAIState.moments != null)
             {
-                tags.AddRange(photo.m_CurrentAIState.moments.GetTagsAtTime(photo.m_CurrentAnimationTime));
+                tags.AddRange(info.m_CurrentAIState.moments.GetTagsAtTime(info.m_CurrentAnimationTime));
             }
         }
-        foreach (MonsterPhotoInfo photo in m_SecondaryPhotoInfos)
+        foreach (MonsterPhotoInfo info in m_SecondaryPhotoInfos)
         {
-            if (photo.m_CurrentAIState != null && photo.m_CurrentAIState.moments != null)
+            if (info.m_CurrentAIState != null && info.m_CurrentAIState.moments != null)
             {
-                tags.AddRange(photo.m_CurrentAIState.moments.GetTagsAtTime(photo.m_CurrentAnimationTime));
+                tags.AddRange(info.m_CurrentAIState.moments.GetTagsAtTime(info.m_CurrentAnimationTime));
             }
         }
         tags.Sort();

@@ -336,7 +336,7 @@ namespace UISystem.Screens
             }
         }
 
-        private void OnSelfieAnimationEnded(SimpleEvent obj)
+        private void OnSelfieAnimationEnded(SimpleEvent evt)
         {
             Button selfieButton = m_SelfieButton.GetComponent<Button>(); 
             selfieButton.enabled = true;
@@ -606,7 +606,7 @@ namespace UISystem.Screens
             }
         }
 
-        private void CameraCantShutterClick(SimpleEvent obj)
+        private void CameraCantShutterClick(SimpleEvent evt)
         {
             m_CameraHUDAnimator.SetTrigger("FilmAlert");
         }
@@ -810,8 +810,7 @@ namespace UISystem.Screens
             if (!MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_SpecialLevel
                 && !MapManager.Instance.m_CurrentLevelPlayed.LvlDescriptor.m_TokenNumberOnScene.Equals(TokenController.TokenNumber.TUTORIAL))
             {
-                Photo photo = PhotoScoreController.Instance.GetPhoto();
-                MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.SHOW_FEEDBACK,new PhotoScoreFeedbackEvent(photo));
+                MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_GAME, PhotoScoreFeedbackEvent.SHOW_FEEDBACK,new PhotoScoreFeedbackEvent(PhotoScoreController.Instance.GetPhoto()));
             }
         }
 
@@ -823,9 +822,7 @@ namespace UISystem.Screens
         void UpdateGameTime(SimpleEvent uiEvent)
         {
             UICameraEvent e = (UICameraEvent)uiEvent;
-            float value = e.gameTimeValue;
-            float total = e.gameTimeTotal;
-            m_GameTimeSlider.SetValue(value, total);
+            m_GameTimeSlider.SetValue(e.gameTimeValue, e.gameTimeTotal);
         }
 
         void Update()
@@ -835,10 +832,10 @@ namespace UISystem.Screens
 
         private void UpdateMonsterCompass()
         {
-            float a = MonsterManager.Instance.AngleCameraToMonster();
-            Vector3 r = m_DirectionHolder.transform.rotation.eulerAngles;
-            m_DirectionHolder.transform.rotation = Quaternion.Euler(new Vector3(r.x, r.y, -a));
-            float alpha = Mathf.Abs(a) / 180.0f;
+            float angle = MonsterManager.Instance.AngleCameraToMonster();
+            Vector3 eulerAngles = m_DirectionHolder.transform.rotation.eulerAngles;
+            m_DirectionHolder.transform.rotation = Quaternion.Euler(new Vector3(eulerAngles.x, eulerAngles.y, -angle));
+            float alpha = Mathf.Abs(angle) / 180.0f;
             CanvasRenderer canvasRenderer = m_NewMonsterIndicator.GetComponent<CanvasRenderer>();
             if (null != canvasRenderer)
             {

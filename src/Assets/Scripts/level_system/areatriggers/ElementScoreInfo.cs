@@ -91,8 +91,7 @@ public class ElementScoreInfo : MonoBehaviour
             float x = center.x + UnityEngine.Random.value * mColliderGoTarget.size.x - halfX;
             float y = center.y + UnityEngine.Random.value * mColliderGoTarget.size.y - halfY;
             float z = center.z + UnityEngine.Random.value * mColliderGoTarget.size.z - halfZ;
-            Vector3 rPoint = new Vector3(x, y, z);
-            points.Add(this.mColliderGoTarget.transform.TransformPoint(rPoint));
+            points.Add(this.mColliderGoTarget.transform.TransformPoint(new Vector3(x, y, z)));
         }
         return points;
     }
@@ -105,8 +104,8 @@ public class ElementScoreInfo : MonoBehaviour
         mask = ~mask;
         for (int i = 0; i < mPoints.Count; i++)
         {
-            Vector3 objPoints = mPoints[i];
-            Vector3 viewportPoint = mCamera.WorldToViewportPoint(objPoints);
+            Vector3 point = mPoints[i];
+            Vector3 viewportPoint = mCamera.WorldToViewportPoint(point);
             if (viewportPoint.x > 0 && viewportPoint.y > 0 && viewportPoint.z > 0 && viewportPoint.x < 1 && viewportPoint.y < 1)
             {
                 if (m_Environment)
@@ -115,7 +114,7 @@ public class ElementScoreInfo : MonoBehaviour
                 }
                 else
                 {
-                    if (!Physics.Linecast(this.mCamera.transform.position, objPoints, mask))
+                    if (!Physics.Linecast(this.mCamera.transform.position, point, mask))
                     {
                         verifyValue++;
                     }

@@ -52,8 +52,7 @@ namespace CameraGame
 			PhotoScoreFeedbackEvent e = (PhotoScoreFeedbackEvent)evt;
 			if (m_Feedbacks != null)
 			{
-				PhotoScoreFeedback feedback = e.m_Feedback;
-				DestroyFeedback(feedback);
+				DestroyFeedback(e.m_Feedback);
 			}
 		}
 
@@ -216,12 +215,12 @@ namespace CameraGame
 
 		private PhotoScoreFeedback CreateFeedback(ElementScoreInfo info)
 		{
-			GameObject obj = (GameObject)GameObject.Instantiate(m_FeedbackPrefab);
-			obj.transform.SetParent(this.transform);
-			obj.transform.localScale = Vector3.one;
-			obj.transform.localPosition = Vector3.zero;
+			GameObject feedbackObject = (GameObject)GameObject.Instantiate(m_FeedbackPrefab);
+			feedbackObject.transform.SetParent(this.transform);
+			feedbackObject.transform.localScale = Vector3.one;
+			feedbackObject.transform.localPosition = Vector3.zero;
 
-			PhotoScoreFeedback feedback = obj.GetComponent<PhotoScoreFeedback>();
+			PhotoScoreFeedback feedback = feedbackObject.GetComponent<PhotoScoreFeedback>();
 			feedback.SetAnchorPosition(info.transform);
 
 			return feedback;
