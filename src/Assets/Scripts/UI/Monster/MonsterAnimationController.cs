@@ -111,7 +111,7 @@ public class MonsterAnimationController : MonoBehaviour {
         MonsterAnimationEvent monsterAnimationEvent = (MonsterAnimationEvent)evt;
         if (monsterAnimationEvent.m_MonsterController.Equals(m_MonsterController))
         {
-            PlayState(((MonsterAnimationEvent)evt).aiState);
+            PlayState(monsterAnimationEvent.aiState);
         }
     }
 
