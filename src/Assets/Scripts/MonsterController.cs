@@ -406,12 +406,10 @@ public class MonsterController : MonoBehaviour {
 
 	private void CheckCameraTimeTriggers()
 	{
-		int onCameraTime3to5 = (int) mOnCameraTime;
-		int offCameraTime3to5 = (int) mOffCameraTime;
-		CallCameraTimeTriggers(mLastOnCameraTime, onCameraTime3to5,
+		CallCameraTimeTriggers(mLastOnCameraTime, (int) mOnCameraTime,
 			TriggerObject.TriggerType.ON_CAMERA_TIME_3, TriggerObject.TriggerType.ON_CAMERA_TIME_5,
 			TriggerObject.TriggerType.ON_CAMERA_TIME_10, TriggerObject.TriggerType.ON_CAMERA_TIME_15);
-		CallCameraTimeTriggers(mLastOffCameraTime, offCameraTime3to5,
+		CallCameraTimeTriggers(mLastOffCameraTime, (int) mOffCameraTime,
 			TriggerObject.TriggerType.OFF_CAMERA_TIME_3, TriggerObject.TriggerType.OFF_CAMERA_TIME_5,
 			TriggerObject.TriggerType.OFF_CAMERA_TIME_10, TriggerObject.TriggerType.OFF_CAMERA_TIME_15);
 	}
