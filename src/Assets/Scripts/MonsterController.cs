@@ -336,16 +336,16 @@ public class MonsterController : MonoBehaviour {
 		return m_AIController.CurrentState.moments.GetMomentIndexAtTime(time);
 	}
 
-	private void CheckPlayerLookingStatus(bool currentLookingStatus, ref bool lastStatus, TriggerObject.TriggerType trigger1, TriggerObject.TriggerType trigger2)
+	private void CheckPlayerLookingStatus(bool currentLookingStatus, ref bool lastStatus, TriggerObject.TriggerType onTrigger, TriggerObject.TriggerType offTrigger)
 	{
 		if(currentLookingStatus != lastStatus)
 		{
 			if(currentLookingStatus)
 			{
-				MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger1, this));
+				MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(onTrigger, this));
 			}
 			else{
-				MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger2, this));
+				MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(offTrigger, this));
 			}
 		}
 		lastStatus = currentLookingStatus;
@@ -393,13 +393,13 @@ public class MonsterController : MonoBehaviour {
 			if(m_AIController.CurrentState != null && m_AIController.CurrentState.completionType == AIStateDescriptor.CompletionType.MOVEMENT)
 			{
 				var navmeshVelocity = mMonsterNavmeshAgent.velocity.magnitude;
-				var result = navmeshVelocity / m_OriginalVelocity;
+				var animationSpeed = navmeshVelocity / m_OriginalVelocity;
 
 				// ajust animation playback speed relative to the monster's scale
-				result /= transform.localScale.x;
+				animationSpeed /= transform.localScale.x;
 
-				if(float.IsNaN(result) == false && float.IsInfinity(result) == false)
-					mMonsterAnimationController.animation[m_AIController.CurrentState.animation.name].speed = result;
+				if(float.IsNaN(animationSpeed) == false && float.IsInfinity(animationSpeed) == false)
+					mMonsterAnimationController.animation[m_AIController.CurrentState.animation.name].speed = animationSpeed;
 			}
 		}
 	}
@@ -424,23 +424,23 @@ public class MonsterController : MonoBehaviour {
 		mMonsterNavmeshAgent.Resume();
 	}
 
-	private void CallCameraTimeTriggers(int lastCameraTime, int cameraTime, TriggerObject.TriggerType trigger1, TriggerObject.TriggerType trigger2, TriggerObject.TriggerType trigger3, TriggerObject.TriggerType trigger4)
+	private void CallCameraTimeTriggers(int lastCameraTime, int cameraTime, TriggerObject.TriggerType trigger3Seconds, TriggerObject.TriggerType trigger5Seconds, TriggerObject.TriggerType trigger10Seconds, TriggerObject.TriggerType trigger15Seconds)
 	{
 		if(cameraTime != lastCameraTime)
 		{
 			switch(cameraTime)
 			{
 				case 3:
-					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger1, this));
+					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger3Seconds, this));
 				break;
 				case 5:
-					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger2, this));
+					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger5Seconds, this));
 				break;
 				case 10:
-					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger3, this));
+					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger10Seconds, this));
 				break;
 				case 15:
-					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger4, this));
+					MessagingManager.Instance.DispatchEvent(DefaultChannels.CAMERA_MODE_TRIGGERS, EventSystem.CameraModeNormalTriggerEvent.CAMERA_MODE_TRIGGER_EVENT, new EventSystem.CameraModeNormalTriggerEvent(trigger15Seconds, this));
 				break;
 				default:
 				break;
