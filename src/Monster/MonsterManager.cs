@@ -60,9 +60,9 @@ public class MonsterManager : MonoBehaviour {
 		if (CameraController.Instance.mainCamera != null) {
 			Vector3 dir = monster.transform.position - CameraController.Instance.mainCamera.transform.position;
 			dir.Normalize();
-			float percent = (1.0f-CameraController.Instance.mainCamera.fieldOfView/180);
-			float dotVector =  Vector3.Dot(CameraController.Instance.mainCamera.transform.forward, dir);
-			return dotVector > percent;
+			float minDot = (1.0f-CameraController.Instance.mainCamera.fieldOfView/180);
+			float dot =  Vector3.Dot(CameraController.Instance.mainCamera.transform.forward, dir);
+			return dot > minDot;
 		}
 		return false;
 	}
@@ -82,9 +82,9 @@ public class MonsterManager : MonoBehaviour {
         foreach (AIController ai in m_MainAIs)
         {
             Vector3 relativeVector = CameraController.Instance.mainCamera.transform.InverseTransformPoint(ai.transform.position);
-            float angle2 = Mathf.Atan2 (relativeVector.x, relativeVector.z) * Mathf.Rad2Deg;
-            if (angle2 < angle) {
-                angle = angle2;
+            float monsterAngle = Mathf.Atan2 (relativeVector.x, relativeVector.z) * Mathf.Rad2Deg;
+            if (monsterAngle < angle) {
+                angle = monsterAngle;
             }
         }
         return angle;
@@ -97,9 +97,9 @@ public class MonsterManager : MonoBehaviour {
 	public bool IsMonsterOnCenter(GameObject monster) {
 		Vector3 dir = monster.transform.position - CameraController.Instance.mainCamera.transform.position;
 		dir.Normalize();
-		float percent = (1.0f-CameraController.Instance.mainCamera.fieldOfView/180/3);
-		float dotVector =  Vector3.Dot(CameraController.Instance.mainCamera.transform.forward, dir);
-		return dotVector > percent;
+		float minDot = (1.0f-CameraController.Instance.mainCamera.fieldOfView/180/3);
+		float dot =  Vector3.Dot(CameraController.Instance.mainCamera.transform.forward, dir);
+		return dot > minDot;
 	}
 
 	public Vector3 FindCameraSweetSpot(GameObject monster) {
