@@ -200,12 +200,12 @@ public class AIController : MonoBehaviour
 
 	private void CreateAIGroups()
 	{
-		foreach (AIGroupDescriptor groups in m_MonsterAi.aiGroups)
+		foreach (AIGroupDescriptor groupDescriptor in m_MonsterAi.aiGroups)
 		{
 			MonsterAIGroup group = new MonsterAIGroup();
-			group.SetupGroup(groups, this);
+			group.SetupGroup(groupDescriptor, this);
 			mAiGroups.Add(group);
-			CreateUniqueStates(groups);
+			CreateUniqueStates(groupDescriptor);
 		}
 
 		mDefaultGroup = new MonsterAIGroup();
@@ -443,8 +443,7 @@ public class AIController : MonoBehaviour
 						}
 						else
 						{
-							TriggerQueue queue = new TriggerQueue(triggerType, aiCommunicationType);
-							m_QueuedTriggers.Add(queue);
+							m_QueuedTriggers.Add(new TriggerQueue(triggerType, aiCommunicationType));
 						}
 					}
 				}
