@@ -59,14 +59,14 @@ public class MonsterAIGroup {
 
 	MonsterAIStream PickNextStreamInGroup()
 	{
-		int newRandom = Random.Range(0, streamsOnThisGroup.Count);
-		MonsterAIStream selectedStream = streamsOnThisGroup[newRandom];
+		int streamIndex = Random.Range(0, streamsOnThisGroup.Count);
+		MonsterAIStream selectedStream = streamsOnThisGroup[streamIndex];
 
 		List<MonsterAIStream> remainingStreams = new List<MonsterAIStream>(streamsOnThisGroup);
 
 		while(selectedStream != null && selectedStream.IsOnCoolDown())
 		{
-			remainingStreams.RemoveAt(newRandom);
+			remainingStreams.RemoveAt(streamIndex);
 
 			if (remainingStreams.Count == 0)
 			{
@@ -74,8 +74,8 @@ public class MonsterAIGroup {
 				break;
 			}
 
-			newRandom = Random.Range(0, remainingStreams.Count);
-			selectedStream = remainingStreams[newRandom];
+			streamIndex = Random.Range(0, remainingStreams.Count);
+			selectedStream = remainingStreams[streamIndex];
 		}
 		return selectedStream;
 	}

@@ -25,14 +25,14 @@ public class MonsterAIStateHide : MonsterAIStateGoToTarget {
 			
 			float distance = Vector3.Distance(m_MonsterController.transform.position, currentClosestHidingPlace);
 			
-			foreach (GameObject obj in hidingPlaces)
+			foreach (GameObject hidingPlace in hidingPlaces)
 			{
-				float newDistance = Vector3.Distance( m_MonsterController.transform.position, obj.transform.position);
+				float newDistance = Vector3.Distance( m_MonsterController.transform.position, hidingPlace.transform.position);
 				
 				if ( newDistance < distance)
 				{
 					distance = newDistance;
-					currentClosestHidingPlace = obj.transform.position;
+					currentClosestHidingPlace = hidingPlace.transform.position;
 				}
 			}
 
