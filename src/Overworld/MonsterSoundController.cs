@@ -71,8 +71,8 @@ namespace Audio
 
         public void StopSound(SimpleEvent audioEvent)
         {
-            AudioEvent dat = (AudioEvent)audioEvent;
-            FMOD.Studio.STOP_MODE stopMode = dat.m_StopMode;
+            AudioEvent stopEvent = (AudioEvent)audioEvent;
+            FMOD.Studio.STOP_MODE stopMode = stopEvent.m_StopMode;
             if (emitter != null && emitter.enabled)
             {
                 switch (stopMode)
