@@ -51,8 +51,8 @@ public class MonsterHeightController : MonoBehaviour
   {
     if(m_MonsterController.mMonsterNavmeshAgent.hasPath && m_MonsterController.mMonsterNavmeshAgent.speed != 0)
     {
-      var progress = Mathf.Lerp(m_OriginalHeight, m_TargetHeight, m_MonsterController.GetPathCompletion());
-      m_MonsterHeightPivot.localPosition = new Vector3(m_MonsterHeightPivot.localPosition.x, progress, m_MonsterHeightPivot.localPosition.z);
+      var height = Mathf.Lerp(m_OriginalHeight, m_TargetHeight, m_MonsterController.GetPathCompletion());
+      m_MonsterHeightPivot.localPosition = new Vector3(m_MonsterHeightPivot.localPosition.x, height, m_MonsterHeightPivot.localPosition.z);
     }
   }
 }
