@@ -178,8 +178,8 @@ public class CameraController : MonoBehaviour
         }
 
         float speed = Quaternion.Angle(currentRotation, referenceRotation);
-        int m_Direction = Mathf.DeltaAngle(referenceRotation.eulerAngles.y, currentRotation.eulerAngles.y) < 0 ? -1 : 1;
-        speed *= m_Direction;
+        int direction = Mathf.DeltaAngle(referenceRotation.eulerAngles.y, currentRotation.eulerAngles.y) < 0 ? -1 : 1;
+        speed *= direction;
         return speed;
     }
 
@@ -457,13 +457,13 @@ public class CameraController : MonoBehaviour
         Vector2 lastTouchOnePosition = (touchOne.position - touchOne.deltaPosition);
 
         //Get the magnitude between the last touchs
-        float currentDistance = (lastTouchZeroPosition - lastTouchOnePosition).magnitude;
+        float lastDistance = (lastTouchZeroPosition - lastTouchOnePosition).magnitude;
 
         //Get the magnitude between the actual touchs
-        float lastDistance = (touchZero.position - touchOne.position).magnitude;
+        float currentDistance = (touchZero.position - touchOne.position).magnitude;
 
         //Get the dist (normalized)
-        float distance = (currentDistance - lastDistance) / lastDistance;
+        float distance = (lastDistance - currentDistance) / currentDistance;
 
         //Get the sum of the squared moves
         float magnitude = touchZero.deltaPosition.sqrMagnitude + touchOne.deltaPosition.sqrMagnitude;
