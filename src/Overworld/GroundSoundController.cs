@@ -21,7 +21,7 @@ public class GroundSoundController : MonoBehaviour
         m_MonsterSoundController = monsterSoundController;
     }
 
-    private void OnAITeleport(SimpleEvent obj)
+    private void OnAITeleport(SimpleEvent evt)
     {
         m_MonsterSoundController.PlaySnakeGroundSound();
         Invoke("StopGroundSound", 0.7f);

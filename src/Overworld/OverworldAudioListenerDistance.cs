@@ -20,9 +20,9 @@ public class OverworldAudioListenerDistance : MonoBehaviour
         MessagingManager.Instance.RegisterEvent(DefaultChannels.AUDIO, AudioEvent.CHARACTER_MOVEMENT_ENDED, SetNewOffSetCameraValue);
     }
 
-    private void SetNewOffSetCameraValue(SimpleEvent obj)
+    private void SetNewOffSetCameraValue(SimpleEvent evt)
     {
-       AudioEvent data = (AudioEvent)obj;
+       AudioEvent data = (AudioEvent)evt;
        m_OffSetFromCameraLookTarget = data.m_LevelInfo.LvlDescriptor.m_OffSetFromCameraLookTarget;
     }
 

@@ -24,24 +24,24 @@ public class AnimationTriggerControl : MonoBehaviour {
 		}
     }
 
-    private void ActivateTriggerString(string s_triggerName){
-        int triggerName = int.Parse(s_triggerName);
-        ActivateTrigger(triggerName);
+    private void ActivateTriggerString(string s_triggerIndex){
+        int triggerIndex = int.Parse(s_triggerIndex);
+        ActivateTrigger(triggerIndex);
     }
 
-    private void ActivateTrigger(int triggerName)
+    private void ActivateTrigger(int triggerIndex)
     {
         if (anim != null)
         {
-            anim.SetTrigger(AnimationTrigger[triggerName]);
+            anim.SetTrigger(AnimationTrigger[triggerIndex]);
         }
-        StartCoroutine(ResetTrigger(triggerName));
+        StartCoroutine(ResetTrigger(triggerIndex));
     }
 
-    private IEnumerator ResetTrigger(int triggerName){
+    private IEnumerator ResetTrigger(int triggerIndex){
         if (anim != null) {
             yield return new WaitForSeconds (0.01f);
-            anim.ResetTrigger(AnimationTrigger[triggerName]);
+            anim.ResetTrigger(AnimationTrigger[triggerIndex]);
         }
     }
 }

@@ -198,8 +198,8 @@ public class MaskManager : MonoBehaviour {
         SaveManager.Instance.SaveInt(key, 1);
     }
 
-    public void SaveMaskPopupViewed(MaskUnlockableDescriptor mui) {
-        string key = SaveTokensMask.MASK_POPUP_VIEWED + mui.m_UnlockableName;
+    public void SaveMaskPopupViewed(MaskUnlockableDescriptor mud) {
+        string key = SaveTokensMask.MASK_POPUP_VIEWED + mud.m_UnlockableName;
         SaveManager.Instance.SaveInt(key, 1);
     }
 

@@ -225,9 +225,9 @@ public class AreaManager
     {
         for (int i = 0; i < m_AreaLevelInfos.Count; i++)
         {
-            string m_CurrentLevelInfoFilename = m_AreaDescriptor.m_MapType.ToString() + i.ToString();
+            string currentLevelInfoFilename = m_AreaDescriptor.m_MapType.ToString() + i.ToString();
 
-            m_AreaLevelInfos[i].LoadLevelInfo(m_CurrentLevelInfoFilename);
+            m_AreaLevelInfos[i].LoadLevelInfo(currentLevelInfoFilename);
         }
     }
 
@@ -252,9 +252,9 @@ public class AreaManager
     {
         for (int i = 0; i < m_AreaLevelInfos.Count; i++)
         {
-            string m_CurrentLevelInfoFilename = m_AreaDescriptor.m_MapType.ToString() + i.ToString();
+            string currentLevelInfoFilename = m_AreaDescriptor.m_MapType.ToString() + i.ToString();
 
-            m_AreaLevelInfos[i].SaveLevelInfo(m_CurrentLevelInfoFilename);
+            m_AreaLevelInfos[i].SaveLevelInfo(currentLevelInfoFilename);
         }
     }
 
@@ -262,8 +262,8 @@ public class AreaManager
     {
         for (int i = 0; i < m_AreaLevelInfos.Count; i++)
         {
-            string m_CurrentLevelInfoFilename = m_AreaDescriptor.m_MapType.ToString() + i.ToString();
-            m_AreaLevelInfos[i].DeleteLevelInfo(m_CurrentLevelInfoFilename);
+            string currentLevelInfoFilename = m_AreaDescriptor.m_MapType.ToString() + i.ToString();
+            m_AreaLevelInfos[i].DeleteLevelInfo(currentLevelInfoFilename);
         }
     }
 
