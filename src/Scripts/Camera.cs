@@ -141,7 +141,7 @@ public class CameraController : MonoBehaviour
 
         GetCameraConfigs();
         
-        m_ShutterPrefab = (GameObject)Instantiate( m_ShutterPrefab );
+        m_ShutterPrefab = Instantiate( m_ShutterPrefab );
         m_ShutterPrefab.transform.parent = transform;
         m_ShutterPrefab.transform.localPosition = Vector3.zero;
         m_ShutterPrefab.transform.localRotation = Quaternion.identity;
@@ -401,7 +401,7 @@ public class CameraController : MonoBehaviour
             m_CleanLensTimer = m_EnvironmentDescriptor.m_IntervalToCleanScreen;
 
             // instantiate to dirty
-            m_CameraDirtyEffect = (GameObject)Instantiate(m_EnvironmentDescriptor.m_DirtyEffectProperties.m_DirtyEffect);
+            m_CameraDirtyEffect = Instantiate(m_EnvironmentDescriptor.m_DirtyEffectProperties.m_DirtyEffect);
             m_CameraDirtyEffectAnimation = m_CameraDirtyEffect.GetComponent<Animation>();
             m_CameraDirtyEffect.transform.parent = transform;
             m_CameraDirtyEffect.transform.localPosition = new Vector3(0, 0, 0.5f);

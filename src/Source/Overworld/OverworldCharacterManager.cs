@@ -53,7 +53,7 @@ public class OverworldCharacterManager : MonoBehaviour
 	{
 		string lastLevel = FindingMonstersSaveManager.SaveManager.Instance.LoadString( "LevelLastVisited", TokenController.TokenNumber.TUTORIAL.ToString(), FindingMonstersSaveManager.SaveManager.SaveType.SLOT );
 		
-		TokenController.TokenNumber tokenNumber = ( TokenController.TokenNumber )( int )System.Enum.Parse( typeof( TokenController.TokenNumber ), lastLevel );
+		TokenController.TokenNumber tokenNumber = ( TokenController.TokenNumber )System.Enum.Parse( typeof( TokenController.TokenNumber ), lastLevel );
 		
 		Vector3 main = Vector3.zero;
 		Vector3 second = Vector3.zero;
