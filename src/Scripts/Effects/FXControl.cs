@@ -20,8 +20,7 @@ public class FXControl : MonoBehaviour{
 	
 	
 	public void EmitParticlesString(string s_emitter){
-		int emitter = int.Parse(s_emitter);
-		EmitParticles(emitter);
+		EmitParticles(int.Parse(s_emitter));
 	}
 	
 	/// <summary>
@@ -39,8 +38,7 @@ public class FXControl : MonoBehaviour{
 	}
 	
 	public void StopParticlesString(string s_emitter){
-		int emitter = int.Parse(s_emitter);
-		StopParticles(emitter);
+		StopParticles(int.Parse(s_emitter));
 	}
 	
 	public void StopAllParticles(){
@@ -52,8 +50,7 @@ public class FXControl : MonoBehaviour{
 	}
 	
 	public void EnableEmissionString(string s_emitter){
-		int emitter = int.Parse(s_emitter);
-		EnableEmission(emitter);
+		EnableEmission(int.Parse(s_emitter));
 	}
 	
 	public void EnableEmission(int emitter){
@@ -65,8 +62,7 @@ public class FXControl : MonoBehaviour{
 	}
 	
 	public void DisableEmissionString(string s_emitter){
-		int emitter = int.Parse(s_emitter);
-		DisableEmission(emitter);
+		DisableEmission(int.Parse(s_emitter));
 	}
 	
 	public void DisableEmission(int emitter){

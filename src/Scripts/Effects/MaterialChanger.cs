@@ -38,8 +38,6 @@ public class MaterialChanger : MonoBehaviour {
 	}
 	
 	public void ChangeMaterialsString(string s_material){
-		int material = int.Parse(s_material);
-		
-		ChangeMaterials(material);
+		ChangeMaterials(int.Parse(s_material));
 	}
 }

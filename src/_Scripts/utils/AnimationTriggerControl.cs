@@ -25,8 +25,7 @@ public class AnimationTriggerControl : MonoBehaviour {
     }
 
     private void ActivateTriggerString(string s_triggerIndex){
-        int triggerIndex = int.Parse(s_triggerIndex);
-        ActivateTrigger(triggerIndex);
+        ActivateTrigger(int.Parse(s_triggerIndex));
     }
 
     private void ActivateTrigger(int triggerIndex)
