@@ -4,6 +4,7 @@ using Messaging;
 using Messaging.EventSystem;
 using System.Collections.Generic;
 using UISystem;
+using UISystem.Screens;
 using UnityEngine;
 
 //This class is responsible for manage the Player camera
@@ -98,14 +99,14 @@ public class CameraController : MonoBehaviour
     {
         instance = this;
 
-        int cameraSetting = SaveManager.Instance.LoadInt( "CameraSetting", 2, SaveManager.SaveType.GLOBAL );
+        int cameraSetting = SaveManager.Instance.LoadInt( "CameraSetting", (int)SettingsScreen.CameraControl.BOTH, SaveManager.SaveType.GLOBAL );
         m_InvertSwipe = (SaveManager.Instance.LoadInt("InvertSwipe", 0, SaveManager.SaveType.GLOBAL) == 1);
 
 
         m_InvertSwipe = false;
 
-        m_CameraGyroEnabled = (cameraSetting == 0 || cameraSetting == 2);
-        m_CameraSwipeEnabled = (cameraSetting == 1 || cameraSetting == 2);
+        m_CameraGyroEnabled = (cameraSetting == (int)SettingsScreen.CameraControl.GYRO || cameraSetting == (int)SettingsScreen.CameraControl.BOTH);
+        m_CameraSwipeEnabled = (cameraSetting == (int)SettingsScreen.CameraControl.SWIPE || cameraSetting == (int)SettingsScreen.CameraControl.BOTH);
 
         MessagingManager.Instance.RegisterEvent( DefaultChannels.UI_EVENTS, UICameraEvent.RESPOND_HUD_STATUS, ProcessZoom );
 

@@ -8,7 +8,7 @@ public class InDeviceCheats : MonoBehaviour {
 
     private void OnGUI() {
         if (m_UseCheats && MapManager.Instance != null && MapManager.Instance.GetCurrentAreaManager() != null) {
-            for (int i = 0; i < 10; i++) {
+            for (int i = 0; i < (int)TokenController.TokenNumber.COUNT; i++) {
                 if (m_CurrentToken == (TokenController.TokenNumber) i) {
                     GUI.color = Color.gray;
                 } else {

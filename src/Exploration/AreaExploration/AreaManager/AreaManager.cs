@@ -290,7 +290,7 @@ public class AreaManager
             if(levelInfo.LvlDescriptor.m_TokenNumberOnScene != TokenController.TokenNumber.TUTORIAL && 
                 levelInfo.LvlDescriptor.m_TokenNumberOnScene != TokenController.TokenNumber.TRANSITION_NEXT && 
                 levelInfo.LvlDescriptor.m_TokenNumberOnScene != TokenController.TokenNumber.TRANSITION_PREV &&
-                !levelInfo.m_NotificationViewed && levelInfo.m_LevelState > 0)
+                !levelInfo.m_NotificationViewed && levelInfo.m_LevelState > LevelInfo.LevelState.LOCKED)
             {
                 Messaging.MessagingManager.Instance.DispatchEvent(Messaging.DefaultChannels.UI_EVENTS, Messaging.EventSystem.EncyclopediaNotificationEvent.NEW_NOTIFICATION,
                     new Messaging.EventSystem.EncyclopediaNotificationEvent(Encyclopedia.EncyclopediaNotificationType.PROGRESS, levelInfo.LvlDescriptor.m_LevelName));
