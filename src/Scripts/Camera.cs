@@ -4,6 +4,7 @@ using Messaging;
 using Messaging.EventSystem;
 using System.Collections.Generic;
 using UISystem;
+using UISystem.Screens;
 using UnityEngine;
 
 //This class is responsible for manage the Player camera
@@ -98,14 +99,14 @@ public class CameraController : MonoBehaviour
     {
         instance = this;
 
-        int cameraSetting = SaveManager.Instance.LoadInt( "CameraSetting", 2, SaveManager.SaveType.GLOBAL );
+        int cameraSetting = SaveManager.Instance.LoadInt( "CameraSetting", (int)SettingsScreen.CameraControl.BOTH, SaveManager.SaveType.GLOBAL );
         m_InvertSwipe = (SaveManager.Instance.LoadInt("InvertSwipe", 0, SaveManager.SaveType.GLOBAL) == 1);
 
 
         m_InvertSwipe = false;
 
-        m_CameraGyroEnabled = (cameraSetting == 0 || cameraSetting == 2);
-        m_CameraSwipeEnabled = (cameraSetting == 1 || cameraSetting == 2);
+        m_CameraGyroEnabled = (cameraSetting == (int)SettingsScreen.CameraControl.GYRO || cameraSetting == (int)SettingsScreen.CameraControl.BOTH);
+        m_CameraSwipeEnabled = (cameraSetting == (int)SettingsScreen.CameraControl.SWIPE || cameraSetting == (int)SettingsScreen.CameraControl.BOTH);
 
         MessagingManager.Instance.RegisterEvent( DefaultChannels.UI_EVENTS, UICameraEvent.RESPOND_HUD_STATUS, ProcessZoom );
 
@@ -141,7 +142,7 @@ public class CameraController : MonoBehaviour
 
         GetCameraConfigs();
         
-        m_ShutterPrefab = (GameObject)Instantiate( m_ShutterPrefab );
+        m_ShutterPrefab = Instantiate( m_ShutterPrefab );
         m_ShutterPrefab.transform.parent = transform;
         m_ShutterPrefab.transform.localPosition = Vector3.zero;
         m_ShutterPrefab.transform.localRotation = Quaternion.identity;
@@ -178,8 +179,8 @@ public class CameraController : MonoBehaviour
         }
 
         float speed = Quaternion.Angle(currentRotation, referenceRotation);
-        int m_Direction = Mathf.DeltaAngle(referenceRotation.eulerAngles.y, currentRotation.eulerAngles.y) < 0 ? -1 : 1;
-        speed *= m_Direction;
+        int direction = Mathf.DeltaAngle(referenceRotation.eulerAngles.y, currentRotation.eulerAngles.y) < 0 ? -1 : 1;
+        speed *= direction;
         return speed;
     }
 
@@ -401,7 +402,7 @@ public class CameraController : MonoBehaviour
             m_CleanLensTimer = m_EnvironmentDescriptor.m_IntervalToCleanScreen;
 
             // instantiate to dirty
-            m_CameraDirtyEffect = (GameObject)Instantiate(m_EnvironmentDescriptor.m_DirtyEffectProperties.m_DirtyEffect);
+            m_CameraDirtyEffect = Instantiate(m_EnvironmentDescriptor.m_DirtyEffectProperties.m_DirtyEffect);
             m_CameraDirtyEffectAnimation = m_CameraDirtyEffect.GetComponent<Animation>();
             m_CameraDirtyEffect.transform.parent = transform;
             m_CameraDirtyEffect.transform.localPosition = new Vector3(0, 0, 0.5f);
@@ -457,13 +458,13 @@ public class CameraController : MonoBehaviour
         Vector2 lastTouchOnePosition = (touchOne.position - touchOne.deltaPosition);
 
         //Get the magnitude between the last touchs
-        float currentDistance = (lastTouchZeroPosition - lastTouchOnePosition).magnitude;
+        float lastDistance = (lastTouchZeroPosition - lastTouchOnePosition).magnitude;
 
         //Get the magnitude between the actual touchs
-        float lastDistance = (touchZero.position - touchOne.position).magnitude;
+        float currentDistance = (touchZero.position - touchOne.position).magnitude;
 
         //Get the dist (normalized)
-        float distance = (currentDistance - lastDistance) / lastDistance;
+        float distance = (lastDistance - currentDistance) / currentDistance;
 
         //Get the sum of the squared moves
         float magnitude = touchZero.deltaPosition.sqrMagnitude + touchOne.deltaPosition.sqrMagnitude;
