@@ -48,7 +48,7 @@ public class SelfieController : MonoBehaviour
     private void Init()
     {
         selectedChar = FindingMonstersSaveManager.SaveManager.Instance.LoadInt("CharacterSelected", 0, FindingMonstersSaveManager.SaveManager.SaveType.SLOT, FindingMonstersSaveManager.SaveManager.EncryptType.NONE);
-        GameObject go = Instantiate((selectedChar == 0 ? m_ModelBoy : m_ModelGirl)) as GameObject;
+        GameObject go = Instantiate((selectedChar == 0 ? m_ModelBoy : m_ModelGirl));
         go.transform.parent = CameraController.Instance.m_CameraRotationParent;
 
         Vector3 pointPos = (CameraController.Instance.m_CameraRotationParent == null) ? CameraController.Instance.transform.position : CameraController.Instance.m_CameraRotationPivot.localPosition;

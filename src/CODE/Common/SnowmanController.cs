@@ -50,7 +50,7 @@ public class SnowmanController : GenericStateMachine.GameEntity
 
         if (m_IsYetiHere)
         {
-            m_ShiverEffectInstance = (GameObject)Instantiate(m_ShiverEffect);
+            m_ShiverEffectInstance = Instantiate(m_ShiverEffect);
             m_ShiverEffectInstance.transform.SetParent(transform);
             m_ShiverEffectInstance.transform.localPosition = Vector3.zero;
             m_ShiverEffectInstance.particleSystem.Play();
@@ -114,7 +114,7 @@ public class SnowmanController : GenericStateMachine.GameEntity
 
     private void SpawnSingleShotFX(GameObject fx)
     {
-        GameObject myfx = (GameObject)Instantiate(fx);
+        GameObject myfx = Instantiate(fx);
         myfx.transform.SetParent(transform);
         myfx.transform.localPosition = Vector3.zero;
         myfx.particleSystem.Play();

@@ -15,7 +15,7 @@ public class MonsterAIStateThrowItem : MonsterAIStateGeneric {
 		m_MonsterController.StopMonsterMovement();
 		m_MonsterController.FacePlayer();
 
-		GameObject itemSpawned = (GameObject)Object.Instantiate( m_AIController.m_MonsterAi.m_ThrowItem );
+		GameObject itemSpawned = Object.Instantiate( m_AIController.m_MonsterAi.m_ThrowItem );
 		itemSpawned.transform.position = m_MonsterController.transform.position;
 	}
 

@@ -50,7 +50,7 @@ namespace AnalyticsModule
 		{
 			if(analyticsPrefab != null && analyticsObject == null && m_IsAnalyticsEnable)
 			{
-				GameObject go = (GameObject) Instantiate(analyticsPrefab);
+				GameObject go = Instantiate(analyticsPrefab);
 				go.transform.parent = this.transform;
 				
 				analyticsObject = go.GetComponent<GoogleAnalyticsV3>();

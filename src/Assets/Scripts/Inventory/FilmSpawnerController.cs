@@ -25,7 +25,7 @@ namespace Inventory
 		
 		public void        Init () 
 		{
-			mFilmObject = (GameObject)Instantiate (m_Film.m_Item);
+			mFilmObject = Instantiate (m_Film.m_Item);
 
 			mFilmObject.transform.parent = transform;
 			mFilmObject.transform.localPosition = Vector3.zero;

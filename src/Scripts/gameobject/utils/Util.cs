@@ -29,7 +29,7 @@ public static class Util {
     }
 
     public static GameObject Instantiate(GameObject go, Transform parent, Vector3 pos, Quaternion rot){
-        var instance = (GameObject)Object.Instantiate(go, pos, rot);
+        var instance = Object.Instantiate(go, pos, rot);
         instance.transform.parent = parent;
         return instance;
     }
@@ -39,7 +39,7 @@ public static class Util {
     }
 
     public static Transform Instantiate(Transform trans, Transform parent, Vector3 pos, Quaternion rot){
-        var instance = (Transform)Object.Instantiate(trans, pos, rot);
+        var instance = Object.Instantiate(trans, pos, rot);
         instance.parent = parent;
         return instance;
     }

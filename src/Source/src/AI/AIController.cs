@@ -341,7 +341,7 @@ public class AIController : MonoBehaviour
 		// Check state effect Game object and instantiate it, it will have the logic to self destruct if finishes
 		if (mCurrentStateDescriptor.m_StateEffect != null)
 		{
-			GameObject g = (GameObject)Instantiate(mCurrentStateDescriptor.m_StateEffect);
+			GameObject g = Instantiate(mCurrentStateDescriptor.m_StateEffect);
 			g.transform.parent = transform;
 			g.transform.localPosition = Vector3.zero;
 		}

@@ -15,7 +15,7 @@ public class RoyaleCollectibleItemController : MonoBehaviour {
 
 		m_CollectibleItemSlots = new List<RoyaleCollectibleItemSlot>();
 		for(int i=0 ; i<fruitTotal ; ++i) {
-			GameObject slotObject = (GameObject)Object.Instantiate(m_CollectibleItemSlotPrefab);
+			GameObject slotObject = Object.Instantiate(m_CollectibleItemSlotPrefab);
 			slotObject.transform.parent = this.gameObject.transform;
 			slotObject.transform.localScale = new Vector3(1,1,1);
 

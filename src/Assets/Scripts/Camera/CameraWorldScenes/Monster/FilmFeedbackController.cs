@@ -115,7 +115,7 @@ public class FilmFeedbackController : MonoBehaviour
 
     void InstantiatePrefab()
     {
-        m_MonsterFeedbacks = Instantiate(m_MonsterFeedbacksPrefab) as GameObject;
+        m_MonsterFeedbacks = Instantiate(m_MonsterFeedbacksPrefab);
         m_MonsterFeedbacks.transform.parent = m_MonsterFeedbacksHolder.transform;
         m_MonsterFeedbacks.transform.localPosition = Vector3.zero;
     }
